@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void BoolDelegate(GameObject go, bool state);

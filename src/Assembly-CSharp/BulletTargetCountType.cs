@@ -1,0 +1,5 @@
+// BulletTargetCountType
+public enum BulletTargetCountType {
+    Single,
+    Multiple
+}

@@ -1,0 +1,5 @@
+public struct CannotPlaceArea
+{
+	public GridIndex Index;
+	public int Dimension;
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate bool CheckPosFunc(Vector2 vec);

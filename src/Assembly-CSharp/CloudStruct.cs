@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct CloudStruct
+{
+    public int NeedRadarLevel;
+    public GameObject CloudGO;
+}

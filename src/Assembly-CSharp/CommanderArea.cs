@@ -1,0 +1,6 @@
+public enum CommanderAreaType
+{
+    None,
+    Circle,
+    Road
+}

@@ -1,0 +1,11 @@
+public enum DamageType
+{
+	/// <summary>
+    /// 物理伤害
+    /// </summary>
+    Physical = 1,
+	/// <summary>
+    /// 魔法伤害
+    /// </summary>
+    Magic = 2
+}

@@ -1,0 +1,5 @@
+public enum EPublishType
+{
+    PublishRelease,
+    PublishDebug
+}

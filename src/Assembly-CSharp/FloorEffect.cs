@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public struct FloorEffect
+{
+    public float EffectBeginTime;
+    public GameObject Effect;
+}

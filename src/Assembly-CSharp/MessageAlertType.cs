@@ -1,0 +1,5 @@
+public enum MessageAlertType
+{
+    CENTRE,
+    BOTTOM
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void ObjectDelegate(GameObject go, GameObject obj);

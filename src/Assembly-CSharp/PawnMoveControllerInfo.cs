@@ -1,0 +1,5 @@
+public struct PawnMoveControllerInfo
+{
+    public int PawnInstanceID;
+    public MoveController MoveControllerComponent;
+}

@@ -1,0 +1,5 @@
+public struct PawnSearchEnemyInfo
+{
+	public int PawnInstanceID;
+	public SearchEnemyController SearchEnemyControllerComponent;
+}

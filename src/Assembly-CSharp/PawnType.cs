@@ -1,0 +1,7 @@
+// PawnType
+public enum PawnType {
+    NONE,
+    HERO,
+    SOLDIER,
+    COMMANDER,
+}

@@ -1,0 +1,27 @@
+public enum PlaceArmyAreaPos
+{
+    UP_LEFT,
+    UP_MIDDLE,
+    UP_RIGHT,
+    RIGHT_UP,
+    RIGHT_MIDDLE,
+    RIGHT_DOWN,
+    DOWN_RIGHT,
+    DOWN_MIDDLE,
+    DOWN_LEFT,
+    LEFT_DOWN,
+    LEFT_MIDDLE,
+    LEFT_UP,
+    LEFTANDUP,
+    LEFTANDDOWN,
+    RIGHTANDUP,
+    RIGHTANDDOWN,
+    SINGLE_ONE,
+    SINGLE_TWO,
+    SINGLE_THREE,
+    SINGLE_FOUR,
+    SINGLE_FIVE,
+    SINGLE_SIX,
+    SINGLE_SEVEN,
+    SINGLE_EIGHT
+}

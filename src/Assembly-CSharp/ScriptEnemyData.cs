@@ -1,0 +1,5 @@
+public struct ScriptEnemyData{
+    public int AppearTime;
+    public GridIndex AppearPosition;
+    public ArmyData ScriptArmyData;
+}

@@ -1,0 +1,5 @@
+public enum SetHpSource
+{
+    NONE,
+    IMPACT, UNIMPACT
+};

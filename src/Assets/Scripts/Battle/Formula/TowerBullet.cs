@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TowerBulletInfo
+{
+	public GameObject BulletGameObject;
+	public TowerBullet TowerBulletComponent;
+    public StoneBulletController StoneBulletControllerComponent;
+    public IceBulletController IceBulletControllerComponent;
+    public TowerController OwnerTowerController;
+}

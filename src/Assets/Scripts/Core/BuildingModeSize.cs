@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BuildingModeSize : MonoBehaviour
+{
+    public MeshFilter mesh;
+    public Renderer curRenderer;
+    void Start()
+    {
+
+    }
+}

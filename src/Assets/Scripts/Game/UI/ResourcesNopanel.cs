@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ResourcesNopanel : MonoBehaviour {
+
+    public ResourcesNopanel()
+    {
+        
+    }
+
+    public void ColseUI()
+    {
+        GameObject.Destroy(this.gameObject);
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+using UnityEngine;
+
+public class ClickPawnEventArgs : EventArgs
+{
+	public Vector3 Position;
+}

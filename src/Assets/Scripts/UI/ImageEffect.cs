@@ -1,0 +1,16 @@
+using UnityEngine;
+using Common.Base;
+using Common.Events;
+
+public class ImageEffect : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

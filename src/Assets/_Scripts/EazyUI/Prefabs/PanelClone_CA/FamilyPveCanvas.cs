@@ -1,0 +1,5 @@
+using UnityEngine;
+using Common.Base;
+
+public class FamilyPveCanvas : MonoSceneSingleton<FamilyPveCanvas> {
+}

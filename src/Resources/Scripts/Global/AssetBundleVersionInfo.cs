@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AssetBundleVersionInfo
+{
+    public string AssetBundleName;
+    public int AssetBundleVersion = -1;
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using Common.Tools;
+using UnityEngine.UI;
+using NetProto;
+using Common.Base;
+using DataCenter;
+
+public class SetGiftBagItem : MonoBehaviour
+{
+    public AtlasImage imgQuality;
+    public AtlasImage imgIcon;
+    public Text txtName;
+
+    public void Init()
+    {
+
+    }
+}
+
+public class SetGiftBagItemVo
+{
+    public int Quality;
+    public string Name;
+    public string IconUrl;
+}

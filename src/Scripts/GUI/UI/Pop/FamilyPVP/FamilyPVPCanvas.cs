@@ -1,0 +1,12 @@
+using UnityEngine;
+using Common;
+using Common.Base;
+using UnityEngine.SceneManagement;
+using Common.UI;
+using Protocol;
+using Common.Tools;
+using DG.Tweening;
+
+public class FamilyPVPCanvas : MonoSceneSingleton<FamilyPVPCanvas>
+{
+}

@@ -1,0 +1,30 @@
+using System;
+
+namespace NetProto
+{
+  
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_c2g_coc_ass_build_respond")]
+  public partial class msg_c2g_coc_ass_build_respond : global::ProtoBuf.IExtensible
+  {
+    public msg_c2g_coc_ass_build_respond() {}
+    
+    private ulong _guid;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong guid
+    {
+      get { return _guid; }
+      set { _guid = value; }
+    }
+    private uint _assist_id;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"assist_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint assist_id
+    {
+      get { return _assist_id; }
+      set { _assist_id = value; }
+    }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+  
+}

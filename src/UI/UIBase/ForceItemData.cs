@@ -1,0 +1,8 @@
+public class ForceItemData
+{
+    public int Relation;
+
+    public int PointCount;
+
+    public int ForceID;
+}

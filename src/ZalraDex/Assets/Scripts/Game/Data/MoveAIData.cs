@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class MoveAIData
+{
+    public float MoveSpeed;
+    public float RotateSpeed;
+}

@@ -1,0 +1,5 @@
+public enum TowerTargetType
+{
+    Target   = 0x1,
+    Position = 0x2,
+}

@@ -1,0 +1,7 @@
+public enum WorldObjectType
+{
+	None,
+	Building,
+	Pawn,
+	StaticObject
+}

@@ -1,0 +1,7 @@
+public enum WhereForClick
+{
+    NONE,
+    LAND,
+    PAWN,
+    BUILDING
+}

@@ -1,0 +1,4 @@
+public class ExpeditionViewItemVo
+{
+    public ExpeditionCustomsItemVo[] Datas = new ExpeditionCustomsItemVo[ExpeditionView.PagNum];
+}

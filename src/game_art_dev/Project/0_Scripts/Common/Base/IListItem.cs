@@ -1,0 +1,7 @@
+namespace Common.Base
+{
+    public interface IListItem
+    {
+        void Dispose();
+    }
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void VectorDelegate(GameObject go, Vector2 delta);

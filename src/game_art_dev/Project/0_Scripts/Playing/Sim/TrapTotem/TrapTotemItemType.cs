@@ -1,0 +1,5 @@
+public enum TrapTotemItemType
+{
+    Normoal = 0,
+    Decompose = 1,
+}

@@ -1,0 +1,63 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_g2c_map_force_res_reward")]
+  public partial class msg_g2c_map_force_res_reward : global::ProtoBuf.IExtensible
+  {
+    public msg_g2c_map_force_res_reward() {}
+    
+    private ulong _guid;
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong guid
+    {
+      get { return _guid; }
+      set { _guid = value; }
+    }
+    private ulong _server_timestamps;
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong server_timestamps
+    {
+      get { return _server_timestamps; }
+      set { _server_timestamps = value; }
+    }
+    private msg_g2c_map_force_res_reward.status _result;
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public msg_g2c_map_force_res_reward.status result
+    {
+      get { return _result; }
+      set { _result = value; }
+    }
+    private readonly global::System.Collections.Generic.List<uint> _money = new global::System.Collections.Generic.List<uint>();
+    [global::ProtoBuf.ProtoMember(4, Name=@"money", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public global::System.Collections.Generic.List<uint> money
+    {
+      get { return _money; }
+    }
+  
+    private readonly global::System.Collections.Generic.List<msg_RewardRes> _reward_res = new global::System.Collections.Generic.List<msg_RewardRes>();
+    [global::ProtoBuf.ProtoMember(5, Name=@"reward_res", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public global::System.Collections.Generic.List<msg_RewardRes> reward_res
+    {
+      get { return _reward_res; }
+    }
+  
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  
+    [global::ProtoBuf.ProtoContract(Name=@"status")]
+    public enum status
+    {
+            
+      [global::ProtoBuf.ProtoEnum(Name=@"succeed", Value=0)]
+      succeed = 0,
+            
+      [global::ProtoBuf.ProtoEnum(Name=@"failed", Value=1)]
+      failed = 1,
+            
+      [global::ProtoBuf.ProtoEnum(Name=@"not_time", Value=2)]
+      not_time = 2
+    }
+  
+  }
+  
+}
