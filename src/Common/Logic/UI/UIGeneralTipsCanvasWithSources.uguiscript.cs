@@ -159,7 +159,7 @@ public class UIGeneralTipsCanvasWithSources : MonoBehaviour
                     }
                 }
             }
-            else if(shorInfos[i].shortType == ShortType.item)
+            else if(shorInfos[i].shortType == ShortType.items)
             {
                 for (int j = 0; j < shorInfos[i].needTypes.Length; j++)
                 {

@@ -1,7 +1,6 @@
 using Common.Base;
 using Common.Tools;
 using System.Collections.Generic;
-using HedgehogTeam.EasyTouch;
 using NetProto;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using System;
 using Common.Base;
 using NetProto;
 using LitJson;
-using UnityEngine.SocialPlatforms;
 
 public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
 {

@@ -1,13 +1,6 @@
 using UnityEngine;
 using Common.Base;
 
-public enum ShortType
-{
-    None,
-    Gold,
-    Coupon
-}
-
 public class ShortInfo
 {
     public ShortType shortType;

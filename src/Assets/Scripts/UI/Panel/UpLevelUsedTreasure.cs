@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Teaching;
-using UnityStandardAssets.ImageEffects;
 
 public class UpLevelUsedTreasure : MonoBehaviour 
 {

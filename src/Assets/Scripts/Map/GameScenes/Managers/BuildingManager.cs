@@ -13,7 +13,6 @@ using Common.ResMgr;
 
 using System.Text;
 
-using Firebase.Analytics;
 
 public class BuildingManager : MonoSceneSingleton<BuildingManager>
 {

@@ -13,17 +13,11 @@ using NetProto.Common;
 using GCGame;
 using UnityEngine.UI;
 using GCGame.Manager;
-using Photon.Chat;
-using ExitGames.Client.Photon;
 using GCGame.Network;
-using Google.ProtocolBuffers;
 using NetProto;
-using Google.ProtocolBuffers.Collections;
-using Google.ProtocolBuffers.Descriptors;
 using UnityEngine.EventSystems;
 using GCGame.UILogicData;
 using SoyEngine;
-using PD.SDK;
 using MapHelp;
 using System.Net.Mime;
 

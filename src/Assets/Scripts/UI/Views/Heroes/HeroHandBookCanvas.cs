@@ -7,7 +7,6 @@ using System.Linq;
 using Common.Base;
 using Common.ExcelData;
 using Common.Utils;
-using Firebase.Analytics;
 
 using NetProto;
 using NetMessage;

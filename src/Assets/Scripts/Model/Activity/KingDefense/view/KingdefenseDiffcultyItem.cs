@@ -8,19 +8,12 @@ using UnityEngine.EventSystems;
 using Common.Chat;
 using Proto;
 using NetProto;
-using Google.ProtocolBuffers.Collections;
 using GCGame.Network;
-using Google.ProtocolBuffers;
 using Common.Tools;
 using MapHelp;
-using PD.SDK;
-using Google.ProtocolBuffers.Descriptors;
-using Photon.Chat;
 using GCGame.Manager;
-using ExitGames.Client.Photon;
 using Common.ExtendComponent;
 using Common.Utils;
-using cn.sharesdk.unity3d;
 
 
 public class KingdefenseDiffcultyItem :  MonoBehaviour

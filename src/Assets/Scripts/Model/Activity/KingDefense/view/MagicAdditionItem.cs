@@ -9,7 +9,6 @@ using GCGame.Table;
 using UnityEngine.EventSystems;
 using NetProto;
 using Proto;
-using Google.ProtocolBuffers;
 using System;
 using SoyEngine;
 using GCGame.ConfigData;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common.Base;
 
-public class CreateBuildingConfirmPanel : UIPanel
+public partial class CreateBuildingConfirmPanel : UIPanel
 {
 	void Start()
 	{
