@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using NetProto;
 using Common.Base;
 using Common.Tools;
-using NetProto.Utils;
 
 public class UISignInList : UIPanel
 {

@@ -31,4 +31,5 @@ public enum CacheResourceType
     /// 光效_统一放在一个物体上
     /// </summary>
     EFFECT = 4,
+    ONE_TIME_USE = 5,
 }

@@ -7,5 +7,6 @@ public enum DamageType
 	/// <summary>
     /// 魔法伤害
     /// </summary>
-    Magic = 2
+    Magic = 2,
+    PHYSICAL = Physical, PHYSIC_DAMAGE = Physical, MAGICAL = Magic, MAGIC_DAMAGE = Magic
 }

@@ -14,5 +14,6 @@ public enum KingDefState
     /// <summary>
     /// 战斗结束
     /// </summary>
-    Over
+    Over,
+    Battle
 }

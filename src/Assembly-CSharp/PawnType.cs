@@ -4,4 +4,5 @@ public enum PawnType {
     HERO,
     SOLDIER,
     COMMANDER,
+    CAMPAIGN_HERO = COMMANDER,
 }

@@ -10,5 +10,6 @@ public enum SceneType{
     Login,
     LODING,
     INIT,
-	FamilyMap
+	FamilyMap,
+    Init = INIT, Loading = LODING
 }

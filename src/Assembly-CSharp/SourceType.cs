@@ -88,4 +88,5 @@ public enum SourceType
     /// 将领技能cd
     /// </summary>
     Time = 200,
+    SOURCE_TYPE_GOLD = Gold, SOURCE_TYPE_WOOD = Wood, SOURCE_TYPE_STONE = Stone, SOURCE_TYPE_CRYSTAL = Obsidian,
 }

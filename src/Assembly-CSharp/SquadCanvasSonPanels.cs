@@ -19,4 +19,5 @@ public enum SquadCanvasSonPanels
     /// 宝物界面
     /// </summary>
     treasurePanel = 3,
+    showNow = showPanel,
 }

@@ -1,3 +1,4 @@
+using Common.Base;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

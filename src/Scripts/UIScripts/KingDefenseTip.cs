@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using Common.Utils;
-using Common.ResMgr;
 using Common.Base;
 using Common.Tools;
 using NetProto;

@@ -3,7 +3,6 @@ using NetProto;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Utils;
-using Common.ResMgr;
 using Common.Asyn;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.Base.Res;
 using MELNOTIX.FWW.GameLogic.PeacekeepingArmy;
 using NetProto;
 using UnityEngine;

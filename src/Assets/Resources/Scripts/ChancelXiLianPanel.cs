@@ -1,6 +1,5 @@
 using Common.Base;
 using Common.ExcelData;
-using Common.ResLoader;
 using Common.Tools;
 using Common.Utils;
 using DG.Tweening;

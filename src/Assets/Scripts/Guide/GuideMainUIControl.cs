@@ -1,3 +1,4 @@
+using Common.Base;
 using UnityEngine;
 
 /// <summary>

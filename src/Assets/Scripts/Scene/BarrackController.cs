@@ -1,5 +1,5 @@
+using Common.Base;
 using System.Collections.Generic;
-using Common.ResMgr;
 using Data;
 using UnityEngine;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
-using Common.ResMgr;
 using NetProto;
 using Common.Tools;
 using UnityEngine.UI;

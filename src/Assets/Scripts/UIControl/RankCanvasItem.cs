@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Base;
-using Common.ResMgr;
 using NetProto;
 using Common.Tools;
 using UnityEngine.UI;

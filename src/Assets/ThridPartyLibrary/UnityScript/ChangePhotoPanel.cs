@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ResMgr;
 using DataTable;
 using NetProto;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.ResLoader;
 using Common.Tools;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common.Base;
 using System;
-using Common.ResMgr;
 using System.Xml.Serialization;
 
 /// <summary>
@@ -168,12 +167,12 @@ public class MapReader : Singleton<MapReader>
             if (TempM.type == MapBuildingType.Flag)
             {
                 (TempM as PitfallBuilding).IsSet = true;
-                Singleton<PlayerData>.GetInstance().AddPitfallBuilding(TempM as PitfallBuilding);
+                Singleton<PlayerData>.GetInstance().AddPitfallBuilding(TempM as PitfallBuilding, null);
             }
             else if (TempM.type == MapBuildingType.Snare)
             {
                 (TempM as TotemBuilding).IsSet = true;
-                Singleton<PlayerData>.GetInstance().AddTotemBuilding(TempM as TotemBuilding);
+                Singleton<PlayerData>.GetInstance().AddTotemBuilding(TempM as TotemBuilding, null);
             }
             else
             {

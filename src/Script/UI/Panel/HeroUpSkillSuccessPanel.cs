@@ -1,6 +1,5 @@
 using Common.Base;
 using LitJson;
-using Common.ResPath;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Tools;

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using Common.Base;
 using Common.Utils;
 using Common.Tools;
-using Common.ResMgr;
 using NetProto;
 using Assets.Scripts.Common.Base;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Base;
-using Common.ResMgr;
 using Common.Tools;
 using Common.Utils;
 using NetProto;

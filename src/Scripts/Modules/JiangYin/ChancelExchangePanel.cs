@@ -209,7 +209,7 @@ public class ChancelExchangePanel : UIPanel
     {
         Singleton<LockCanvasManager>.GetInstance().UnlockScreen();
         msg_g2c_shop_buy_goods msg = ((EventArgsNetPackage) pk).package.GetProtoData<msg_g2c_shop_buy_goods>();
-        if (msg.result == proto_enums_common_result_id.PROTO_COMMON_RESULT_OK)
+        if (msg.result == msg_g2c_shop_buy_goods.status.succeed)
         {
             Singleton<ShoppingMalManager>.GetInstance().ClickType = mShopID;
             Singleton<PlayerManager>.GetInstance().SetMoney(msg.money, FirebaseAnalytics.Param.shop_buy_goods, 0);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Base;
-using Common.ResLoader;
 using LC.Protoc;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using Common.Tools;
 using Common.Base;
 using UnityEngine;
 using UnityEngine.UI;

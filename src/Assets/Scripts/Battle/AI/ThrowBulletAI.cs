@@ -1,3 +1,4 @@
+using Common.Base;
 using UnityEngine;
 
 public class ThrowBulletAI : MonoBehaviour

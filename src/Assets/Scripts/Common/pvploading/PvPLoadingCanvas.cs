@@ -27,7 +27,7 @@ public class PvPLoadingCanvas : MonoBehaviour
     {
         gameObject.SetActive(true);
         int mpIdx = MonoSingleton<MapDataManager>.GetInstance().GetMapPointOnlyID();
-        msg_MapPoint mapPointData = MonoSingleton<MapDataManager>.GetInstance().GetMapPointCollect()[mpIdx];
+        BigMapPoint mapPointData = MonoSingleton<MapDataManager>.GetInstance().GetMapPointCollect()[mpIdx];
         msg_PvpPoint PvpPointData = mapPointData.PVPPointInfo;
         int rewardCount = PvpPointData.reward.Count;
 

@@ -1,4 +1,3 @@
-using Proto;
 ///////////////////////////////////////////////////////////////////////////////////
 ///
 /// 在场景中放置建筑
@@ -7,7 +6,6 @@ using Proto;
 using UnityEngine;
 using Common.Base;
 using UnityEngine.EventSystems;
-using Common.ResMgr;
 using ClientServiceHelper;
 using UnityEngine.UI;
 using DataTable;

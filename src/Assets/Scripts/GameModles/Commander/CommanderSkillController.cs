@@ -1,5 +1,4 @@
 using System.Collections;
-using Common.ResMgr;
 using Common.Base;
 using UnityEngine;
 using ConfigHelper;

@@ -1,3 +1,4 @@
+using Common.Tools;
 using System.Collections.Generic;
 using Common.Base;
 using NetProto;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using NetProto;
-using Common.ResMgr;
 using Common.Utils;
 using Common.ExtendComponent;
 using System.Text;

@@ -1,3 +1,4 @@
+using Common.Base;
 using UnityEngine;
 using fogs.common;
 

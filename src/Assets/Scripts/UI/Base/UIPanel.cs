@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Common.ResMgr;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 

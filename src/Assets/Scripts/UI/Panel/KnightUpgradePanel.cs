@@ -17,13 +17,10 @@ using battleScene;
 using statueScene;
 using boundsDefine;
 using countrySiteDate;
-using GameResMgr;
 using serverList;
-using HeroCoefficient;
 using WifiLanBattle;
 using ChargePointMsgs;
 using Common.Tools;
-using FormulaModle;
 using Attribute;
 using System;
 
@@ -503,7 +500,7 @@ public class TreasureUpgradePanel : UIPanel
 		var msg = (pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_coc_ass_trea_request>();
 		
 		//求助成功
-		if (msg.result == msg_g2c_coc_ass_trea_request.status.success)
+		if (msg.result == msg_g2c_coc_ass_trea_request.status.succeed)
 		{
 			FamilyManager.GetInstance().AddATreaDonateDataToDic(msg.trea_item);
 		}

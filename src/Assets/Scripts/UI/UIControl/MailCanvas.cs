@@ -1,3 +1,4 @@
+using Common.Tools;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;

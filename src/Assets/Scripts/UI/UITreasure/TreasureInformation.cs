@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ResMgr;
 using Common.Services;
 using Common.Tools;
 using Common.Utils;

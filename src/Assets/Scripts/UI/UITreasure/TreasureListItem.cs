@@ -1,4 +1,4 @@
-using Common.ResMgr;
+using Common.Base;
 using Common.Services;
 using Common.Tools;
 using DataTable;

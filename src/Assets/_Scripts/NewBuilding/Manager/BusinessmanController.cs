@@ -1,3 +1,5 @@
+using Common.Tools;
+using Common.Base;
 using UnityEngine;
 using Common.Utils;
 

@@ -1,3 +1,4 @@
+using Common.Base;
 using UnityEngine;
 
 public class CarriageController : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.ResMgr;
 using Common.Base;
 
 public class ResourceBuildingData

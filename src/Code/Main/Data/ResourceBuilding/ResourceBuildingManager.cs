@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Base;
-using Common.ResMgr;
 using UnityEngine;
 
 public class ResourceBuildingManager : Singleton<ResourceBuildingManager>

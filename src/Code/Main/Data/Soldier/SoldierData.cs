@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Xml.Serialization;
-using Common.ResMgr;
 using Common.Base;
 
 [Serializable]

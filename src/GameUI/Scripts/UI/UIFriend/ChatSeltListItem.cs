@@ -1,3 +1,4 @@
+using Common.Base;
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;

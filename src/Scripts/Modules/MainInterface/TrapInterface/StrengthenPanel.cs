@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Aoe;
-using Aoe.MiniJSON;
 using Common.Base;
 using Common.Structs;
 using Common.Tools;

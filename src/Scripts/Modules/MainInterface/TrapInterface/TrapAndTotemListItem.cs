@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Aoe;
-using Aoe.MiniJSON;
 using Common.Base;
 using Common.Structs;
 using Common.Tools;

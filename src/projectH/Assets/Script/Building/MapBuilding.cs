@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ResourceManager;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

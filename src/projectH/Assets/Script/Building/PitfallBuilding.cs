@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Common.Base;
-using Common.ResourceManager;
 using Common.Global;
 using ProtocolBuffer;
 

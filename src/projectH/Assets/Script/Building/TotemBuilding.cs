@@ -1,6 +1,5 @@
 using System;
 using Common.Base;
-using Common.ResourceManager;
 using Common.Global;
 
 [Serializable]

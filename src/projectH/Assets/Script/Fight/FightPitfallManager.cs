@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
-using Common.ResourceManager;
 
 public class FightPitfallManager : MonoSceneSingleton<FightPitfallManager>
 {

@@ -1,7 +1,6 @@
 using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Common.Log.Debug;
 using Common.Base;
 
 namespace Common.Tools

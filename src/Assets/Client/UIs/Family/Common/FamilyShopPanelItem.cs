@@ -5,7 +5,6 @@ using Common.Tools;
 using Common.Structs;
 using Common.Utils;
 using LitJson;
-using Common.ResNode;
 using Common.Structs.Element;
 
 public class FamilyShopPanelItem : MonoBehaviour {

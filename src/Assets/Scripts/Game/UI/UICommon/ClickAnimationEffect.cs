@@ -1,3 +1,4 @@
+using Common.Base;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -7,7 +7,6 @@ using UnityEngine;
 
 using UnityEngine.SceneManagement;
 
-using Common.ResMgr;
 
 
 

@@ -4,12 +4,9 @@ using Common.ExtendComponent;
 using UnityEngine;
 using Common.Tools;
 using Common.Utils;
-using Common.ResMgr;
 using Common.Scripts;
 using Common.Chat;
 using GCGame.Table;
-using Proto;
-using NetProto.Common;
 using GCGame;
 using UnityEngine.UI;
 using GCGame.Manager;
@@ -18,7 +15,6 @@ using NetProto;
 using UnityEngine.EventSystems;
 using GCGame.UILogicData;
 using SoyEngine;
-using MapHelp;
 using System.Net.Mime;
 
 public class LegendPanelItem : MonoBehaviour

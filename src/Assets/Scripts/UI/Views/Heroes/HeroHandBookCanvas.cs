@@ -244,7 +244,7 @@ public class HeroHandBookCanvas : UIPanel
         LockCanvasManager.GetInstance().UnlockScreen();
         msg_g2c_quest_reward proto = (pk as NetMessage.EventArgsNetPackage).package.GetProtoData<msg_g2c_quest_reward>();
         int group = -1;
-        if (proto.result == MSG_RESULT.SUCCESS)
+        if (proto.result == msg_g2c_quest_reward.status.success)
         {
             PlayerManager.GetInstance().SetMoney(proto.money, FirebaseAnalytics.Param.achievement_task_get, 0);
             ArmyHeroManager.GetInstance().RemoveHeroAchievement((int)proto.data_id);

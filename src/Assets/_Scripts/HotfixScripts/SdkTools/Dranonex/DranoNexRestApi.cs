@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Common.Base;
-using Common.ResMgr;
 using LitJson;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common.ResCache;
 using Common.Base;
 
 public class AddResourceButton : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.ResMgr;
 using Common.Base;
 using System.Collections.Generic;
 

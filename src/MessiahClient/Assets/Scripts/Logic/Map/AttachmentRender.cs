@@ -1,10 +1,10 @@
+using Common.Tools;
 using NetProto;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Base;
-using ResourceManage;
 
 public class AttachmentRender : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Common.Base;
 using UnityEngine.UI;
 using NetProto;
-using Common.ResCode;
 
 public class FeedBackCanvas : UIPanel
 {

@@ -7,5 +7,6 @@ namespace Common.Base
         WARNING = 2,
         ERROR = 3,
         EXCEPT = 4,
+        ALL = 5,
     }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using Common;
 using Common.Base;
 using System;
-using Package = NetProto.Package;
 using Common.ExtendComponent;
 using System.Collections.Generic;
 using Common.Xml;

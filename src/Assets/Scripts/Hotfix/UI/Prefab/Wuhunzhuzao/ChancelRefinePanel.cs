@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ResourceManager;
 using Common.Tools;
 using Common.Utils;
 using NetProto;

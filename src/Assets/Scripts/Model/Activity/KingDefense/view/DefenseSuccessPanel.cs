@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using Common.Utils;
-using Common.ResMgr;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Common.Base;

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 using GCGame.Table;
 using UnityEngine.EventSystems;
 using NetProto;
-using Proto;
 using System;
 using SoyEngine;
 using GCGame.ConfigData;

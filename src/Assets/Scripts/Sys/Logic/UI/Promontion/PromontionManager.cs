@@ -484,7 +484,7 @@ public class PromontionManager:Singleton<PromontionManager>
     private void TaskComplete(object sender, EventArgs pk)
     {
         msg_g2c_act_task_complete msg = ((pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_act_task_complete>());
-        if (msg.result == msg_result.MSG_RESULT_SUCCESS)
+        if (msg.result == msg_g2c_act_task_complete.status.succeed)
         {
             if (mDic.ContainsKey((int)msg.act_type))
             {

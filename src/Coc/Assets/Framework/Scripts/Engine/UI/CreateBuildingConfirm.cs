@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using Common.Base;
 using Common.DataCenter;
-using Common.ResourceManagement;
 using Common.Utils;
 
 using NetProto;

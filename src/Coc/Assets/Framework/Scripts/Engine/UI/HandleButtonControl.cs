@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Common.Base;
 using Common.Utils;
 using NetProto;
-using Common.ResourceManagement;
 
 using Common.Tools;
 

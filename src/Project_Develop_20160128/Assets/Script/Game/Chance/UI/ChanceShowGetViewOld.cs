@@ -3,7 +3,6 @@ using Common.Base;
 using NetProto;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Common.ResMgr;
 using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

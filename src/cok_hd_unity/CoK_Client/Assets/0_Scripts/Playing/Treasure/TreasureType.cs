@@ -9,5 +9,6 @@ public enum TreasureType
     BtObstacler  = 0x3,  //建筑型宝具
     BtTreat      = 0x4,  //治疗型宝具
     BtAssist     = 0x5,  //辅助型宝具
-    BtCall       = 0X6,//召唤型宝具
+    BtCall       = 0X6,
+    INSPIRATION = 1, AGILITY = 2, STRENGTH = 3, VIT = 4, MAGIC = 5, DIRECTION = 6,//召唤型宝具
 };

@@ -1,4 +1,3 @@
-using Common.ResLoader;
 using Common.Tools;
 using GameMessage;
 using NetProto;

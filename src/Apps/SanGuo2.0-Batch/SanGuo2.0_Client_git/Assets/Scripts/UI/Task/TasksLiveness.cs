@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ResLoader;
 using Common.Tools;
 using DG.Tweening;
 using System;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Common.Base;
-using Common.ResMgr;
 using Common.Tools;
 
 public class ActivityItem : MonoBehaviour {

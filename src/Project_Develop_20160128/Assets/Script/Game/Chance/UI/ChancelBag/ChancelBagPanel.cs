@@ -3,7 +3,6 @@ using System.Collections;
 using Common.Base;
 using NetProto;
 using UnityEngine.UI;
-using Common.ResMgr;
 using Common.Tools;
 using System.Collections.Generic;
 using System;

@@ -1,7 +1,6 @@
 using System;
 using Common.Utils;
 using UnityEngine;
-using ResData;
 
 [Serializable]
 public struct GridIndex

@@ -1,0 +1,146 @@
+// The player's finger. A tap or a drag is one touch over frames, as on the phone: the down frame, a frame per move
+// step, the up frame. Input shows the touch (and the mouse it simulates) to code that polls it; a UI object gets it
+// through the EventSystem as Unity's input module sends it (enter, down up the hierarchy, initializePotentialDrag,
+// begin drag / drag, up, click, end drag, exit); an object of the world (a collider, or OnMouse* handlers, and no UI) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, and the UI is not under the finger.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class PlayerInput
+{
+    const float DragThreshold = 10f, StepLength = 25f;
+
+    static EventSystem System
+    {
+        get
+        {
+            if (EventSystem.current != null) return EventSystem.current;
+            var go = new GameObject("EventSystem");
+            Object.DontDestroyOnLoad(go);
+            return go.AddComponent<EventSystem>();
+        }
+    }
+
+    public static void Click(GameObject go) => Touch(go, Vector2.zero, true);
+
+    public static void Drag(GameObject go, float dx, float dy) => Touch(go, new Vector2(dx, dy), false);
+
+    // Typing into an InputField: a tap focuses it and selects all it held; each key replaces it with the text so far
+    // (onValueChanged each time); Enter ends the edit (onEndEdit).
+    public static void Type(GameObject go, string text)
+    {
+        Click(go);
+        var field = go.GetComponent<InputField>();
+        if (field == null) return;
+        if (text.Length == 0) field.text = "";
+        for (int i = 1; i <= text.Length; i++) field.text = text.Substring(0, i);
+        field.onEndEdit.Invoke(field.text);
+    }
+
+    static readonly string[] mouseMessages = { "OnMouseDown", "OnMouseDrag", "OnMouseUp", "OnMouseUpAsButton" };
+
+    static bool IsWorld(GameObject go)
+    {
+        if (go.transform is RectTransform || go.GetComponentInParent<Canvas>() != null || go.GetComponents<UIBehaviour>().Length > 0) return false;
+        return go.GetComponents<Component>().Any(c => c is Collider || c is Collider2D
+            || (c is MonoBehaviour && mouseMessages.Any(m => c.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)));
+    }
+
+    static void Finger(Vector2 position, Vector2 delta, TouchPhase phase)
+    {
+        Input.mousePosition = position;
+        Input.SetTouches(new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase, tapCount = 1 });
+    }
+
+    static void Touch(GameObject go, Vector2 move, bool click)
+    {
+        var es = System;
+        bool world = IsWorld(go);
+        var pos = world && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+        es.SetPointer(pos, world ? null : go);
+        Finger(pos, Vector2.zero, TouchPhase.Began);
+        Input.SetMouseButton(0, true);
+        var e = world ? null : Press(es, go, pos);
+        if (world) go.SendMessage("OnMouseDown");
+        PlayerLoop.Frame();
+
+        int steps = Mathf.CeilToInt(move.magnitude / StepLength);
+        for (int i = 0; i < steps; i++)
+        {
+            var d = move / steps;
+            pos += d;
+            es.SetPointer(pos, world ? null : go);
+            Finger(pos, d, TouchPhase.Moved);
+            if (world) go.SendMessage("OnMouseDrag"); else Move(e, pos, d);
+            PlayerLoop.Frame();
+        }
+
+        Finger(pos, Vector2.zero, TouchPhase.Ended);
+        Input.SetMouseButton(0, false);
+        if (world) { go.SendMessage("OnMouseUp"); if (click) go.SendMessage("OnMouseUpAsButton"); }
+        else Release(go, e);
+        PlayerLoop.Frame();
+        Input.SetTouches();
+    }
+
+    static PointerEventData Press(EventSystem es, GameObject go, Vector2 position)
+    {
+        var e = new PointerEventData(es)
+        {
+            pointerId = 0, position = position, pressPosition = position, delta = Vector2.zero, button = PointerEventData.InputButton.Left,
+            eligibleForClick = true, dragging = false, useDragThreshold = true, clickCount = 1, clickTime = Time.realtimeSinceStartup,
+            pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = position },
+        };
+        e.pointerPressRaycast = e.pointerCurrentRaycast;
+        if (ExecuteEvents.GetEventHandler<ISelectHandler>(go) != es.currentSelectedGameObject) es.SetSelectedGameObject(null, e);
+        e.pointerEnter = go;
+        for (var t = go.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, e, ExecuteEvents.pointerEnterHandler);
+        var pressed = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+        if (pressed == null) pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+        e.pointerPress = pressed;
+        e.rawPointerPress = go;
+        e.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+        if (e.pointerDrag != null) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.initializePotentialDrag);
+        return e;
+    }
+
+    static void Move(PointerEventData e, Vector2 position, Vector2 delta)
+    {
+        e.position = position;
+        e.delta = delta;
+        if (e.pointerDrag == null) return;
+        if (!e.dragging && (!e.useDragThreshold || (e.pressPosition - e.position).sqrMagnitude >= DragThreshold * DragThreshold))
+        {
+            ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.beginDragHandler);
+            e.dragging = true;
+        }
+        if (!e.dragging) return;
+        if (e.pointerPress != e.pointerDrag)
+        {
+            ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+            e.eligibleForClick = false;
+            e.pointerPress = null;
+            e.rawPointerPress = null;
+        }
+        ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.dragHandler);
+    }
+
+    static void Release(GameObject go, PointerEventData e)
+    {
+        e.delta = Vector2.zero;
+        ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
+        var clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+        if (e.pointerPress == clickHandler && e.eligibleForClick) ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
+        else if (e.pointerDrag != null && e.dragging) ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dropHandler);
+        e.eligibleForClick = false;
+        e.pointerPress = null;
+        e.rawPointerPress = null;
+        if (e.pointerDrag != null && e.dragging) ExecuteEvents.Execute(e.pointerDrag, e, ExecuteEvents.endDragHandler);
+        e.dragging = false;
+        e.pointerDrag = null;
+        for (var t = go.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, e, ExecuteEvents.pointerExitHandler);
+        e.pointerEnter = null;
+    }
+}

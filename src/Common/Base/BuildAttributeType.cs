@@ -1,0 +1,41 @@
+namespace Common.Base
+{
+    /// <summary>A building attribute a level shows (attribute ids of the building tables).</summary>
+    public enum BuildAttributeType
+    {
+        ShengMing = 1,
+        GongJi,
+        FangYu,
+        MoKang,
+        GongSu,
+        YiSu,
+        SheCheng,
+        TongShuaiLi,
+        ChuFaFanWei,
+        ZuoYongFanWei,
+        ZuoYongShiJian,
+        FuJiaXiaoGuo,
+        JianZaoHuaFei,
+        JianZaoYuanZhuCiShu,
+        ShenQiYuanZhuCiShu,
+        YuanZhuShiJianJiaCheng,
+        ZhandouShijianJianShao,
+        BingYingChanBingSuDu,
+        ZhuZhaShiBingShangXian,
+        KeShangZhenYingXiong,
+        YingXiongDengJi,
+        YingXiongSLSX,
+        BaoWuDengJi,
+        BaoWuShuLiang,
+        XianJingDengJi,
+        XianJingXieDaiShuLiang,
+        XianjingBaiFangShuLiang,
+        DiaoXiangBaiFangShuLiang,
+        QuYuKaiFang,
+        ZiYuanDianDengJi,
+        RESOURCE_CAPACITY,
+        ZhaoHuanWuGongJi,
+        ZhaoHuanWuFangYu,
+        ZhaoHuanWuXueLiang,
+    }
+}

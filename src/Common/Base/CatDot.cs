@@ -1,0 +1,7 @@
+namespace Common.Base
+{
+    public enum CatDot
+    {
+        Memory_Check,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Common.Base
+{
+    public enum ELanguage
+    {
+        NONE,
+        CHINESE,
+        CHINESE_TW,
+        ENGLISH,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Base
+{
+    /// <summary>Family posts (family_people rows).</summary>
+    public enum FmlPost
+    {
+        Owner,
+        Member,
+    }
+}

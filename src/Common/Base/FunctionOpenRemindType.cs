@@ -1,0 +1,8 @@
+namespace Common.Base
+{
+    /// <summary>Quick-entrance reminders.</summary>
+    public enum FunctionOpenRemindType
+    {
+        TAVERN,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Common.Base
+{
+    /// <summary>The heroes table "recruitclass".</summary>
+    public enum HeroRecruitType
+    {
+        BEST,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Base
+{
+    /// <summary>What a legend panel item shows.</summary>
+    public enum LegendPanelItemType
+    {
+    }
+}

@@ -1,0 +1,43 @@
+namespace Common.Base
+{
+    /// <summary>A building's kind: the "buildtype" column of the buildings and trigger tables.</summary>
+    public enum MapBuildingCreateableType
+    {
+        ZhuJidi = 1,
+        NeiZhengDaTing,
+        BingYing,
+        TieJiangPu,
+        XueShiTa,
+        HuiTuShi,
+        QiShiDaTing,
+        TanXianXueHui,
+        JiuGuan,
+        CONSORTIA_HALL,
+        EXCHEQUER,
+        TIMBER_LIBRARY,
+        STONE_STOREHOUSE,
+        CRYSTAL_LIBRARY,
+        LongXue,
+        JianTa,
+        FaShiTa,
+        BingTa,
+        HUOYANTA,
+        ShanDianTa,
+        JuNuTa,
+        TuShiChe,
+        TRAP_ARCHER_TOWER,
+        DiLeiXianJing,
+        ZhaoHuanXianJing,
+        DingShenXianJing,
+        ChaoFengXianJing,
+        DEBUFF_XIANJING,
+        MBCT_KingTrap,
+        MBCT_QueenTrap,
+        GongJiDiaoXiang,
+        ShengMingDiaoxiang,
+        HuiFuDiaoxiang,
+        WULI_FANGYU_DiaoXiang,
+        MOFA_FANGYU_Diaoxiang,
+        STATUE_ARCHETYPE,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Common.Base
+{
+    /// <summary>Screens opened from the promotions.</summary>
+    public enum UIType
+    {
+        SyssvrShop,
+    }
+}

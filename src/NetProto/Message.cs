@@ -1,0 +1,41 @@
+namespace NetProto
+{
+  public enum Message
+  {
+    msg_c2g_attack_load_status = (int)c2g_packet_id.packet_c2g_attack_load_status,
+    msg_c2g_map_attack = (int)c2g_packet_id.packet_c2g_map_attack,
+    msg_c2g_map_detect_pve = (int)c2g_packet_id.packet_c2g_map_detect_pve,
+    msg_c2g_map_detect_pvp = (int)c2g_packet_id.packet_c2g_map_detect_pvp,
+    msg_c2g_map_fight_change_pvp = (int)c2g_packet_id.packet_c2g_map_fight_change_pvp,
+    msg_c2g_map_log = (int)c2g_packet_id.packet_c2g_map_log,
+    msg_c2g_map_look_over = (int)c2g_packet_id.packet_c2g_map_look_over,
+    msg_c2g_pveact_fight = (int)c2g_packet_id.packet_c2g_pveact_fight,
+    msg_c2g_pveact_result = (int)c2g_packet_id.packet_c2g_pveact_result,
+    msg_g2c_attack_calc_result = (int)g2c_packet_id.packet_g2c_attack_calc_result,
+    msg_g2c_attack_load_status = (int)g2c_packet_id.packet_g2c_attack_load_status,
+    msg_g2c_coc_combat_pve_begin = (int)g2c_packet_id.packet_g2c_coc_combat_pve_begin,
+    msg_g2c_coc_combat_pve_end = (int)g2c_packet_id.packet_g2c_coc_combat_pve_end,
+    msg_g2c_coc_kgvg_fight_begin = (int)g2c_packet_id.packet_g2c_coc_kgvg_fight_begin,
+    msg_g2c_coc_kgvg_fight_end = (int)g2c_packet_id.packet_g2c_coc_kgvg_fight_end,
+    msg_g2c_friend_fight_play = (int)g2c_packet_id.packet_g2c_friend_fight_play,
+    msg_g2c_invade_result = (int)g2c_packet_id.packet_g2c_invade_result,
+    msg_g2c_kingdefence_result = (int)g2c_packet_id.packet_g2c_kingdefence_result,
+    msg_g2c_map_attack = (int)g2c_packet_id.packet_g2c_map_attack,
+    msg_g2c_map_check_log = (int)g2c_packet_id.packet_g2c_map_check_log,
+    msg_g2c_map_detect_pve = (int)g2c_packet_id.packet_g2c_map_detect_pve,
+    msg_g2c_map_detect_pvp = (int)g2c_packet_id.packet_g2c_map_detect_pvp,
+    msg_g2c_map_fight_change_pvp = (int)g2c_packet_id.packet_g2c_map_fight_change_pvp,
+    msg_g2c_map_fight_result = (int)g2c_packet_id.packet_g2c_map_fight_result,
+    msg_g2c_map_get_log_reward = (int)g2c_packet_id.packet_g2c_map_get_log_reward,
+    msg_g2c_map_log_fight_back = (int)g2c_packet_id.packet_g2c_map_log_fight_back,
+    msg_g2c_map_log_fight_back_result = (int)g2c_packet_id.packet_g2c_map_log_fight_back_result,
+    msg_g2c_map_log_push = (int)g2c_packet_id.packet_g2c_map_log_push,
+    msg_g2c_map_point_push = (int)g2c_packet_id.packet_g2c_map_point_push,
+    msg_g2c_map_res_collect = (int)g2c_packet_id.packet_g2c_map_res_collect,
+    msg_g2c_newbie_battle = (int)g2c_packet_id.packet_g2c_newbie_battle,
+    msg_g2c_pveact_fight = (int)g2c_packet_id.packet_g2c_pveact_fight,
+    msg_g2c_pveact_result = (int)g2c_packet_id.packet_g2c_pveact_result,
+    msg_g2c_throne_fight = (int)g2c_packet_id.packet_g2c_throne_fight,
+    msg_g2c_throne_result = (int)g2c_packet_id.packet_g2c_throne_result
+  }
+}

@@ -1,0 +1,16 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_c2g_user_feedback_send")]
+  public partial class msg_c2g_user_feedback_send : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong guid { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"telephone", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public string telephone { get; set; }
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"feedback", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public string feedback { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,24 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_coc_rank")]
+  public partial class msg_coc_rank : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"rank_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint rank_id { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"coc_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint coc_id { get; set; }
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public string name { get; set; }
+    [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"photo_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint photo_id { get; set; }
+    [global::ProtoBuf.ProtoMember(5, IsRequired = true, Name=@"lv", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint lv { get; set; }
+    [global::ProtoBuf.ProtoMember(6, IsRequired = true, Name=@"mem_n", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint mem_n { get; set; }
+    [global::ProtoBuf.ProtoMember(7, IsRequired = true, Name=@"cup", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint cup { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

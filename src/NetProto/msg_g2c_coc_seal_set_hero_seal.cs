@@ -1,0 +1,14 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_g2c_coc_seal_set_hero_seal")]
+  public partial class msg_g2c_coc_seal_set_hero_seal : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint result { get; set; }
+    [global::ProtoBuf.ProtoMember(2, Name=@"coc_plat", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public global::System.Collections.Generic.List<msg_coc_platform> coc_plat { get; } = new global::System.Collections.Generic.List<msg_coc_platform>();
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

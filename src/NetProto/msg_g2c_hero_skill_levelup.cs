@@ -1,0 +1,28 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_g2c_hero_skill_levelup")]
+  public partial class msg_g2c_hero_skill_levelup : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoContract(Name=@"status")]
+    public enum status
+    {
+      [global::ProtoBuf.ProtoEnum(Name=@"success", Value=0)]
+      success = 0,
+      [global::ProtoBuf.ProtoEnum(Name=@"lvup_failed", Value=1)]
+      lvup_failed = 1
+    }
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint server_timestamps { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public msg_g2c_hero_skill_levelup.status result { get; set; }
+    [global::ProtoBuf.ProtoMember(3, Name=@"money", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public global::System.Collections.Generic.List<uint> money { get; } = new global::System.Collections.Generic.List<uint>();
+    [global::ProtoBuf.ProtoMember(4, Name=@"del_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public global::System.Collections.Generic.List<uint> del_id { get; } = new global::System.Collections.Generic.List<uint>();
+    [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"hero", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public msg_Heros hero { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

@@ -1,0 +1,24 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_g2c_tavern_explore_free")]
+  public partial class msg_g2c_tavern_explore_free : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestampms", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint server_timestampms { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint result { get; set; }
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"explore_free_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint explore_free_tm { get; set; }
+    [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"explore_free_times", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint explore_free_times { get; set; }
+    [global::ProtoBuf.ProtoMember(5, Name=@"heroes", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public global::System.Collections.Generic.List<msg_Heros> heroes { get; } = new global::System.Collections.Generic.List<msg_Heros>();
+    [global::ProtoBuf.ProtoMember(6, Name=@"items", DataFormat = global::ProtoBuf.DataFormat.Default)]
+    public global::System.Collections.Generic.List<msg_item> items { get; } = new global::System.Collections.Generic.List<msg_item>();
+    [global::ProtoBuf.ProtoMember(7, Name=@"money", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public global::System.Collections.Generic.List<uint> money { get; } = new global::System.Collections.Generic.List<uint>();
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

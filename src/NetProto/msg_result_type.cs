@@ -1,0 +1,11 @@
+namespace NetProto
+{
+  [global::ProtoBuf.ProtoContract(Name=@"msg_result_type")]
+  public enum msg_result_type
+  {
+    [global::ProtoBuf.ProtoEnum(Name=@"OK", Value=0)]
+    OK = 0,
+    [global::ProtoBuf.ProtoEnum(Name=@"STATUS_MAIL_READ", Value=1)]
+    STATUS_MAIL_READ = 1
+  }
+}
