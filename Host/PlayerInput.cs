@@ -1,7 +1,9 @@
 // The player's finger. A tap or a drag is one touch over frames, as on the phone: the down frame, a frame per move
 // step, the up frame. Input shows the touch (and the mouse it simulates) to code that polls it; a UI object gets it
 // through the EventSystem as Unity's input module sends it (enter, down up the hierarchy, initializePotentialDrag,
-// begin drag / drag, up, click, end drag, exit); an object of the world (a collider, or OnMouse* handlers, and no UI) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, and the UI is not under the finger.
+// begin drag / drag, up, click, end drag, exit); an object of the world (a collider or OnMouse* handlers, and no UI or
+// EventSystems handler) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, the UI not being under
+// the finger.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -43,15 +45,15 @@ public static class PlayerInput
 
     static bool IsWorld(GameObject go)
     {
-        if (go.transform is RectTransform || go.GetComponentInParent<Canvas>() != null || go.GetComponents<UIBehaviour>().Length > 0) return false;
+        if (go.transform is RectTransform || go.GetComponentInParent<Canvas>() != null || go.GetComponents<IEventSystemHandler>().Length > 0) return false;
         return go.GetComponents<Component>().Any(c => c is Collider || c is Collider2D
             || (c is MonoBehaviour && mouseMessages.Any(m => c.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)));
     }
 
-    static void Finger(Vector2 position, Vector2 delta, TouchPhase phase)
+    static void Finger(Vector2 position, TouchPhase phase)
     {
         Input.mousePosition = position;
-        Input.SetTouches(new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase, tapCount = 1 });
+        Input.SetTouches(new Touch { position = position, phase = phase });
     }
 
     static void Touch(GameObject go, Vector2 move, bool click)
@@ -60,7 +62,7 @@ public static class PlayerInput
         bool world = IsWorld(go);
         var pos = world && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
         es.SetPointer(pos, world ? null : go);
-        Finger(pos, Vector2.zero, TouchPhase.Began);
+        Finger(pos, TouchPhase.Began);
         Input.SetMouseButton(0, true);
         var e = world ? null : Press(es, go, pos);
         if (world) go.SendMessage("OnMouseDown");
@@ -72,12 +74,12 @@ public static class PlayerInput
             var d = move / steps;
             pos += d;
             es.SetPointer(pos, world ? null : go);
-            Finger(pos, d, TouchPhase.Moved);
+            Finger(pos, TouchPhase.Moved);
             if (world) go.SendMessage("OnMouseDrag"); else Move(e, pos, d);
             PlayerLoop.Frame();
         }
 
-        Finger(pos, Vector2.zero, TouchPhase.Ended);
+        Finger(pos, TouchPhase.Ended);
         Input.SetMouseButton(0, false);
         if (world) { go.SendMessage("OnMouseUp"); if (click) go.SendMessage("OnMouseUpAsButton"); }
         else Release(go, e);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Common.Base;
 
-/// <summary>Where each scene's background music had got to when the player left it, so it goes on from there.</summary>
+/// <summary>Where each scene's background music had got to when the player left it (nothing in the game reads it back yet).</summary>
 public class AudioManager : Singleton<AudioManager>
 {
     private readonly Dictionary<SceneType, float> mProgress = new Dictionary<SceneType, float>();
@@ -9,11 +9,5 @@ public class AudioManager : Singleton<AudioManager>
     public void SetAudioTimeProgress(SceneType scene, float time)
     {
         mProgress[scene] = time;
-    }
-
-    public float GetAudioTimeProgress(SceneType scene)
-    {
-        float time;
-        return mProgress.TryGetValue(scene, out time) ? time : 0f;
     }
 }

@@ -2,7 +2,7 @@ using Common.Base;
 using UnityEngine;
 
 /// <summary>
-/// The game's sound: background music (looped, resumed where its scene left it), sound effects and guide voices,
+/// The game's sound: background music (looped), sound effects and guide voices,
 /// from Resources "Sounds/&lt;name&gt;"; the player's switches and volumes are kept in PlayerPrefs.
 /// </summary>
 public class AudioPlayer : MonoSingleton<AudioPlayer>
@@ -54,9 +54,7 @@ public class AudioPlayer : MonoSingleton<AudioPlayer>
 
     public void PlayMusic(string name)
     {
-        SceneConfig scene = MonoSceneSingleton<SceneConfig>.GetInstance();
         mMusic.clip = Load(name);
-        mMusic.time = scene != null ? Singleton<AudioManager>.GetInstance().GetAudioTimeProgress(scene.GetSceneType()) : 0f;
         mMusic.Play();
     }
 

@@ -20,7 +20,7 @@ public class ServerTimer : Singleton<ServerTimer>
 
     public ulong GetServerTime()
     {
-        return mServerTime + (ulong)((Time.realtimeSinceStartup - mReceivedAt) * 1000f);
+        return mServerTime + (ulong)Mathf.RoundToInt((Time.realtimeSinceStartup - mReceivedAt) * 1000f);
     }
 
     public int GetTimeDiff()

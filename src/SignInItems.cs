@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.Base.Table;
 using Common.Tools;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,7 @@
 // Stand-in for Unity (UnityEngine): not the engine. Only the members the game calls.
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.NetworkInformation;
 
 namespace UnityEngine
@@ -21,8 +22,10 @@ namespace UnityEngine
         public static void LoadLevel(string name) => PlayerLoop.RequestLoad(name, -1);
         public static AsyncOperation LoadLevelAsync(string levelName) => PlayerLoop.RequestLoad(levelName, -1);
 
+        // The game's servers may be on this machine: an interface that is up, or the loopback, reaches them.
         public static NetworkReachability internetReachability =>
-            NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up || n.NetworkInterfaceType == NetworkInterfaceType.Loopback)
+                ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 
         public static SystemLanguage systemLanguage
         {

@@ -10,13 +10,11 @@ namespace UnityEngine
         public Transform transform => go.transform;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string methodName) => go.SendMessage(methodName);
 
-        internal virtual void DestroyNow()
+        internal void DestroyNow()
         {
             if (destroyed) return;
             if (this is Transform) { go.DestroyNow(); return; }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -40,7 +39,7 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => activeSelfRaw;
         public bool activeInHierarchy => !destroyed && activeSelfRaw && !isAsset && (tr.parentT == null || tr.parentT.gameObject.activeInHierarchy);
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
+        public bool active => activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -109,7 +108,7 @@ namespace UnityEngine
         void FillFields(Component c)
         {
             if (c.GetType().Assembly == typeof(Object).Assembly || fillDepth > 3) return;
-            foreach (var f in SerializedFields(c.GetType(), false))
+            foreach (var f in SerializedFields(c.GetType()))
             {
                 if (f.GetValue(c) != null) continue;
                 Type ft = f.FieldType;

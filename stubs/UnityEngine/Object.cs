@@ -61,7 +61,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, src.transform.GetType(), src.placeholder, false);
             map[src] = go;
-            go.activeSelfRaw = src.activeSelf; go.layer = src.layer; go.tag = src.tag;
+            go.activeSelfRaw = src.activeSelf; go.layer = src.layer; go.tag = src.tag; go.fillDepth = src.fillDepth;
             Transform t = go.transform, st = src.transform;
             map[st] = t;
             t.CopyPose(st);
@@ -80,7 +80,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, System.Reflection.FieldInfo[]> copiedFields = new Dictionary<Type, System.Reflection.FieldInfo[]>();
 
         // Unity's own types: all their state; game types: what Unity serializes (public or [SerializeField], not [NonSerialized]).
-        internal static System.Reflection.FieldInfo[] SerializedFields(Type type, bool onlyUnityObjects)
+        internal static System.Reflection.FieldInfo[] SerializedFields(Type type)
         {
             var list = new List<System.Reflection.FieldInfo>();
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Transform) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
@@ -91,7 +91,6 @@ namespace UnityEngine
                     if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!engine && !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
                     if (f.IsNotSerialized) continue;
-                    if (onlyUnityObjects && (engine || !typeof(Object).IsAssignableFrom(f.FieldType))) continue;
                     list.Add(f);
                 }
             }
@@ -100,7 +99,7 @@ namespace UnityEngine
 
         static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
         {
-            if (!copiedFields.TryGetValue(src.GetType(), out var fields)) copiedFields[src.GetType()] = fields = SerializedFields(src.GetType(), false);
+            if (!copiedFields.TryGetValue(src.GetType(), out var fields)) copiedFields[src.GetType()] = fields = SerializedFields(src.GetType());
             foreach (var f in fields)
             {
                 object v = f.GetValue(src), fresh = f.GetValue(dst);

@@ -156,25 +156,23 @@ namespace UnityEngine
             return op;
         }
 
-        // Drops the current scene's objects (not DontDestroyOnLoad ones), then has the host build the next one.
+        // One load a frame: drops the current scene's objects (not DontDestroyOnLoad ones), then has the host build the next.
         static void LoadPending()
         {
-            while (pendingLoads.Count > 0)
-            {
-                var (index, op) = pendingLoads[0];
-                if (!op.allowSceneActivation) { op.progress = 0.9f; return; }
-                pendingLoads.RemoveAt(0);
-                foreach (var root in Roots())
-                    if (!root.dontDestroy) root.DestroyNow();
-                sceneIndex = index;
-                building = true;
-                try { scenes[index].build(); }
-                catch (Exception e) { Debug.LogException(e); }
-                finally { building = false; }
-                foreach (var root in Roots()) root.ActivateTree();
-                op.progress = 1f;
-                op.isDone = true;
-            }
+            if (pendingLoads.Count == 0) return;
+            var (index, op) = pendingLoads[0];
+            if (!op.allowSceneActivation) { op.progress = 0.9f; return; }
+            pendingLoads.RemoveAt(0);
+            foreach (var root in Roots())
+                if (!root.dontDestroy) root.DestroyNow();
+            sceneIndex = index;
+            building = true;
+            try { scenes[index].build(); }
+            catch (Exception e) { Debug.LogException(e); }
+            finally { building = false; }
+            foreach (var root in Roots()) root.ActivateTree();
+            op.progress = 1f;
+            op.isDone = true;
         }
     }
 }

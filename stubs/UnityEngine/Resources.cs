@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path, Type type)
+        internal static Object Load(string path, Type type)
         {
             if (type == typeof(Object) || type == typeof(TextAsset))
             {

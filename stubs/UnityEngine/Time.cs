@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float deltaTime => Step * timeScale;
         public static float time => (float)time_;
         public static float realtimeSinceStartup => (float)realTime;
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void Advance()
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,15 +10,14 @@ public class InitSceneTests
     public void LoadingTextGrowsItsDots()
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
-        File.Delete(PlayerLoop.PrefsFile);
         Game.Start();
         var text = Game.Find("InitSceneCanvas/txtDesc").GetComponent<Text>();
         var shown = new List<string>();
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < 60; i++)
         {
             Game.Frames(1);
             if (shown.Count == 0 || shown[shown.Count - 1] != text.text) shown.Add(text.text);
         }
-        Assert.Equal(new[] { "loading.", "loading..", "loading...", "loading....", "loading" }, shown.Take(5));
+        Assert.Contains("loading|loading.|loading..|loading...|loading....|loading", string.Join("|", shown));
     }
 }

@@ -3,6 +3,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
+// The Unity stand-in is one world per process (scene loads drop other tests' objects): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class UiEventsTests
 {
     static GameObject Child(string name, GameObject parent)

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Common.Base;
 using Common.Tools;
-using Common.Structs.ProtoBuf;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using NetProto;
-using GameUI;
 using ProtoBuf;
 
 #region UI 扩展

@@ -1,6 +1,5 @@
 using System;
 using Common.Base;
-using Protocol;
 using UnityEngine;
 
 public class FightObject : MonoBehaviour

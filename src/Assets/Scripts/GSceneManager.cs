@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Base;
-using Common.ServerConfig;
 
 //加载场景的管理类
 public class GSceneManager : Singleton<GSceneManager>

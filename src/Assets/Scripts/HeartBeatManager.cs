@@ -1,7 +1,5 @@
 using System;
-using Combat.Data;
 using Common.Base;
-using fogs.proto.msg;
 using NetProto;
 using UnityEngine;
 

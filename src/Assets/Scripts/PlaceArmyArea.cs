@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Common.Base;
-using Common.ServerConfig;
 
 public class PlaceArmyAreaEventAgrs : EventArgs
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Base;
-using Common.ServerConfig;
 
 //管理场景的脚本
 public class SceneConfig : MonoSceneSingleton<SceneConfig>

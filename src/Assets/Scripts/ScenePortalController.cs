@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Base;
-using Common.ServerConfig;
 
 public class ScenePortalController : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Common.Base;
-using Common.ServerConfig;
 
 public class SkillRangePlane : MonoBehaviour
 {

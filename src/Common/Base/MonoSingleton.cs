@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Common.Base
 {
-    /// <summary>A manager living for the whole game: made on demand on the "MonoSingleton" object, kept across scenes.</summary>
+    /// <summary>A manager living for the whole game: made on demand on the "MonoSingleton" object, kept across scenes until SingletonManager.DestroySingletons (logout).</summary>
     public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
     {
         private static T mInstance;
@@ -53,6 +53,7 @@ namespace Common.Base
             if (old != null)
             {
                 old.OnUninitSingleton();
+                Destroy(old.gameObject);
             }
         }
 

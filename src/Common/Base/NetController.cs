@@ -12,21 +12,26 @@ namespace Common.Base
     /// a 4-byte message id and the protobuf body, all lengths big-endian. A background thread reads the replies
     /// and NetMsgQueue hands them to their handlers on the main thread each frame.
     /// </summary>
-    public class NetController : Singleton<NetController>
+    public partial class NetController : Singleton<NetController>
     {
         private TcpClient mGate;
         private NetworkStream mGateStream;
         private Thread mReadThread;
         private readonly object mSendLock = new object();
 
-        public static void Send<T>(int msgId, T msg, bool waitReply = false)
+        public static void Send<T>(int msgId, T msg, bool online = false)
         {
             GetInstance().SendToGate(msgId, msg);
         }
 
-        public static void Send<T>(uint msgId, T msg, bool waitReply = false)
+        public static void Send<T>(uint msgId, T msg, bool online = false)
         {
-            Send((int)msgId, msg, waitReply);
+            Send((int)msgId, msg, online);
+        }
+
+        public static void Send<T>(ushort msgId, T msg, bool isContainToken = false)
+        {
+            Send((int)msgId, msg, isContainToken);
         }
 
         public static byte[] Pack<T>(int msgId, T msg)

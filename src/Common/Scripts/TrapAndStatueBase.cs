@@ -1,5 +1,4 @@
 using UnityEngine;
-using SLGame;
 using Common.Base;
 
 using ProtoBuf;

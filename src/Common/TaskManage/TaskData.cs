@@ -1,4 +1,3 @@
-using Common.Structs.ProtoBuf;
 using NetProto;
 using System;
 using Common.Base;

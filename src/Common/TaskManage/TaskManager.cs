@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.Base;
-using Common.Structs;
-using Common.Structs.ProtoBuf;
-using Common.Structs.Enum;
 using NetProto;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Common.Base;
 using NetProto;
 using UnityEngine;
-using Module.Log;
 
 public class TimeLimitActivityData {
 

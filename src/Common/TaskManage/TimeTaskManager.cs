@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Common.Base;
-using Common.Structs;
-using Common.Structs.ProtoBuf;
 using NetProto;
 
 public class TimeTaskManager : MonoSingleton<TimeTaskManager>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Common.Structs;
 using Common.Base;
 
 public class TreasureData

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using NetProto;
-using Common.Structs.ProtoBuf;
 using System;
-using Common.Structs;
 using Common.Base;
 
 public class TreasureManager : Singleton<TreasureManager> 

@@ -5,9 +5,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using Common.Base;
-using Common.Utils;
 using Common.Tools;
-using AchieveProto;
 using NetProto;
 
 

@@ -3,7 +3,6 @@ using Common.Tools;
 using UnityEngine.UI;
 using NetProto;
 using Common.Base;
-using DataCenter;
 
 public class SetGiftBagItem : MonoBehaviour
 {

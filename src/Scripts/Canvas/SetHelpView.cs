@@ -2,7 +2,6 @@ using UnityEngine;
 using Common.Base;
 using UnityEngine.UI;
 using NetProto;
-using DataCenter;
 using UnityEngine.EventSystems;
 
 public class SetHelpView : UIPanel

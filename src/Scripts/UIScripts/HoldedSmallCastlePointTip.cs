@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Common.Tools;
-using Common.Hellper;
 using Common.Base;
 
 public class HoldedSmallCastlePointTip : MonoBehaviour

@@ -3,7 +3,6 @@ using NetProto;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Utils;
-using Common.Asyn;
 
 /// <summary>
 /// 战斗日志弹出弹出

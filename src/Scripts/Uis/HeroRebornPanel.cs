@@ -107,7 +107,7 @@ public class HeroRebornPanel : UIPanel
 
             if (tRebirthItem != -1)
             {
-                SpecialItemData data = Singleton<ItemManager>.GetInstance().GetSpecialItem(tRebirthItem);
+                ItemData data = Singleton<ItemManager>.GetInstance().GetSpecialItem(tRebirthItem);
                 if (data.GetItemCount() >= tRebirthItemNum)
                 {
                     TextOkCostSourceNum.gameObject.SetActive(false);
@@ -157,7 +157,7 @@ public class HeroRebornPanel : UIPanel
 
             if (tRebirthItem != -1)
             {
-                SpecialItemData data = Singleton<ItemManager>.GetInstance().GetSpecialItem(tRebirthItem);
+                ItemData data = Singleton<ItemManager>.GetInstance().GetSpecialItem(tRebirthItem);
                 if (data.GetItemCount() >= tRebirthItemNum)
                 {
                     SendRebornMsg();

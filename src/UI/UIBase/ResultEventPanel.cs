@@ -1,5 +1,4 @@
 using Common.Base;
-using MELNOTIX.FWW.GameLogic.PeacekeepingArmy;
 using NetProto;
 using UnityEngine;
 using UnityEngine.UI;

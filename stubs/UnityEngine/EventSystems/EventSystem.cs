@@ -19,9 +19,9 @@ namespace UnityEngine.EventSystems
         static readonly List<EventSystem> systems = new List<EventSystem>();
         public static EventSystem current => systems.Count > 0 ? systems[0] : null;
 
-        GameObject selected;
+        [System.NonSerialized] GameObject selected;
         bool selecting;
-        GameObject pointerOver;
+        [System.NonSerialized] GameObject pointerOver;
         Vector2 pointerPosition;
 
         public GameObject currentSelectedGameObject => selected;

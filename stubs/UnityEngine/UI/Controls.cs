@@ -54,10 +54,10 @@ namespace UnityEngine.UI
         }
         public class DropdownEvent : UnityEvent<int> { }
 
-        readonly List<OptionData> m_Options = new List<OptionData>();
+        List<OptionData> m_Options = new List<OptionData>();
         public List<OptionData> options => m_Options;
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        GameObject m_Dropdown;
+        [System.NonSerialized] GameObject m_Dropdown;
         int m_Value;
 
         public int value

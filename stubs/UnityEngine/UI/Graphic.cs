@@ -9,7 +9,8 @@ namespace UnityEngine.UI
     {
         Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public virtual Material material { get; set; }
+        Material m_Material;
+        public virtual Material material { get => m_Material; set => m_Material = value; }
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => transform as RectTransform;
         public virtual void SetNativeSize() { }
@@ -56,8 +57,9 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
-        Sprite m_OverrideSprite;
+        Sprite m_Sprite;
+        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        [System.NonSerialized] Sprite m_OverrideSprite;
         public Sprite overrideSprite { get => m_OverrideSprite ?? sprite; set => m_OverrideSprite = value; }
         float m_FillAmount = 1f;
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }

@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ExcelData;
 using Common.Tools;
 using Common.Utils;
 using DG.Tweening;

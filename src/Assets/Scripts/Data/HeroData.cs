@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using CSProtocol;
-using fogs.proto.config;
 using Common.Base;
 
 [Serializable]

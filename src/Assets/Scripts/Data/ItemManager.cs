@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
-using CSProtocol;
 using NetProto;
 
 public class ItemManager: Singleton<ItemManager>

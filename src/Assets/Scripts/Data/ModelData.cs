@@ -1,6 +1,4 @@
 using UnityEngine;
-using CSProtocol;
-using fogs.proto.config;
 using Common.Base;
 //数据表_3D模型表
 

@@ -1,6 +1,5 @@
 using Common.Base;
 using UnityEngine;
-using Guide;
 
 /// <summary>
 /// 引导步骤 - 移动到战斗的引导控制器

@@ -2,7 +2,6 @@ using UnityEngine;
 using Common.Base;
 using UnityEngine.UI;
 using Common.Tools;
-using Guide.Handlers;
 /// <summary>
 /// 引导UI控制器（箭头、文字）
 /// </summary>

@@ -1,6 +1,5 @@
 using Common.Base;
 using System.Collections.Generic;
-using Data;
 using UnityEngine;
 using DG.Tweening;
 using NetProto;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Common.Base;
-using Common.Events;
 
 public class ImageEffect : MonoBehaviour {
 

@@ -1,6 +1,4 @@
 using Common.Base;
-using Common.ExcelData;
-using Common.Structs;
 using Common.Tools;
 using Common.Utils;
 using System;

@@ -1,7 +1,4 @@
 using Common.Base;
-using Common.ExcelData;
-using Common.ServerConfig;
-using Common.Structs;
 using Common.Utils;
 using LitJson;
 using System.Collections.Generic;

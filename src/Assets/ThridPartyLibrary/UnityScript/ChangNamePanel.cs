@@ -3,7 +3,6 @@ using NetProto;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using DataTable;
 using System.Collections.Generic;
 
 public class ChangNamePanel : UIPanel

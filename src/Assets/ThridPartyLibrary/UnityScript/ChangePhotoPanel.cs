@@ -1,5 +1,4 @@
 using Common.Base;
-using DataTable;
 using NetProto;
 using System.Collections.Generic;
 using UnityEngine;

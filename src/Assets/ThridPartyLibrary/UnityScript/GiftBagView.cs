@@ -2,7 +2,6 @@ using NetProto;
 using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
-using DataTable;
 using UnityEngine.EventSystems;
 
 public class GiftBagView : MonoBehaviour

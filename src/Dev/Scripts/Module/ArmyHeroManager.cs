@@ -1,7 +1,5 @@
 using UnityEngine;
-using Engine.Utility;
 using System.Collections.Generic;
-using Common.Utils;
 using Common.Base;
 using NetProto;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
-using Common.Utils;
 
 public class BuildingData
 {

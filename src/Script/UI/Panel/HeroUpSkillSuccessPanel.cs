@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Common.Tools;
 using DG;
 using DG.Tweening;
-using Data;
 
 public class HeroUpSkillSuccessPanel : UIPanel
 {

@@ -6,7 +6,6 @@ using Common.Base;
 using Common.Utils;
 using Common.Tools;
 using NetProto;
-using Assets.Scripts.Common.Base;
 
 public class KingdefenceBuyTimes : MonoBehaviour
 {

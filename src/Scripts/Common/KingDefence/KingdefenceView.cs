@@ -7,7 +7,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Assets.Scripts.Common.Base;
 
 public class KingdefenceView : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Common.Base;
-using Common.Structs.ProtoBuf;
 using Common.Tools;
 using NetProto;
 using UnityEngine;

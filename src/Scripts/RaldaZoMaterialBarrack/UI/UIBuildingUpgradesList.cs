@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Common.Base;
 using System.Linq;
 using UnityEngine.EventSystems;
-using Guide;
 
 public class UIBuildingUpgradesList : UIPanel
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Base;
-using LC.Protoc;
 using UnityEngine;
 
 public class TokenUpLevelPanel : UIPanel

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
-using TableConfig;
 
 public class ClanForcesPanel : UIPanel
 {

@@ -8,7 +8,6 @@ using DG.Tweening;
 using Common.Tools;
 using Common.Base;
 using UnityEngine.EventSystems;
-using Common.Structs.Element;
 using LitJson;
 using System.Text;
 public class FamilyShopPanel : UIPanel

@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ExcelData;
 using Common.Utils;
 using System.Collections.Generic;
 

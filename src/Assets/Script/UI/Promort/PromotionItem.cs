@@ -1,6 +1,4 @@
 using Common.Base;
-using Common.ExtractRes;
-using ExtractRes.Task;
 using System;
 using System.Collections;
 using System.Collections.Generic;

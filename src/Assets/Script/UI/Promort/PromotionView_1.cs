@@ -1,5 +1,4 @@
 using Common.Base;
-using Common.ExtractRes;
 using NetProto;
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using NetProto;
 using Common.Base;
-using Common.ExcelTable;
-using Common.ServerConfig;
 using UnityEngine.UI;
 using Common.Tools;
 using Common;

@@ -6,9 +6,7 @@
 using UnityEngine;
 using Common.Base;
 using UnityEngine.EventSystems;
-using ClientServiceHelper;
 using UnityEngine.UI;
-using DataTable;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System;
-using Common.Utils;
 using UnityEngine;
 
 /// <summary>

@@ -2,13 +2,9 @@ using UnityEngine;
 using System.Text;
 using System.Security.Cryptography;
 using NetProto;
-using Protocol;
-using fogs.proto.msg;
 using System.Collections.Generic;
 using System;
 using Common.Base;
-using fogs.proto.config;
-using fogs.common;
 
 public class FriendData
 {

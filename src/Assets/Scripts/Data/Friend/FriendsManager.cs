@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using NetProto;
-using Protocol;
-using fogs.proto.msg;
 using ProtoBuf;
-using fogs.proto.config;
 using Common.Base;
 
 public class FriendsManager : Singleton<FriendsManager>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ConfigData;
 using Common.Base;
 
 public struct SearchEnemyData

@@ -1,7 +1,6 @@
 using System.Collections;
 using Common.Base;
 using UnityEngine;
-using ConfigHelper;
 
 public class CommanderSkillController : MonoBehaviour 
 {

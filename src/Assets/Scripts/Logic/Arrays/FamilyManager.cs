@@ -1,7 +1,5 @@
 using Common.Base;
-using Common.Plugins;
 using Common.Utils;
-using Logic;
 using System;
 using System.Collections.Generic;
 using System.Text;

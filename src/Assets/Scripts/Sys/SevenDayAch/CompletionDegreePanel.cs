@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using Common.Base;
 using NetProto;
 using Common.Tools;
-using Constant;
 using FirebaseAnalytics = Constant.FirebaseAnalytics;
 
 

@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Common.Base;
 using Common.Tools;
-using Constant;
 using FirebaseAnalytics = Constant.FirebaseAnalytics;
 using Text = UnityEngine.UI.Text;
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using NetProto;
 using Common.Utils;
-using Common.ExtendComponent;
 using System.Text;
 using DG.Tweening;
-using Crutch4NGUI.ForScrollView;
 using Common.Base;
 
 public class SevenDaysManager :   Singleton< SevenDaysManager>

@@ -1,6 +1,5 @@
 using Common.Base;
 using UnityEngine;
-using fogs.common;
 
 public class FlagController : MonoBehaviour
 {

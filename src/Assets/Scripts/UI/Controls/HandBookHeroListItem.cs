@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common.Tools;
 using Common.Utils;
-using Common.ExcelData;
 using Common.Base;
 
 public class HandBookHeroListItem : MonoBehaviour

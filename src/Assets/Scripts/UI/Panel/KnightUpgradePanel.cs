@@ -3,25 +3,8 @@ using Common.Base;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using NetProto;
-using Data;
-using p2s_cost_money;
-using family_list;
 using Common.Utils;
-using PCounter;
-using GameLogic;
-using DataTable;
-using AllianceDefenseSiteData;
-using PDATA;
-using Logic;
-using battleScene;
-using statueScene;
-using boundsDefine;
-using countrySiteDate;
-using serverList;
-using WifiLanBattle;
-using ChargePointMsgs;
 using Common.Tools;
-using Attribute;
 using System;
 
 //宝物升星

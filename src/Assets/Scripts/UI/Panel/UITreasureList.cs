@@ -1,5 +1,4 @@
 using Common.Base;
-using Data;
 using DG.Tweening;
 using NetProto;
 using System;

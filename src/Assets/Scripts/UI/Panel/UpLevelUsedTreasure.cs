@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Teaching;
 
 public class UpLevelUsedTreasure : MonoBehaviour 
 {

@@ -1,8 +1,6 @@
 using Common.Base;
-using Common.Services;
 using Common.Tools;
 using Common.Utils;
-using DataTable;
 using NetProto;
 using System;
 using System.Collections.Generic;

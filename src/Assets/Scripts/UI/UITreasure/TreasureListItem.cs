@@ -1,7 +1,5 @@
 using Common.Base;
-using Common.Services;
 using Common.Tools;
-using DataTable;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

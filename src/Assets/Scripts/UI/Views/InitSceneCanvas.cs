@@ -1,7 +1,6 @@
 using Common.Base;
 using UnityEngine;
 using UnityEngine.UI;
-using NetMessage;
 
 public class InitSceneCanvas : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Base;
-using Config;
 using System.Collections.Generic;
 using NetProto;
 using System;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Common.Base;
 using UnityEngine.UI;
-using Config;
 using NetProto;
 using System;
 

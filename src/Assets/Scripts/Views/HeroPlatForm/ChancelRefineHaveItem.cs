@@ -1,5 +1,4 @@
 using UnityEngine;
-using Config;
 using UnityEngine.UI;
 using Common.Tools;
 

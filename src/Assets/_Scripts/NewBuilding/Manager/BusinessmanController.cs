@@ -1,7 +1,6 @@
 using Common.Tools;
 using Common.Base;
 using UnityEngine;
-using Common.Utils;
 
 public class BusinessmanController : MonoBehaviour
 {

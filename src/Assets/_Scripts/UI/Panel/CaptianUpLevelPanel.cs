@@ -2,7 +2,6 @@ using UnityEngine;
 using Common.Tools;
 using UnityEngine.UI;
 using Common.Base;
-using Common.MiniJSON;
 using NetProto;
 
 public class CaptianUpLevelPanel : MonoBehaviour

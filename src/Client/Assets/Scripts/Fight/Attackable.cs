@@ -387,7 +387,7 @@ public class Attackable : MonoBehaviour
         if(MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.ACTIVITY_KING_DEFENSE ||
             MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.INTRUSION_KING_DEFENSE)
         {
-            if(MonoSceneSingleton<ActivityKingDefenseFightScriptManager>.GetInstance().mState == ActivityKingDefenseFightScriptManager.State.ONLY_LIFT)
+            if(MonoSceneSingleton<ActivityKingDefenseFightScriptManager>.GetInstance().mState == KingDefState.Battle)
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common.Base;
 using Common.Utils;
-using Common.ServerConfig;
 
     public class SignInData
     {

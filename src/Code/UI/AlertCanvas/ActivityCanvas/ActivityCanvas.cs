@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using NetProto;
 using Common.Base;
-using TABLE;
 using Common.Tools;
 
 public class ActivityCanvas : UIPanel

@@ -1,6 +1,4 @@
 using Common.Base;
-using Common.ClientConfig;
-using Common.ServerConfig;
 using Common.Tools;
 using Common.Utils;
 using DG.Tweening;

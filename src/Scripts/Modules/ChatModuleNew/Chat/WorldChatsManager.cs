@@ -1,7 +1,5 @@
 using Common;
 using Common.Base;
-using GameClient;
-using ProtoTable;
 using System.Collections.Generic;
 
 public class WordChatData
@@ -120,7 +118,7 @@ public class WorldChatsManager: Singleton<WorldChatsManager>
 
 
             itemVo.TheTime = dateVo.msg_tm;
-            itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps(itemVo.TheTime).ToShortTimeString();
+            itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps((long)itemVo.TheTime).ToShortTimeString();
 
             itemVo.UserGuid = dateVo.user_guid;
             itemVo.UserLevel = dateVo.user_lv;
@@ -214,7 +212,7 @@ public class WorldChatsManager: Singleton<WorldChatsManager>
                 itemVo.Status = treaList[i].is_deal;
                 itemVo.UserGuid = treaList[i].guid;
                 itemVo.TheTime = treaList[i].req_tm;
-                itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps(itemVo.TheTime).ToShortTimeString();
+                itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps((long)itemVo.TheTime).ToShortTimeString();
                 itemVo.Msg = Lang.GetUIString(217836);
 
                 FamilyMemberData createMemberData = FamilyManager.GetInstance().GetMemberDataByGuid(itemVo.UserGuid);
@@ -254,7 +252,7 @@ public class WorldChatsManager: Singleton<WorldChatsManager>
                 itemVo.Status = buildList[i].is_deal;
                 itemVo.UserGuid = buildList[i].guid;
                 itemVo.TheTime = buildList[i].req_tm;
-                itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps(itemVo.TheTime).ToShortTimeString();
+                itemVo.ShowTime = Util.GetDateTimeFromServerTimeStamps((long)itemVo.TheTime).ToShortTimeString();
                 itemVo.Msg = Lang.GetUIString(217837);
 
                 FamilyMemberData createMemberData = FamilyManager.GetInstance().GetMemberDataByGuid(itemVo.UserGuid);

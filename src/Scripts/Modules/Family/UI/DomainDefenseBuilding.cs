@@ -1,4 +1,3 @@
-using Client;
 using Common.Base;
 using UnityEngine.UI;
 using UnityEngine;

@@ -1,6 +1,4 @@
-using Client;
 using Common.Base;
-using Common.utils;
 using NetProto;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Client;
 using Common.Base;
 using UnityEngine;
 using UnityEngine.EventSystems;

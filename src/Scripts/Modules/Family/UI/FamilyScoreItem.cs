@@ -1,4 +1,3 @@
-using Client;
 using Common.Base;
 using NetProto;
 using System;

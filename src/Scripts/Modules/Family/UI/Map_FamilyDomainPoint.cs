@@ -1,4 +1,3 @@
-using Client;
 using Common.Base;
 using System;
 using System.Collections.Generic;

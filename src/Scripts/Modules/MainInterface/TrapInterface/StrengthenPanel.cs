@@ -2,15 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Common.Base;
-using Common.Structs;
 using Common.Tools;
 using Common.Utils;
-using Common.Structs.ProtoBuf;
-using Common.Structs.Enum;
-using Common.ExtendComponent;
-using Common.Scripts;
-using Common.Events;
-using Common.Events.GeneralEvent;
 
 
 public class StrengthenPanel : UIPanel

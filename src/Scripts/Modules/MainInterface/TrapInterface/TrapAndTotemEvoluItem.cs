@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Common.Base;
 using Common.Tools;
-using Common.Structs.Enum;
-using Common.Events;
-using Common.Events.GeneralEvent;
 
 
 public class TrapAndTotemEvoluItem : MonoBehaviour

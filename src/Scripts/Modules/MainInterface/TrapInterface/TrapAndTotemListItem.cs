@@ -4,12 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Common.Base;
-using Common.Structs;
 using Common.Tools;
 using Common.Utils;
-using Common.Structs.Enum;
-using Common.Events;
-using Common.Events.GeneralEvent;
 public class TrapAndTotemListItem : MonoBehaviour
 {
     public GameObject SelectedGameObject;

@@ -5,8 +5,6 @@ using Common;
 using Common.Base;
 using Common.Tools;
 using Common.Utils;
-using Common.Structs.Enum;
-using Common.Events.GeneralEvent;
 
 public class TrapEvolutionSuccessPanel : MonoBehaviour
 {

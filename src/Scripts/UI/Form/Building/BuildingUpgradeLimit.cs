@@ -1,6 +1,5 @@
 using Common.Base;
 using Common.Tools;
-using Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Authentication;
 using Common.Base;
-using Common.ServerConfig;
 using Common.Tools;
 using DG.Tweening;
 using NetProto;

@@ -1,4 +1,3 @@
-using Common.BaseData;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Common.Base;
-using Common.Global;
-using ProtocolBuffer;
 
 [Serializable]
 public class PitfallBuilding : TrapAndStatueBase

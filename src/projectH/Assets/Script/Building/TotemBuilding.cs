@@ -1,6 +1,5 @@
 using System;
 using Common.Base;
-using Common.Global;
 
 [Serializable]
 public class TotemBuilding : TrapAndStatueBase

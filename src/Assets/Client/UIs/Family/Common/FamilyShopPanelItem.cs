@@ -2,10 +2,8 @@ using UnityEngine;
 using Common.Base;
 using UnityEngine.UI;
 using Common.Tools;
-using Common.Structs;
 using Common.Utils;
 using LitJson;
-using Common.Structs.Element;
 
 public class FamilyShopPanelItem : MonoBehaviour {
     public AtlasImage imgIcon;

@@ -509,9 +509,9 @@ public class Building :
             MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.DETECT_PVP ||
             MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.DETECT_FROM_RANK ||
             (MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.ACTIVITY_KING_DEFENSE &&
-            ActivityKingDefenseFightScriptManager.GetInstance().mState == ActivityKingDefenseFightScriptManager.State.PLACE_ARMY) ||
+            ActivityKingDefenseFightScriptManager.GetInstance().mState == KingDefState.Setup) ||
             (MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.INTRUSION_KING_DEFENSE &&
-            ActivityKingDefenseFightScriptManager.GetInstance().mState == ActivityKingDefenseFightScriptManager.State.PLACE_ARMY)
+            ActivityKingDefenseFightScriptManager.GetInstance().mState == KingDefState.Setup)
             )
         {
             MouseUpInNotFightScene();

@@ -1,5 +1,4 @@
 using System;
-using Framework.Data;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,20 +1,10 @@
 using Common.Base;
-using Common.Events;
-using Common.ExtendComponent;
 using UnityEngine;
 using Common.Tools;
 using Common.Utils;
-using Common.Scripts;
-using Common.Chat;
-using GCGame.Table;
-using GCGame;
 using UnityEngine.UI;
-using GCGame.Manager;
-using GCGame.Network;
 using NetProto;
 using UnityEngine.EventSystems;
-using GCGame.UILogicData;
-using SoyEngine;
 using System.Net.Mime;
 
 public class LegendPanelItem : MonoBehaviour

@@ -5,11 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Common.Base;
-using Common.ExcelData;
 using Common.Utils;
 
 using NetProto;
-using NetMessage;
 
 public class HeroHandBookCanvas : UIPanel
 {
@@ -224,7 +222,7 @@ public class HeroHandBookCanvas : UIPanel
     void OnHandBookRewardResponse(System.Object sender, System.EventArgs pk)
     {
         LockCanvasManager.GetInstance().UnlockScreen();
-        msg_g2c_heroes_get_man_award proto = (pk as NetMessage.EventArgsNetPackage).package.GetProtoData<msg_g2c_heroes_get_man_award>();
+        msg_g2c_heroes_get_man_award proto = (pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_heroes_get_man_award>();
         if (proto.result == msg_g2c_heroes_get_man_award.status.success)
         {
             PlayerManager.GetInstance().SetMoney(proto.money, FirebaseAnalytics.Param.achievement_task_get, 0);
@@ -242,7 +240,7 @@ public class HeroHandBookCanvas : UIPanel
     void OnQuestReward(System.Object sender, System.EventArgs pk)
     {
         LockCanvasManager.GetInstance().UnlockScreen();
-        msg_g2c_quest_reward proto = (pk as NetMessage.EventArgsNetPackage).package.GetProtoData<msg_g2c_quest_reward>();
+        msg_g2c_quest_reward proto = (pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_quest_reward>();
         int group = -1;
         if (proto.result == msg_g2c_quest_reward.status.success)
         {

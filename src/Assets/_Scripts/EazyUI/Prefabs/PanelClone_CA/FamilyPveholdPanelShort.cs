@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Common.Tools;
 using Common.Utils;
 using Common.Base;
-using Shared;
 
 public class FamilyPveholdPanelShort : MonoBehaviour
 {

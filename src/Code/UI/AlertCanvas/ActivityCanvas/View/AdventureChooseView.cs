@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TABLE;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using Common.Base;

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using TABLE;
-using DataCenter;
 using Common.Base;
 using NetProto;
 

@@ -1,4 +1,3 @@
-using DataCenter;
 using Common.Base;
 using Common.Tools;
 using NetProto;

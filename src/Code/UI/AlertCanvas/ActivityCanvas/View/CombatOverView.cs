@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using NetProto;
-using DataCenter;
 using Common.Base;
 
 public class CombatOverView : MonoBehaviour 

@@ -44,7 +44,7 @@ public class ArmyInjure : MonoBehaviour
         }
 
         HeroQuality.spriteName = UIHellper.GetSpriteKuangOnePixNameDependOnGrade((QualityEnum)hero.grade);
-        HeroType.spriteName = UIHellper.GetSpriteNameDependOnHeroType((HeroTyoe)hero.type);
+        HeroType.spriteName = UIHellper.GetSpriteNameDependOnHeroType((int)hero.type);
 
         if (hero_state == 1)
         {

@@ -2,8 +2,6 @@ using UnityEngine;
 using Common;
 using Common.Base;
 using UnityEngine.SceneManagement;
-using Common.UI;
-using Protocol;
 using Common.Tools;
 using DG.Tweening;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Common;
 using Common.Base;
-using Common.UI;
-using Protocol;
 using UnityEngine.UI;
 using Common.Tools;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Common;
 using Common.Base;
-using Protocol;
 using Common.Tools;
 using UnityEngine.UI;
 

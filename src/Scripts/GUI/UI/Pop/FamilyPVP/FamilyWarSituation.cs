@@ -2,8 +2,6 @@ using UnityEngine;
 using Common;
 using Common.Base;
 using System;
-using Common.UI;
-using Protocol;
 using UnityEngine.UI;
 using Common.Tools;
 using System.Collections.Generic;

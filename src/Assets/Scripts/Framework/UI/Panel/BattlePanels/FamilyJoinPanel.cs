@@ -2,9 +2,7 @@ using UnityEngine;
 using Common;
 using Common.Base;
 using System;
-using Common.ExtendComponent;
 using System.Collections.Generic;
-using Common.Xml;
 using Common.Utils;
 using LitJson;
 

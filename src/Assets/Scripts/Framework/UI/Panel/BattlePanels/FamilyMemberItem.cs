@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Common;
 using Common.Base;
 using Common.Tools;
-using Common.Xml;
 
 public class FamilyMemberItem : MonoBehaviour
 {

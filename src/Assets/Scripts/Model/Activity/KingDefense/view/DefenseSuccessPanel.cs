@@ -6,7 +6,6 @@ using Common.Base;
 using System.Collections.Generic;
 using DG.Tweening;
 using Common.Tools;
-using Common.ExtendComponent;
 using NetProto;
 
 /// <summary>

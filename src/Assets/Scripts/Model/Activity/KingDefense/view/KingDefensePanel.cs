@@ -1,16 +1,7 @@
 using Common.Base;
-using Common.Chat;
-using Common.Events;
-using Common.ExtendComponent;
-using Common.Scripts;
 using Common.Tools;
 using Common.Utils;
 using DG.Tweening;
-using GCGame;
-using GCGame.ConfigData;
-using GCGame.Network;
-using GCGame.Table;
-using GCGame.UILogicData;
 using LitJson;
 using NetProto;
 using System;

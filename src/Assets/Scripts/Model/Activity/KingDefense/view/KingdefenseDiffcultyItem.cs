@@ -1,16 +1,9 @@
 using UnityEngine;
-using GCGame.Table;
-using Common.Events;
 using Common.Base;
 using UnityEngine.UI;
-using GCGame;
 using UnityEngine.EventSystems;
-using Common.Chat;
 using NetProto;
-using GCGame.Network;
 using Common.Tools;
-using GCGame.Manager;
-using Common.ExtendComponent;
 using Common.Utils;
 
 

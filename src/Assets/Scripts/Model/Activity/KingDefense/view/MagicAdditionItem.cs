@@ -1,16 +1,11 @@
 using UnityEngine;
-using Common.Events;
 using Common.Base;
-using Common.Scripts;
 using Common.Tools;
 using Common.Utils;
 using UnityEngine.UI;
-using GCGame.Table;
 using UnityEngine.EventSystems;
 using NetProto;
 using System;
-using SoyEngine;
-using GCGame.ConfigData;
 
 /// <summary>
 /// 仙术加成购买条目

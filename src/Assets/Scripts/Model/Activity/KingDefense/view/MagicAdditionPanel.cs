@@ -1,9 +1,7 @@
 using UnityEngine;
 using Common.Base;
-using Common.Events;
 using Common.Tools;
 using Common.Utils;
-using GCGame.Table;
 using UnityEngine.UI;
 using NetProto;
 using System;

@@ -3,9 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Common.Base;
-using Common.ExcelData;
 using Common.Tools;
-using GameClient;
 using NetProto;
 
 #endregion

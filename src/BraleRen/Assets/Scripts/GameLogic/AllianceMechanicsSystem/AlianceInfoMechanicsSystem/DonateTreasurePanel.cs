@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using Common.Base;
-using GameLogic;
 using NetProto;
 
 public class DonateTrearsurePanel : UIPanel

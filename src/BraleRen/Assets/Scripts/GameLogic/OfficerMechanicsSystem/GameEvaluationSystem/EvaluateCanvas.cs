@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using GameLogic;
 public class EvaluateCanvas : UIPanel {
 
     public GameObject btnNo;

@@ -1,5 +1,4 @@
 using Common.Tools;
-using GameLogic;
 using UnityEngine;
 using UnityEngine.UI;
 using NetProto;

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 using Common.Base;
-using Common.Utils;
 
 [Serializable]
 public class CommanderHeroData : HeroData

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Common.Base;
 
-using Common.Utils;
 
 using NetProto;
 using UnityEngine;

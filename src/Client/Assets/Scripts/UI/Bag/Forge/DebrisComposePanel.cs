@@ -7,7 +7,6 @@ using Common.Utils;
 using System.Collections.Generic;
 using NetProto;
 using Common.Base;
-using Common.ExtendComponent;
 
 public class DebrisComposePanel : UIPanel
 {

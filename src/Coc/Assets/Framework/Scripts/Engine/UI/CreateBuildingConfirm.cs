@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Common.Base;
-using Common.DataCenter;
-using Common.Utils;
 
 using NetProto;
 

@@ -5,12 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Common.Base;
 using NetProto;
-using Scene;
 using Common.Tools;
 using DG.Tweening;
-using Logic;
-using Logic.State;
-using Logic.State.TownState.Subview;
 
 public class UIPubShowHeroPanel :UIPanel
 {

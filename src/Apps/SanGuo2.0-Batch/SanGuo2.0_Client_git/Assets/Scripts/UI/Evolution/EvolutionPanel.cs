@@ -1,5 +1,4 @@
 using Common.Tools;
-using GameMessage;
 using NetProto;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using Common.Base;
-using SDK.Lib;
-using GameLogic;
 
 public class ChangeFlagColorPanel : UIPanel
 {
@@ -26,7 +24,7 @@ public class ChangeFlagColorPanel : UIPanel
     private uint mFlagValue0 = 0;
     //旗子值最后两位,当前方框颜色
     private uint mFlagValue1 = 0;
-    private GameLogic.Callback<uint> mCallback;
+    private Callback<uint> mCallback;
     // Use this for initialization
     void Start()
     {
@@ -184,7 +182,7 @@ public class ChangeFlagColorPanel : UIPanel
             tmpItemColor.GetComponent<ColorChooseItem>().InitColor(colorIDList[i], 1);
         }
     }
-    public void InitCallBack(GameLogic.Callback<uint> onFamilyFlagChange)
+    public void InitCallBack(Callback<uint> onFamilyFlagChange)
     {
         mCallback = onFamilyFlagChange;
     }

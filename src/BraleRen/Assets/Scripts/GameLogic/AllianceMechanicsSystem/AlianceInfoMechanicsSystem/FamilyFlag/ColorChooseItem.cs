@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Common.Base;
-using GameLogic;
 using UnityEngine.EventSystems;
 
 public class ColorChooseItem : MonoBehaviour

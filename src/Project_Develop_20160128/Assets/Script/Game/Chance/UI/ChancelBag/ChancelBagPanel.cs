@@ -9,7 +9,6 @@ using System;
 using UnityEngine.EventSystems;
 using UI.InForceMatch. LsitReorder;
 using System.Linq;
-using UI.InForceMatch.AutoSortListDel;
 
 public class ChancelBagPanel : UIPanel
 {

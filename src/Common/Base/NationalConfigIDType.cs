@@ -1,0 +1,8 @@
+namespace Common.Base
+{
+    /// <summary>Row ids of the nation settings in the shareconfig table.</summary>
+    public enum NationalConfigIDType
+    {
+        NewOneTime = 201,
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine.UI;
+
+/// <summary>A label of the game's screens (a Text).</summary>
+public class LabelText : Text
+{
+}

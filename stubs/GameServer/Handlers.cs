@@ -1,0 +1,60 @@
+// Stand-in for the game's servers: one handler per request id (reply id = request id + 10000).
+// A later job adds its reply with one more line in the constructor.
+using System;
+using System.Collections.Generic;
+using NetProto;
+
+public class Handlers
+{
+    readonly Dictionary<int, Func<NetPackage, object>> handlers = new Dictionary<int, Func<NetPackage, object>>();
+    readonly World world;
+    readonly Random random = new Random();
+
+    public Handlers(World world, string gateHost, int gatePort)
+    {
+        this.world = world;
+        handlers[(int)c2l_packet_id.packet_c2l_login] = p => Login(p.GetProtoData<msg_c2l_login>(), gateHost, gatePort);
+        handlers[(int)c2g_packet_id.packet_c2g_heartbeat] = p => new msg_g2c_heartbeat { server_timestamps = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+        handlers[(int)c2g_packet_id.packet_c2g_login_check] = p => LoginCheck(p.GetProtoData<msg_c2g_login_check>());
+        handlers[(int)c2g_packet_id.packet_c2g_load_info] = p => world.player;
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_load_info] = p => world.heroes;
+        handlers[(int)c2g_packet_id.packet_c2g_captain_load] = p => world.captains;
+        handlers[(int)c2g_packet_id.packet_c2g_load_module_flag] = p => ModuleFlags();
+    }
+
+    // The reply to a request, or null where no handler is written yet.
+    public object Answer(NetPackage request)
+    {
+        Func<NetPackage, object> handler;
+        if (!handlers.TryGetValue(request.dataId, out handler))
+            return null;
+        lock (world)
+            return handler(request);
+    }
+
+    msg_l2c_login Login(msg_c2l_login req, string gateHost, int gatePort)
+    {
+        msg_l2c_login rsp = new msg_l2c_login { guid = world.guid, gate_ip = gateHost, gate_port = (uint)gatePort };
+        if (string.IsNullOrEmpty(req.uid))
+        {
+            rsp.result = 1;
+            return rsp;
+        }
+        world.loginKey = (uint)random.Next(1, int.MaxValue);
+        rsp.rand_id = world.loginKey;
+        return rsp;
+    }
+
+    msg_g2c_login_check LoginCheck(msg_c2g_login_check req)
+    {
+        bool ok = req.guid == world.guid && req.rand_id != 0 && req.rand_id == world.loginKey;
+        return new msg_g2c_login_check { result = ok ? 0u : 1u };
+    }
+
+    msg_g2c_load_module_flag ModuleFlags()
+    {
+        msg_g2c_load_module_flag rsp = new msg_g2c_load_module_flag();
+        rsp.flag_array.AddRange(world.module_flags);
+        return rsp;
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for the game's servers: the one player's world, seeded from world.json and kept in memory.
+using System.IO;
+using NetProto;
+using Newtonsoft.Json;
+
+public class World
+{
+    public ulong guid;
+    public msg_g2c_load_info player;
+    public msg_g2c_get_all_heros heroes;
+    public msg_g2c_captain_load captains;
+    public uint[] module_flags;
+
+    // the key the login server gave out last; the gateway's login_check must bring it back
+    [JsonIgnore] public uint loginKey;
+
+    public static World Load(string file)
+    {
+        return JsonConvert.DeserializeObject<World>(File.ReadAllText(file));
+    }
+}
