@@ -12,7 +12,8 @@ public static class Game
     // Scene name -> its root objects and the game components on each (type names, found in Assembly-CSharp).
     static readonly (string scene, (string root, string[] components)[] roots)[] Scenes =
     {
-        ("init", new[] { ("InitSceneCanvas", new[] { "VersionManager", "UISplash", "InitSceneCanvas" }) }),
+        ("init", new[] { ("VersionManager", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
+            ("InitSceneCanvas", new[] { "InitSceneCanvas" }) }),
     };
 
     static readonly HashSet<string> reported = new HashSet<string>();

@@ -68,6 +68,9 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.Start(this, routine);
         public void StopCoroutine(Coroutine routine) => PlayerLoop.StopRoutines(this, c => c == routine);
+        // The coroutine of that iterator method (its compiler-made class is named "<methodName>d__N").
+        public void StopCoroutine(string methodName) =>
+            StopCoroutine(PlayerLoop.routines.FirstOrDefault(c => c.owner == this && c.stack.Count > 0 && c.stack.Last().GetType().Name.StartsWith("<" + methodName + ">")));
         public void StopAllCoroutines() => PlayerLoop.StopRoutines(this, null);
 
         public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add(new PlayerLoop.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = -1 });

@@ -631,7 +631,7 @@ public class BarracksSettingShowHero : MonoBehaviour
             mTempVec.Set(mTempVec.x, mTempVec.y - RectTf.rect.height, 0);
             RectTf.localPosition = mTempVec;
 
-            Index = mCall(this);
+            Index = (int)mCall(this);
             if (Index != -1)
             {
                 mNewIndex = Index;

@@ -724,7 +724,7 @@ public class Util
     }
 
     //根据开放条件获取开放等级
-    public static List<int> getOpenLevels(string rowName, TableInfo info, int fromIndex, int endIndex, int datatype)
+    public static int[] getOpenLevels(string rowName, TableInfo info, int fromIndex, int endIndex, int datatype)
     {
         List<int> openLevels = new List<int>();
         int beforeV = 0;
@@ -753,7 +753,7 @@ public class Util
                 }
             }
         }
-        return openLevels;
+        return openLevels.ToArray();
     }
 
 

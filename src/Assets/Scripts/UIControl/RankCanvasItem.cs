@@ -40,7 +40,7 @@ public class RankCanvasItem : MonoBehaviour{
         txtMedalNum.text = vo.Data.cups.ToString();
         mHeadIcon.atlas = UIHellper.GetAtlasByAtlasEnum(AtlasEnum.Herohead);
         mHeadIcon.spriteName = Common.Base.Singleton<TableDataManager>.GetInstance().userHeadTable.GetString((int)vo.Data.photo_id, "icon");
-        imgFlag.atlas = Common.Tools.UIHellper.GetAtlasByAtlasEnum(Common.Tools.AtlasEnum.NationalFlag);
+        imgFlag.atlas = UIHellper.GetAtlasByAtlasEnum(Common.Tools.AtlasEnum.NationalFlag);
 
         imgFlag.spriteName = Util.GetPlayerContryIcon(mData.Data.guid);
     }

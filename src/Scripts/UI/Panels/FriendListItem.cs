@@ -151,7 +151,7 @@ public class FriendListItem : MonoBehaviour
         }
     }
 
-    public void InitFriendData(FriendData mData, Callback<GameObject, FriendData>[] pFuncs = null)
+    public void InitFriendData(FriendData mData, params Callback<GameObject, FriendData>[] pFuncs)
     {
         if (mData != null)
         {

@@ -176,13 +176,13 @@ public class TasksCanvas : UIPanel
             TaskManager kTM = Singleton<TaskManager>.GetInstance();
 
             ReceiveAttachmentHandler(msg.money, msg.reward_hero, msg.reward_item, msg.reward_trap_totem, msg.reward_treasure);
-            TaskData kOldData = kTM.GetTask((int)msg.data_id);
+            TaskData kOldData = kTM.GetTask(msg.data_id);
             if (kOldData != null)
             {
                 if (msg.next != null && kOldData.Post != -1)
                 {
                     TaskData kNewData = kTM.AddTask(msg.next);
-                    kTM.RemoveTask((int)msg.data_id);
+                    kTM.RemoveTask(msg.data_id);
                     this.OnTaskUpdataItem(kOldData, kNewData, true);
                 } else
                 {

@@ -5,7 +5,6 @@ using NetProto;
 using System;
 using UnityEngine.UI;
 using Common.Tools;
-using Util = Common.Tools.Util;
 using UnityEngine.EventSystems;
 
 

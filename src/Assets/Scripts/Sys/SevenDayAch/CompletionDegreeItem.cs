@@ -5,7 +5,6 @@ using NetProto;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using FirebaseAnalytics = Constant.FirebaseAnalytics;
 using Text = UnityEngine.UI.Text;
 
 public class CompletionDegreeItem : MonoBehaviour

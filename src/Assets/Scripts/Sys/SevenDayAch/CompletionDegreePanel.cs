@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using Common.Base;
 using NetProto;
 using Common.Tools;
-using FirebaseAnalytics = Constant.FirebaseAnalytics;
 
 
 public class CompletionDegreePanel : MonoBehaviour

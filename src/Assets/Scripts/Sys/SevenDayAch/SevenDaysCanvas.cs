@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Common.Base;
 using Common.Tools;
-using FirebaseAnalytics = Constant.FirebaseAnalytics;
 using Text = UnityEngine.UI.Text;
 
 public class SevenDaysCanvas : UIPanel

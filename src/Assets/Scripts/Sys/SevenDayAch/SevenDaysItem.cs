@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;
 using Text = UnityEngine.UI.Text;
-using FirebaseAnalytics = Constant.FirebaseAnalytics;
 
 public class SevenDaysItem : MonoBehaviour
 {

@@ -67,7 +67,7 @@ public class FirstPunchPanel : UIPanel
     private void GetAwardResponse(object sender, System.EventArgs pk)
     {
         NetMsgQueue.RemoveHandler(22602, GetAwardResponse);
-        PDMsgPackage proxy = (pk as EventArgsNetPackage).package;
+        NetPackage proxy = (pk as EventArgsNetPackage).package;
         msg_g2c_act_get_award data = proxy.GetProtoData<msg_g2c_act_get_award>();
 
         if (data.result == AWARD_RESULT.AWARD_OK)

@@ -258,7 +258,7 @@ public class TaskGuideCanvas : MonoBehaviour
         ShowArrow(mData);
     }
 
-    public void Show(TaskGuideData data,System.Action callback)
+    public void Show(TaskGuideData data,System.Action callback = null)
     {
         mData = data;
         gameObject.SetActive(true);

@@ -210,8 +210,8 @@ public class FamilyPveholdPanelShort : MonoBehaviour
 				TableDataManager.GetInstance().resource.GetString(info.ResTypes[i],"application"),
 				TableDataManager.GetInstance().resource.GetString(info.ResTypes[i], "name"));
 
-			if(info.ResNums[i] + PlayerManager.GetInstance().GetMoney((Shared.SourceType)info.ResTypes[i]) >
-			   PlayerManager.GetInstance().GetMoneyMax((Shared.SourceType)info.ResTypes[i]))
+			if(info.ResNums[i] + PlayerManager.GetInstance().GetMoney((SourceType)info.ResTypes[i]) >
+			   PlayerManager.GetInstance().GetMoneyMax((SourceType)info.ResTypes[i]))
 			{
 				mOverproof++;
 			}

@@ -105,6 +105,6 @@ public class FamilyJoinPanel : UIPanel
     void CleanUI()
     {
         FamilySearchItem[] kFamilySearchItem = MemberGrid.GetComponentsInChildren<FamilySearchItem>();
-        kFamilySearchItem.ForEach((obj) => { GameObject.Destroy(obj.gameObject); });
+        System.Array.ForEach(kFamilySearchItem, (obj) => { GameObject.Destroy(obj.gameObject); });
     }
 }

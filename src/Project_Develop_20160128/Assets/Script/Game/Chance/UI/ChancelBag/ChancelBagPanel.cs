@@ -7,7 +7,6 @@ using Common.Tools;
 using System.Collections.Generic;
 using System;
 using UnityEngine.EventSystems;
-using UI.InForceMatch. LsitReorder;
 using System.Linq;
 
 public class ChancelBagPanel : UIPanel
