@@ -1,6 +1,7 @@
 // The host's part of Unity: where the data is, what each scene holds, and the frames.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,11 +10,25 @@ using UnityEngine.SceneManagement;
 
 public static class Game
 {
-    // Scene name -> its root objects and the game components on each (type names, found in Assembly-CSharp).
-    static readonly (string scene, (string root, string[] components)[] roots)[] Scenes =
+    // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
+    // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
+    // for a value the scene gives a component, "tag=..", "position=x,y,z", "scale=x,y,z".
+    static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
-        ("init", new[] { ("VersionManager", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
-            ("InitSceneCanvas", new[] { "InitSceneCanvas" }) }),
+        ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
+            ("InitSceneCanvas", new[] { "Canvas", "InitSceneCanvas" }) }),
+        ("login", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Login" }),
+            ("LoginCanvas", new[] { "Canvas", "UILogin" }) }),
+        ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
+            ("LoadingCanvas", new[] { "Canvas", "UILoading" }) }),
+        ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main" }),
+            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=8,1,8" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "position=0,60,-60" }),
+            ("UICamera", new[] { "Camera", "UICamera" }),
+            ("BuildingManager", new[] { "BuildingManager" }),
+            ("MainCanvas", new[] { "Canvas", "UIMain" }),
+            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController" }),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
     };
 
     static readonly HashSet<string> reported = new HashSet<string>();
@@ -34,22 +49,45 @@ public static class Game
         started = true;
         PlayerLoop.DataFolder = Path.Combine(RepoRoot(), "src", "Resources");
         var game = Assembly.Load("Assembly-CSharp");
-        foreach (var (scene, roots) in Scenes)
+        foreach (var (scene, objects) in Scenes)
             PlayerLoop.AddScene(scene, () =>
             {
-                foreach (var (root, components) in roots)
+                var made = new Dictionary<string, GameObject>();
+                foreach (var (path, parts) in objects)
                 {
-                    var go = PlayerLoop.Placeholder(root);
-                    foreach (var name in components)
-                    {
-                        var type = game.GetType(name) ?? game.GetTypes().FirstOrDefault(t => t.Name == name);
-                        if (type != null) go.AddComponent(type);
-                        else if (reported.Add(name)) Console.Error.WriteLine("missing game class: " + name);
-                    }
+                    var names = path.Split('/', 2);
+                    if (!made.TryGetValue(names[0], out var root)) made[names[0]] = root = PlayerLoop.Placeholder(names[0]);
+                    var go = names.Length > 1 ? root.transform.Find(names[1]).gameObject : root;
+                    foreach (var part in parts) Apply(game, go, part);
                 }
             });
         SceneManager.LoadSceneAsync("init");
         PlayerLoop.Frame();
+    }
+
+    static void Apply(Assembly game, GameObject go, string part)
+    {
+        var kv = part.Split('=', 2);
+        if (kv.Length == 1)
+        {
+            var type = game.GetType(part) ?? game.GetTypes().FirstOrDefault(t => t.Name == part)
+                ?? typeof(GameObject).Assembly.GetTypes().FirstOrDefault(t => t.Name == part && typeof(Component).IsAssignableFrom(t));
+            if (type != null && go.GetComponents<Component>().All(c => c.GetType() != type)) go.AddComponent(type);
+            else if (type == null && reported.Add(part)) Console.Error.WriteLine("missing game class: " + part);
+            return;
+        }
+        Vector3 V() { var v = kv[1].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
+        switch (kv[0])
+        {
+            case "tag": go.tag = kv[1]; return;
+            case "position": go.transform.position = V(); return;
+            case "scale": go.transform.localScale = V(); return;
+        }
+        var member = kv[0].Split('.');
+        var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
+        if (c == null) return;
+        var f = c.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
     }
 
     public static void Frames(int n)

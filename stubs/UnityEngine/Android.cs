@@ -44,7 +44,8 @@ namespace UnityEngine
                     break;
                 case "Pay": case "PayOther":
                     if (!BillingPays) { Send("OnBuyError", "1"); break; }
-                    var receipt = string.Join(",", args.Select(a => Convert.ToString(a)));
+                    var flat = args.SelectMany(a => a is Array arr ? arr.Cast<object>() : new[] { a }); // a Java String[] argument
+                    var receipt = string.Join(",", flat.Select(a => Convert.ToString(a)));
                     Send("OnBuyCallBack", "{\"receipt\":\"" + receipt.Replace("\"", "'") + "\",\"signature\":\"\"}");
                     break;
             }

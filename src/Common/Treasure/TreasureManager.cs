@@ -140,7 +140,7 @@ public class TreasureManager : Singleton<TreasureManager>
         }
     }
 
-    public void SetTreasuresFormServer(List<msg_treasure> treasures, string reason)
+    public void SetTreasuresFormServer(List<msg_treasure> treasures, string reason = null)
     {
         // 2. 取服务器所持有的神器数据：
         for (int i = 0; i < treasures.Count; i++)

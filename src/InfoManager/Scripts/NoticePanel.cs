@@ -33,7 +33,7 @@ public class NoticePanel : MonoBehaviour {
 
 	public int Init(string user = "")
 	{
-		string t = "{\"t\":\"测试请连接港服\",\"err\":0,\"rec\":1,\"ls\":[{\"id\":1,\"name\":\"内网服务器\",\"state\":1,\"ip\":\"192.168.0.86\",\"msg\":\"\"},{\"id\":10,\"name\":\"成员甲_私服\",\"state\":1,\"ip\":\"192.168.0.82\",\"msg\":\"\"},{\"id\":12,\"name\":\"成员乙_私服\",\"state\":2,\"ip\":\"192.168.0.84\",\"msg\":\"维护时间：09：00-12：00\"},{\"id\":15,\"name\":\"测试(外网)\",\"state\":1,\"ip\":\"203.0.113.20\",\"msg\":\"\"}]}";
+		string t = Util.LoadResource<TextAsset>("Config/ServerList").text;
 		LitJson.JsonData data =  LitJson.JsonMapper.ToObject(t);
 
 		lastServerID = LocalStorage.GetInt ("lastServerID",0);

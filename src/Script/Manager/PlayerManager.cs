@@ -462,7 +462,7 @@ public class PlayerManager : Singleton<PlayerManager>
 		Messenger.Broadcast("ON_PLAYER_DATA_CHANGE");
 	}
 
-	public void SetMoney(List<uint> Pmoney, string reason, int id = 0)
+	public void SetMoney(List<uint> Pmoney, string reason = "", int id = 0)
 	{
 		this.money = Pmoney;
 		Messenger.Broadcast("ON_PLAYER_DATA_CHANGE");

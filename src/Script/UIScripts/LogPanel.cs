@@ -1,6 +1,7 @@
 using System;
 using Common.Base;
 using NetProto;
+using Battle;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

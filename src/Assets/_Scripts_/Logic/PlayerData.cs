@@ -122,7 +122,7 @@ public class PlayerData : Singleton<PlayerData>
     /// 设置领地战建筑数据库，msg_game2client::ack_building_creatures_infos();
     /// </summary>
     /// <param name="trap_totem_arr"></param>
-    public void SetData(List<msg_TrapTotem> trap_totem_arr, string reason)
+    public void SetData(List<msg_TrapTotem> trap_totem_arr, string reason = null)
     {
         int nHightestBit = 0;
         for (int i = 0; i < trap_totem_arr.Count; i++)

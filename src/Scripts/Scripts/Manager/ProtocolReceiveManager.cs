@@ -252,7 +252,7 @@ public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
                         }
                     }
                     MonoBehaviour.Destroy(normalBuildings[TempID].gameObject);
-                    BuildingManager.GetInstance().BuildingRemove(TempID);
+                    BuildingManager.GetInstance().BuildingRemove(TempID, false);
                 }
             }
             if (playerBuildings.ContainsKey(TempID))

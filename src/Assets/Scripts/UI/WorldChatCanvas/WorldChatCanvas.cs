@@ -383,7 +383,7 @@ public class WorldChatCanvas: UIPanel {
             data.Init(msg.base_info);
 
             MonoSceneSingleton<UIMain>.GetInstance().OpenPanel(PanelName.FamilyCanvas);
-            FamilyCanvas.SetShowFamily(FamilyCanvas.SHOW_BY.SEARCH_ID,data);
+            FamilyCanvas.SetShowFamily(eFamilyShow.BaseInfo,data);
             Messenger.Broadcast("UpdateFmlBasePanel");
             ClosePanel(null,null);
         }

@@ -81,8 +81,8 @@ public class HeroComposePanel : UIPanel
 
 	protected override void AddEventHandlers()
 	{
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonClose.gameObject, new VoidPointerDataDelegate(this.ClosePanel));
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonOk.gameObject, new VoidPointerDataDelegate(this.OnButtonOkClick));
+		EventTriggerManager.SetClickHandler(this.ButtonClose.gameObject, new VoidPointerDataDelegate(this.ClosePanel));
+		EventTriggerManager.SetClickHandler(this.ButtonOk.gameObject, new VoidPointerDataDelegate(this.OnButtonOkClick));
 		NetMsgQueue.AddHandler(20204, new EventHandler(this.OnHeroUpSkillResponse));
 		Messenger.AddListener<int>("HERO_UPGRADE_CHOOSE_CARD", new Callback<int>(this.OnHeroClick));
 	}
@@ -100,8 +100,8 @@ public class HeroComposePanel : UIPanel
 
 	protected override void RemoveEventHandlers()
 	{
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonClose.gameObject, null);
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonOk.gameObject, null);
+		EventTriggerManager.SetClickHandler(this.ButtonClose.gameObject, null);
+		EventTriggerManager.SetClickHandler(this.ButtonOk.gameObject, null);
 		NetMsgQueue.RemoveHandler(20204, new EventHandler(this.OnHeroUpSkillResponse));
 		Messenger.RemoveListener<int>("HERO_UPGRADE_CHOOSE_CARD", new Callback<int>(this.OnHeroClick));
 	}

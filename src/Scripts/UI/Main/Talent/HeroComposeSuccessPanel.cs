@@ -21,12 +21,12 @@ public class HeroComposeSuccessPanel : UIPanel
 
 	protected override void AddEventHandlers()
 	{
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonOk.gameObject, new VoidPointerDataDelegate(this.ClosePanel));
+		EventTriggerManager.SetClickHandler(this.ButtonOk.gameObject, new VoidPointerDataDelegate(this.ClosePanel));
 	}
 
 	protected override void RemoveEventHandlers()
 	{
-		EventTriggerManager.SetClickHandler<VoidPointerDataDelegate>(this.ButtonOk.gameObject, null);
+		EventTriggerManager.SetClickHandler(this.ButtonOk.gameObject, null);
 	}
 
 	protected override void OnClosePanel()

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Common.Base;
+
+/// <summary>
+/// 新手引导：当前引导组和步骤，已完成的引导组，引导文字
+/// </summary>
+public class UserGuideManager : Singleton<UserGuideManager>
+{
+    private GuideStepInfo mCurStep = new GuideStepInfo { Group = GuideGroupEnum.None, Step = -1 };
+    private HashSet<GuideGroupEnum> mCompletedGroups = new HashSet<GuideGroupEnum>();
+    private List<GuideWordData> mWords = new List<GuideWordData>();
+    private int mWordIndex;
+
+    public GuideStepInfo GetGuideStepInfo()
+    {
+        return mCurStep;
+    }
+
+    /// <summary>
+    /// 进入引导的某一步，通知挂了该步骤的引导箭头
+    /// </summary>
+    public void SetGuideStepInfo(GuideGroupEnum group, int step)
+    {
+        mCurStep.Group = group;
+        mCurStep.Step = step;
+        Messenger.Broadcast<GuideStepInfo, Vector3>("NOTIFY_GUIDE_AGENT", mCurStep, Vector3.zero);
+    }
+
+    public bool GuideGroupIsCompleted(GuideGroupEnum group)
+    {
+        return mCompletedGroups.Contains(group);
+    }
+
+    /// <summary>
+    /// 引导组完成（登录时也用服务器记录的已完成组调用）
+    /// </summary>
+    public void CompleteGroup(GuideGroupEnum group)
+    {
+        mCompletedGroups.Add(group);
+        if (mCurStep.Group == group)
+        {
+            mCurStep.Clean();
+        }
+    }
+
+    public bool IfNotInGuide()
+    {
+        return mCurStep.Group == GuideGroupEnum.None;
+    }
+
+    /// <summary>
+    /// 进入地图时是否会开始地图上的引导
+    /// </summary>
+    public bool IfGoingToExcuteGuideWhenIntoMap()
+    {
+        return !GuideGroupIsCompleted(GuideGroupEnum.PVEFignt) || !GuideGroupIsCompleted(GuideGroupEnum.GroupBattle);
+    }
+
+    public void SetCameraToggleInGuide(bool toggle)
+    {
+        Messenger.Broadcast<bool>("NOTIFY_CAMERA_TOGGLE_INGUIDE", toggle);
+    }
+
+    /// <summary>
+    /// 显示该步骤的引导文字，点击逐句显示，说完后通知 CLOSE_GUIDE_WORD
+    /// </summary>
+    public void CreateGuideWordCanvas(GuideStepInfo info)
+    {
+        mWords = UserGuideWhiteList.GetWordsAndVoiceByGroupEnum(info);
+        mWordIndex = 0;
+        EventTriggerManager.SetClickHandler(MonoSingleton<GuideCanvasController>.GetInstance().ImagedMessagePanel, OnGuideWordClick);
+        ShowCurWord();
+    }
+
+    private void ShowCurWord()
+    {
+        GuideCanvasController canvas = MonoSingleton<GuideCanvasController>.GetInstance();
+        if (mWordIndex >= mWords.Count)
+        {
+            canvas.HideAlertIf(false);
+            Messenger.Broadcast("CLOSE_GUIDE_WORD");
+            return;
+        }
+        canvas.ShowAlert(mWords[mWordIndex].Words);
+        MonoSingleton<AudioPlayer>.GetInstance().PlayGuideAudio(mWords[mWordIndex].Voice);
+    }
+
+    private void OnGuideWordClick(GameObject go, PointerEventData eventData)
+    {
+        mWordIndex++;
+        ShowCurWord();
+    }
+}

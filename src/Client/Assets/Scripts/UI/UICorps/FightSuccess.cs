@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Text;
+using Common.Base;
+using NetProto;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// 战斗胜利界面：参战英雄的结果，返回
+/// </summary>
+public class FightSuccess : MonoBehaviour
+{
+    public Text HeroResultText;     //参战英雄：剩余兵力/出战兵力
+    public Button ReturnBtn;
+
+    void Start()
+    {
+        EventTriggerManager.SetClickHandler(ReturnBtn.gameObject, ReturnMain);
+    }
+
+    public void InitPanel(List<msg_MapFightHeroes> fightHeroList)
+    {
+        StringBuilder sb = new StringBuilder();
+        for (int i = 0; i < fightHeroList.Count; i++)
+        {
+            ArmyHeroData hero = Singleton<ArmyHeroManager>.GetInstance().GetAHeroFromList((int)fightHeroList[i].hero_id);
+            sb.AppendLine(string.Format("{0} {1}/{2}", hero.name, fightHeroList[i].soldier_num - fightHeroList[i].die_soldier_num, fightHeroList[i].soldier_num));
+        }
+        HeroResultText.text = sb.ToString();
+    }
+
+    void ReturnMain(GameObject go, PointerEventData eventData)
+    {
+        if (MonoSingleton<MapDataManager>.GetInstance().PreviousSceneIsMain())
+        {
+            Singleton<GSceneManager>.GetInstance().LoadScene(Singleton<GlobalConfig>.GetInstance().MainSceneName);
+        }
+        else
+        {
+            Singleton<GSceneManager>.GetInstance().LoadScene("map");
+            Messenger.Broadcast("NOTIFY_CLICK_RETURN_MAP_FROM_BATTLE");
+        }
+        MonoSingleton<MapDataManager>.GetInstance().SetEnterMapInfo(EnterMapModle.NONE);
+    }
+}

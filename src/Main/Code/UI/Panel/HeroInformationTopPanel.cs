@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Common.Base;
+using Common.Tools;
+
+/// <summary>
+/// 英雄详情界面（HeroInformationTopPanel）：显示一个英雄，前后翻看列表中的英雄
+/// </summary>
+public class HeroInformationTopPanel : UIPanel
+{
+    public Text TextHeroName;
+    public Text TextHeroLevel;
+    public AtlasImage ImageHeroIcon;
+    public GameObject BtnClose;
+    public GameObject BtnPrev;
+    public GameObject BtnNext;
+
+    public List<ArmyHeroData> mBackList = new List<ArmyHeroData>();     //英雄列表界面的当前列表
+    public List<int> mShowList = new List<int>();                       //图鉴打开时可翻看的英雄ID
+    public int BackJobType;
+
+    private bool mFromHandBook;
+    private ArmyHeroData mHeroData;
+
+    protected override void OnOpenPanel()
+    {
+        EventTriggerManager.SetClickHandler(BtnClose, ClosePanel);
+        EventTriggerManager.SetClickHandler(BtnPrev, OnPrevClick);
+        EventTriggerManager.SetClickHandler(BtnNext, OnNextClick);
+    }
+
+    protected override void OnClosePanel()
+    {
+        mFromHandBook = false;
+    }
+
+    public void SetOpenType(HeroInformationTopPanelOpenType type)
+    {
+        mFromHandBook = type == HeroInformationTopPanelOpenType.HAND_BOOK;
+    }
+
+    public void InitHeroData(ArmyHeroData data)
+    {
+        mHeroData = data;
+        TextHeroName.text = data.name;
+        TextHeroLevel.text = "Lv." + data.level;
+        ImageHeroIcon.spriteName = data.headIcon_square;
+    }
+
+    private void OnPrevClick(GameObject go, PointerEventData eventData)
+    {
+        ShowNeighbour(-1);
+    }
+
+    private void OnNextClick(GameObject go, PointerEventData eventData)
+    {
+        ShowNeighbour(1);
+    }
+
+    private void ShowNeighbour(int step)
+    {
+        if (mFromHandBook)
+        {
+            int index = mShowList.IndexOf(mHeroData.heroID);
+            if (mShowList.Count == 0)
+                return;
+            ArmyHeroData hero = new ArmyHeroData();
+            hero.InitById(0, mShowList[(index + step + mShowList.Count) % mShowList.Count]);
+            InitHeroData(hero);
+        }
+        else
+        {
+            int index = mBackList.FindIndex(h => h.id == mHeroData.id);
+            if (mBackList.Count == 0)
+                return;
+            InitHeroData(mBackList[(index + step + mBackList.Count) % mBackList.Count]);
+        }
+    }
+}
