@@ -1,10 +1,10 @@
 // Stand-in for the game's servers: one handler per request id (reply id = request id + 10000).
-// A later job adds its reply with one more line in the constructor.
+// Each area of jobs adds its replies in its own part (Handlers.<Area>.cs), called from the constructor.
 using System;
 using System.Collections.Generic;
 using NetProto;
 
-public class Handlers
+public partial class Handlers
 {
     readonly Dictionary<int, Func<NetPackage, object>> handlers = new Dictionary<int, Func<NetPackage, object>>();
     readonly World world;
@@ -20,7 +20,24 @@ public class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_heroes_load_info] = p => world.heroes;
         handlers[(int)c2g_packet_id.packet_c2g_captain_load] = p => world.captains;
         handlers[(int)c2g_packet_id.packet_c2g_load_module_flag] = p => ModuleFlags();
+        AddAccountHandlers();
+        AddTownHandlers();
+        AddHeroHandlers();
+        AddMapHandlers();
+        AddActivityHandlers();
+        AddShopHandlers();
+        AddFamilyHandlers();
+        AddSocialHandlers();
     }
+
+    partial void AddAccountHandlers();
+    partial void AddTownHandlers();
+    partial void AddHeroHandlers();
+    partial void AddMapHandlers();
+    partial void AddActivityHandlers();
+    partial void AddShopHandlers();
+    partial void AddFamilyHandlers();
+    partial void AddSocialHandlers();
 
     // The reply to a request, or null where no handler is written yet.
     public object Answer(NetPackage request)

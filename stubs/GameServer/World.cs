@@ -1,9 +1,10 @@
-// Stand-in for the game's servers: the one player's world, seeded from world.json and kept in memory.
+// Stand-in for the game's servers: the one player's world, seeded from world.json (and each area's world.<area>.json)
+// and kept in memory.
 using System.IO;
 using NetProto;
 using Newtonsoft.Json;
 
-public class World
+public partial class World
 {
     public ulong guid;
     public msg_g2c_load_info player;
@@ -16,6 +17,9 @@ public class World
 
     public static World Load(string file)
     {
-        return JsonConvert.DeserializeObject<World>(File.ReadAllText(file));
+        World world = JsonConvert.DeserializeObject<World>(File.ReadAllText(file));
+        foreach (string part in Directory.GetFiles(Path.GetDirectoryName(file), "world.*.json"))
+            JsonConvert.PopulateObject(File.ReadAllText(part), world);
+        return world;
     }
 }
