@@ -90,9 +90,31 @@ public static class Game
         f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
     }
 
+    // A frame takes at least this long on the clock, as on the phone, so that the servers' answers come in between frames.
+    public static int FrameMillis = 50;
+
     public static void Frames(int n)
     {
-        for (int i = 0; i < n; i++) PlayerLoop.Frame();
+        for (int i = 0; i < n; i++) Frame();
+    }
+
+    public static void Frame()
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        PlayerLoop.Frame();
+        int rest = FrameMillis - (int)clock.ElapsedMilliseconds;
+        if (rest > 0) System.Threading.Thread.Sleep(rest);
+    }
+
+    // Runs frames until the condition holds (true) or the frames run out (false).
+    public static bool Until(Func<bool> condition, int maxFrames)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (condition()) return true;
+            Frame();
+        }
+        return condition();
     }
 
     public static GameObject[] Roots() => PlayerLoop.Roots();

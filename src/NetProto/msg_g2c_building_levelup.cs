@@ -12,7 +12,7 @@ namespace NetProto
       err_access_chapter = 1
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestamps { get; set; }
+    public ulong server_timestamps { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public msg_g2c_building_levelup.status result { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"buildId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -17,6 +17,8 @@ namespace NetProto
     public uint vip_level { get; set; }
     [global::ProtoBuf.ProtoMember(7, IsRequired = true, Name=@"vip_exp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint vip_exp { get; set; }
+    [global::ProtoBuf.ProtoMember(8, Name=@"photo_ids", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public global::System.Collections.Generic.List<uint> photo_ids { get; } = new global::System.Collections.Generic.List<uint>();
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

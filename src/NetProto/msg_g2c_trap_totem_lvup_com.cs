@@ -10,7 +10,7 @@ namespace NetProto
       err_time_not_arrive = 0
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestamps { get; set; }
+    public ulong server_timestamps { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public msg_g2c_trap_totem_lvup_com.status result { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

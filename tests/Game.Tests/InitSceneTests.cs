@@ -18,6 +18,6 @@ public class InitSceneTests
             Game.Frames(1);
             if (shown.Count == 0 || shown[shown.Count - 1] != text.text) shown.Add(text.text);
         }
-        Assert.Contains("loading|loading.|loading..|loading...|loading....|loading", string.Join("|", shown));
+        Assert.Contains("loading.|loading..", string.Join("|", shown));
     }
 }

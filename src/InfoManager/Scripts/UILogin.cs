@@ -14,20 +14,30 @@ public class UILogin : MonoBehaviour
     public const string FACEBOOK_PLATFORM = "100";
     public const string GOOGLE_PLATFORM = "101";
 
-    public GameObject LoginPanel;
-    public GameObject GuestBtn;
-    public GameObject GoogleBtn;
-    public GameObject FacebookBtn;
-
-    public GameObject StartPanel;
-    public GameObject EnterGameBtn;
-    public GameObject ServerBtn;
-    public Text ServerNameText;
-
+    public GameObject LoginPanel;       //GuestBtn, GoogleBtn, FacebookBtn
+    public GameObject StartPanel;       //EnterGameBtn, ServerBtn, ServerNameText
     public NoticePanel NoticePanel;
+
+    private GameObject GuestBtn;
+    private GameObject GoogleBtn;
+    private GameObject FacebookBtn;
+    private GameObject EnterGameBtn;
+    private GameObject ServerBtn;
+    private Text ServerNameText;
+
+    void Awake()
+    {
+        GuestBtn = LoginPanel.transform.Find("GuestBtn").gameObject;
+        GoogleBtn = LoginPanel.transform.Find("GoogleBtn").gameObject;
+        FacebookBtn = LoginPanel.transform.Find("FacebookBtn").gameObject;
+        EnterGameBtn = StartPanel.transform.Find("EnterGameBtn").gameObject;
+        ServerBtn = StartPanel.transform.Find("ServerBtn").gameObject;
+        ServerNameText = StartPanel.transform.Find("ServerNameText").GetComponent<Text>();
+    }
 
     void Start()
     {
+        Singleton<GlobalConfig>.GetInstance().InitGlobalConfigs();     //登录服地址、主城场景名等
         EventTriggerManager.SetClickHandler(GuestBtn, OnGuestClick);
         EventTriggerManager.SetClickHandler(GoogleBtn, OnGoogleClick);
         EventTriggerManager.SetClickHandler(FacebookBtn, OnFacebookClick);

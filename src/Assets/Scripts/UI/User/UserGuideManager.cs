@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Common.Base;
+using NetProto;
 
 /// <summary>
 /// 新手引导：当前引导组和步骤，已完成的引导组，引导文字
@@ -34,11 +35,33 @@ public class UserGuideManager : Singleton<UserGuideManager>
     }
 
     /// <summary>
-    /// 引导组完成（登录时也用服务器记录的已完成组调用）
+    /// 登录后向服务器要已完成的引导组
+    /// </summary>
+    public void LoadGuide()
+    {
+        NetMsgQueue.AddHandler((int)g2c_packet_id.packet_g2c_guide_load, OnGuideLoad);
+        NetController.Send((int)c2g_packet_id.packet_c2g_guide_load, new msg_c2g_guide_load { guid = PlayerManager.GetInstance().Guid });
+    }
+
+    private void OnGuideLoad(object sender, System.EventArgs e)
+    {
+        NetMsgQueue.RemoveHandler((int)g2c_packet_id.packet_g2c_guide_load, OnGuideLoad);
+        mCompletedGroups.Clear();
+        foreach (uint chapter in ((EventArgsNetPackage)e).package.GetProtoData<msg_g2c_guide_load>().chapters)
+        {
+            mCompletedGroups.Add((GuideGroupEnum)chapter);
+        }
+    }
+
+    /// <summary>
+    /// 引导组完成，告诉服务器
     /// </summary>
     public void CompleteGroup(GuideGroupEnum group)
     {
-        mCompletedGroups.Add(group);
+        if (mCompletedGroups.Add(group))
+        {
+            NetController.Send((int)c2g_packet_id.packet_c2g_guide_chapter_completed, new msg_c2g_guide_chapter_completed { guid = PlayerManager.GetInstance().Guid, chapter = (uint)group });
+        }
         if (mCurStep.Group == group)
         {
             mCurStep.Clean();

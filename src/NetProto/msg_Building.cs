@@ -1,0 +1,22 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_Building")]
+  public partial class msg_Building : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint id { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"data_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint data_id { get; set; }
+    [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"pos_x", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int pos_x { get; set; }
+    [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"pos_y", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public int pos_y { get; set; }
+    [global::ProtoBuf.ProtoMember(5, IsRequired = true, Name=@"create_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong create_tm { get; set; }
+    [global::ProtoBuf.ProtoMember(6, IsRequired = true, Name=@"lvup_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong lvup_tm { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}
