@@ -4,11 +4,11 @@ namespace NetProto
   public partial class chat_msg : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint guid { get; set; }
+    public ulong guid { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"msg", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string msg { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"send_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint send_tm { get; set; }
+    public ulong send_tm { get; set; }
     [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"photo", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint photo { get; set; }
     [global::ProtoBuf.ProtoMember(5, IsRequired = true, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]

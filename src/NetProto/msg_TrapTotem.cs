@@ -12,7 +12,7 @@ namespace NetProto
     [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"is_set", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint is_set { get; set; }
     [global::ProtoBuf.ProtoMember(5, IsRequired = true, Name=@"lvup_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint lvup_tm { get; set; }
+    public ulong lvup_tm { get; set; }
     [global::ProtoBuf.ProtoMember(6, IsRequired = true, Name=@"pos_x", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint pos_x { get; set; }
     [global::ProtoBuf.ProtoMember(7, IsRequired = true, Name=@"pos_y", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

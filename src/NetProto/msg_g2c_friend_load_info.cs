@@ -4,7 +4,7 @@ namespace NetProto
   public partial class msg_g2c_friend_load_info : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestampms", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestampms { get; set; }
+    public ulong server_timestampms { get; set; }
     [global::ProtoBuf.ProtoMember(2, Name=@"list", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public global::System.Collections.Generic.List<msg_friend_d> list { get; } = new global::System.Collections.Generic.List<msg_friend_d>();
     [global::ProtoBuf.ProtoMember(3, Name=@"req", DataFormat = global::ProtoBuf.DataFormat.Default)]

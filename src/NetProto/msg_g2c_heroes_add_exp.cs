@@ -12,7 +12,7 @@ namespace NetProto
       failed = 1
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestampms", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestampms { get; set; }
+    public ulong server_timestampms { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public msg_g2c_heroes_add_exp.status result { get; set; }
     [global::ProtoBuf.ProtoMember(3, Name=@"hero", DataFormat = global::ProtoBuf.DataFormat.Default)]

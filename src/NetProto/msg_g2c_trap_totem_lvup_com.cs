@@ -6,8 +6,10 @@ namespace NetProto
     [global::ProtoBuf.ProtoContract(Name=@"status")]
     public enum status
     {
-      [global::ProtoBuf.ProtoEnum(Name=@"err_time_not_arrive", Value=0)]
-      err_time_not_arrive = 0
+      [global::ProtoBuf.ProtoEnum(Name=@"succeed", Value=0)]
+      succeed = 0,
+      [global::ProtoBuf.ProtoEnum(Name=@"err_time_not_arrive", Value=1)]
+      err_time_not_arrive = 1
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public ulong server_timestamps { get; set; }

@@ -117,6 +117,7 @@ public class UIMain : MonoSceneSingleton<UIMain>
         EventTriggerManager.SetClickHandler(RechargeButton, OnRechargeClick);
         EventTriggerManager.SetClickHandler(MapButton, OnMapClick);
         EventTriggerManager.SetClickHandler(FunctionButton, OnFunctionClick);
+        FunctionPanel.SetActive(false);
     }
 
     protected override void OnSingletonDestroy()

@@ -11,6 +11,11 @@ public class InitSceneTests
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
         Game.Start();
+        if (Game.Find("InitSceneCanvas/txtDesc") == null)
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("init");
+            Game.Frames(1);
+        }
         var text = Game.Find("InitSceneCanvas/txtDesc").GetComponent<Text>();
         var shown = new List<string>();
         for (int i = 0; i < 60; i++)

@@ -28,7 +28,8 @@ public class TableTests
     [Fact]
     public void EveryTableLoadsWithoutATableError()
     {
-        TableDataManager tables = Tables();
+        Tables();
+        var tables = new TableDataManager();
         TextWriter stderr = Console.Error;
         var log = new StringWriter();
         Console.SetError(log);

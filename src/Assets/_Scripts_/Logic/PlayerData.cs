@@ -4,7 +4,7 @@ using UnityEngine;
 using Common.Base;
 using NetProto;
 
-public class PlayerData : Singleton<PlayerData>
+public partial class PlayerData : Singleton<PlayerData>
 {
     private int IdleWorkerCount;
     private int NextBuildingID = -1;//对应的是building表 ID

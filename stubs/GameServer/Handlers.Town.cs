@@ -1,0 +1,394 @@
+// Stand-in for the game's servers: replies of the town area (buildings: load, build, move, upgrade, cancel, speed up,
+// finish, remove; traps and totems: load, place, level up, speed up, finish, evolve, decompose, recover; resource points:
+// upgrade, speed up, finish, collect), computed from the request, the world and the game's tables.
+// Times are server milliseconds (resource points: seconds); "requiretime"/"uptime" in the tables are milliseconds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NetProto;
+
+public partial class Handlers
+{
+    partial void AddTownHandlers()
+    {
+        handlers[(int)c2g_packet_id.packet_c2g_building_load_info] = p => BuildingLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_building_create] = p => CreateBuild(p.GetProtoData<msg_c2g_create_build>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_destroy] = p => DestroyBuild(p.GetProtoData<msg_c2g_destroy_build>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_levelup] = p => BuildingLevelup(p.GetProtoData<msg_c2g_building_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_cancel_levelup] = p => CancelLevelup(p.GetProtoData<msg_c2g_cancel_building_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_speed_levelup] = p => SpeedLevelup(p.GetProtoData<msg_c2g_building_speed_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_set_pos] = p => SetPos(p.GetProtoData<msg_c2g_set_pos>());
+        handlers[(int)c2g_packet_id.packet_c2g_building_levelup_completed] = p => LevelupCompleted(p.GetProtoData<msg_c2g_building_levelup_completed>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_load] = p => TrapTotemLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_set] = p => TrapTotemSet(p.GetProtoData<msg_c2g_trap_totem_set>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_level_up] = p => TrapTotemLevelUp(p.GetProtoData<msg_c2g_trap_totem_level_up>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_lvup_com] = p => TrapTotemLvupCom(p.GetProtoData<msg_c2g_trap_totem_lvup_com>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_speed_levelup] = p => TrapTotemSpeed(p.GetProtoData<msg_c2g_trap_totem_speed_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_evolve] = p => TrapTotemEvolve(p.GetProtoData<msg_c2g_trap_totem_evolve>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_decompose] = p => TrapTotemDecompose(p.GetProtoData<msg_c2g_trap_totem_decompose>());
+        handlers[(int)c2g_packet_id.packet_c2g_trap_totem_recover] = p => TrapTotemRecover(p.GetProtoData<msg_c2g_trap_totem_recover>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_res_levelup] = p => ResLevelup(p.GetProtoData<msg_c2g_map_res_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_res_speed_levelup] = p => ResSpeedLevelup(p.GetProtoData<msg_c2g_map_res_speed_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_res_levelup_completed] = p => ResLevelupCompleted(p.GetProtoData<msg_c2g_map_res_levelup_completed>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_res_collect] = p => ResCollect(p.GetProtoData<msg_c2g_map_res_collect>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_res_collect_once] = p => ResCollectOnce();
+    }
+
+    static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    // Takes the costs (money index = SourceType) if the player has all of them.
+    bool Pay(int[] types, int[] amounts)
+    {
+        List<uint> money = world.player.money;
+        for (int i = 0; i < types.Length && i < amounts.Length; i++)
+            if (types[i] >= 0 && money[types[i]] < amounts[i]) return false;
+        for (int i = 0; i < types.Length && i < amounts.Length; i++)
+            if (types[i] >= 0) money[types[i]] -= (uint)amounts[i];
+        return true;
+    }
+
+    void Gain(int type, int amount)
+    {
+        List<uint> money = world.player.money;
+        money[type] = (uint)Math.Min((long)money[type] + amount, type < world.player.money_bound.Count && world.player.money_bound[type] > 0 ? world.player.money_bound[type] : long.MaxValue);
+    }
+
+    uint IdleWorkers() => (uint)Math.Max(0, world.workers - world.buildings.Count(b => b.lvup_tm > 0));
+
+    msg_Building FindBuilding(uint id) => world.buildings.FirstOrDefault(b => b.id == id);
+
+    // the row a building is going to (create: its own row, upgrade: the next level's)
+    int TargetRow(msg_Building b) => b.create_tm == b.lvup_tm ? (int)b.data_id : (int)b.data_id + 1;
+
+    msg_g2c_building_load_info BuildingLoad()
+    {
+        msg_g2c_building_load_info rsp = new msg_g2c_building_load_info { server_timestamps = NowMs(), next_build_id = world.next_build_id, idle_worker = IdleWorkers() };
+        rsp.building_arr.AddRange(world.buildings);
+        return rsp;
+    }
+
+    msg_g2c_create_build CreateBuild(msg_c2g_create_build req)
+    {
+        msg_g2c_create_build rsp = new msg_g2c_create_build { server_timestamps = NowMs(), result = 1, buildId = (uint)world.next_build_id, nextBuildId = world.next_build_id };
+        int row = (int)req.dataid;
+        if (world.buildingsTable.Has(row) && IdleWorkers() > 0 && !Occupied(req.posx, req.posy, world.buildingsTable.Int(row, "floorspace"), 0)
+            && Pay(world.buildingsTable.Ints(row, "upgradecosttype"), world.buildingsTable.Ints(row, "upgradecostnumber")))
+        {
+            ulong now = NowMs();
+            world.buildings.Add(new msg_Building { id = (uint)world.next_build_id, data_id = req.dataid, pos_x = req.posx, pos_y = req.posy, create_tm = now, lvup_tm = now });
+            rsp.result = 0;
+            rsp.nextBuildId = ++world.next_build_id;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // another building's place overlaps the square at (x, y) of the given size
+    bool Occupied(int x, int y, int size, uint except)
+    {
+        foreach (msg_Building b in world.buildings)
+        {
+            int s = world.buildingsTable.Int((int)b.data_id, "floorspace");
+            if (b.id != except && x < b.pos_x + s && b.pos_x < x + size && y < b.pos_y + s && b.pos_y < y + size) return true;
+        }
+        return false;
+    }
+
+    msg_g2c_destroy_build DestroyBuild(msg_c2g_destroy_build req)
+    {
+        msg_g2c_destroy_build rsp = new msg_g2c_destroy_build { server_timestamps = NowMs(), result = (eResult)1, buildId = req.buildId };
+        msg_Building b = FindBuilding(req.buildId);
+        if (b != null && world.buildingsTable.Int((int)b.data_id, "type") != 1)
+        {
+            world.buildings.Remove(b);
+            rsp.result = eResult.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_building_levelup BuildingLevelup(msg_c2g_building_levelup req)
+    {
+        msg_g2c_building_levelup rsp = new msg_g2c_building_levelup { server_timestamps = NowMs(), result = (msg_g2c_building_levelup.status)1, buildId = req.buildId, is_immediately = req.is_immediately, user_level = world.player.level };
+        msg_Building b = FindBuilding(req.buildId);
+        int next = b == null ? 0 : (int)b.data_id + 1;
+        if (b != null && b.lvup_tm == 0 && world.buildingsTable.Has(next) && (req.is_immediately != 0 || IdleWorkers() > 0)
+            && (req.is_immediately != 0
+                ? Pay(new[] { 0 }, new[] { world.buildingsTable.Int(next, "diamondcost") })
+                : Pay(world.buildingsTable.Ints(next, "upgradecosttype"), world.buildingsTable.Ints(next, "upgradecostnumber"))))
+        {
+            if (req.is_immediately != 0) b.data_id = (uint)next;
+            else b.lvup_tm = NowMs();
+            rsp.result = msg_g2c_building_levelup.status.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    msg_g2c_cancel_building_levelup CancelLevelup(msg_c2g_cancel_building_levelup req)
+    {
+        msg_g2c_cancel_building_levelup rsp = new msg_g2c_cancel_building_levelup { server_timestamps = NowMs(), result = (msg_g2c_cancel_building_levelup.status)1, buildId = req.buildId };
+        msg_Building b = FindBuilding(req.buildId);
+        if (b != null && b.lvup_tm > 0 && b.lvup_tm != b.create_tm)
+        {
+            int next = (int)b.data_id + 1;
+            int[] types = world.buildingsTable.Ints(next, "upgradecosttype"), amounts = world.buildingsTable.Ints(next, "upgradecostnumber");
+            for (int i = 0; i < types.Length && i < amounts.Length; i++)
+                if (types[i] >= 0) Gain(types[i], amounts[i]);
+            b.lvup_tm = 0;
+            rsp.result = msg_g2c_cancel_building_levelup.status.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_building_speed_levelup SpeedLevelup(msg_c2g_building_speed_levelup req)
+    {
+        msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = NowMs(), result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
+        msg_Building b = FindBuilding(req.buildId);
+        if (b != null && b.lvup_tm > 0 && Pay(new[] { 0 }, new[] { world.buildingsTable.Int(TargetRow(b), "diamondcost") }))
+        {
+            Finish(b);
+            rsp.result = msg_g2c_building_speed_levelup.status.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    void Finish(msg_Building b)
+    {
+        if (b.lvup_tm != b.create_tm) b.data_id++;
+        b.lvup_tm = 0;
+    }
+
+    msg_g2c_set_pos SetPos(msg_c2g_set_pos req)
+    {
+        msg_Building b = FindBuilding(req.buildId);
+        if (b != null && !Occupied(req.posX, req.posY, world.buildingsTable.Int((int)b.data_id, "floorspace"), b.id))
+        {
+            b.pos_x = req.posX;
+            b.pos_y = req.posY;
+        }
+        return new msg_g2c_set_pos { server_timestamps = NowMs() };
+    }
+
+    msg_g2c_building_levelup_completed LevelupCompleted(msg_c2g_building_levelup_completed req)
+    {
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = NowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
+        msg_Building b = FindBuilding(req.buildId);
+        if (b != null && b.lvup_tm > 0 && NowMs() >= b.lvup_tm + (ulong)world.buildingsTable.Int(TargetRow(b), "requiretime"))
+        {
+            Finish(b);
+            rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    msg_TrapTotem FindTrap(uint id) => world.trap_totems.FirstOrDefault(t => t.id == id);
+
+    // the trigger table's row of a trap or totem: its data id with the quality in the last two digits
+    static int TrapRow(msg_TrapTotem t) => (int)t.data_id;
+
+    msg_g2c_trap_totem_load TrapTotemLoad()
+    {
+        msg_g2c_trap_totem_load rsp = new msg_g2c_trap_totem_load { server_timestamps = NowMs() };
+        rsp.trap_totem_arr.AddRange(world.trap_totems);
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_set TrapTotemSet(msg_c2g_trap_totem_set req)
+    {
+        msg_g2c_trap_totem_set rsp = new msg_g2c_trap_totem_set { server_timestamps = NowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = FindTrap(req.id);
+        if (t != null)
+        {
+            t.is_set = 1;
+            t.pos_x = req.pos_x;
+            t.pos_y = req.pos_y;
+            rsp.result = 0;
+        }
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_level_up TrapTotemLevelUp(msg_c2g_trap_totem_level_up req)
+    {
+        msg_g2c_trap_totem_level_up rsp = new msg_g2c_trap_totem_level_up { server_timestamps = NowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = FindTrap(req.id);
+        int next = t == null ? 0 : TrapRow(t) + 100;
+        if (t != null && t.lvup_tm == 0 && world.triggerTable.Has(next)
+            && (req.way != 0
+                ? Pay(new[] { 0 }, new[] { world.triggerTable.Int(next, "updiamond") })
+                : Pay(world.triggerTable.Ints(next, "upcostresourcetype"), world.triggerTable.Ints(next, "upcostresourceamount"))))
+        {
+            if (req.way != 0) t.data_id = (uint)next;
+            else t.lvup_tm = NowMs();
+            rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_lvup_com TrapTotemLvupCom(msg_c2g_trap_totem_lvup_com req)
+    {
+        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = NowMs(), result = msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive, id = req.id, user_level = world.player.level };
+        msg_TrapTotem t = FindTrap(req.id);
+        if (t != null && t.lvup_tm > 0 && NowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TrapRow(t) + 100, "uptime"))
+        {
+            t.data_id += 100;
+            t.lvup_tm = 0;
+            rsp.result = msg_g2c_trap_totem_lvup_com.status.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_speed_levelup TrapTotemSpeed(msg_c2g_trap_totem_speed_levelup req)
+    {
+        msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = NowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = FindTrap(req.id);
+        if (t != null && t.lvup_tm > 0 && Pay(new[] { 0 }, new[] { world.triggerTable.Int(TrapRow(t) + 100, "updiamond") }))
+        {
+            t.data_id += 100;
+            t.lvup_tm = 0;
+            rsp.result = 0;
+        }
+        return rsp;
+    }
+
+    // evolving takes the trap's "evolvecost" (other traps or totems of the same kind, chosen by the player) and raises its quality
+    msg_g2c_trap_totem_evolve TrapTotemEvolve(msg_c2g_trap_totem_evolve req)
+    {
+        msg_g2c_trap_totem_evolve rsp = new msg_g2c_trap_totem_evolve { result = 1, id = req.id };
+        msg_TrapTotem t = FindTrap(req.id);
+        List<msg_TrapTotem> used = req.select_id.Select(FindTrap).ToList();
+        int[] cost = t == null ? new int[0] : world.triggerTable.Ints(TrapRow(t), "evolvecost");
+        if (t != null && cost.Length > 1 && used.Count == cost[1] && used.All(u => u != null && u != t && u.is_set == 0))
+        {
+            foreach (msg_TrapTotem u in used) world.trap_totems.Remove(u);
+            t.quality++;
+            rsp.result = 0;
+        }
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_decompose TrapTotemDecompose(msg_c2g_trap_totem_decompose req)
+    {
+        msg_g2c_trap_totem_decompose rsp = new msg_g2c_trap_totem_decompose { result = req.ids.Count == 0 ? 1u : 0u };
+        foreach (uint id in req.ids)
+        {
+            msg_TrapTotem t = FindTrap(id);
+            if (t == null || t.is_set != 0) continue;
+            Gain(world.triggerTable.Int(TrapRow(t), "delgettype"), world.triggerTable.Ints(TrapRow(t), "delgetnum").FirstOrDefault());
+            world.trap_totems.Remove(t);
+            rsp.dec_ids.Add(id);
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_trap_totem_recover TrapTotemRecover(msg_c2g_trap_totem_recover req)
+    {
+        msg_g2c_trap_totem_recover rsp = new msg_g2c_trap_totem_recover { server_timestamps = NowMs(), result = (eResult)1, id = req.id };
+        msg_TrapTotem t = FindTrap(req.id);
+        if (t != null && t.is_set != 0)
+        {
+            t.is_set = 0;
+            rsp.result = eResult.succeed;
+        }
+        return rsp;
+    }
+
+    msg_ResPoint FindRes(uint id) => world.resource_points.FirstOrDefault(r => r.boss_id == id);
+
+    static uint NowS() => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+    msg_g2c_map_res_levelup ResLevelup(msg_c2g_map_res_levelup req)
+    {
+        msg_g2c_map_res_levelup rsp = new msg_g2c_map_res_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
+        msg_ResPoint r = FindRes(req.boss_id);
+        int next = r == null ? 0 : (int)r.dataid + 1;
+        bool now = req.is_immediately == msg_c2g_map_res_levelup.opt.immediately;
+        if (r != null && r.level_tm == 0 && world.resourceBuildingTable.Has(next) && world.resource_points.All(o => o.level_tm == 0 || now)
+            && (now ? Pay(new[] { 0 }, new[] { world.resourceBuildingTable.Int(next, "diamondcost") })
+                    : Pay(world.resourceBuildingTable.Ints(next, "upgradecosttype"), world.resourceBuildingTable.Ints(next, "upgradecostnumber"))))
+        {
+            if (now) LevelRes(r, next);
+            else r.level_tm = NowS();
+            rsp.result = 0;
+        }
+        rsp.res_info = r;
+        rsp.levelTM = r == null ? 0 : r.level_tm;
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    void LevelRes(msg_ResPoint r, int row)
+    {
+        r.dataid = (uint)row;
+        r.level_tm = 0;
+        r.speed = (uint)world.resourceBuildingTable.Int(row, "production");
+    }
+
+    msg_g2c_map_res_speed_levelup ResSpeedLevelup(msg_c2g_map_res_speed_levelup req)
+    {
+        msg_g2c_map_res_speed_levelup rsp = new msg_g2c_map_res_speed_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
+        msg_ResPoint r = FindRes(req.boss_id);
+        if (r != null && r.level_tm > 0 && Pay(new[] { 0 }, new[] { world.resourceBuildingTable.Int((int)r.dataid + 1, "diamondcost") }))
+        {
+            LevelRes(r, (int)r.dataid + 1);
+            rsp.result = 0;
+        }
+        rsp.res_info = r;
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    msg_g2c_map_res_levelup_completed ResLevelupCompleted(msg_c2g_map_res_levelup_completed req)
+    {
+        msg_g2c_map_res_levelup_completed rsp = new msg_g2c_map_res_levelup_completed { result = 1, user_level = world.player.level };
+        msg_ResPoint r = FindRes(req.boss_id);
+        if (r != null && r.level_tm > 0 && NowMs() >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
+        {
+            LevelRes(r, (int)r.dataid + 1);
+            rsp.result = 0;
+        }
+        rsp.res_info = r;
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    // what a resource point has produced and not yet given, up to its store limit
+    void Collect(msg_ResPoint r)
+    {
+        Gain(world.resourceBuildingTable.Int((int)r.dataid, "producetype"), (int)r.production);
+        r.production = 0;
+    }
+
+    msg_g2c_map_res_collect ResCollect(msg_c2g_map_res_collect req)
+    {
+        msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = NowMs(), result = 1, boss_id = req.boss_id };
+        msg_ResPoint r = FindRes(req.boss_id);
+        if (r != null && r.production > 0)
+        {
+            Collect(r);
+            rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_map_res_collect_once ResCollectOnce()
+    {
+        msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = NowMs(), result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
+        foreach (msg_ResPoint r in world.resource_points) Collect(r);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+}
