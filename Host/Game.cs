@@ -12,7 +12,7 @@ public static class Game
 {
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
-    // for a value the scene gives a component, "tag=..", "position=x,y,z", "scale=x,y,z".
+    // for a value the scene gives a component, "tag=..", "position=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
@@ -27,7 +27,20 @@ public static class Game
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("BuildingManager", new[] { "BuildingManager" }),
             ("MainCanvas", new[] { "Canvas", "UIMain" }),
-            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController" }),
+            ("MainCanvas/ResourceBar", new[] { "UIMainUpdateDatas" }),
+            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
+                + "OneButtonPub,OneButtonKingDef,TwoButtonNormalLU,TwoButtonNormalZM,ThreeButtonNormal,TwoButtonNormal,ThreeButtonLevelUP,"
+                + "FourButtonLevelUP,TrapTotemPanelTwoButton,TrapTotemPanelThreeButton,TwoButtonNormalBase,ThreeButtonNormalBase,"
+                + "FourButtonLevelUPBase,NamePanel,OneButtonKingDefBarracks,BarracksCanvas" }),
+            ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
+            ("GameObjectHandle", new[] { "Canvas" }),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
+            ("SocialSync", new[] { "SocialSync" }) }),
+        ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
+            ("MapRoot", new[] { "BigMap" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MapCameraController", "position=0,60,-60" }),
+            ("UICamera", new[] { "Camera", "UICamera" }),
+            ("UIMapCanvas", new[] { "Canvas", "UIMap" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
     };
 
@@ -80,6 +93,7 @@ public static class Game
         switch (kv[0])
         {
             case "tag": go.tag = kv[1]; return;
+            case "hide": foreach (var name in kv[1].Split(',')) go.transform.Find(name).gameObject.SetActive(false); return;
             case "position": go.transform.position = V(); return;
             case "scale": go.transform.localScale = V(); return;
         }
@@ -119,7 +133,8 @@ public static class Game
 
     public static GameObject[] Roots() => PlayerLoop.Roots();
 
-    // A hierarchy path such as "MailCanvas/btnDelete": a root object's name, then child names.
+    // A hierarchy path such as "MailCanvas/btnDelete": a root object's name, then child names; "name[2]" is the third
+    // child of that name.
     public static GameObject Find(string path)
     {
         var parts = path.Split('/');
@@ -127,7 +142,11 @@ public static class Game
         {
             Transform t = root.transform;
             for (int i = 1; t != null && i < parts.Length; i++)
-                t = t.Cast<Transform>().Where(c => c.name == parts[i]).OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
+            {
+                var m = System.Text.RegularExpressions.Regex.Match(parts[i], @"^(.*)\[(\d+)\]$");
+                var named = t.Cast<Transform>().Where(c => c.name == (m.Success ? m.Groups[1].Value : parts[i]));
+                t = m.Success ? named.Skip(int.Parse(m.Groups[2].Value)).FirstOrDefault() : named.OrderByDescending(c => c.gameObject.activeInHierarchy).FirstOrDefault();
+            }
             if (t != null) return t.gameObject;
         }
         return null;

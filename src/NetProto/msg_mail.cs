@@ -6,7 +6,7 @@ namespace NetProto
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"mailid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint mailid { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"send_tm", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public ulong send_tm { get; set; }
+    public long send_tm { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"context", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string context { get; set; }
     [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"sender", DataFormat = global::ProtoBuf.DataFormat.Default)]

@@ -5,7 +5,9 @@ namespace NetProto
   {
     [global::ProtoBuf.ProtoEnum(Name=@"OK", Value=0)]
     OK = 0,
-    [global::ProtoBuf.ProtoEnum(Name=@"STATUS_MAIL_READ", Value=1)]
-    STATUS_MAIL_READ = 1
+    [global::ProtoBuf.ProtoEnum(Name=@"REFUSED", Value=1)]
+    REFUSED = 1,
+    [global::ProtoBuf.ProtoEnum(Name=@"STATUS_MAIL_READ", Value=2)]
+    STATUS_MAIL_READ = 2
   }
 }

@@ -31,7 +31,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_chat_request] = p => WorldChatRequest();
     }
 
-    static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    static ulong SocialNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
     msg_g2c_mail_load MailLoad()
     {
@@ -124,7 +124,7 @@ public partial class Handlers
 
     msg_g2c_friend_load_info FriendLoad()
     {
-        msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = NowMs(), recv_times = world.power_received };
+        msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = SocialNowMs(), recv_times = world.power_received };
         rsp.list.AddRange(world.friends.Select(Other).Where(o => o != null).Select(FriendEntry));
         rsp.req.AddRange(world.friend_requests.Select(Other).Where(o => o != null).Select(FriendEntry));
         return rsp;
@@ -141,7 +141,7 @@ public partial class Handlers
 
     msg_g2c_load_other_info FindPlayers(Func<OtherPlayer, bool> match)
     {
-        msg_g2c_load_other_info rsp = new msg_g2c_load_other_info { server_timestamps = NowMs() };
+        msg_g2c_load_other_info rsp = new msg_g2c_load_other_info { server_timestamps = SocialNowMs() };
         rsp.user_data.AddRange(world.others.Where(match).Select(PlayerEntry));
         rsp.result = rsp.user_data.Count == 0 ? 1u : 0u;
         return rsp;
@@ -150,7 +150,7 @@ public partial class Handlers
     msg_g2c_friend_req_add FriendReqAdd(msg_c2g_friend_req_add req)
     {
         bool ok = Other(req.tar_guid) != null && !world.friends.Contains(req.tar_guid) && world.friends.Count < 50;
-        return new msg_g2c_friend_req_add { server_timestampms = NowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_req_add { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_deal_req FriendDealReq(msg_c2g_friend_deal_req req)
@@ -158,18 +158,18 @@ public partial class Handlers
         bool ok = world.friend_requests.Remove(req.tar_guid);
         if (ok && req.is_agree)
             world.friends.Add(req.tar_guid);
-        return new msg_g2c_friend_deal_req { server_timestampms = NowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_deal_req { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_delete FriendDelete(msg_c2g_friend_delete req)
     {
         bool ok = world.friends.Remove(req.tar_guid);
-        return new msg_g2c_friend_delete { server_timestampms = NowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_delete { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_send_power FriendSendPower(msg_c2g_friend_send_power req)
     {
-        msg_g2c_friend_send_power rsp = new msg_g2c_friend_send_power { server_timestampms = NowMs() };
+        msg_g2c_friend_send_power rsp = new msg_g2c_friend_send_power { server_timestampms = SocialNowMs() };
         foreach (ulong guid in req.tar_guid.Where(g => world.friends.Contains(g) && !world.power_sent.Contains(g)))
         {
             world.power_sent.Add(guid);
@@ -181,7 +181,7 @@ public partial class Handlers
     msg_g2c_friend_chat FriendChat(msg_c2g_friend_chat req)
     {
         bool ok = world.friends.Contains(req.tar_guid) && !string.IsNullOrEmpty(req.chat_msg);
-        return new msg_g2c_friend_chat { server_timestampms = NowMs(), result = ok ? 0u : 1u, param = req.param };
+        return new msg_g2c_friend_chat { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, param = req.param };
     }
 
     // A sent line joins the world chat; the chat requests hand out what the player has not had yet.

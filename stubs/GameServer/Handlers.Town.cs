@@ -34,10 +34,10 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_res_collect_once] = p => ResCollectOnce();
     }
 
-    static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    static ulong TownNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
     // Takes the costs (money index = SourceType) if the player has all of them.
-    bool Pay(int[] types, int[] amounts)
+    bool TownPay(int[] types, int[] amounts)
     {
         List<uint> money = world.player.money;
         for (int i = 0; i < types.Length && i < amounts.Length; i++)
@@ -47,34 +47,34 @@ public partial class Handlers
         return true;
     }
 
-    void Gain(int type, int amount)
+    void TownGain(int type, int amount)
     {
         List<uint> money = world.player.money;
         money[type] = (uint)Math.Min((long)money[type] + amount, type < world.player.money_bound.Count && world.player.money_bound[type] > 0 ? world.player.money_bound[type] : long.MaxValue);
     }
 
-    uint IdleWorkers() => (uint)Math.Max(0, world.workers - world.buildings.Count(b => b.lvup_tm > 0));
+    uint TownIdleWorkers() => (uint)Math.Max(0, world.workers - world.buildings.Count(b => b.lvup_tm > 0));
 
-    msg_Building FindBuilding(uint id) => world.buildings.FirstOrDefault(b => b.id == id);
+    msg_Building TownFindBuilding(uint id) => world.buildings.FirstOrDefault(b => b.id == id);
 
     // the row a building is going to (create: its own row, upgrade: the next level's)
-    int TargetRow(msg_Building b) => b.create_tm == b.lvup_tm ? (int)b.data_id : (int)b.data_id + 1;
+    int TownTargetRow(msg_Building b) => b.create_tm == b.lvup_tm ? (int)b.data_id : (int)b.data_id + 1;
 
     msg_g2c_building_load_info BuildingLoad()
     {
-        msg_g2c_building_load_info rsp = new msg_g2c_building_load_info { server_timestamps = NowMs(), next_build_id = world.next_build_id, idle_worker = IdleWorkers() };
+        msg_g2c_building_load_info rsp = new msg_g2c_building_load_info { server_timestamps = TownNowMs(), next_build_id = world.next_build_id, idle_worker = TownIdleWorkers() };
         rsp.building_arr.AddRange(world.buildings);
         return rsp;
     }
 
     msg_g2c_create_build CreateBuild(msg_c2g_create_build req)
     {
-        msg_g2c_create_build rsp = new msg_g2c_create_build { server_timestamps = NowMs(), result = 1, buildId = (uint)world.next_build_id, nextBuildId = world.next_build_id };
+        msg_g2c_create_build rsp = new msg_g2c_create_build { server_timestamps = TownNowMs(), result = 1, buildId = (uint)world.next_build_id, nextBuildId = world.next_build_id };
         int row = (int)req.dataid;
-        if (world.buildingsTable.Has(row) && IdleWorkers() > 0 && !Occupied(req.posx, req.posy, world.buildingsTable.Int(row, "floorspace"), 0)
-            && Pay(world.buildingsTable.Ints(row, "upgradecosttype"), world.buildingsTable.Ints(row, "upgradecostnumber")))
+        if (world.buildingsTable.Has(row) && TownIdleWorkers() > 0 && !TownOccupied(req.posx, req.posy, world.buildingsTable.Int(row, "floorspace"), 0)
+            && TownPay(world.buildingsTable.Ints(row, "upgradecosttype"), world.buildingsTable.Ints(row, "upgradecostnumber")))
         {
-            ulong now = NowMs();
+            ulong now = TownNowMs();
             world.buildings.Add(new msg_Building { id = (uint)world.next_build_id, data_id = req.dataid, pos_x = req.posx, pos_y = req.posy, create_tm = now, lvup_tm = now });
             rsp.result = 0;
             rsp.nextBuildId = ++world.next_build_id;
@@ -84,7 +84,7 @@ public partial class Handlers
     }
 
     // another building's place overlaps the square at (x, y) of the given size
-    bool Occupied(int x, int y, int size, uint except)
+    bool TownOccupied(int x, int y, int size, uint except)
     {
         foreach (msg_Building b in world.buildings)
         {
@@ -96,8 +96,8 @@ public partial class Handlers
 
     msg_g2c_destroy_build DestroyBuild(msg_c2g_destroy_build req)
     {
-        msg_g2c_destroy_build rsp = new msg_g2c_destroy_build { server_timestamps = NowMs(), result = (eResult)1, buildId = req.buildId };
-        msg_Building b = FindBuilding(req.buildId);
+        msg_g2c_destroy_build rsp = new msg_g2c_destroy_build { server_timestamps = TownNowMs(), result = (eResult)1, buildId = req.buildId };
+        msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && world.buildingsTable.Int((int)b.data_id, "type") != 1)
         {
             world.buildings.Remove(b);
@@ -109,16 +109,16 @@ public partial class Handlers
 
     msg_g2c_building_levelup BuildingLevelup(msg_c2g_building_levelup req)
     {
-        msg_g2c_building_levelup rsp = new msg_g2c_building_levelup { server_timestamps = NowMs(), result = (msg_g2c_building_levelup.status)1, buildId = req.buildId, is_immediately = req.is_immediately, user_level = world.player.level };
-        msg_Building b = FindBuilding(req.buildId);
+        msg_g2c_building_levelup rsp = new msg_g2c_building_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_building_levelup.status)1, buildId = req.buildId, is_immediately = req.is_immediately, user_level = world.player.level };
+        msg_Building b = TownFindBuilding(req.buildId);
         int next = b == null ? 0 : (int)b.data_id + 1;
-        if (b != null && b.lvup_tm == 0 && world.buildingsTable.Has(next) && (req.is_immediately != 0 || IdleWorkers() > 0)
+        if (b != null && b.lvup_tm == 0 && world.buildingsTable.Has(next) && (req.is_immediately != 0 || TownIdleWorkers() > 0)
             && (req.is_immediately != 0
-                ? Pay(new[] { 0 }, new[] { world.buildingsTable.Int(next, "diamondcost") })
-                : Pay(world.buildingsTable.Ints(next, "upgradecosttype"), world.buildingsTable.Ints(next, "upgradecostnumber"))))
+                ? TownPay(new[] { 0 }, new[] { world.buildingsTable.Int(next, "diamondcost") })
+                : TownPay(world.buildingsTable.Ints(next, "upgradecosttype"), world.buildingsTable.Ints(next, "upgradecostnumber"))))
         {
             if (req.is_immediately != 0) b.data_id = (uint)next;
-            else b.lvup_tm = NowMs();
+            else b.lvup_tm = TownNowMs();
             rsp.result = msg_g2c_building_levelup.status.succeed;
         }
         rsp.money.AddRange(world.player.money);
@@ -128,14 +128,14 @@ public partial class Handlers
 
     msg_g2c_cancel_building_levelup CancelLevelup(msg_c2g_cancel_building_levelup req)
     {
-        msg_g2c_cancel_building_levelup rsp = new msg_g2c_cancel_building_levelup { server_timestamps = NowMs(), result = (msg_g2c_cancel_building_levelup.status)1, buildId = req.buildId };
-        msg_Building b = FindBuilding(req.buildId);
+        msg_g2c_cancel_building_levelup rsp = new msg_g2c_cancel_building_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_cancel_building_levelup.status)1, buildId = req.buildId };
+        msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && b.lvup_tm > 0 && b.lvup_tm != b.create_tm)
         {
             int next = (int)b.data_id + 1;
             int[] types = world.buildingsTable.Ints(next, "upgradecosttype"), amounts = world.buildingsTable.Ints(next, "upgradecostnumber");
             for (int i = 0; i < types.Length && i < amounts.Length; i++)
-                if (types[i] >= 0) Gain(types[i], amounts[i]);
+                if (types[i] >= 0) TownGain(types[i], amounts[i]);
             b.lvup_tm = 0;
             rsp.result = msg_g2c_cancel_building_levelup.status.succeed;
         }
@@ -145,11 +145,11 @@ public partial class Handlers
 
     msg_g2c_building_speed_levelup SpeedLevelup(msg_c2g_building_speed_levelup req)
     {
-        msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = NowMs(), result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
-        msg_Building b = FindBuilding(req.buildId);
-        if (b != null && b.lvup_tm > 0 && Pay(new[] { 0 }, new[] { world.buildingsTable.Int(TargetRow(b), "diamondcost") }))
+        msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
+        msg_Building b = TownFindBuilding(req.buildId);
+        if (b != null && b.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.buildingsTable.Int(TownTargetRow(b), "diamondcost") }))
         {
-            Finish(b);
+            TownFinish(b);
             rsp.result = msg_g2c_building_speed_levelup.status.succeed;
         }
         rsp.money.AddRange(world.player.money);
@@ -157,7 +157,7 @@ public partial class Handlers
         return rsp;
     }
 
-    void Finish(msg_Building b)
+    void TownFinish(msg_Building b)
     {
         if (b.lvup_tm != b.create_tm) b.data_id++;
         b.lvup_tm = 0;
@@ -165,22 +165,22 @@ public partial class Handlers
 
     msg_g2c_set_pos SetPos(msg_c2g_set_pos req)
     {
-        msg_Building b = FindBuilding(req.buildId);
-        if (b != null && !Occupied(req.posX, req.posY, world.buildingsTable.Int((int)b.data_id, "floorspace"), b.id))
+        msg_Building b = TownFindBuilding(req.buildId);
+        if (b != null && !TownOccupied(req.posX, req.posY, world.buildingsTable.Int((int)b.data_id, "floorspace"), b.id))
         {
             b.pos_x = req.posX;
             b.pos_y = req.posY;
         }
-        return new msg_g2c_set_pos { server_timestamps = NowMs() };
+        return new msg_g2c_set_pos { server_timestamps = TownNowMs() };
     }
 
     msg_g2c_building_levelup_completed LevelupCompleted(msg_c2g_building_levelup_completed req)
     {
-        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = NowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
-        msg_Building b = FindBuilding(req.buildId);
-        if (b != null && b.lvup_tm > 0 && NowMs() >= b.lvup_tm + (ulong)world.buildingsTable.Int(TargetRow(b), "requiretime"))
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
+        msg_Building b = TownFindBuilding(req.buildId);
+        if (b != null && b.lvup_tm > 0 && TownNowMs() >= b.lvup_tm + (ulong)world.buildingsTable.Int(TownTargetRow(b), "requiretime"))
         {
-            Finish(b);
+            TownFinish(b);
             rsp.result = 0;
         }
         rsp.money.AddRange(world.player.money);
@@ -188,22 +188,22 @@ public partial class Handlers
         return rsp;
     }
 
-    msg_TrapTotem FindTrap(uint id) => world.trap_totems.FirstOrDefault(t => t.id == id);
+    msg_TrapTotem TownFindTrap(uint id) => world.trap_totems.FirstOrDefault(t => t.id == id);
 
     // the trigger table's row of a trap or totem: its data id with the quality in the last two digits
-    static int TrapRow(msg_TrapTotem t) => (int)t.data_id;
+    static int TownTrapRow(msg_TrapTotem t) => (int)t.data_id;
 
     msg_g2c_trap_totem_load TrapTotemLoad()
     {
-        msg_g2c_trap_totem_load rsp = new msg_g2c_trap_totem_load { server_timestamps = NowMs() };
+        msg_g2c_trap_totem_load rsp = new msg_g2c_trap_totem_load { server_timestamps = TownNowMs() };
         rsp.trap_totem_arr.AddRange(world.trap_totems);
         return rsp;
     }
 
     msg_g2c_trap_totem_set TrapTotemSet(msg_c2g_trap_totem_set req)
     {
-        msg_g2c_trap_totem_set rsp = new msg_g2c_trap_totem_set { server_timestamps = NowMs(), result = 1, id = req.id };
-        msg_TrapTotem t = FindTrap(req.id);
+        msg_g2c_trap_totem_set rsp = new msg_g2c_trap_totem_set { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = TownFindTrap(req.id);
         if (t != null)
         {
             t.is_set = 1;
@@ -216,16 +216,16 @@ public partial class Handlers
 
     msg_g2c_trap_totem_level_up TrapTotemLevelUp(msg_c2g_trap_totem_level_up req)
     {
-        msg_g2c_trap_totem_level_up rsp = new msg_g2c_trap_totem_level_up { server_timestamps = NowMs(), result = 1, id = req.id };
-        msg_TrapTotem t = FindTrap(req.id);
-        int next = t == null ? 0 : TrapRow(t) + 100;
+        msg_g2c_trap_totem_level_up rsp = new msg_g2c_trap_totem_level_up { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = TownFindTrap(req.id);
+        int next = t == null ? 0 : TownTrapRow(t) + 100;
         if (t != null && t.lvup_tm == 0 && world.triggerTable.Has(next)
             && (req.way != 0
-                ? Pay(new[] { 0 }, new[] { world.triggerTable.Int(next, "updiamond") })
-                : Pay(world.triggerTable.Ints(next, "upcostresourcetype"), world.triggerTable.Ints(next, "upcostresourceamount"))))
+                ? TownPay(new[] { 0 }, new[] { world.triggerTable.Int(next, "updiamond") })
+                : TownPay(world.triggerTable.Ints(next, "upcostresourcetype"), world.triggerTable.Ints(next, "upcostresourceamount"))))
         {
             if (req.way != 0) t.data_id = (uint)next;
-            else t.lvup_tm = NowMs();
+            else t.lvup_tm = TownNowMs();
             rsp.result = 0;
         }
         rsp.money.AddRange(world.player.money);
@@ -234,9 +234,9 @@ public partial class Handlers
 
     msg_g2c_trap_totem_lvup_com TrapTotemLvupCom(msg_c2g_trap_totem_lvup_com req)
     {
-        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = NowMs(), result = msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive, id = req.id, user_level = world.player.level };
-        msg_TrapTotem t = FindTrap(req.id);
-        if (t != null && t.lvup_tm > 0 && NowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TrapRow(t) + 100, "uptime"))
+        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = TownNowMs(), result = msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive, id = req.id, user_level = world.player.level };
+        msg_TrapTotem t = TownFindTrap(req.id);
+        if (t != null && t.lvup_tm > 0 && TownNowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime"))
         {
             t.data_id += 100;
             t.lvup_tm = 0;
@@ -248,9 +248,9 @@ public partial class Handlers
 
     msg_g2c_trap_totem_speed_levelup TrapTotemSpeed(msg_c2g_trap_totem_speed_levelup req)
     {
-        msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = NowMs(), result = 1, id = req.id };
-        msg_TrapTotem t = FindTrap(req.id);
-        if (t != null && t.lvup_tm > 0 && Pay(new[] { 0 }, new[] { world.triggerTable.Int(TrapRow(t) + 100, "updiamond") }))
+        msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_TrapTotem t = TownFindTrap(req.id);
+        if (t != null && t.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.triggerTable.Int(TownTrapRow(t) + 100, "updiamond") }))
         {
             t.data_id += 100;
             t.lvup_tm = 0;
@@ -263,9 +263,9 @@ public partial class Handlers
     msg_g2c_trap_totem_evolve TrapTotemEvolve(msg_c2g_trap_totem_evolve req)
     {
         msg_g2c_trap_totem_evolve rsp = new msg_g2c_trap_totem_evolve { result = 1, id = req.id };
-        msg_TrapTotem t = FindTrap(req.id);
-        List<msg_TrapTotem> used = req.select_id.Select(FindTrap).ToList();
-        int[] cost = t == null ? new int[0] : world.triggerTable.Ints(TrapRow(t), "evolvecost");
+        msg_TrapTotem t = TownFindTrap(req.id);
+        List<msg_TrapTotem> used = req.select_id.Select(TownFindTrap).ToList();
+        int[] cost = t == null ? new int[0] : world.triggerTable.Ints(TownTrapRow(t), "evolvecost");
         if (t != null && cost.Length > 1 && used.Count == cost[1] && used.All(u => u != null && u != t && u.is_set == 0))
         {
             foreach (msg_TrapTotem u in used) world.trap_totems.Remove(u);
@@ -280,9 +280,9 @@ public partial class Handlers
         msg_g2c_trap_totem_decompose rsp = new msg_g2c_trap_totem_decompose { result = req.ids.Count == 0 ? 1u : 0u };
         foreach (uint id in req.ids)
         {
-            msg_TrapTotem t = FindTrap(id);
+            msg_TrapTotem t = TownFindTrap(id);
             if (t == null || t.is_set != 0) continue;
-            Gain(world.triggerTable.Int(TrapRow(t), "delgettype"), world.triggerTable.Ints(TrapRow(t), "delgetnum").FirstOrDefault());
+            TownGain(world.triggerTable.Int(TownTrapRow(t), "delgettype"), world.triggerTable.Ints(TownTrapRow(t), "delgetnum").FirstOrDefault());
             world.trap_totems.Remove(t);
             rsp.dec_ids.Add(id);
         }
@@ -292,8 +292,8 @@ public partial class Handlers
 
     msg_g2c_trap_totem_recover TrapTotemRecover(msg_c2g_trap_totem_recover req)
     {
-        msg_g2c_trap_totem_recover rsp = new msg_g2c_trap_totem_recover { server_timestamps = NowMs(), result = (eResult)1, id = req.id };
-        msg_TrapTotem t = FindTrap(req.id);
+        msg_g2c_trap_totem_recover rsp = new msg_g2c_trap_totem_recover { server_timestamps = TownNowMs(), result = (eResult)1, id = req.id };
+        msg_TrapTotem t = TownFindTrap(req.id);
         if (t != null && t.is_set != 0)
         {
             t.is_set = 0;
@@ -302,22 +302,22 @@ public partial class Handlers
         return rsp;
     }
 
-    msg_ResPoint FindRes(uint id) => world.resource_points.FirstOrDefault(r => r.boss_id == id);
+    msg_ResPoint TownFindRes(uint id) => world.resource_points.FirstOrDefault(r => r.boss_id == id);
 
-    static uint NowS() => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    static uint TownNowS() => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
     msg_g2c_map_res_levelup ResLevelup(msg_c2g_map_res_levelup req)
     {
         msg_g2c_map_res_levelup rsp = new msg_g2c_map_res_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
-        msg_ResPoint r = FindRes(req.boss_id);
+        msg_ResPoint r = TownFindRes(req.boss_id);
         int next = r == null ? 0 : (int)r.dataid + 1;
         bool now = req.is_immediately == msg_c2g_map_res_levelup.opt.immediately;
         if (r != null && r.level_tm == 0 && world.resourceBuildingTable.Has(next) && world.resource_points.All(o => o.level_tm == 0 || now)
-            && (now ? Pay(new[] { 0 }, new[] { world.resourceBuildingTable.Int(next, "diamondcost") })
-                    : Pay(world.resourceBuildingTable.Ints(next, "upgradecosttype"), world.resourceBuildingTable.Ints(next, "upgradecostnumber"))))
+            && (now ? TownPay(new[] { 0 }, new[] { world.resourceBuildingTable.Int(next, "diamondcost") })
+                    : TownPay(world.resourceBuildingTable.Ints(next, "upgradecosttype"), world.resourceBuildingTable.Ints(next, "upgradecostnumber"))))
         {
-            if (now) LevelRes(r, next);
-            else r.level_tm = NowS();
+            if (now) TownLevelRes(r, next);
+            else r.level_tm = TownNowS();
             rsp.result = 0;
         }
         rsp.res_info = r;
@@ -327,7 +327,7 @@ public partial class Handlers
         return rsp;
     }
 
-    void LevelRes(msg_ResPoint r, int row)
+    void TownLevelRes(msg_ResPoint r, int row)
     {
         r.dataid = (uint)row;
         r.level_tm = 0;
@@ -337,10 +337,10 @@ public partial class Handlers
     msg_g2c_map_res_speed_levelup ResSpeedLevelup(msg_c2g_map_res_speed_levelup req)
     {
         msg_g2c_map_res_speed_levelup rsp = new msg_g2c_map_res_speed_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
-        msg_ResPoint r = FindRes(req.boss_id);
-        if (r != null && r.level_tm > 0 && Pay(new[] { 0 }, new[] { world.resourceBuildingTable.Int((int)r.dataid + 1, "diamondcost") }))
+        msg_ResPoint r = TownFindRes(req.boss_id);
+        if (r != null && r.level_tm > 0 && TownPay(new[] { 0 }, new[] { world.resourceBuildingTable.Int((int)r.dataid + 1, "diamondcost") }))
         {
-            LevelRes(r, (int)r.dataid + 1);
+            TownLevelRes(r, (int)r.dataid + 1);
             rsp.result = 0;
         }
         rsp.res_info = r;
@@ -352,10 +352,10 @@ public partial class Handlers
     msg_g2c_map_res_levelup_completed ResLevelupCompleted(msg_c2g_map_res_levelup_completed req)
     {
         msg_g2c_map_res_levelup_completed rsp = new msg_g2c_map_res_levelup_completed { result = 1, user_level = world.player.level };
-        msg_ResPoint r = FindRes(req.boss_id);
-        if (r != null && r.level_tm > 0 && NowMs() >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
+        msg_ResPoint r = TownFindRes(req.boss_id);
+        if (r != null && r.level_tm > 0 && TownNowMs() >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
         {
-            LevelRes(r, (int)r.dataid + 1);
+            TownLevelRes(r, (int)r.dataid + 1);
             rsp.result = 0;
         }
         rsp.res_info = r;
@@ -365,19 +365,19 @@ public partial class Handlers
     }
 
     // what a resource point has produced and not yet given, up to its store limit
-    void Collect(msg_ResPoint r)
+    void TownCollect(msg_ResPoint r)
     {
-        Gain(world.resourceBuildingTable.Int((int)r.dataid, "producetype"), (int)r.production);
+        TownGain(world.resourceBuildingTable.Int((int)r.dataid, "producetype"), (int)r.production);
         r.production = 0;
     }
 
     msg_g2c_map_res_collect ResCollect(msg_c2g_map_res_collect req)
     {
-        msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = NowMs(), result = 1, boss_id = req.boss_id };
-        msg_ResPoint r = FindRes(req.boss_id);
+        msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = TownNowMs(), result = 1, boss_id = req.boss_id };
+        msg_ResPoint r = TownFindRes(req.boss_id);
         if (r != null && r.production > 0)
         {
-            Collect(r);
+            TownCollect(r);
             rsp.result = 0;
         }
         rsp.money.AddRange(world.player.money);
@@ -386,8 +386,8 @@ public partial class Handlers
 
     msg_g2c_map_res_collect_once ResCollectOnce()
     {
-        msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = NowMs(), result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
-        foreach (msg_ResPoint r in world.resource_points) Collect(r);
+        msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = TownNowMs(), result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
+        foreach (msg_ResPoint r in world.resource_points) TownCollect(r);
         rsp.money.AddRange(world.player.money);
         return rsp;
     }

@@ -10,6 +10,7 @@ public class BattleRulesTests
     [Fact]
     public void DamageFollowsTheTypeAndOnlyPawnAttacksCanBeDodged()
     {
+        float factor = GlobalConfig.GetInstance().DamageCalculateFactor;
         GlobalConfig.GetInstance().DamageCalculateFactor = 0.01f;
         var defender = new DamageData { guard = 50, dodgeInterval = 2 };
         var sword = new DamageData { baseDamage = 100, Type = DamageType.Physical, DamageDetailType = DamageDetailType.PAWN };
@@ -20,41 +21,33 @@ public class BattleRulesTests
         Assert.Equal(0, defender.GetDamage(sword, WorldObjectType.Pawn));      // every 2nd pawn hit is dodged
         Assert.Equal(100, defender.GetDamage(spell, WorldObjectType.Pawn));
         Assert.Equal(100, defender.GetDamage(spell, WorldObjectType.Pawn));    // skills are never dodged
+        GlobalConfig.GetInstance().DamageCalculateFactor = factor;
     }
 
     [Fact]
-    public void ImpactValueGrowsWithLevelAndOnlyPassiveImpactsNeverEnd()
+    public void AnImpactEndsAfterItsTimeButATalentImpactStays()
     {
-        string folder = Path.Combine(Path.GetTempPath(), "battle-rules-tables");
-        Directory.CreateDirectory(Path.Combine(folder, "Tables", "en"));
-        string table = "impacts\nid,statelogic,parameter1,valuecoffi,time,frequency,endtype\nINT,INT,FLOAT,FLOAT,INT,INT,INT\n"
-            + "7001,4,10,2.5,3000,0,0\n";
-        File.WriteAllText(Path.Combine(folder, "Tables", "en", "battle_rules_impacts.csv"), table);
-        File.WriteAllText(Path.Combine(folder, "Tables", "en", "battle_rules_impacts.csv.txt"), table);
-        string dataFolder = PlayerLoop.DataFolder;
-        TableInfo impacts = TableDataManager.GetInstance().impactsTable;
-        try
-        {
-            PlayerLoop.DataFolder = folder;
-            PlayerPrefs.SetString("language", ELanguage.ENGLISH.ToString());
-            TableDataManager.GetInstance().impactsTable = new TableInfo("battle_rules_impacts");
+        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+        PlayerLoop.DataFolder = Path.Combine(Game.RepoRoot(), "src", "Resources");
+        PlayerPrefs.SetString("language", ELanguage.ENGLISH.ToString());
+        var burn = new ImpactData();
+        burn.InitById(1001, 3);                                 // impacts 1001: 10 + 1 per level, for 1000 ms
+        Assert.Equal(ImpactType.HpMax, burn.type);
+        Assert.Equal(13f, burn.GetOpValue());
+        var talent = new ImpactData { IsPassiveImpact = true };
+        talent.InitById(1001, 1);
 
-            var attackUp = new ImpactData();
-            attackUp.InitById(7001, 4);
-            Assert.Equal(ImpactType.Damage, attackUp.type);
-            Assert.Equal(20f, attackUp.GetOpValue());         // 10 + 2.5 per level
-            Assert.Equal(3000, attackUp.GetDuration());
-            Assert.Equal(EndType.constant, attackUp.endType);
-
-            var talent = new ImpactData { IsPassiveImpact = true };
-            talent.InitById(7001, 1);
-            Assert.Equal(int.MaxValue, talent.GetDuration());
-        }
-        finally
-        {
-            PlayerLoop.DataFolder = dataFolder;
-            TableDataManager.GetInstance().impactsTable = impacts;
-        }
+        var pawn = new GameObject("BattleRulesTests.impacted");
+        var gifted = new GameObject("BattleRulesTests.talented");
+        pawn.AddComponent<ImpactControllerManager>().AddImpact(burn, true);
+        gifted.AddComponent<ImpactControllerManager>().AddImpact(talent);
+        for (int i = 0; i < 10; i++) PlayerLoop.Frame();     // 500 ms
+        Assert.True(pawn.GetComponent<ImpactController>());
+        for (int i = 0; i < 12; i++) PlayerLoop.Frame();     // 1100 ms
+        Assert.False(pawn.GetComponent<ImpactController>());
+        Assert.True(gifted.GetComponent<ImpactController>());
+        Object.DestroyImmediate(pawn);
+        Object.DestroyImmediate(gifted);
     }
 
     [Fact]
@@ -77,8 +70,7 @@ public class BattleRulesTests
     [Fact]
     public void GridIndicesMapWorldPositionsToCellsOfThePlane()
     {
-        GlobalConfig.GetInstance().GridSizeForBuilding = 20;
-        GlobalConfig.GetInstance().GridSizeForPath = 10;
+        int[] sizes = UseGridSizes(20, 10, 1);
         var plane = new GameObject("BattleRulesTests.plane").AddComponent<GridPlane>();
         plane.transform.position = new Vector3(50, 0, 50);
         plane.transform.localScale = new Vector3(10, 1, 10);   // 100 x 100, corner at the origin
@@ -99,15 +91,13 @@ public class BattleRulesTests
         Assert.Equal(4, plane.GetGridMap()[4][6].XIndex);
         Assert.Equal(6, plane.GetGridMap()[4][6].ZIndex);
         Object.DestroyImmediate(plane.gameObject);
+        UseGridSizes(sizes[0], sizes[1], sizes[2]);
     }
 
     [Fact]
     public void PathOnTheGridGoesAroundBlockedCells()
     {
-        GlobalConfig config = GlobalConfig.GetInstance();
-        config.GridSizeForBuilding = 20;
-        config.GridSizeForPath = 10;
-        config.RoleGridCountForPath = 1;
+        int[] sizes = UseGridSizes(20, 10, 1);
         var scene = new GameObject("BattleRulesTests.scene");
         var plane = new GameObject("BattleRulesTests.astarPlane").AddComponent<GridPlane>();
         plane.transform.position = new Vector3(50, 0, 50);
@@ -137,6 +127,17 @@ public class BattleRulesTests
             Object.DestroyImmediate(pawn);
             Object.DestroyImmediate(scene);
             Object.DestroyImmediate(plane.gameObject);
+            UseGridSizes(sizes[0], sizes[1], sizes[2]);
         }
+    }
+
+    static int[] UseGridSizes(int building, int path, int role)
+    {
+        GlobalConfig config = GlobalConfig.GetInstance();
+        int[] old = { config.GridSizeForBuilding, config.GridSizeForPath, config.RoleGridCountForPath };
+        config.GridSizeForBuilding = building;
+        config.GridSizeForPath = path;
+        config.RoleGridCountForPath = role;
+        return old;
     }
 }

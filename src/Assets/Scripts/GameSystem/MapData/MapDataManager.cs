@@ -6,7 +6,7 @@ using Common;
 using Common.Base;
 using NetProto;
 
-public class MapDataManager : MonoSingleton<MapDataManager>
+public partial class MapDataManager : MonoSingleton<MapDataManager>
 {
 
     public ActivityCanvas.ActivityView ActivityViewType = ActivityCanvas.ActivityView.NONE;

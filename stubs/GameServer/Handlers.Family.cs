@@ -1,0 +1,461 @@
+// Stand-in for the game's servers: replies of the family area (load, create, join, exit, join requests, search,
+// members, posts, edit, sign-in and its box, donations, technologies, building and treasure assist requests),
+// computed from the request, the world's families and the game's tables.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NetProto;
+
+public partial class Handlers
+{
+    const uint FamilyOwner = 1, AssistMax = 5;
+
+    partial void AddFamilyHandlers()
+    {
+        handlers[(int)c2g_packet_id.packet_c2g_coc_load_base] = p => FamilyLoadBase();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_create] = p => FamilyCreate(p.GetProtoData<msg_c2g_coc_create>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_join] = p => FamilyJoin(p.GetProtoData<msg_c2g_coc_join>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_exit] = p => FamilyExit();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_req_agree] = p => FamilyAgree(p.GetProtoData<msg_c2g_coc_req_agree>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_req_refuse] = p => FamilyRefuse(p.GetProtoData<msg_c2g_coc_req_refuse>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_search] = p => FamilySearch(p.GetProtoData<msg_c2g_coc_search>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_search_by_id] = p => FamilySearchById(p.GetProtoData<msg_c2g_coc_search_by_id>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_rand_list] = p => FamilyRandList();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_member_list] = p => FamilyMemberList(p.GetProtoData<msg_c2g_coc_member_list>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_change_base] = p => FamilyChangeBase(p.GetProtoData<msg_c2g_coc_change_base>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_change_post] = p => FamilyChangePost(p.GetProtoData<msg_c2g_coc_change_post>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_sign_in] = p => FamilySignIn();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_sign_award] = p => FamilySignAward();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_donate] = p => FamilyDonate(p.GetProtoData<msg_c2g_coc_donate>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_tech_list] = p => FamilyTechList(p.GetProtoData<msg_c2g_coc_tech_list>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_tech_lvup] = p => FamilyTechLvup(p.GetProtoData<msg_c2g_coc_tech_lvup>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_tech_study] = p => FamilyTechStudy(p.GetProtoData<msg_c2g_coc_tech_study>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_build_load] = p => AssBuildLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_build_request] = p => AssBuildRequest(p.GetProtoData<msg_c2g_coc_ass_build_request>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_build_respond] = p => AssBuildRespond(p.GetProtoData<msg_c2g_coc_ass_build_respond>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_load] = p => AssTreaLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_request] = p => AssTreaRequest(p.GetProtoData<msg_c2g_coc_ass_trea_request>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
+    }
+
+    static ulong FamilyNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    Family FamilyById(uint id) => world.families.FirstOrDefault(f => f.base_info.coc_id == id);
+    Family MyFamily() => FamilyById(world.my_coc_id);
+    msg_coc_member Me(Family f) => f?.members.FirstOrDefault(m => m.guid == (uint)world.guid);
+    bool MayManage(Family f, string right) => Me(f) is msg_coc_member me && world.familyPeopleTable.Int((int)me.post, right) == 1;
+    uint Cups() => world.player.money[(int)SourceType.HONOR];
+    int FamilyCap(Family f) => world.familyTable.Int((int)f.base_info.lv, "family_people");
+
+    // The family's figures as the player sees them (member count from its members).
+    msg_coc_base FamilyBase(Family f)
+    {
+        f.base_info.mem_n = (uint)f.members.Count;
+        f.base_info.sum_cup = (uint)f.members.Sum(m => m.cup);
+        return f.base_info;
+    }
+
+    msg_coc_simple FamilySimple(Family f)
+    {
+        msg_coc_base b = FamilyBase(f);
+        return new msg_coc_simple { coc_id = b.coc_id, name = b.name, photo_id = b.photo_id, lv = b.lv, mem_n = b.mem_n, cup = b.sum_cup, join_type = b.join_type };
+    }
+
+    msg_coc_member NewMember(uint post) => new msg_coc_member { guid = (uint)world.guid, name = world.player.name, lv = world.player.level,
+        photo_id = world.player.photo_id, cup = Cups(), post = post, join_tm = (uint)(FamilyNowMs() / 1000) };
+
+    void FamilyEnter(Family f, uint post)
+    {
+        f.members.Add(NewMember(post));
+        f.reqers.RemoveAll(r => r.guid == (uint)world.guid);
+        world.my_coc_id = f.base_info.coc_id;
+        world.join_coc_tm = (uint)(FamilyNowMs() / 1000);
+        world.is_sign = world.is_sign_award = false;
+    }
+
+    msg_g2c_coc_load_base FamilyLoadBase()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_load_base rsp = new msg_g2c_coc_load_base { guid = world.guid, server_timestampms = FamilyNowMs(), result = msg_g2c_coc_load_base.status.no_coc };
+        if (f == null) return rsp;
+        rsp.result = msg_g2c_coc_load_base.status.succeed;
+        rsp.base_info = FamilyBase(f);
+        rsp.is_sign = world.is_sign;
+        rsp.is_sign_award = world.is_sign_award;
+        rsp.donate_nl = world.donate_nl;
+        rsp.donate_sp = world.donate_sp;
+        rsp.join_coc_tm = world.join_coc_tm;
+        rsp.news_info.AddRange(f.news);
+        return rsp;
+    }
+
+    msg_g2c_coc_create FamilyCreate(msg_c2g_coc_create req)
+    {
+        msg_g2c_coc_create rsp = new msg_g2c_coc_create { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (MyFamily() != null) rsp.result = msg_g2c_coc_create.status.have_coc;
+        else if (string.IsNullOrEmpty(req.name) || world.families.Any(f => f.base_info.name == req.name)) rsp.result = msg_g2c_coc_create.status.failed;
+        else
+        {
+            Family f = new Family { base_info = new msg_coc_base { coc_id = world.next_coc_id++, name = req.name, photo_id = req.photo_id, lv = 1,
+                join_type = req.join_type, join_cup = req.join_cup, declaration = req.declaration ?? "" } };
+            f.tech.AddRange(world.families.SelectMany(x => x.tech).Select(t => t.coc_tech_id / 100).Distinct().Select(l => new msg_coc_tech { coc_tech_id = l * 100 + 1, char_tech_id = l * 100 }));
+            world.families.Add(f);
+            FamilyEnter(f, FamilyOwner);
+            rsp.base_info = FamilyBase(f);
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_coc_join FamilyJoin(msg_c2g_coc_join req)
+    {
+        msg_g2c_coc_join rsp = new msg_g2c_coc_join { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = req.coc_id };
+        Family f = FamilyById(req.coc_id);
+        if (MyFamily() != null) rsp.result = msg_g2c_coc_join.status.have_coc;
+        else if (f == null) rsp.result = msg_g2c_coc_join.status.invalid_id;
+        else if (f.members.Count >= FamilyCap(f)) rsp.result = msg_g2c_coc_join.status.full_load;
+        else if (Cups() < f.base_info.join_cup) rsp.result = msg_g2c_coc_join.status.cup_unenough;
+        else if (f.base_info.join_type == (uint)FamilyJoinType.Close) rsp.result = msg_g2c_coc_join.status.failed;
+        else if (f.base_info.join_type == (uint)FamilyJoinType.NeedAgree)
+        {
+            if (f.reqers.All(r => r.guid != (uint)world.guid))
+                f.reqers.Add(new msg_coc_reqer { guid = (uint)world.guid, name = world.player.name, lv = world.player.level, photo_id = world.player.photo_id, cup = Cups() });
+            rsp.result = msg_g2c_coc_join.status.succeed_req;
+        }
+        else
+        {
+            FamilyEnter(f, (uint)world.shareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
+            rsp.result = msg_g2c_coc_join.status.succeed;
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_exit FamilyExit()
+    {
+        msg_g2c_coc_exit rsp = new msg_g2c_coc_exit { guid = world.guid, server_timestampms = FamilyNowMs() };
+        Family f = MyFamily();
+        if (f == null) rsp.result = msg_g2c_coc_exit.status.no_coc;
+        else if (Me(f).post == FamilyOwner && f.members.Count > 1) rsp.result = msg_g2c_coc_exit.status.need_trans;
+        else
+        {
+            f.members.Remove(Me(f));
+            if (f.members.Count == 0) world.families.Remove(f);
+            world.my_coc_id = 0;
+            rsp.result = msg_g2c_coc_exit.status.succeed;
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_req_agree FamilyAgree(msg_c2g_coc_req_agree req)
+    {
+        msg_g2c_coc_req_agree rsp = new msg_g2c_coc_req_agree { guid = world.guid, server_timestampms = FamilyNowMs(), tar_guid = req.tar_guid };
+        Family f = MyFamily();
+        msg_coc_reqer r = f?.reqers.FirstOrDefault(x => x.guid == req.tar_guid);
+        if (!MayManage(f, "manage_join")) rsp.result = msg_g2c_coc_req_agree.status.no_permission;
+        else if (r == null) rsp.result = msg_g2c_coc_req_agree.status.failed;
+        else if (f.members.Count >= FamilyCap(f)) rsp.result = msg_g2c_coc_req_agree.status.full_load;
+        else
+        {
+            f.reqers.Remove(r);
+            f.members.Add(new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
+                post = (uint)world.shareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) });
+            rsp.result = msg_g2c_coc_req_agree.status.succeed;
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_req_refuse FamilyRefuse(msg_c2g_coc_req_refuse req)
+    {
+        msg_g2c_coc_req_refuse rsp = new msg_g2c_coc_req_refuse { guid = world.guid, server_timestampms = FamilyNowMs(), tar_guid = req.tar_guid };
+        Family f = MyFamily();
+        if (!MayManage(f, "manage_join")) rsp.result = msg_g2c_coc_req_refuse.status.no_permission;
+        else if (f.reqers.RemoveAll(x => x.guid == req.tar_guid) == 0) rsp.result = msg_g2c_coc_req_refuse.status.failed;
+        return rsp;
+    }
+
+    // Families at least the level, cups and members asked for, whose name holds the text; "can join" leaves out
+    // the closed and full ones and those asking more cups than the player has.
+    msg_g2c_coc_search FamilySearch(msg_c2g_coc_search req)
+    {
+        msg_g2c_coc_search rsp = new msg_g2c_coc_search { guid = world.guid, server_timestampms = FamilyNowMs() };
+        foreach (Family f in world.families)
+        {
+            msg_coc_base b = FamilyBase(f);
+            if (b.lv < req.lv || b.sum_cup < req.cup || b.mem_n < req.mem) continue;
+            if (!string.IsNullOrEmpty(req.name) && b.name.IndexOf(req.name, StringComparison.OrdinalIgnoreCase) < 0) continue;
+            if (req.filter_falg == 1 && (b.join_type == (uint)FamilyJoinType.Close || b.mem_n >= FamilyCap(f) || b.join_cup > Cups())) continue;
+            rsp.coc_arr.Add(FamilySimple(f));
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_search_by_id FamilySearchById(msg_c2g_coc_search_by_id req)
+    {
+        Family f = FamilyById(req.coc_id);
+        return f == null ? new msg_g2c_coc_search_by_id { result = 1 } : new msg_g2c_coc_search_by_id { base_info = FamilyBase(f) };
+    }
+
+    // Families the player may join, in random order.
+    msg_g2c_coc_rand_list FamilyRandList()
+    {
+        msg_g2c_coc_rand_list rsp = new msg_g2c_coc_rand_list();
+        rsp.coc_arr.AddRange(world.families.Where(f => f.base_info.coc_id != world.my_coc_id && f.base_info.join_type != (uint)FamilyJoinType.Close && f.members.Count < FamilyCap(f))
+            .OrderBy(f => random.Next()).Select(FamilySimple));
+        return rsp;
+    }
+
+    msg_g2c_coc_member_list FamilyMemberList(msg_c2g_coc_member_list req)
+    {
+        msg_g2c_coc_member_list rsp = new msg_g2c_coc_member_list();
+        Family f = FamilyById(req.coc_id);
+        if (f == null) return rsp;
+        rsp.member.AddRange(f.members);
+        if (f == MyFamily()) rsp.reqer.AddRange(f.reqers);
+        return rsp;
+    }
+
+    msg_g2c_coc_change_base FamilyChangeBase(msg_c2g_coc_change_base req)
+    {
+        Family f = MyFamily();
+        if (!MayManage(f, "manage_infor")) return new msg_g2c_coc_change_base { result = (msg_g2c_coc_change_base.status)1 };
+        f.base_info.photo_id = req.photo_id;
+        f.base_info.join_type = req.join_type;
+        f.base_info.declaration = req.declaration ?? "";
+        f.base_info.join_cup = req.join_cup;
+        return new msg_g2c_coc_change_base { base_info = FamilyBase(f) };
+    }
+
+    // An officer may give a lower member any post below his own; the leader hands over leadership and becomes an elder.
+    msg_g2c_coc_change_post FamilyChangePost(msg_c2g_coc_change_post req)
+    {
+        Family f = MyFamily();
+        msg_coc_member me = Me(f), tar = f?.members.FirstOrDefault(m => m.guid == req.tar_guid);
+        msg_g2c_coc_change_post rsp = new msg_g2c_coc_change_post { result = 1, post = me?.post ?? 0, tar_guid = (uint)req.tar_guid, tar_post = tar?.post ?? 0 };
+        if (!MayManage(f, "manage_people") || tar == null || tar == me || tar.post <= me.post || req.post < me.post || !world.familyPeopleTable.Has((int)req.post)) return rsp;
+        if (req.post == FamilyOwner) me.post = FamilyOwner + 1;
+        tar.post = req.post;
+        rsp.result = 0;
+        rsp.post = me.post;
+        rsp.tar_post = tar.post;
+        return rsp;
+    }
+
+    void FamilyGive(IEnumerable<msg_RewardRes> rewards)
+    {
+        foreach (msg_RewardRes r in rewards) TownGain((int)r.res_type, (int)r.res_num);
+    }
+
+    msg_g2c_coc_sign_in FamilySignIn()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_sign_in rsp = new msg_g2c_coc_sign_in { result = f == null ? 2u : world.is_sign ? 1u : 0u };
+        if (rsp.result == 0)
+        {
+            world.is_sign = true;
+            f.base_info.sign_mem++;
+            FamilyGive(world.sign_reward);
+            rsp.add_money.AddRange(world.sign_reward);
+            rsp.base_info = FamilyBase(f);
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // The box opens once the player has signed in and enough members (family_sign of the family's level) have.
+    msg_g2c_coc_sign_award FamilySignAward()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_sign_award rsp = new msg_g2c_coc_sign_award { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (f == null) rsp.result = msg_g2c_coc_sign_award.status.failed;
+        else if (!world.is_sign) rsp.result = msg_g2c_coc_sign_award.status.not_sign_in;
+        else if (world.is_sign_award) rsp.result = msg_g2c_coc_sign_award.status.have_award;
+        else if (f.base_info.sign_mem < world.familyTable.Int((int)f.base_info.lv, "family_sign")) rsp.result = msg_g2c_coc_sign_award.status.not_opend;
+        else
+        {
+            world.is_sign_award = true;
+            FamilyGive(world.sign_box_reward);
+            rsp.add_money.AddRange(world.sign_box_reward);
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Type 0 pays the town hall's donate_cost of its donate_resource, type 1 its donate_diamondcost in diamonds, each up
+    // to its daily count (shareconfig 100158 / 100159); it gives contribution, and the family exp and prosperity
+    // (a level once the exp reaches the next level's family_exp).
+    msg_g2c_coc_donate FamilyDonate(msg_c2g_coc_donate req)
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_donate rsp = new msg_g2c_coc_donate { guid = world.guid, server_timestampms = FamilyNowMs(), donate_t = req.donate_t };
+        int hall = (int)world.buildings.First(b => world.commonTable.Has((int)b.data_id)).data_id, t = req.donate_t == 0 ? 0 : 1;
+        int type = t == 0 ? world.commonTable.Int(hall, "donate_resource") : (int)SourceType.Diamond;
+        int cost = world.commonTable.Int(hall, t == 0 ? "donate_cost" : "donate_diamondcost");
+        uint done = t == 0 ? world.donate_nl : world.donate_sp;
+        if (f == null) rsp.result = msg_g2c_coc_donate.status.no_permission;
+        else if (done >= world.shareconfigTable.Int(t == 0 ? 100158 : 100159, "value")) rsp.result = msg_g2c_coc_donate.status.no_times;
+        else if (!TownPay(new[] { type }, new[] { cost })) rsp.result = msg_g2c_coc_donate.status.money_unenough;
+        else
+        {
+            done++;
+            if (t == 0) world.donate_nl = done; else world.donate_sp = done;
+            uint gain = world.donate_gain[t];
+            TownGain((int)SourceType.Coc_Donate, (int)gain);
+            rsp.add_money.Add(new msg_RewardRes { res_type = (uint)SourceType.Coc_Donate, res_num = gain });
+            f.base_info.prosperity += gain;
+            f.base_info.coc_exp += gain;
+            while (world.familyTable.Has((int)f.base_info.lv + 1) && f.base_info.coc_exp >= world.familyTable.Int((int)f.base_info.lv + 1, "family_exp"))
+                f.base_info.lv++;
+            rsp.base_info = FamilyBase(f);
+        }
+        rsp.donate_times = t == 0 ? world.donate_nl : world.donate_sp;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_coc_tech_list FamilyTechList(msg_c2g_coc_tech_list req)
+    {
+        Family f = FamilyById(req.coc_id);
+        msg_g2c_coc_tech_list rsp = new msg_g2c_coc_tech_list { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = req.coc_id,
+            result = f == null ? msg_g2c_coc_tech_list.status.invalid_id : msg_g2c_coc_tech_list.status.succeed };
+        if (f != null) rsp.tech.AddRange(f.tech);
+        return rsp;
+    }
+
+    // An officer raises a technology's cap (below the family's level) with the family's resources (techmax_resource:
+    // 0 prosperity, 1 family exp) named on the next level's row.
+    msg_g2c_coc_tech_lvup FamilyTechLvup(msg_c2g_coc_tech_lvup req)
+    {
+        Family f = MyFamily();
+        msg_coc_tech tech = f?.tech.FirstOrDefault(x => x.coc_tech_id == req.tech_id);
+        msg_g2c_coc_tech_lvup rsp = new msg_g2c_coc_tech_lvup { guid = world.guid, server_timestampms = FamilyNowMs(), coc_tech_id = req.tech_id };
+        int next = (int)req.tech_id + 1;
+        if (tech == null || !world.familyTechTable.Has(next)) rsp.result = msg_g2c_coc_tech_lvup.status.invalid_id;
+        else if (!MayManage(f, "manage_tech")) rsp.result = msg_g2c_coc_tech_lvup.status.no_permission;
+        else if (f.base_info.lv <= tech.coc_tech_id % 100) rsp.result = msg_g2c_coc_tech_lvup.status.level_limit;
+        else
+        {
+            int[] res = world.familyTechTable.Ints(next, "techmax_resource"), cost = world.familyTechTable.Ints(next, "techmax_cost");
+            uint Have(int r) => r == 0 ? f.base_info.prosperity : f.base_info.coc_exp;
+            if (res.Select((r, i) => Have(r) < cost[i]).Any(x => x)) rsp.result = msg_g2c_coc_tech_lvup.status.money_unenough;
+            else
+            {
+                for (int i = 0; i < res.Length; i++)
+                    if (res[i] == 0) f.base_info.prosperity -= (uint)cost[i]; else f.base_info.coc_exp -= (uint)cost[i];
+                rsp.coc_tech_id = ++tech.coc_tech_id;
+            }
+        }
+        if (f != null) rsp.base_info = FamilyBase(f);
+        return rsp;
+    }
+
+    // A member studies his own level of a technology up to the family's cap, paying tech_cost of tech_resource.
+    msg_g2c_coc_tech_study FamilyTechStudy(msg_c2g_coc_tech_study req)
+    {
+        Family f = MyFamily();
+        msg_coc_tech tech = f?.tech.FirstOrDefault(x => x.char_tech_id == req.tech_id);
+        msg_g2c_coc_tech_study rsp = new msg_g2c_coc_tech_study { guid = world.guid, server_timestampms = FamilyNowMs(), char_tech_id = req.tech_id };
+        int next = (int)req.tech_id + 1;
+        if (f == null) rsp.result = msg_g2c_coc_tech_study.status.no_coc;
+        else if (tech == null || !world.familyTechTable.Has(next)) rsp.result = msg_g2c_coc_tech_study.status.invalid_id;
+        else if (tech.char_tech_id % 100 >= tech.coc_tech_id % 100) rsp.result = msg_g2c_coc_tech_study.status.level_limit;
+        else if (!TownPay(world.familyTechTable.Ints(next, "tech_resource"), world.familyTechTable.Ints(next, "tech_cost"))) rsp.result = msg_g2c_coc_tech_study.status.money_unenough;
+        else rsp.char_tech_id = ++tech.char_tech_id;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_coc_ass_build_load AssBuildLoad()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_ass_build_load rsp = new msg_g2c_coc_ass_build_load { guid = world.guid, server_timestampms = FamilyNowMs(),
+            result = f == null ? msg_g2c_coc_ass_build_load.status.no_coc : msg_g2c_coc_ass_build_load.status.succeed };
+        if (f != null) rsp.assist_arr.AddRange(f.ass_build);
+        return rsp;
+    }
+
+    // Asks the family to speed up a building that is being built or upgraded, once per building.
+    msg_g2c_coc_ass_build_request AssBuildRequest(msg_c2g_coc_ass_build_request req)
+    {
+        Family f = MyFamily();
+        msg_Building b = TownFindBuilding(req.build_id);
+        msg_g2c_coc_ass_build_request rsp = new msg_g2c_coc_ass_build_request { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (f == null) rsp.result = msg_g2c_coc_ass_build_request.status.no_coc;
+        else if (b == null || b.lvup_tm == 0) rsp.result = msg_g2c_coc_ass_build_request.status.not_lvup;
+        else if (f.ass_build.Any(a => a.guid == (uint)world.guid && a.data_id == b.id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
+        else
+        {
+            rsp.build_item = new msg_coc_ass_build { guid = (uint)world.guid, assist_id = f.next_assist_id++, data_id = b.id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            f.ass_build.Add(rsp.build_item);
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_ass_build_respond AssBuildRespond(msg_c2g_coc_ass_build_respond req)
+    {
+        Family f = MyFamily();
+        msg_coc_ass_build a = f?.ass_build.FirstOrDefault(x => x.assist_id == req.assist_id);
+        msg_g2c_coc_ass_build_respond rsp = new msg_g2c_coc_ass_build_respond { guid = world.guid, server_timestampms = FamilyNowMs(), build_item = a };
+        if (f == null) rsp.result = msg_g2c_coc_ass_build_respond.status.no_coc;
+        else if (a == null || a.guid == (uint)world.guid || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_build_respond.status.failed;
+        else if (world.assisted.Contains(a.assist_id)) rsp.result = msg_g2c_coc_ass_build_respond.status.has_res;
+        else
+        {
+            a.get_count++;
+            world.assisted.Add(a.assist_id);
+        }
+        return rsp;
+    }
+
+    msg_g2c_coc_ass_trea_load AssTreaLoad()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_ass_trea_load rsp = new msg_g2c_coc_ass_trea_load { guid = world.guid, server_timestampms = FamilyNowMs(),
+            result = f == null ? msg_g2c_coc_ass_trea_load.status.no_coc : msg_g2c_coc_ass_trea_load.status.succeed };
+        if (f != null)
+        {
+            rsp.assist_arr.AddRange(f.ass_trea);
+            rsp.remain_times = (uint)f.ass_trea.Count(a => a.guid != (uint)world.guid && !world.assisted.Contains(a.assist_id));
+        }
+        return rsp;
+    }
+
+    // Asks the family for pieces of a treasure (item id), once at a time.
+    msg_g2c_coc_ass_trea_request AssTreaRequest(msg_c2g_coc_ass_trea_request req)
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_ass_trea_request rsp = new msg_g2c_coc_ass_trea_request { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (f == null) rsp.result = msg_g2c_coc_ass_trea_request.status.no_coc;
+        else if (req.trea_id == 0) rsp.result = msg_g2c_coc_ass_trea_request.status.no_trea;
+        else if (f.ass_trea.Any(a => a.guid == (uint)world.guid && a.get_count < a.max_count)) rsp.result = msg_g2c_coc_ass_trea_request.status.has_req;
+        else
+        {
+            rsp.trea_item = new msg_coc_ass_trea { guid = (uint)world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            f.ass_trea.Add(rsp.trea_item);
+        }
+        return rsp;
+    }
+
+    // Gives one of the asked item from the player's bag; the giver earns contribution.
+    msg_g2c_coc_ass_trea_respond AssTreaRespond(msg_c2g_coc_ass_trea_respond req)
+    {
+        Family f = MyFamily();
+        msg_coc_ass_trea a = f?.ass_trea.FirstOrDefault(x => x.assist_id == req.assist_id);
+        msg_item item = world.bag.FirstOrDefault(i => i.itemid == (int)req.item_id);
+        msg_g2c_coc_ass_trea_respond rsp = new msg_g2c_coc_ass_trea_respond { guid = world.guid, server_timestampms = FamilyNowMs(), trea_item = a };
+        if (f == null) rsp.result = msg_g2c_coc_ass_trea_respond.status.no_coc;
+        else if (a == null || a.item_id != req.item_id || a.guid == (uint)world.guid) rsp.result = msg_g2c_coc_ass_trea_respond.status.invalid_id;
+        else if (world.assisted.Contains(a.assist_id) || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_trea_respond.status.has_res;
+        else if (item == null || item.count == 0) rsp.result = msg_g2c_coc_ass_trea_respond.status.item_unenough;
+        else
+        {
+            item.count--;
+            a.get_count++;
+            world.assisted.Add(a.assist_id);
+            rsp.del_item.Add(new msg_item { itemid = item.itemid, count = 1 });
+            uint gain = world.donate_gain[0];
+            TownGain((int)SourceType.Coc_Donate, (int)gain);
+            rsp.add_res.Add(new msg_RewardRes { res_type = (uint)SourceType.Coc_Donate, res_num = gain });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+}

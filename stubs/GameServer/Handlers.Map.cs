@@ -1,0 +1,28 @@
+// Stand-in for the game's servers: replies of the world map and its battles (look over, scout, attack, fight result),
+// computed from the request, the world and the game's tables.
+using System;
+using System.Linq;
+using NetProto;
+
+public partial class Handlers
+{
+    partial void AddMapHandlers()
+    {
+        handlers[(int)c2g_packet_id.packet_c2g_map_look_over] = p => MapLookOver();
+    }
+
+    static ulong MapNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    msg_g2c_map_look_over MapLookOver()
+    {
+        msg_g2c_map_look_over rsp = new msg_g2c_map_look_over { guid = world.guid, server_timestamps = MapNowMs() };
+        rsp.cloudArr.AddRange(world.map_clouds);
+        rsp.forceArr.AddRange(world.map_forces);
+        rsp.BossPointArr.AddRange(world.map_boss_points);
+        rsp.PvpPointArr.AddRange(world.map_pvp_points);
+        rsp.ResPointArr.AddRange(world.resource_points);
+        rsp.MyPointArr.AddRange(world.map_my_points);
+        rsp.ActPointArr.AddRange(world.map_act_points);
+        return rsp;
+    }
+}

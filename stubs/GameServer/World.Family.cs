@@ -1,0 +1,33 @@
+// Stand-in for the game's servers: the family area's part of the world (the server's families with their members,
+// join requests, news, technologies and assist requests; the player's family day: sign-in, donations) and the
+// tables its replies read (family, family_people, family_technology, common, shareconfig).
+using System.Collections.Generic;
+using NetProto;
+using Newtonsoft.Json;
+
+public partial class World
+{
+    public List<Family> families = new List<Family>();
+    public uint next_coc_id;
+    public uint my_coc_id, join_coc_tm;                          // the player's family (0: none) and when he joined
+    public bool is_sign, is_sign_award;                          // today's family sign-in and its box
+    public uint donate_nl, donate_sp;                            // today's donations: resource, diamond
+    public uint[] donate_gain = new uint[2];                     // contribution (and family exp, prosperity) a donation gives
+    public List<msg_RewardRes> sign_reward = new List<msg_RewardRes>(), sign_box_reward = new List<msg_RewardRes>();
+    public List<uint> assisted = new List<uint>();               // others' assist requests the player has answered
+
+    [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
+        familyTechTable = new Table("family_technology"), commonTable = new Table("common"), shareconfigTable = new Table("shareconfig");
+}
+
+public class Family
+{
+    public msg_coc_base base_info = new msg_coc_base();
+    public List<msg_coc_member> members = new List<msg_coc_member>();
+    public List<msg_coc_reqer> reqers = new List<msg_coc_reqer>();
+    public List<msg_coc_news> news = new List<msg_coc_news>();
+    public List<msg_coc_tech> tech = new List<msg_coc_tech>();
+    public List<msg_coc_ass_build> ass_build = new List<msg_coc_ass_build>();
+    public List<msg_coc_ass_trea> ass_trea = new List<msg_coc_ass_trea>();
+    public uint next_assist_id = 1;
+}

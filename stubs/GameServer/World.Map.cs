@@ -1,0 +1,18 @@
+// Stand-in for the game's servers: the world map's part of the world (opened clouds, NPC forces, boss/PVE points,
+// other players' castles, the player's own points and activity points) and the tables its replies read.
+using System.Collections.Generic;
+using NetProto;
+using Newtonsoft.Json;
+
+public partial class World
+{
+    public List<uint> map_clouds = new List<uint>();
+    public List<msg_force> map_forces = new List<msg_force>();
+    public List<msg_BossPoint> map_boss_points = new List<msg_BossPoint>();
+    public List<msg_PvpPoint> map_pvp_points = new List<msg_PvpPoint>();
+    public List<msg_PvpPoint> map_pvp_pool = new List<msg_PvpPoint>();     // opponents a re-roll may bring
+    public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
+    public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
+
+    [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid");
+}

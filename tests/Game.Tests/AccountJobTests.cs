@@ -1,0 +1,126 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Common.Base;
+using NetProto;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The account area's jobs (settings, feedback, gift code, guide, GM console), each run the way the game runs it: the
+// player logs in to the server stand-in (its Handlers and World on a loopback port of the test's own), the town opens
+// the job's screen, the player clicks and types, the screen shows what the game computed.
+[Collection("Game")]
+public class AccountJobTests
+{
+    static World world;
+
+    static void StartInTown()
+    {
+        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-account-prefs.json");
+        File.WriteAllText(PlayerLoop.PrefsFile, "{\"language\":\"ENGLISH\"}");
+        EnsurePatchServer();
+        Game.Start();
+        Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
+        NetController.GetInstance().CloseAll();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
+        var handlers = new Handlers(world, "127.0.0.1", port);
+        new Thread(() =>
+        {
+            while (true)
+            {
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
+                new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
+            }
+        }) { IsBackground = true }.Start();
+        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
+        GlobalConfig.GetInstance().LoginServerPort = port;
+        PlayerManager.GetInstance().Uid = "account-tests";
+        bool inGame = false;
+        Callback onIn = () => inGame = true;
+        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
+        NetController.GetInstance().ConnectLoginServerForLogin();
+        Assert.True(Game.Until(() => inGame, 200));
+        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
+        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 300));
+        Game.Frames(5);
+    }
+
+    // The version file and bundles come from the patch server on its fixed port: a stand-in's, in this process if none runs.
+    static void EnsurePatchServer()
+    {
+        bool Up() { try { using (new TcpClient("127.0.0.1", 18080)) return true; } catch (SocketException) { return false; } }
+        if (Up()) return;
+        new Thread(() => Program.Main(new string[0])) { IsBackground = true }.Start();
+        for (int i = 0; i < 200 && !Up(); i++) Thread.Sleep(50);
+    }
+
+    static void Serve(TcpClient client, Handlers handlers)
+    {
+        using (client)
+        using (NetworkStream stream = client.GetStream())
+        {
+            try
+            {
+                NetPackage request;
+                while ((request = NetController.ReadFrame(stream)) != null)
+                {
+                    object reply = handlers.Answer(request);
+                    System.Console.Error.WriteLine("DBG req " + request.dataId + " money " + world.player.money[0] + " name " + world.player.name);
+                    if (reply == null) continue;
+                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
+                    stream.Write(frame, 0, frame.Length);
+                }
+            }
+            catch (IOException) { }
+        }
+    }
+
+    static void Click(string path)
+    {
+        GameObject go = Game.Find(path);
+        Assert.True(go != null, "not found: " + path);
+        PlayerInput.Click(go);
+        Game.Frames(3);
+    }
+
+    static void Type(string path, string text) => PlayerInput.Type(Game.Find(path), text);
+
+    static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
+
+    static void Settle() => Game.Frames(30);
+
+    [Fact]
+    public void Settings_RenamesTwiceForDiamondsIgnoresAnEmptyNameAndChangesThePhoto()
+    {
+        StartInTown();
+        System.Console.Error.WriteLine($"DBG {world.player.name} {string.Join(",", world.player.money)} cost {world.rename_cost} photos {string.Join(",", world.player.photo_ids)}");
+        Click("MainCanvas/SetButton");
+        Assert.Equal(world.player.name, Shown("SetCanvas/TextName"));
+        Click("SetCanvas/ButtonNameChange");
+        Click("SetCanvas/MChangNamePanel/BtChangeName");
+        Assert.Null(Game.Find("MessageBoxSelectCanvas(Clone)"));
+        foreach (string name in new[] { "Aria", "Brand" })
+        {
+            Type("SetCanvas/MChangNamePanel/MInputField", name);
+            Click("SetCanvas/MChangNamePanel/BtChangeName");
+            Click("MessageBoxSelectCanvas(Clone)/btnOK");
+            Settle();
+            Assert.Equal(name, Shown("SetCanvas/TextName"));
+            Click("SetCanvas/ButtonNameChange");
+        }
+        Assert.Equal(300u, world.player.money[0]);
+        Assert.Equal(300, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
+        Click("SetCanvas/ButtonChangePhoto");
+        PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(1).gameObject);
+        Settle();
+        Assert.Equal(2u, world.player.photo_id);
+        Assert.Equal("head_2", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
+    }
+}

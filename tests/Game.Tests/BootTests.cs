@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using Common.Base;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// The start path (init -> login -> loading -> main town), walked once from the start with the server stand-in, as the
+// player does it; each test checks what its job showed on the way.
+static class BootPath
+{
+    public static readonly List<string> InitTexts = new List<string>();
+    public static readonly Dictionary<string, string> Seen = new Dictionary<string, string>();
+    public static readonly List<string> Scenes = new List<string>();
+    static bool walked;
+
+    static string Text(string path) => Game.Find(path)?.GetComponent<Text>()?.text;
+    static bool Active(string path) => Game.Find(path) is GameObject g && g.activeInHierarchy;
+    static string Scene() => Application.loadedLevelName;
+
+    static void Until(Func<bool> condition, int frames, string what)
+    {
+        for (int i = 0; i < frames && !condition(); i++)
+        {
+            Game.Frame();
+            if (Scenes.LastOrDefault() != Scene()) Scenes.Add(Scene());
+        }
+        if (!condition()) throw new TimeoutException("not reached: " + what);
+    }
+
+    // The server stand-in in this process, unless one already listens on its ports.
+    static void EnsureServer()
+    {
+        int port = int.Parse(System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).RootElement.GetProperty("loginPort").ToString());
+        bool Up() { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }
+        if (Up()) return;
+        new Thread(() => Program.Main(new string[0])) { IsBackground = true }.Start();
+        for (int i = 0; i < 200 && !Up(); i++) Thread.Sleep(50);
+    }
+
+    public static void Walk()
+    {
+        if (walked) return;
+        walked = true;
+        EnsureServer();
+        // The phone remembers a server that is no longer on the list (the harmless mistake: no server chosen).
+        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-boot-prefs.json");
+        File.WriteAllText(PlayerLoop.PrefsFile, "{\"lastServerID\":\"7\"}");
+        Game.FrameMillis = 20;
+        bool restart = Game.Roots().Length > 0;
+        Game.Start();
+        if (restart) MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(true);
+        Until(() => Scene() == "init" && Game.Find("InitSceneCanvas/txtDesc") != null, 20, "init");
+        var desc = Game.Find("InitSceneCanvas/txtDesc").GetComponent<Text>();
+        Until(() => { if (desc && InitTexts.LastOrDefault() != desc.text) InitTexts.Add(desc.text); return Scene() == "login"; }, 400, "login");
+        Seen["progress"] = Text("MonoSingleton/ProcessText");
+        Seen["bundles"] = string.Join(",", new[] { "ab_config", "ab_maps", "ab_tables", "ab_defense_fight_script", "ab_patch" }.Select(n => PlayerPrefs.GetInt(n, -1)));
+
+        Until(() => Active("LoginCanvas/LoginPanel/GuestBtn"), 40, "login panel");
+        Game.Frames(5);
+        PlayerInput.Click(Game.Find("LoginCanvas/LoginPanel/GuestBtn"));
+        Until(() => Active("LoginCanvas/StartPanel/EnterGameBtn"), 200, "signed in");
+        Seen["server before"] = Text("LoginCanvas/StartPanel/ServerNameText");
+        PlayerInput.Click(Game.Find("LoginCanvas/StartPanel/EnterGameBtn"));
+        Seen["enter without server"] = Text("LoginCanvas/NoticePanel/mNoticeTitleText");
+        var items = Game.Find("LoginCanvas/NoticePanel/mSerVerListGird").transform;
+        Seen["servers"] = string.Join("|", items.Cast<Transform>().Select(t => t.Find("mInfoText").GetComponent<Text>().text));
+        PlayerInput.Click(items.GetChild(1).gameObject);
+        Seen["server chosen"] = Text("LoginCanvas/StartPanel/ServerNameText");
+        PlayerInput.Click(Game.Find("LoginCanvas/StartPanel/EnterGameBtn"));
+        Seen["notice title"] = Text("LoginCanvas/NoticePanel/mNoticeTitleText");
+        Seen["notice"] = Game.Find("LoginCanvas/NoticePanel/mNoticeInfo").GetComponent<Text>().text;
+        PlayerInput.Click(Game.Find("LoginCanvas/NoticePanel/mCloseBtn2"));
+        Until(() => Scene() == Singleton<GlobalConfig>.GetInstance().MainSceneName, 600, "main town");
+        Game.Frames(40);
+    }
+}
+
+[Collection("Game")]
+public class BootTests
+{
+    [Fact]
+    public void BootVersionCheck_FetchesTheVersionFileAndBundlesWhileLoadingThenOpensLogin()
+    {
+        BootPath.Walk();
+        Assert.Contains("loading.|loading..|loading...", string.Join("|", BootPath.InitTexts));
+        Assert.Equal("100%", BootPath.Seen["progress"]);
+        Assert.Equal("1,1,1,1,1", BootPath.Seen["bundles"]);
+        Assert.Equal(new[] { "init", "login" }, BootPath.Scenes.Take(2));
+    }
+
+    [Fact]
+    public void LoginServerSelect_GuestSignsInChoosesAServerReadsTheNoticeAndEnters()
+    {
+        BootPath.Walk();
+        Assert.Equal("", BootPath.Seen["server before"]);
+        Assert.Equal("Servers", BootPath.Seen["enter without server"]);
+        Assert.Equal(2, BootPath.Seen["servers"].Split('|').Length);
+        Assert.Equal("Local Test Server", BootPath.Seen["server chosen"]);
+        Assert.Equal("Notice", BootPath.Seen["notice title"]);
+        Assert.Equal("Welcome back, commander! The realm awaits.", BootPath.Seen["notice"]);
+        Assert.Equal(new[] { "login", "loading", "main" }, BootPath.Scenes.Skip(1));
+        Assert.NotEqual(0ul, Singleton<PlayerManager>.GetInstance().Guid);
+    }
+}
