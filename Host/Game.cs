@@ -22,7 +22,7 @@ public static class Game
         ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
             ("LoadingCanvas", new[] { "Canvas", "UILoading" }) }),
         ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main" }),
-            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=8,1,8" }),
+            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "position=0,60,-60" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("BuildingManager", new[] { "BuildingManager" }),
@@ -34,6 +34,7 @@ public static class Game
                 + "FourButtonLevelUPBase,NamePanel,OneButtonKingDefBarracks,BarracksCanvas" }),
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
             ("GameObjectHandle", new[] { "Canvas" }),
+            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
             ("SocialSync", new[] { "SocialSync" }) }),
         ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
@@ -41,6 +42,18 @@ public static class Game
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MapCameraController", "position=0,60,-60" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("UIMapCanvas", new[] { "Canvas", "UIMap" }),
+            ("SquadBridge", new[] { "SquadUIBridge" }),
+            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl" }),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
+        ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight" }),
+            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=8,1,8" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "CameraShake", "position=0,60,-60" }),
+            ("UICamera", new[] { "Camera", "UICamera" }),
+            ("FightManager", new[] { "FightSceneController", "FightManager", "ArmyFactory", "FightSkillPowerManager",
+                "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager" }),
+            ("BuildingManager", new[] { "BuildingManager" }),
+            ("UIFight", new[] { "Canvas", "UIFight" }),
+            ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
     };
 
@@ -62,6 +75,7 @@ public static class Game
         started = true;
         PlayerLoop.DataFolder = Path.Combine(RepoRoot(), "src", "Resources");
         var game = Assembly.Load("Assembly-CSharp");
+        Prefabs.Build(game);
         foreach (var (scene, objects) in Scenes)
             PlayerLoop.AddScene(scene, () =>
             {
@@ -101,6 +115,14 @@ public static class Game
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
         if (c == null) return;
         var f = c.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (f.FieldType.IsArray)   // an array of components: the named children's
+        {
+            var items = kv[1].Split(',').Select(n => (object)go.transform.Find(n).gameObject.GetComponent(f.FieldType.GetElementType())).ToArray();
+            var array = Array.CreateInstance(f.FieldType.GetElementType(), items.Length);
+            Array.Copy(items, array, items.Length);
+            f.SetValue(c, array);
+            return;
+        }
         f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
     }
 

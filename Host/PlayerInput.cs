@@ -1,8 +1,8 @@
 // The player's finger. A tap or a drag is one touch over frames, as on the phone: the down frame, a frame per move
 // step, the up frame. Input shows the touch (and the mouse it simulates) to code that polls it; a UI object gets it
 // through the EventSystem as Unity's input module sends it (enter, down up the hierarchy, initializePotentialDrag,
-// begin drag / drag, up, click, end drag, exit); an object of the world (a collider or OnMouse* handlers, and no UI or
-// EventSystems handler) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, the UI not being under
+// begin drag / drag, up, click, end drag, exit); an object of the world (a collider or OnMouse* handlers, not under a
+// Canvas) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, the UI not being under
 // the finger.
 using System.Linq;
 using System.Reflection;
@@ -45,7 +45,7 @@ public static class PlayerInput
 
     static bool IsWorld(GameObject go)
     {
-        if (go.transform is RectTransform || go.GetComponentInParent<Canvas>() != null || go.GetComponents<IEventSystemHandler>().Length > 0) return false;
+        if (go.transform is RectTransform || go.GetComponentInParent<Canvas>() != null) return false;
         return go.GetComponents<Component>().Any(c => c is Collider || c is Collider2D
             || (c is MonoBehaviour && mouseMessages.Any(m => c.GetType().GetMethod(m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)));
     }

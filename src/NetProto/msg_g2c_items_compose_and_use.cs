@@ -10,7 +10,7 @@ namespace NetProto
       success = 0
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestampms", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestampms { get; set; }
+    public ulong server_timestampms { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public msg_g2c_items_compose_and_use.status result { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"itemid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.Base;
 using NetProto;
 
 public partial class Handlers
@@ -172,7 +173,7 @@ public partial class Handlers
         return rsp;
     }
 
-    // Families at least the level, cups and members asked for, whose name holds the text; "can join" leaves out
+    // Families of at least the level and cups asked for and at most the members, whose name holds the text; "can join" leaves out
     // the closed and full ones and those asking more cups than the player has.
     msg_g2c_coc_search FamilySearch(msg_c2g_coc_search req)
     {
@@ -180,7 +181,7 @@ public partial class Handlers
         foreach (Family f in world.families)
         {
             msg_coc_base b = FamilyBase(f);
-            if (b.lv < req.lv || b.sum_cup < req.cup || b.mem_n < req.mem) continue;
+            if (b.lv < req.lv || b.sum_cup < req.cup || b.mem_n > req.mem) continue;
             if (!string.IsNullOrEmpty(req.name) && b.name.IndexOf(req.name, StringComparison.OrdinalIgnoreCase) < 0) continue;
             if (req.filter_falg == 1 && (b.join_type == (uint)FamilyJoinType.Close || b.mem_n >= FamilyCap(f) || b.join_cup > Cups())) continue;
             rsp.coc_arr.Add(FamilySimple(f));

@@ -16,6 +16,12 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_tavern_explore_one] = p => Explore<msg_g2c_tavern_explore_one>(1, Advices, true);
         handlers[(int)c2g_packet_id.packet_c2g_tavern_explore_free_ten] = p => Explore<msg_g2c_tavern_explore_free_ten>(10, Prestige, false);
         handlers[(int)c2g_packet_id.packet_c2g_tavern_explore_ten] = p => Explore<msg_g2c_tavern_explore_ten>(10, Advices, false);
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_add_exp] = p => AddExp(p.GetProtoData<msg_c2g_heroes_add_exp>());
+        handlers[(int)c2g_packet_id.packet_c2g_items_sale] = p => SellItem(p.GetProtoData<msg_c2g_items_sale>());
+        handlers[(int)c2g_packet_id.packet_c2g_items_compose_and_use] = p => UseItem(p.GetProtoData<msg_c2g_items_compose_and_use>());
+        handlers[(int)c2g_packet_id.packet_c2g_treasures_request_info] = p => world.treasures;
+        handlers[(int)c2g_packet_id.packet_c2g_treasures_levelup] = p => TreasureLevelUp(p.GetProtoData<msg_c2g_treasures_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_captain_user_exp_item] = p => CaptainExpItem(p.GetProtoData<msg_c2g_captain_user_exp_item>());
     }
 
     static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -88,6 +94,94 @@ public partial class Handlers
         rsp.money.AddRange(world.player.money);
         if (rsp is msg_g2c_tavern_explore_free f) { f.server_timestampms = NowMs(); f.explore_free_tm = t.free_tm; f.explore_free_times = t.free_times; }
         if (rsp is msg_g2c_tavern_explore_one o) { o.server_timestampms = NowMs(); o.free_tm = t.one_tm; }
+        return rsp;
+    }
+
+    // Feeds `num` EXP items to a hero: its total EXP rises, and its level (the data id's last digits) with it.
+    msg_g2c_heroes_add_exp AddExp(msg_c2g_heroes_add_exp req)
+    {
+        msg_g2c_heroes_add_exp rsp = new msg_g2c_heroes_add_exp { server_timestampms = NowMs(), result = msg_g2c_heroes_add_exp.status.failed };
+        msg_Heros hero = world.heroes.herosArray.FirstOrDefault(h => h.id == req.heroid);
+        int item = world.item_rules.FirstOrDefault(r => r.Value.hero_exp > 0).Key;
+        if (hero == null || req.num == 0 || BagCount(item) < req.num) return rsp;
+        uint level = hero.dataid % 100;
+        uint total = world.level_exp[(int)level] + hero.hero_exp + req.num * world.item_rules[item].hero_exp;
+        while (level < world.hero_max_level && total >= world.level_exp[(int)level + 1]) level++;
+        hero.dataid = hero.dataid / 100 * 100 + level;
+        hero.hero_exp = total - world.level_exp[(int)level];
+        AddToBag(item, -(int)req.num);
+        rsp.result = msg_g2c_heroes_add_exp.status.success;
+        rsp.hero.Add(hero);
+        rsp.del_item.Add(new msg_item { itemid = item, count = req.num });
+        return rsp;
+    }
+
+    msg_g2c_items_sale SellItem(msg_c2g_items_sale req)
+    {
+        msg_g2c_items_sale rsp = new msg_g2c_items_sale();
+        HeroItem rule;
+        if (req.item != null && req.item.count > 0 && BagCount(req.item.itemid) >= req.item.count && world.item_rules.TryGetValue(req.item.itemid, out rule))
+        {
+            AddToBag(req.item.itemid, -(int)req.item.count);
+            world.player.money[1] += rule.price * req.item.count;
+            rsp.itemid = req.item.itemid;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Uses `count` of a resource item: each adds its amount of its resource.
+    msg_g2c_items_compose_and_use UseItem(msg_c2g_items_compose_and_use req)
+    {
+        msg_g2c_items_compose_and_use rsp = new msg_g2c_items_compose_and_use { server_timestampms = NowMs(), result = (msg_g2c_items_compose_and_use.status)1 };
+        HeroItem rule;
+        if (req.count > 0 && BagCount(req.itemid) >= req.count && world.item_rules.TryGetValue(req.itemid, out rule) && rule.res_type >= 0)
+        {
+            AddToBag(req.itemid, -req.count);
+            world.player.money[rule.res_type] += rule.res_amount * (uint)req.count;
+            rsp.result = msg_g2c_items_compose_and_use.status.success;
+            rsp.itemid = (uint)req.itemid;
+            rsp.del_item.Add(new msg_item { itemid = req.itemid, count = (uint)req.count });
+            rsp.add_money.Add(new msg_RewardRes { res_type = (uint)rule.res_type, res_num = rule.res_amount * (uint)req.count });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Levels a treasure up one step (data id + 100) for its level's items and gold.
+    msg_g2c_treasures_levelup TreasureLevelUp(msg_c2g_treasures_levelup req)
+    {
+        msg_g2c_treasures_levelup rsp = new msg_g2c_treasures_levelup { server_timestampms = NowMs(), result = (msg_g2c_treasures_levelup.status)1, uniqueid = req.uniqueid };
+        msg_treasure t = world.treasures.treasures.FirstOrDefault(x => x.uniqueid == req.uniqueid);
+        HeroTreasureLevel cost;
+        if (t != null && world.treasure_levels.TryGetValue(t.treasureid / 100 * 100, out cost) && world.treasure_levels.ContainsKey(t.treasureid / 100 * 100 + 100)
+            && BagCount(cost.item) >= cost.items && Pay(1, cost.gold))
+        {
+            AddToBag(cost.item, -(int)cost.items);
+            t.treasureid += 100;
+            rsp.result = msg_g2c_treasures_levelup.status.success;
+            rsp.treasures = t;
+            rsp.del_item.Add(new msg_item { itemid = cost.item, count = cost.items });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Feeds EXP items to a captain: its EXP rises and each step reached moves its data id on.
+    msg_g2c_captain_user_exp_item CaptainExpItem(msg_c2g_captain_user_exp_item req)
+    {
+        msg_g2c_captain_user_exp_item rsp = new msg_g2c_captain_user_exp_item { result = 1 };
+        msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
+        HeroItem rule;
+        if (c == null || req.count <= 0 || BagCount((int)req.itemid) < req.count || !world.item_rules.TryGetValue((int)req.itemid, out rule) || rule.captain_exp == 0)
+            return rsp;
+        AddToBag((int)req.itemid, -req.count);
+        c.exp += rule.captain_exp * (uint)req.count;
+        for (int step = (int)(c.dataid % 100); step < world.captain_level_exp.Count && c.exp >= world.captain_level_exp[step]; step++)
+            c.dataid++;
+        rsp.result = 0;
+        rsp.del_item.Add(new msg_item { itemid = (int)req.itemid, count = (uint)req.count });
+        rsp.new_captain = c;
         return rsp;
     }
 }

@@ -9,6 +9,7 @@ public partial class Handlers
     partial void AddMapHandlers()
     {
         handlers[(int)c2g_packet_id.packet_c2g_map_look_over] = p => MapLookOver();
+        handlers[(int)c2g_packet_id.packet_c2g_map_detect_pve] = p => MapDetectPve(p.GetProtoData<msg_c2g_map_detect_pve>());
     }
 
     static ulong MapNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -24,5 +25,13 @@ public partial class Handlers
         rsp.MyPointArr.AddRange(world.map_my_points);
         rsp.ActPointArr.AddRange(world.map_act_points);
         return rsp;
+    }
+
+    // Scouting a boss point: only a point the player sees on the map.
+    msg_g2c_map_detect_pve MapDetectPve(msg_c2g_map_detect_pve req)
+    {
+        bool seen = world.map_boss_points.Any(b => b.boss_id == req.boss_id);
+        return new msg_g2c_map_detect_pve { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id,
+            result = seen ? msg_g2c_map_detect_pve.status.success : msg_g2c_map_detect_pve.status.fail };
     }
 }

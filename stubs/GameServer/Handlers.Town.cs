@@ -329,6 +329,7 @@ public partial class Handlers
 
     void TownLevelRes(msg_ResPoint r, int row)
     {
+        TownSettle(r);
         r.dataid = (uint)row;
         r.level_tm = 0;
         r.speed = (uint)world.resourceBuildingTable.Int(row, "production");
@@ -364,7 +365,16 @@ public partial class Handlers
         return rsp;
     }
 
-    // what a resource point has produced and not yet given, up to its store limit
+    // a resource point gives what it holds plus "speed" an hour since it was last settled, up to its store limit
+    void TownSettle(msg_ResPoint r)
+    {
+        ulong now = TownNowMs(), since;
+        if (!world.res_settled_ms.TryGetValue(r.boss_id, out since)) since = world.started_ms;
+        long made = r.production + (long)((now - since) / 3600000.0 * r.speed);
+        r.production = (uint)Math.Min(made, world.resourceBuildingTable.Int((int)r.dataid, "storelimitation"));
+        world.res_settled_ms[r.boss_id] = now;
+    }
+
     void TownCollect(msg_ResPoint r)
     {
         TownGain(world.resourceBuildingTable.Int((int)r.dataid, "producetype"), (int)r.production);
@@ -375,6 +385,7 @@ public partial class Handlers
     {
         msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = TownNowMs(), result = 1, boss_id = req.boss_id };
         msg_ResPoint r = TownFindRes(req.boss_id);
+        if (r != null) TownSettle(r);
         if (r != null && r.production > 0)
         {
             TownCollect(r);
@@ -386,6 +397,7 @@ public partial class Handlers
 
     msg_g2c_map_res_collect_once ResCollectOnce()
     {
+        world.resource_points.ForEach(TownSettle);
         msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = TownNowMs(), result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
         foreach (msg_ResPoint r in world.resource_points) TownCollect(r);
         rsp.money.AddRange(world.player.money);

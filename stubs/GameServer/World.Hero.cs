@@ -7,7 +7,19 @@ public partial class World
 {
     public HeroTavern tavern = new HeroTavern();
     public List<msg_item> bag = new List<msg_item>();          // the player's items (id, count)
+    public Dictionary<int, HeroItem> item_rules = new Dictionary<int, HeroItem>();
+    public List<uint> level_exp = new List<uint>();            // a hero's total EXP at each level (index = level)
+    public uint hero_max_level;
+    public msg_g2c_treasures_sync_info treasures = new msg_g2c_treasures_sync_info();
+    public Dictionary<int, HeroTreasureLevel> treasure_levels = new Dictionary<int, HeroTreasureLevel>();   // by treasure data id
+    public List<uint> captain_level_exp = new List<uint>();    // a captain's EXP to reach each next data id
 }
+
+// What an item is worth: its sale price in gold, the hero or captain EXP it gives, the resource it adds when used.
+public class HeroItem { public uint price, hero_exp, captain_exp; public int res_type = -1; public uint res_amount; }
+
+// What leveling a treasure of this data id costs.
+public class HeroTreasureLevel { public int item; public uint items, gold; }
 
 // The tavern's rules: free summons a day and their cooldown, prices (prestige 13 / advices 9), and the pool the
 // summons draw from in turn (a hero data id, or an item id when below 10000000).

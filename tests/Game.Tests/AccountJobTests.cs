@@ -72,7 +72,6 @@ public class AccountJobTests
                 while ((request = NetController.ReadFrame(stream)) != null)
                 {
                     object reply = handlers.Answer(request);
-                    System.Console.Error.WriteLine("DBG req " + request.dataId + " money " + world.player.money[0] + " name " + world.player.name);
                     if (reply == null) continue;
                     byte[] frame = NetController.Pack(request.dataId + 10000, reply);
                     stream.Write(frame, 0, frame.Length);
@@ -100,7 +99,6 @@ public class AccountJobTests
     public void Settings_RenamesTwiceForDiamondsIgnoresAnEmptyNameAndChangesThePhoto()
     {
         StartInTown();
-        System.Console.Error.WriteLine($"DBG {world.player.name} {string.Join(",", world.player.money)} cost {world.rename_cost} photos {string.Join(",", world.player.photo_ids)}");
         Click("MainCanvas/SetButton");
         Assert.Equal(world.player.name, Shown("SetCanvas/TextName"));
         Click("SetCanvas/ButtonNameChange");
@@ -115,12 +113,52 @@ public class AccountJobTests
             Assert.Equal(name, Shown("SetCanvas/TextName"));
             Click("SetCanvas/ButtonNameChange");
         }
-        Assert.Equal(300u, world.player.money[0]);
-        Assert.Equal(300, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
+        Assert.Equal("300 300", world.player.money[0] + " " + PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
         Click("SetCanvas/ButtonChangePhoto");
         PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(1).gameObject);
         Settle();
         Assert.Equal(2u, world.player.photo_id);
         Assert.Equal("head_2", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
+    }
+
+    // The customer-service screen (opened by the heart tree's help button: HandleButtonControl.OnConnect).
+    [Fact]
+    public void Feedback_SendsTwoQuestionsRefusesAnEmptyOneAndListsThemAwaitingReplies()
+    {
+        StartInTown();
+        MonoSceneSingleton<UIMain>.GetInstance().OpenPanel(PanelName.FeedBack, null, null);
+        Game.Frames(3);
+        Assert.Equal("Up to 250 letters", Shown("FeedBackCanvas/TextQuestionLetters"));
+        Click("FeedBackCanvas/ButtonSummit");
+        Assert.Empty(world.feedbacks);
+        foreach (string question in new[] { "Where is my hero?", "Gold vanished" })
+        {
+            Type("FeedBackCanvas/InputFieldQuestion", question);
+            Click("FeedBackCanvas/ButtonSummit");
+            Settle();
+        }
+        Assert.Equal(new uint[] { 1, 2 }, FeedBackManager.GetInstance().GetFeedBackDatas().Keys);
+        Click("FeedBackCanvas/ButtonAnswers");
+        var items = Game.Find("FeedBackCanvas/Grids").GetComponentsInChildren<FeedBackItem>();
+        Assert.Equal(new[] { "Where is my hero?|No reply yet.", "Gold vanished|No reply yet." },
+            items.Select(i => i.TextPlayerQuestion.text + "|" + i.TextGMAnswer.text));
+    }
+
+    [Fact]
+    public void GiftCode_GrantsEachCodeOnceAndShowsTheGrantedItems()
+    {
+        StartInTown();
+        Click("MainCanvas/SetButton");
+        Click("SetCanvas/BtGiftBagFor");
+        int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101), pouches = ItemManager.GetInstance().GetSpecialItemNumber(100301);
+        foreach (string code in new[] { "welcome", "GOLD2026", "WELCOME" })
+        {
+            Type("SetCanvas/MGiftBagForPanel/MInputField", code);
+            Click("SetCanvas/MGiftBagForPanel/BtOk");
+            Settle();
+        }
+        Assert.Equal(potions + 6, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Equal(pouches + 2, ItemManager.GetInstance().GetSpecialItemNumber(100301));
+        Assert.Equal(new[] { "WELCOME", "GOLD2026" }, world.used_gift_codes);
     }
 }

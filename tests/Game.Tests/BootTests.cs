@@ -77,6 +77,24 @@ static class BootPath
         PlayerInput.Click(Game.Find("LoginCanvas/NoticePanel/mCloseBtn2"));
         Until(() => Scene() == Singleton<GlobalConfig>.GetInstance().MainSceneName, 600, "main town");
         Game.Frames(40);
+
+        // The town: the player's resources and buildings; tap two buildings for their action bars; the heartbeat.
+        Seen["gold"] = Text("MainCanvas/ResourceBar/TextGold");
+        Seen["diamond"] = Text("MainCanvas/ResourceBar/TextDiamond");
+        var buildings = Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).ToList();
+        Seen["buildings"] = string.Join("|", buildings.Select(b => b.GetComponents<Building>()[0].GetBuildingData().Name));
+        foreach (var b in buildings.Take(2))
+        {
+            PlayerInput.Click(b);
+            Game.Frames(2);
+            var bars = Game.Find("BuildingTipCanvas").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name);
+            Seen["tap " + Seen.Keys.Count(k => k.StartsWith("tap "))] = string.Join(",", bars) + ":" + Text("BuildingTipCanvas/NamePanel/NameText");
+        }
+        int beats = 0;
+        EventHandler beat = (o, e) => beats++;
+        NetMsgQueue.AddHandler(20000, beat);
+        Until(() => beats > 0, 1200, "a heartbeat");
+        NetMsgQueue.RemoveHandler(20000, beat);
     }
 }
 
@@ -105,5 +123,20 @@ public class BootTests
         Assert.Equal("Welcome back, commander! The realm awaits.", BootPath.Seen["notice"]);
         Assert.Equal(new[] { "login", "loading", "main" }, BootPath.Scenes.Skip(1));
         Assert.NotEqual(0ul, Singleton<PlayerManager>.GetInstance().Guid);
+    }
+
+    [Fact]
+    public void TownBrowse_ShowsThePlayersResourcesAndBuildingsAndATappedBuildingsActionBar()
+    {
+        BootPath.Walk();
+        var player = Singleton<PlayerManager>.GetInstance();
+        Assert.Equal(player.GetMoney(SourceType.Gold).ToString(), BootPath.Seen["gold"]);
+        Assert.Equal(player.GetMoney(SourceType.Diamond).ToString(), BootPath.Seen["diamond"]);
+        Assert.True(player.GetMoney(SourceType.Gold) > 0);
+        var names = BootPath.Seen["buildings"].Split('|');
+        Assert.True(names.Length >= 2);
+        Assert.EndsWith(":" + names[0], BootPath.Seen["tap 0"]);
+        Assert.EndsWith(":" + names[1], BootPath.Seen["tap 1"]);
+        Assert.Contains("NamePanel", BootPath.Seen["tap 1"]);
     }
 }

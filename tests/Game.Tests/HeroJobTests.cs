@@ -41,6 +41,7 @@ public class HeroJobTests
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
         GlobalConfig.GetInstance().LoginServerPort = port;
         PlayerManager.GetInstance().Uid = "hero-tests";
+        Assert.True(Game.Until(() => Game.Find("LoginCanvas") != null, 300));
         bool inGame = false;
         Callback onIn = () => inGame = true;
         Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
@@ -50,7 +51,6 @@ public class HeroJobTests
         ArmyHeroManager.GetInstance().CleanGuideFaleData();
         SceneManager.LoadSceneAsync("main");
         Assert.True(Game.Until(() => UIMain.GetInstance() != null, 100));
-        File.WriteAllText("/tmp/hero/after.txt", string.Join("", Game.Roots().Select(r => r.name + " " + r.activeSelf + "\n")) + (UIMain.GetInstance() != null));
         Game.Frames(5);
     }
 
@@ -74,21 +74,47 @@ public class HeroJobTests
         }
     }
 
+    // An element of an array field the panel's prefab fills (the stand-in's blank prefab leaves arrays empty).
+    static T Part<T>(Component owner, string name) where T : Component
+    {
+        GameObject go = PlayerLoop.Placeholder(name);
+        go.transform.SetParent(owner.transform);
+        return go.AddComponent<T>();
+    }
+
     static void Click(string path) => PlayerInput.Click(Game.Find(path));
 
     static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
 
     [Fact]
-    public void TavernFreeSummonShowsTheDrawnHero()
+    public void TavernSummonsRevealTheDrawnHeroesAndTheTenPullWithoutAdvicesAsksForDiamonds()
     {
         StartInTown();
-        File.WriteAllText("/tmp/hero/town.txt", string.Join("", Game.Roots().Select(r => Dump.Tree(r))));
-        try { UIMain.GetInstance().OpenPanel(PanelName.Pub); } catch (Exception e) { File.WriteAllText("/tmp/hero/err.txt", e.ToString()); throw; }
-        Game.Frames(20);
-        File.WriteAllText("/tmp/hero/pub0.txt", string.Join("", Game.Roots().Select(r => Dump.Tree(r))));
-        Click("PubCanvas/pubHomePage/pubSummons0/goExploreOne");
-        Game.Frames(20);
-        var dump = Dump.Tree(Game.Find("PubCanvas"));
-        File.WriteAllText("/tmp/hero/pub.txt", dump);
+        UIPubShowHeroPanel pub = (UIPubShowHeroPanel)UIMain.GetInstance().GetUiPanel(PanelName.Pub);
+        pub.pubHomePage.pubSummons = new[] { Part<PubSummonItem>(pub.pubHomePage, "pubSummons0"), Part<PubSummonItem>(pub.pubHomePage, "pubSummons1") };
+        UIMain.GetInstance().OpenPanel(PanelName.Pub);
+        Game.Frames(10);
+        Assert.Equal("Free now", Shown("PubCanvas/pubHomePage/pubSummons1/TextLeftTime"));
+        string[] drawn = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Click("PubCanvas/pubHomePage/pubSummons" + i + "/goExploreOne");
+            Assert.True(Game.Until(() => pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>() != null, 100));
+            drawn[i] = pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>().TextHeroName.text;
+            Game.Frames(40);
+        }
+        Assert.Equal(new[] { "Lyra the Archer", "Mage Orin" }, drawn);
+        Assert.Equal(4, ArmyHeroManager.GetInstance().CurHerosCount);
+        Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons0/TextLeftTime"));
+        Assert.Equal(4u, world.tavern.free_times);
+        Click("PubCanvas/pubHomePage/pubSummons1/goExploreTen");
+        Game.Frames(10);
+        var ask = UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
+        Assert.Equal("<color=#DC0A0AFF>90001</color>", ask.OkText.text);
+        ask.OnSubmit(true);
+        Game.Frames(5);
+        Assert.NotNull(Game.Find("MessageBoxSelectCanvas(Clone)"));
+        Assert.Equal(4, ArmyHeroManager.GetInstance().CurHerosCount);
+        Assert.Equal(500u, world.player.money[0]);
     }
 }

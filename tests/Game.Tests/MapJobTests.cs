@@ -99,8 +99,28 @@ public class MapJobTests
     [Fact]
     public void Scratch()
     {
+        var err = new StreamWriter("/tmp/map/err.txt") { AutoFlush = true };
+        System.Console.SetError(err);
         StartInTown();
+        err.WriteLine("points " + MapDataManager.GetInstance().GetMapPointCollect().Count + " clouds " + MapDataManager.GetInstance().GetOpenedClouds().Count);
         ToMap();
         File.WriteAllText("/tmp/map/dump.txt", DumpAll());
+        var boss = Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea");
+        PlayerInput.Click(boss); Game.Frames(3);
+        File.WriteAllText("/tmp/map/dump2.txt", DumpAll());
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mScoutBtn");
+        Game.Until(() => Application.loadedLevelName == "fight", 300);
+        Game.Frames(40);
+        File.WriteAllText("/tmp/map/dump3.txt", DumpAll());
+        Click("UIFight/BtnExit");
+        Game.Until(() => Application.loadedLevelName == "map", 300);
+        Game.Frames(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea")); Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        File.WriteAllText("/tmp/map/dump4.txt", DumpAll());
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Game.Until(() => Application.loadedLevelName == "fight", 300);
+        Game.Frames(40);
+        File.WriteAllText("/tmp/map/dump5.txt", DumpAll());
     }
 }

@@ -1,10 +1,10 @@
 namespace Common.Base
 {
-    /// <summary>The tavern explore kinds.</summary>
+    /// <summary>The tavern explore kinds: the PubHomePage.Refresh type each reply refreshes.</summary>
     public enum ExploreShowTye
     {
-        Single,
-        Ten,
-        Free10,
+        Single = 2,
+        Ten = 3,
+        Free10 = 1,
     }
 }
