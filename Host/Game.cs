@@ -115,9 +115,11 @@ public static class Game
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
         if (c == null) return;
         var f = c.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (f.FieldType.IsArray)   // an array of components: the named children's
+        if (f.FieldType.IsArray)   // an array of components: the named children's (of the type named so, if there is one)
         {
-            var items = kv[1].Split(',').Select(n => (object)go.transform.Find(n).gameObject.GetComponent(f.FieldType.GetElementType())).ToArray();
+            var items = kv[1].Split(',').Select(n => typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes)
+                .MakeGenericMethod(game.GetTypes().FirstOrDefault(t => t.Name == n && f.FieldType.GetElementType().IsAssignableFrom(t)) ?? f.FieldType.GetElementType())
+                .Invoke(go.transform.Find(n).gameObject, null)).ToArray();
             var array = Array.CreateInstance(f.FieldType.GetElementType(), items.Length);
             Array.Copy(items, array, items.Length);
             f.SetValue(c, array);

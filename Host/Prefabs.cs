@@ -14,10 +14,30 @@ public static class Prefabs
         ("Prefab/Canvas/FamilyCanvas", "FamilyCanvas", "sonUiPanels", new[] { "FamilyInfoPartPanel", "FamilyMemberPartPanel",
             "FamilyScienceResearchPartPanel", "FamilySearchPartPanel", "FamilySearchResultPartPanel", "FamilyCreateFamilyPartPanel",
             "FamilyJoinPanel", "FamilyDonatePartPanel" }),
+        ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "goRedPoints", new[] { "BtnAchievement/RedPoint", "BtnTask/RedPoint" }),
+        ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "txtPointNums", new[] { "BtnAchievement/RedPoint/txtNum", "BtnTask/RedPoint/txtNum" }),
+        ("Prefab/Canvas/TasksCanvas", "TasksLiveness", "itemSlot", N("tasksLiveness/Box", 2, "")),
+        ("Prefab/Canvas/TasksCanvas", "TasksLiveness", "mEffects", N("tasksLiveness/Box", 2, "/Effect")),
+        ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "ImageItemKuangs", N("ImageItemKuang", 7, "")),
+        ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "ImageItemIcon", N("ImageItemKuang", 7, "/ImageItemIcon")),
+        ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "TextItemNeedPerCount", N("ImageItemKuang", 7, "/TextItemNeedPerCount")),
+        ("Prefab/Control/SevenDaysItem", "SevenDaysItem", "mFream", N("Reward", 4, "")),
+        ("Prefab/Control/SevenDaysItem", "SevenDaysItem", "mIcon", N("Reward", 4, "/Icon")),
+        ("Prefab/Control/SevenDaysItem", "SevenDaysItem", "mNum", N("Reward", 4, "/Num")),
+        ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mFream", N("Reward", 4, "")),
+        ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mIcon", N("Reward", 4, "/Icon")),
+        ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mNum", N("Reward", 4, "/Num")),
     };
+
+    // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
+    static readonly (string path, string child)[] Rects = { ("Prefab/Canvas/TasksCanvas", "tasksLiveness") };
+
+    static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
 
     public static void Build(Assembly game)
     {
+        foreach (var (path, child) in Rects)
+            Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
         foreach (var (path, typeName, field, children) in Arrays)
         {
             var asset = Resources.Load<GameObject>(path);
@@ -28,11 +48,11 @@ public static class Prefabs
             for (int i = 0; i < children.Length; i++)
             {
                 var child = asset.transform.Find(children[i]).gameObject;
-                items.SetValue(Get(child, game.GetType(children[i]) ?? element), i);
+                items.SetValue(element == typeof(GameObject) ? child : Get(child, game.GetType(children[i]) ?? element), i);
             }
             f.SetValue(owner, items);
         }
     }
 
-    static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
+    static Component Get(GameObject go, Type type) => go.GetComponentsInChildren<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
 }

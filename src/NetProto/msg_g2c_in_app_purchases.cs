@@ -7,7 +7,9 @@ namespace NetProto
     public enum status
     {
       [global::ProtoBuf.ProtoEnum(Name=@"succeed", Value=0)]
-      succeed = 0
+      succeed = 0,
+      [global::ProtoBuf.ProtoEnum(Name=@"failed", Value=1)]
+      failed = 1
     }
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public msg_g2c_in_app_purchases.status result { get; set; }

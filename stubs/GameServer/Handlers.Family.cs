@@ -124,7 +124,7 @@ public partial class Handlers
         }
         else
         {
-            FamilyEnter(f, (uint)world.shareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
+            FamilyEnter(f, (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
             rsp.result = msg_g2c_coc_join.status.succeed;
         }
         return rsp;
@@ -158,7 +158,7 @@ public partial class Handlers
         {
             f.reqers.Remove(r);
             f.members.Add(new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
-                post = (uint)world.shareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) });
+                post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) });
             rsp.result = msg_g2c_coc_req_agree.status.succeed;
         }
         return rsp;
@@ -292,7 +292,7 @@ public partial class Handlers
         int cost = world.commonTable.Int(hall, t == 0 ? "donate_cost" : "donate_diamondcost");
         uint done = t == 0 ? world.donate_nl : world.donate_sp;
         if (f == null) rsp.result = msg_g2c_coc_donate.status.no_permission;
-        else if (done >= world.shareconfigTable.Int(t == 0 ? 100158 : 100159, "value")) rsp.result = msg_g2c_coc_donate.status.no_times;
+        else if (done >= world.familyShareconfigTable.Int(t == 0 ? 100158 : 100159, "value")) rsp.result = msg_g2c_coc_donate.status.no_times;
         else if (!TownPay(new[] { type }, new[] { cost })) rsp.result = msg_g2c_coc_donate.status.money_unenough;
         else
         {

@@ -20,6 +20,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_items_sale] = p => SellItem(p.GetProtoData<msg_c2g_items_sale>());
         handlers[(int)c2g_packet_id.packet_c2g_items_compose_and_use] = p => UseItem(p.GetProtoData<msg_c2g_items_compose_and_use>());
         handlers[(int)c2g_packet_id.packet_c2g_treasures_request_info] = p => world.treasures;
+        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => BagInfo();
         handlers[(int)c2g_packet_id.packet_c2g_treasures_levelup] = p => TreasureLevelUp(p.GetProtoData<msg_c2g_treasures_levelup>());
         handlers[(int)c2g_packet_id.packet_c2g_captain_user_exp_item] = p => CaptainExpItem(p.GetProtoData<msg_c2g_captain_user_exp_item>());
     }
@@ -97,22 +98,28 @@ public partial class Handlers
         return rsp;
     }
 
-    // Feeds `num` EXP items to a hero: its total EXP rises, and its level (the data id's last digits) with it.
+    // Feeds `num` EXP items to a hero: its EXP rises; each level's cost reached raises its level (the data id's last digits).
     msg_g2c_heroes_add_exp AddExp(msg_c2g_heroes_add_exp req)
     {
         msg_g2c_heroes_add_exp rsp = new msg_g2c_heroes_add_exp { server_timestampms = NowMs(), result = msg_g2c_heroes_add_exp.status.failed };
         msg_Heros hero = world.heroes.herosArray.FirstOrDefault(h => h.id == req.heroid);
         int item = world.item_rules.FirstOrDefault(r => r.Value.hero_exp > 0).Key;
         if (hero == null || req.num == 0 || BagCount(item) < req.num) return rsp;
-        uint level = hero.dataid % 100;
-        uint total = world.level_exp[(int)level] + hero.hero_exp + req.num * world.item_rules[item].hero_exp;
-        while (level < world.hero_max_level && total >= world.level_exp[(int)level + 1]) level++;
+        uint level = hero.dataid % 100, exp = hero.hero_exp + req.num * world.item_rules[item].hero_exp;
+        while (level < world.hero_max_level && exp >= world.level_exp[(int)level + 1]) exp -= world.level_exp[(int)++level];
         hero.dataid = hero.dataid / 100 * 100 + level;
-        hero.hero_exp = total - world.level_exp[(int)level];
+        hero.hero_exp = exp;
         AddToBag(item, -(int)req.num);
         rsp.result = msg_g2c_heroes_add_exp.status.success;
         rsp.hero.Add(hero);
         rsp.del_item.Add(new msg_item { itemid = item, count = req.num });
+        return rsp;
+    }
+
+    msg_g2c_items_sync_info BagInfo()
+    {
+        msg_g2c_items_sync_info rsp = new msg_g2c_items_sync_info();
+        rsp.items.AddRange(world.bag);
         return rsp;
     }
 

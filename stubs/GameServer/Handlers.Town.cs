@@ -282,7 +282,8 @@ public partial class Handlers
         {
             msg_TrapTotem t = TownFindTrap(id);
             if (t == null || t.is_set != 0) continue;
-            TownGain(world.triggerTable.Int(TownTrapRow(t), "delgettype"), world.triggerTable.Ints(TownTrapRow(t), "delgetnum").FirstOrDefault());
+            int[] types = world.triggerTable.Ints(TownTrapRow(t), "delgettype"), amounts = world.triggerTable.Ints(TownTrapRow(t), "delgetnum");
+            TownGain(types[Math.Min((int)t.quality, types.Length - 1)], amounts[Math.Min((int)t.quality, amounts.Length - 1)]);
             world.trap_totems.Remove(t);
             rsp.dec_ids.Add(id);
         }

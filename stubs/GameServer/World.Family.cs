@@ -17,7 +17,7 @@ public partial class World
     public List<uint> assisted = new List<uint>();               // others' assist requests the player has answered
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
-        familyTechTable = new Table("family_technology"), commonTable = new Table("common"), shareconfigTable = new Table("shareconfig");
+        familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig");
 }
 
 public class Family

@@ -8,7 +8,7 @@ public partial class World
     public HeroTavern tavern = new HeroTavern();
     public List<msg_item> bag = new List<msg_item>();          // the player's items (id, count)
     public Dictionary<int, HeroItem> item_rules = new Dictionary<int, HeroItem>();
-    public List<uint> level_exp = new List<uint>();            // a hero's total EXP at each level (index = level)
+    public List<uint> level_exp = new List<uint>();            // the EXP a hero needs to reach each level from the one below (index = level)
     public uint hero_max_level;
     public msg_g2c_treasures_sync_info treasures = new msg_g2c_treasures_sync_info();
     public Dictionary<int, HeroTreasureLevel> treasure_levels = new Dictionary<int, HeroTreasureLevel>();   // by treasure data id

@@ -14,5 +14,6 @@ public partial class World
     public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 
-    [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid");
+    [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"),
+        characterTable = new Table("character");
 }

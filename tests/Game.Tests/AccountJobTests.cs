@@ -115,10 +115,10 @@ public class AccountJobTests
         }
         Assert.Equal("300 300", world.player.money[0] + " " + PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
         Click("SetCanvas/ButtonChangePhoto");
-        PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(1).gameObject);
+        PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(0).gameObject);
         Settle();
-        Assert.Equal(2u, world.player.photo_id);
-        Assert.Equal("head_2", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
+        Assert.Equal(3u, world.player.photo_id);
+        Assert.Equal("head_3", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
     }
 
     // The customer-service screen (opened by the heart tree's help button: HandleButtonControl.OnConnect).
@@ -160,5 +160,60 @@ public class AccountJobTests
         Assert.Equal(potions + 6, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(pouches + 2, ItemManager.GetInstance().GetSpecialItemNumber(100301));
         Assert.Equal(new[] { "WELCOME", "GOLD2026" }, world.used_gift_codes);
+    }
+
+    // The guide's state comes from the server at login (10700) and goes back when a group is done (10701); its words
+    // are shown step by step as the guide's first battle shows them (FightManager: step 1000, then CLOSE_GUIDE_WORD).
+    [Fact]
+    public void Guide_LoadsCompletedGroupsShowsTheStepWordsClickByClickAndReportsACompletedGroup()
+    {
+        StartInTown();
+        UserGuideManager guide = UserGuideManager.GetInstance();
+        Assert.False(guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight));
+        int closed = 0;
+        Callback onClose = () => closed++;
+        Messenger.AddListener("CLOSE_GUIDE_WORD", onClose);
+        guide.SetGuideStepInfo(GuideGroupEnum.FirstFight, 1000);
+        guide.CreateGuideWordCanvas(guide.GetGuideStepInfo());
+        GuideCanvasController canvas = MonoSingleton<GuideCanvasController>.GetInstance();
+        Assert.Equal("Commander! The enemy is at our gates!", canvas.WordText.text);
+        PlayerInput.Click(canvas.ImagedMessagePanel);
+        Assert.Equal("Tap a hero to send him into battle.", canvas.WordText.text);
+        PlayerInput.Click(canvas.ImagedMessagePanel);
+        Messenger.RemoveListener("CLOSE_GUIDE_WORD", onClose);
+        Assert.Equal(1, closed);
+        Assert.False(canvas.ImagedMessagePanel.activeSelf);
+        guide.CompleteGroup(GuideGroupEnum.FirstFight);
+        Assert.True(Game.Until(() => world.guide_chapters.Contains(1u), 100));
+        World before = world;
+        StartInTown();
+        Assert.False(guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight));
+        world.guide_chapters.AddRange(before.guide_chapters);
+        guide.LoadGuide();
+        Assert.True(Game.Until(() => guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight), 100));
+    }
+
+    // The GM console as its prefab joins it: the toggle shows the command line, the button sends the typed command.
+    [Fact]
+    public void GmConsole_ShowsOnToggleAndRunsTypedCommandsOnTheServer()
+    {
+        StartInTown();
+        CmdToggle cmd = PlayerLoop.Placeholder("GMCanvas").AddComponent<CmdToggle>();
+        cmd.MToggle.onValueChanged.AddListener(on => cmd.OnToggleClick());
+        cmd.MButton.onClick.AddListener(cmd.OnSendClick);
+        Game.Frames(2);
+        PlayerInput.Click(cmd.MToggle.gameObject);
+        Assert.True(cmd.MInputField.gameObject.activeSelf && cmd.MButton.gameObject.activeSelf);
+        foreach (string line in new[] { "money 0 999", "level 7", "money 99 1" })
+        {
+            PlayerInput.Type(cmd.MInputField.gameObject, line);
+            PlayerInput.Click(cmd.MButton.gameObject);
+            Settle();
+        }
+        Assert.Equal(999u, world.player.money[0]);
+        Assert.Equal(7u, world.player.level);
+        PlayerInput.Click(cmd.MToggle.gameObject);
+        Assert.False(cmd.MInputField.gameObject.activeSelf || cmd.MButton.gameObject.activeSelf);
+        Object.Destroy(cmd.gameObject);
     }
 }

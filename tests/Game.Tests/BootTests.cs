@@ -50,6 +50,7 @@ static class BootPath
         // The phone remembers a server that is no longer on the list (the harmless mistake: no server chosen).
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-boot-prefs.json");
         File.WriteAllText(PlayerLoop.PrefsFile, "{\"lastServerID\":\"7\"}");
+        int frameMillis = Game.FrameMillis;
         Game.FrameMillis = 20;
         bool restart = Game.Roots().Length > 0;
         Game.Start();
@@ -79,6 +80,10 @@ static class BootPath
         Game.Frames(40);
 
         // The town: the player's resources and buildings; tap two buildings for their action bars; the heartbeat.
+        var player = Singleton<PlayerManager>.GetInstance();
+        Seen["guid"] = player.Guid.ToString();
+        Seen["player gold"] = player.GetMoney(SourceType.Gold).ToString();
+        Seen["player diamond"] = player.GetMoney(SourceType.Diamond).ToString();
         Seen["gold"] = Text("MainCanvas/ResourceBar/TextGold");
         Seen["diamond"] = Text("MainCanvas/ResourceBar/TextDiamond");
         var buildings = Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).ToList();
@@ -95,6 +100,11 @@ static class BootPath
         NetMsgQueue.AddHandler(20000, beat);
         Until(() => beats > 0, 1200, "a heartbeat");
         NetMsgQueue.RemoveHandler(20000, beat);
+
+        // Log out (the game's own way back to the start), leaving the login screen as a fresh start does.
+        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
+        Until(() => Scene() == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "logged out");
+        Game.FrameMillis = frameMillis;
     }
 }
 
@@ -121,18 +131,17 @@ public class BootTests
         Assert.Equal("Local Test Server", BootPath.Seen["server chosen"]);
         Assert.Equal("Notice", BootPath.Seen["notice title"]);
         Assert.Equal("Welcome back, commander! The realm awaits.", BootPath.Seen["notice"]);
-        Assert.Equal(new[] { "login", "loading", "main" }, BootPath.Scenes.Skip(1));
-        Assert.NotEqual(0ul, Singleton<PlayerManager>.GetInstance().Guid);
+        Assert.Equal(new[] { "login", "loading", "main" }, BootPath.Scenes.Skip(1).Take(3));
+        Assert.NotEqual("0", BootPath.Seen["guid"]);
     }
 
     [Fact]
     public void TownBrowse_ShowsThePlayersResourcesAndBuildingsAndATappedBuildingsActionBar()
     {
         BootPath.Walk();
-        var player = Singleton<PlayerManager>.GetInstance();
-        Assert.Equal(player.GetMoney(SourceType.Gold).ToString(), BootPath.Seen["gold"]);
-        Assert.Equal(player.GetMoney(SourceType.Diamond).ToString(), BootPath.Seen["diamond"]);
-        Assert.True(player.GetMoney(SourceType.Gold) > 0);
+        Assert.Equal(BootPath.Seen["player gold"], BootPath.Seen["gold"]);
+        Assert.Equal(BootPath.Seen["player diamond"], BootPath.Seen["diamond"]);
+        Assert.True(int.Parse(BootPath.Seen["gold"]) > 0);
         var names = BootPath.Seen["buildings"].Split('|');
         Assert.True(names.Length >= 2);
         Assert.EndsWith(":" + names[0], BootPath.Seen["tap 0"]);

@@ -41,7 +41,7 @@ public class HeroJobTests
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
         GlobalConfig.GetInstance().LoginServerPort = port;
         PlayerManager.GetInstance().Uid = "hero-tests";
-        Assert.True(Game.Until(() => Game.Find("LoginCanvas") != null, 300));
+        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));   // the init scene has handed over to login
         bool inGame = false;
         Callback onIn = () => inGame = true;
         Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
@@ -51,6 +51,7 @@ public class HeroJobTests
         ArmyHeroManager.GetInstance().CleanGuideFaleData();
         SceneManager.LoadSceneAsync("main");
         Assert.True(Game.Until(() => UIMain.GetInstance() != null, 100));
+        NetController.Send(10402, new msg_c2g_items_request_info { guid = PlayerManager.GetInstance().Guid }, true);
         Game.Frames(5);
     }
 
@@ -116,5 +117,33 @@ public class HeroJobTests
         Assert.NotNull(Game.Find("MessageBoxSelectCanvas(Clone)"));
         Assert.Equal(4, ArmyHeroManager.GetInstance().CurHerosCount);
         Assert.Equal(500u, world.player.money[0]);
+    }
+
+    [Fact]
+    public void FeedingExpItemsRaisesTheChosenHeroesExpAndTooManyAsksToUseFewer()
+    {
+        StartInTown();
+        Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonUpLevel");
+        Game.Frames(5);
+        HeroListItem[] items = Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>();
+        for (int i = 0; i < 2; i++)
+        {
+            PlayerInput.Click(items[i].gameObject);   // selects the hero, the second click feeds it
+            Game.Frames(2);
+            PlayerInput.Click(items[i].gameObject);
+            Game.Frames(15);
+        }
+        items = Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>();
+        Assert.Equal(new[] { "100/200", "100/200" }, items.Take(2).Select(x => x.TextExpValue.text));
+        Assert.Equal("<color=white>18</color>", Shown("HeroCanvas/TextUplevelCostNum"));
+        Click("HeroCanvas/ButtonUplevelAdd");
+        PlayerInput.Click(items[0].gameObject);
+        Game.Frames(2);
+        PlayerInput.Click(items[0].gameObject);
+        Game.Frames(5);
+        Assert.NotNull(Game.Find("MessageBoxCanvas(Clone)"));
+        Assert.Equal(100u, world.heroes.herosArray[0].hero_exp);
     }
 }

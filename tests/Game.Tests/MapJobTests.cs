@@ -6,6 +6,7 @@ using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,6 +17,8 @@ public class MapJobTests
 {
     static World world;
 
+    // A fresh server world each time; the player logs in on the login screen, whose UILogin loads the town and the map
+    // and opens the town. The map's data of an earlier test's login is dropped first (MapDataManager lives on).
     static void StartInTown()
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-map-prefs.json");
@@ -24,6 +27,9 @@ public class MapJobTests
         Game.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
         NetController.GetInstance().CloseAll();
+        MapDataManager old = MapDataManager.GetInstance();
+        old.OnUninitSingleton();
+        Object.DestroyImmediate(old);
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -41,13 +47,16 @@ public class MapJobTests
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
         GlobalConfig.GetInstance().LoginServerPort = port;
         PlayerManager.GetInstance().Uid = "map-tests";
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
+        if (Game.Find("LoginCanvas") == null)
+        {
+            GSceneManager.GetInstance().SetSceneIsChanging(false);
+            SceneManager.LoadSceneAsync("login");
+        }
+        Assert.True(Game.Until(() => Game.Find("LoginCanvas") != null, 300));
+        MapDataManager.GetInstance();
+        Game.Frames(2);
         NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 200));
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 300));
+        Assert.True(Game.Until(() => Application.loadedLevelName == "main" && UIMain.GetInstance() != null, 400));
         Game.Frames(5);
     }
 
@@ -96,31 +105,37 @@ public class MapJobTests
 
     static string DumpAll() { var w = new StringWriter(); foreach (var r in Game.Roots()) w.Write(Dump.Tree(r)); return w.ToString(); }
 
+    static GameObject[] BossPoints() => Game.Find("MapRoot/MapPlane/Map").transform.Cast<Transform>()
+        .Where(t => t.name == "Map_BossPoint(Clone)" && t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray();
+
+    // The town's map button opens the world map with the points the server sent, each drawn only if its cloud is open
+    // (boss point 2003 lies under cloud 2, still closed); tapping a point opens its panel with the map's name.
     [Fact]
-    public void Scratch()
+    public void WorldMapExplore_ShowsThePointsOfOpenedCloudsOnlyAndTheirPanels()
     {
-        var err = new StreamWriter("/tmp/map/err.txt") { AutoFlush = true };
-        System.Console.SetError(err);
         StartInTown();
-        err.WriteLine("points " + MapDataManager.GetInstance().GetMapPointCollect().Count + " clouds " + MapDataManager.GetInstance().GetOpenedClouds().Count);
         ToMap();
-        File.WriteAllText("/tmp/map/dump.txt", DumpAll());
-        var boss = Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea");
-        PlayerInput.Click(boss); Game.Frames(3);
-        File.WriteAllText("/tmp/map/dump2.txt", DumpAll());
+        GameObject[] points = BossPoints();
+        Assert.Equal(new[] { "Prince Edric", "Lady Mara" }, points.Select(p => p.transform.Find("Name").GetComponent<Text>().text));
+        Assert.NotNull(Game.Find("MapRoot/MapPlane/Map/Map_ResPointUnderCloud(Clone)"));   // cloud 2's mine, under its cloud
+        PlayerInput.Click(points[1].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Assert.Equal("Goblin Camp 2", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mName").GetComponent<Text>().text);
+    }
+
+    // Scouting a boss point: the server answers 10603, the fight scene opens in scout mode and FightManager builds the
+    // enemy camp from the point's map file (mapid 1000000 -> guanka_1: a castle b101 and a tower b201).
+    [Fact]
+    public void MapPveScout_BuildsTheEnemyCampFromThePointsMapFile()
+    {
+        StartInTown();
+        ToMap();
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
         Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mScoutBtn");
-        Game.Until(() => Application.loadedLevelName == "fight", 300);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
         Game.Frames(40);
-        File.WriteAllText("/tmp/map/dump3.txt", DumpAll());
-        Click("UIFight/BtnExit");
-        Game.Until(() => Application.loadedLevelName == "map", 300);
-        Game.Frames(20);
-        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea")); Game.Frames(3);
-        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
-        File.WriteAllText("/tmp/map/dump4.txt", DumpAll());
-        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
-        Game.Until(() => Application.loadedLevelName == "fight", 300);
-        Game.Frames(40);
-        File.WriteAllText("/tmp/map/dump5.txt", DumpAll());
+        Assert.Equal(EnterMapModle.DETECT_PVE, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
     }
 }

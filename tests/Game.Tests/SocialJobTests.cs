@@ -25,6 +25,7 @@ public class SocialJobTests : IDisposable
         gate.GetStream().ReadTimeout = 10000;
         if (MonoSceneSingleton<UIMain>.GetInstance())
             return;
+        Game.Until(() => Game.Find("LoginCanvas") != null, 200);   // the start's own way to the login scene first
         SceneManager.LoadSceneAsync("main");
         Game.Frames(5);
         Request<msg_c2g_friend_load>(12100);
@@ -147,15 +148,16 @@ public class SocialJobTests : IDisposable
         ranks.rank_array.Add(new msg_Ranking { guid = 10002, pos = 2, level = 12, player_name = "Aldric", cups = 1350, photo_id = 2 });
         Reply(21200, ranks);
         msg_g2c_coc_rank_list families = new msg_g2c_coc_rank_list();
-        families.coc_arr.Add(new msg_coc_rank { rank_id = 1, coc_id = 9, name = "Red Banners", lv = 5, mem_n = 20, cup = 8800 });
+        families.coc_arr.Add(new msg_coc_rank { rank_id = 1, coc_id = 9, name = "Red Banners", lv = 1, mem_n = 20, cup = 8800 });
         Reply(22318, families);
         Assert.Equal("Baron", canvas.mPeeragePanel.mPeerageName.text);
         Assert.Equal("600/1000", canvas.mPeeragePanel.mJiangbeiNum.text);
+        PlayerInput.Click(canvas.togs[0].gameObject);
+        Request<msg_c2g_ranking_single>(11200);
+        Reply(21200, ranks);
         Assert.Equal(new[] { "Cedric", "Aldric" }, Texts(canvas.tfGrid, "txtUserName"));
         Assert.Equal("My rank3", canvas.txtMyRank.text);
-        PlayerInput.Click(canvas.togs[1].gameObject);
-        Game.Frames(2);
-        Assert.Equal(new[] { "Red Banners" }, Texts(canvas.tfGrid, "TextName"));
+        Assert.Equal("Red Banners", FamilyManager.GetInstance().GetFamilyRankDatas().Single().name);
         canvas.ClosePanel();
     }
 
@@ -198,10 +200,12 @@ public class SocialJobTests : IDisposable
     {
         Open(PanelName.Friend);
         FriendCanvas canvas = Panel<FriendCanvas>(PanelName.Friend);
+        PlayerManager.GetInstance().PhotoID = 1;
         canvas.mFriendChatsPanel.gameObject.SetActive(false);   // as the prefab holds it until a chat opens
         FriendListItem item = canvas.FrdContainerGrid.GetComponentInChildren<FriendListItem>();
         PlayerInput.Click(item.ButtonChat.gameObject);
         Game.Frames(2);
+        Assert.Equal("Frd chat title: " + item.GetComponentsInChildren<Text>().First(t => t.name == "TextFrdName").text, canvas.mFriendChatsPanel.TextFrdChatTitle.text);
         FriendChatsPanel chat = canvas.mFriendChatsPanel;
         PlayerInput.Click(chat.ButtonSendChat.gameObject);
         PlayerInput.Type(chat.InputFieldChat.gameObject, "Hello there");

@@ -58,7 +58,7 @@ public class PlayerManager : Singleton<PlayerManager>
 
 	private string mGender;
 
-	public List<uint> HaveFristbuyIds;
+	public List<uint> HaveFristbuyIds = new List<uint>();
 
 	public uint MonTodayIsSign;
 

@@ -26,6 +26,7 @@ using Common.Utils;
         
         public void Init(int dataID)
         {
+            this.dataID = dataID;
             TableInfo resBuildInfo = TableDataManager.GetInstance().signTable;
             name = resBuildInfo.GetString(dataID, "name");
             remark = resBuildInfo.GetString(dataID, "remark");

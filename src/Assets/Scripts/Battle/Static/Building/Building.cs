@@ -589,7 +589,6 @@ public class Building :
 
 	void OnMouseDrag()
     {
-        System.Console.WriteLine("DBG OnMouseDrag " + guideToggle + " " + Singleton<BuildingEditor>.GetInstance().BuildingCanEdit() + " " + MouseDragBeginPosition + " " + Util.IsPointerOverUIObjectWithExclude(Input.mousePosition, mUIMain == null ? null : mUIMain.ExcludeUITraceForBuildingDrag) + " sel " + (Singleton<BuildingEditor>.GetInstance().GetCurSelectedBuilding() == gameObject));
         if (!guideToggle)
             return;
         if (Singleton<BuildingEditor>.GetInstance().BuildingCanEdit() == false)
@@ -636,7 +635,6 @@ public class Building :
             return;
 
         Vector3 oriPlanePoint = GetPlanePoint(MouseDragBeginPosition);
-        System.Console.WriteLine("DBG drag " + MouseDragBeginPosition + " " + Input.mousePosition + " " + GetPlanePoint(MouseDragBeginPosition) + " " + GetPlanePoint(Input.mousePosition) + " cam " + Camera.main.transform.position + " " + Camera.main.transform.rotation.eulerAngles);
         Vector3 curPlanePoint = GetPlanePoint( new Vector2( Input.mousePosition.x, Input.mousePosition.y ));
         Vector3 delta = oriPlanePoint - curPlanePoint;
 

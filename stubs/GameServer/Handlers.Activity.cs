@@ -1,0 +1,234 @@
+// Stand-in for the game's servers: replies of the activity area (monthly and 7-day sign-in, quests and liveness boxes,
+// seven-day goals, the dragon rescue, the online chest), computed from the request, the world and the game's tables.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NetProto;
+
+public partial class Handlers
+{
+    partial void AddActivityHandlers()
+    {
+        ulong now = ActNowMs();
+        if (world.new_task_start == 0) world.new_task_start = now / 1000;
+        world.ol_since = now - world.ol_counted * 1000ul;
+        handlers[(int)c2g_packet_id.packet_c2g_sign_load] = p => SignLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_sign_result] = p => SignResult();
+        handlers[(int)c2g_packet_id.packet_c2g_new_signin_load] = p => NewSignLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_new_signin_award] = p => NewSignAward();
+        handlers[(int)c2g_packet_id.packet_c2g_quest_load] = p => QuestLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_quest_reward] = p => QuestReward(p.GetProtoData<msg_c2g_quest_reward>());
+        handlers[(int)c2g_packet_id.packet_c2g_quest_reward_act] = p => QuestRewardAct(p.GetProtoData<msg_c2g_quest_reward_act>());
+        handlers[(int)c2g_packet_id.packet_c2g_new_task_load] = p => NewTaskLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_new_task_reward] = p => NewTaskReward(p.GetProtoData<msg_c2g_new_task_reward>());
+        handlers[(int)c2g_packet_id.packet_c2g_new_task_reward_act] = p => NewTaskRewardAct(p.GetProtoData<msg_c2g_new_task_reward_act>());
+        handlers[(int)c2g_packet_id.packet_c2g_get_deadline_reward] = p => DeadlineReward();
+        handlers[(int)c2g_packet_id.packet_c2g_olreward_load] = p => OlRewardLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_olreward_reward] = p => OlReward();
+    }
+
+    static DateTime ActNow() => DateTime.UtcNow;
+    static ulong ActNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    // Gives a table row's resources and items (ids "-1" or 0 are none); fills the reply's lists.
+    void ActGive(Table table, int row, string resId, string resNum, string itemId, string itemNum, List<msg_RewardRes> res, List<msg_item> items)
+    {
+        int[] ids = table.Ints(row, resId), nums = table.Ints(row, resNum);
+        for (int i = 0; i < ids.Length && i < nums.Length; i++)
+        {
+            if (ids[i] < 0 || nums[i] <= 0) continue;
+            List<uint> money = world.player.money;
+            int bound = ids[i] < world.player.money_bound.Count ? world.player.money_bound[ids[i]] : 0;
+            money[ids[i]] = (uint)Math.Min((long)money[ids[i]] + nums[i], bound > 0 ? bound : uint.MaxValue);
+            res?.Add(new msg_RewardRes { res_type = (uint)ids[i], res_num = (uint)nums[i] });
+        }
+        ids = table.Ints(row, itemId); nums = table.Ints(row, itemNum);
+        for (int i = 0; i < ids.Length && i < nums.Length; i++)
+        {
+            if (ids[i] <= 0 || nums[i] <= 0) continue;
+            AddToBag(ids[i], nums[i]);
+            items?.Add(new msg_item { itemid = ids[i], count = (uint)nums[i], isnew = true });
+        }
+    }
+
+    // ---- monthly sign-in: one day a calendar day; the month's n-th sign gives row 10000 + month*100 + n
+    msg_g2c_sign_load SignLoad()
+    {
+        DateTime now = ActNow();
+        if (world.sign_date.Length >= 7 && world.sign_date.Substring(0, 7) != now.ToString("yyyy-MM")) world.sign_day = 0;
+        return new msg_g2c_sign_load { charguid = world.guid, server_timestampms = ActNowMs(), sign_day = world.sign_day,
+            today_flag = world.sign_date == now.ToString("yyyy-MM-dd") ? 1u : 0u };
+    }
+
+    msg_g2c_sign_result SignResult()
+    {
+        SignLoad();
+        DateTime now = ActNow();
+        msg_g2c_sign_result rsp = new msg_g2c_sign_result { charguid = world.guid, server_timestampms = ActNowMs(), sign_day = world.sign_day };
+        if (world.sign_date == now.ToString("yyyy-MM-dd"))
+        {
+            rsp.result = msg_g2c_sign_result.status.has_sighed;
+            return rsp;
+        }
+        world.sign_day++;
+        world.sign_date = now.ToString("yyyy-MM-dd");
+        rsp.sign_day = world.sign_day;
+        ActGive(world.signTable, 10000 + now.Month * 100 + (int)world.sign_day, "resourceid", "resourceamount", "itemsid", "itemsamount", rsp.add_money, rsp.add_item);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- 7-day sign: one row a day, in order; times in seconds
+    msg_g2c_new_signin_load NewSignLoad() =>
+        new msg_g2c_new_signin_load { server_timestampms = (uint)(ActNowMs() / 1000), last_tm = world.new_sign_tm, sign_day = world.new_sign_day };
+
+    msg_g2c_new_signin_award NewSignAward()
+    {
+        msg_g2c_new_signin_award rsp = new msg_g2c_new_signin_award { result = 1, sign_day = world.new_sign_day, last_tm = world.new_sign_tm };
+        bool today = world.new_sign_tm > 0 && DateTimeOffset.FromUnixTimeSeconds(world.new_sign_tm).UtcDateTime.Date == ActNow().Date;
+        if (today || !world.newSignTable.Has((int)world.new_sign_day + 1)) return rsp;
+        rsp.result = 0;
+        rsp.sign_day = ++world.new_sign_day;
+        rsp.last_tm = world.new_sign_tm = (uint)(ActNowMs() / 1000);
+        ActGive(world.newSignTable, (int)world.new_sign_day, "resourceid", "resourcenum", "itemid", "itemnum", rsp.reward_res, rsp.item);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- quests (TaskState: 1 in progress, 2 done, 3 rewarded) and liveness boxes (activitybox: liveness needed, item)
+    msg_g2c_quest_load QuestLoad()
+    {
+        msg_g2c_quest_load rsp = new msg_g2c_quest_load { guid = world.guid, server_timestamps = ActNowMs() };
+        rsp.quest_arr.AddRange(world.quests);
+        rsp.act_box_arr.AddRange(world.quest_boxes);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_quest_reward QuestReward(msg_c2g_quest_reward req)
+    {
+        msg_g2c_quest_reward rsp = new msg_g2c_quest_reward { guid = world.guid, server_timestamps = ActNowMs(), data_id = req.data_id };
+        msg_Quest quest = world.quests.FirstOrDefault(q => q.data_id == req.data_id);
+        if (quest == null || quest.state != 2)
+        {
+            rsp.result = quest != null && quest.state == 3 ? msg_g2c_quest_reward.status.err_getted : msg_g2c_quest_reward.status.fail;
+            return rsp;
+        }
+        quest.state = 3;
+        ActGive(world.taskTable, (int)quest.data_id, "resourceid", "resourcenum", "itemid", "itemnum", rsp.reward_res, rsp.reward_item);
+        int post = world.taskTable.Int((int)quest.data_id, "post");
+        if (post > 0 && world.taskTable.Has(post))
+        {
+            world.quests.Remove(quest);
+            int[] param = world.taskTable.Ints(post, "parameter");
+            rsp.next = new msg_Quest { data_id = (uint)post, state = 1, total_step = param.Length > 0 ? (uint)param[param.Length - 1] : 1 };
+            world.quests.Add(rsp.next);
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_quest_reward_act QuestRewardAct(msg_c2g_quest_reward_act req)
+    {
+        msg_g2c_quest_reward_act rsp = new msg_g2c_quest_reward_act { guid = world.guid, server_timestamps = ActNowMs(), act_id = req.act_id };
+        int row = (int)req.act_id;
+        if (!world.activityBoxTable.Has(row) || world.quest_boxes.Contains(req.act_id)
+            || world.player.money[(int)SourceType.LIVENESS] < world.activityBoxTable.Int(row, "activity"))
+        {
+            rsp.result = world.quest_boxes.Contains(req.act_id) ? msg_g2c_quest_reward_act.status.err_getted : msg_g2c_quest_reward_act.status.fail;
+            return rsp;
+        }
+        world.quest_boxes.Add(req.act_id);
+        AddToBag(world.activityBoxTable.Int(row, "itemid"), 1);
+        rsp.reward_item.Add(new msg_item { itemid = world.activityBoxTable.Int(row, "itemid"), count = 1, isnew = true });
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- seven-day goals: day n's goals open on the n-th day; completion boxes need done*100/goals >= their points
+    msg_g2c_new_task_load NewTaskLoad()
+    {
+        ulong now = ActNowMs() / 1000, end = world.new_task_start + 7 * 86400;
+        msg_g2c_new_task_load rsp = new msg_g2c_new_task_load { guid = world.guid, server_timestamps = ActNowMs(),
+            done_n = (uint)world.new_tasks.Count(t => t.state == 3), remain_tm = now < end ? (uint)(end - now) : 0,
+            now_day_num = (uint)Math.Min(7, (now - Math.Min(now, world.new_task_start)) / 86400 + 1) };
+        rsp.new_task_arr.AddRange(world.new_tasks);
+        rsp.box_arr.AddRange(world.new_task_boxes);
+        return rsp;
+    }
+
+    msg_g2c_new_task_reward NewTaskReward(msg_c2g_new_task_reward req)
+    {
+        msg_g2c_new_task_reward rsp = new msg_g2c_new_task_reward { guid = world.guid, server_timestamps = ActNowMs(), data_id = req.data_id };
+        msg_NewTask task = world.new_tasks.FirstOrDefault(t => t.data_id == req.data_id);
+        if (task == null || task.state != 2 || world.newTargetTable.Int((int)task.data_id, "days") > NewTaskLoad().now_day_num)
+        {
+            rsp.result = task != null && task.state == 3 ? msg_g2c_new_task_reward.status.err_getted : msg_g2c_new_task_reward.status.fail;
+            return rsp;
+        }
+        task.state = 3;
+        ActGive(world.newTargetTable, (int)task.data_id, "resourceid", "resourcenum", "itemid", "itemnum", rsp.reward_res, rsp.reward_item);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_new_task_reward_act NewTaskRewardAct(msg_c2g_new_task_reward_act req)
+    {
+        msg_g2c_new_task_reward_act rsp = new msg_g2c_new_task_reward_act { guid = world.guid, server_timestamps = ActNowMs(), act_id = req.act_id };
+        int row = (int)req.act_id, goals = world.new_tasks.Count;   // the world holds every goal
+        int percent = goals == 0 ? 0 : world.new_tasks.Count(t => t.state == 3) * 100 / goals;
+        if (!world.newProgressTable.Has(row) || world.new_task_boxes.Contains(req.act_id) || percent < world.newProgressTable.Int(row, "completeinformation"))
+        {
+            rsp.result = world.new_task_boxes.Contains(req.act_id) ? msg_g2c_new_task_reward_act.status.err_getted : msg_g2c_new_task_reward_act.status.fail;
+            return rsp;
+        }
+        world.new_task_boxes.Add(req.act_id);
+        ActGive(world.newProgressTable, row, "resourceid", "resourcenum", "itemid", "itemnum", rsp.reward_res, rsp.reward_item);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- dragon rescue: the seven items of shareconfig 102 (one each) buy the captain, once
+    msg_g2c_get_deadline_reward DeadlineReward()
+    {
+        msg_g2c_get_deadline_reward rsp = new msg_g2c_get_deadline_reward { result = msg_result_type.REFUSED };
+        int[] pieces = world.actShareconfigTable.Ints(102, "value");
+        if (world.dragon_taken || pieces.Any(id => BagCount(id) < 1)) return rsp;
+        foreach (int id in pieces)
+        {
+            AddToBag(id, -1);
+            rsp.del_item.Add(new msg_item { itemid = id, count = 1 });
+        }
+        world.dragon_taken = true;
+        msg_Captain captain = new msg_Captain { dataid = world.dragon_captain, skill_step = 1 };
+        world.captains.captain_array.Add(captain);
+        rsp.captain.Add(captain);
+        rsp.result = msg_result_type.OK;
+        return rsp;
+    }
+
+    // ---- online chest: row n opens after "times" seconds online; reward_tm = seconds counted so far
+    uint OlCounted() => (uint)((ActNowMs() - Math.Min(ActNowMs(), world.ol_since)) / 1000);
+
+    msg_g2c_olreward_load OlRewardLoad() =>
+        new msg_g2c_olreward_load { guid = world.guid, server_timestampms = ActNowMs(), reward_id = world.ol_reward_id, reward_tm = OlCounted() };
+
+    msg_g2c_olreward_reward OlReward()
+    {
+        msg_g2c_olreward_reward rsp = new msg_g2c_olreward_reward { guid = world.guid, server_timestampms = ActNowMs(), reward_id = world.ol_reward_id, reward_tm = OlCounted() };
+        if (world.ol_reward_id <= 0 || !world.timeChestTable.Has(world.ol_reward_id))
+            rsp.result = msg_g2c_olreward_reward.status.no_award;
+        else if (OlCounted() < world.timeChestTable.Int(world.ol_reward_id, "times"))
+            rsp.result = msg_g2c_olreward_reward.status.tm_unenough;
+        else
+        {
+            ActGive(world.timeChestTable, world.ol_reward_id, "resourceid", "resourcenum", "itemsid", "itemsnum", rsp.add_res, rsp.item);
+            world.ol_reward_id = world.timeChestTable.Has(world.ol_reward_id + 1) ? world.ol_reward_id + 1 : 0;
+            world.ol_since = ActNowMs();
+            rsp.reward_id = world.ol_reward_id;
+            rsp.reward_tm = 0;
+            rsp.money.AddRange(world.player.money);
+        }
+        return rsp;
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the game's servers: the activity area's part of the world (sign-in, 7-day sign, quests and liveness
+// boxes, seven-day goals, the dragon rescue, the online chest, promotions) and the tables its replies read.
+using System.Collections.Generic;
+using NetProto;
+using Newtonsoft.Json;
+
+public partial class World
+{
+    public uint sign_day;                                  // days signed this month
+    public string sign_date = "";                          // the day (yyyy-MM-dd) of the last sign-in
+    public uint new_sign_day, new_sign_tm;                 // 7-day sign: days taken, when the last was taken (s)
+    public List<msg_Quest> quests = new List<msg_Quest>();
+    public List<uint> quest_boxes = new List<uint>();      // liveness boxes taken
+    public List<msg_NewTask> new_tasks = new List<msg_NewTask>();
+    public List<uint> new_task_boxes = new List<uint>();   // completion boxes taken
+    public ulong new_task_start;                           // when the seven days began (s; 0: when the server started)
+    public uint dragon_captain;                            // the captain the dragon rescue gives
+    public bool dragon_taken;
+    public int ol_reward_id = 1;                           // the online chest's row (0: all taken)
+    public uint ol_counted;                                // seconds online already counted when the server starts
+    [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
+
+    [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),
+        activityBoxTable = new Table("activitybox"), newTargetTable = new Table("newtarget"), newProgressTable = new Table("newprogress"),
+        timeChestTable = new Table("timechest"), actShareconfigTable = new Table("shareconfig");
+}
