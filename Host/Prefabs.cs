@@ -16,8 +16,8 @@ public static class Prefabs
             "FamilyJoinPanel", "FamilyDonatePartPanel" }),
         ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "goRedPoints", new[] { "BtnAchievement/RedPoint", "BtnTask/RedPoint" }),
         ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "txtPointNums", new[] { "BtnAchievement/RedPoint/txtNum", "BtnTask/RedPoint/txtNum" }),
-        ("Prefab/Canvas/TasksCanvas", "TasksLiveness", "itemSlot", N("tasksLiveness/Box", 2, "")),
-        ("Prefab/Canvas/TasksCanvas", "TasksLiveness", "mEffects", N("tasksLiveness/Box", 2, "/Effect")),
+        ("Prefab/Canvas/TasksCanvas", "tasksLiveness/TasksLiveness", "itemSlot", N("tasksLiveness/Box", 2, "")),
+        ("Prefab/Canvas/TasksCanvas", "tasksLiveness/TasksLiveness", "mEffects", N("tasksLiveness/Box", 2, "/Effect")),
         ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "ImageItemKuangs", N("ImageItemKuang", 7, "")),
         ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "ImageItemIcon", N("ImageItemKuang", 7, "/ImageItemIcon")),
         ("Prefab/Canvas/SaveDragonCanvas", "SaveDragonCanvas", "TextItemNeedPerCount", N("ImageItemKuang", 7, "/TextItemNeedPerCount")),
@@ -27,6 +27,10 @@ public static class Prefabs
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mFream", N("Reward", 4, "")),
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mIcon", N("Reward", 4, "/Icon")),
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mNum", N("Reward", 4, "/Num")),
+        ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togs", new[] { "togZS", "togLB" }),
+        ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togBgs", new[] { "togZS/bg", "togLB/bg" }),
+        ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togMarks", new[] { "togZS/mark", "togLB/mark" }),
+        ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togTexts", new[] { "togZS/text", "togLB/text" }),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
@@ -36,12 +40,11 @@ public static class Prefabs
 
     public static void Build(Assembly game)
     {
-        foreach (var (path, child) in Rects)
-            Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
         foreach (var (path, typeName, field, children) in Arrays)
         {
             var asset = Resources.Load<GameObject>(path);
-            var owner = Get(asset, game.GetType(typeName));
+            var at = typeName.Split('/');   // "child/Type": the array's owner is a child of the prefab
+            var owner = Get(at.Length > 1 ? asset.transform.Find(at[0]).gameObject : asset, game.GetType(at[^1]));
             var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var element = f.FieldType.GetElementType();
             var items = Array.CreateInstance(element, children.Length);
@@ -52,7 +55,9 @@ public static class Prefabs
             }
             f.SetValue(owner, items);
         }
+        foreach (var (path, child) in Rects)
+            Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
     }
 
-    static Component Get(GameObject go, Type type) => go.GetComponentsInChildren<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
+    static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
 }

@@ -145,12 +145,13 @@ public partial class Handlers
         return rsp;
     }
 
-    // ---- seven-day goals: day n's goals open on the n-th day; completion boxes need done*100/goals >= their points
+    // ---- seven-day goals: day n's goals open on the n-th day; a completion box needs the percent of goals reached (done
+    // or rewarded) to come to its "completeinformation" (hundredths of a percent)
     msg_g2c_new_task_load NewTaskLoad()
     {
         ulong now = ActNowMs() / 1000, end = world.new_task_start + 7 * 86400;
         msg_g2c_new_task_load rsp = new msg_g2c_new_task_load { guid = world.guid, server_timestamps = ActNowMs(),
-            done_n = (uint)world.new_tasks.Count(t => t.state == 3), remain_tm = now < end ? (uint)(end - now) : 0,
+            done_n = (uint)world.new_tasks.Count(t => t.state >= 2), remain_tm = now < end ? (uint)(end - now) : 0,
             now_day_num = (uint)Math.Min(7, (now - Math.Min(now, world.new_task_start)) / 86400 + 1) };
         rsp.new_task_arr.AddRange(world.new_tasks);
         rsp.box_arr.AddRange(world.new_task_boxes);
@@ -176,8 +177,8 @@ public partial class Handlers
     {
         msg_g2c_new_task_reward_act rsp = new msg_g2c_new_task_reward_act { guid = world.guid, server_timestamps = ActNowMs(), act_id = req.act_id };
         int row = (int)req.act_id, goals = world.new_tasks.Count;   // the world holds every goal
-        int percent = goals == 0 ? 0 : world.new_tasks.Count(t => t.state == 3) * 100 / goals;
-        if (!world.newProgressTable.Has(row) || world.new_task_boxes.Contains(req.act_id) || percent < world.newProgressTable.Int(row, "completeinformation"))
+        int percent = goals == 0 ? 0 : world.new_tasks.Count(t => t.state >= 2) * 100 / goals;
+        if (!world.newProgressTable.Has(row) || world.new_task_boxes.Contains(req.act_id) || percent < world.newProgressTable.Int(row, "completeinformation") / 100)
         {
             rsp.result = world.new_task_boxes.Contains(req.act_id) ? msg_g2c_new_task_reward_act.status.err_getted : msg_g2c_new_task_reward_act.status.fail;
             return rsp;

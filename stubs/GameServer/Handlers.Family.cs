@@ -37,6 +37,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_load] = p => AssTreaLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_request] = p => AssTreaRequest(p.GetProtoData<msg_c2g_coc_ass_trea_request>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_load] = p => PveLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_combat_score_reward] = p => PveScoreReward(p.GetProtoData<msg_c2g_coc_combat_score_reward>());
     }
 
     static ulong FamilyNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -456,6 +458,43 @@ public partial class Handlers
             TownGain((int)SourceType.Coc_Donate, (int)gain);
             rsp.add_res.Add(new msg_RewardRes { res_type = (uint)SourceType.Coc_Donate, res_num = gain });
         }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_coc_combat_pve_load PveLoad()
+    {
+        Family f = MyFamily();
+        if (f == null) return new msg_g2c_coc_combat_pve_load { guid = world.guid, server_timestampms = FamilyNowMs(), result = msg_g2c_coc_combat_pve_load.status.no_coc };
+        f.pve.guid = world.guid;
+        f.pve.server_timestampms = FamilyNowMs();
+        return f.pve;
+    }
+
+    // A score box of the open campaign (familypve_rewardid, reached at familypve_rewardintegral), once; it gives the
+    // box's resources (family_pvereward).
+    msg_g2c_coc_combat_score_reward PveScoreReward(msg_c2g_coc_combat_score_reward req)
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_combat_score_reward rsp = new msg_g2c_coc_combat_score_reward { guid = world.guid, server_timestamps = FamilyNowMs() };
+        int group = f?.pve.now_group_id ?? 0;
+        int at = group > 0 ? Array.IndexOf(world.familyPveTable.Ints(group, "familypve_rewardid"), (int)req.reward_id) : -1;
+        if (f == null) rsp.result = msg_g2c_coc_combat_score_reward.status.not_in_coc;
+        else if (group <= 0) rsp.result = msg_g2c_coc_combat_score_reward.status.ended;
+        else if (at < 0) rsp.result = msg_g2c_coc_combat_score_reward.status.fail;
+        else if (f.pve.reward_id.Contains(req.reward_id)) rsp.result = msg_g2c_coc_combat_score_reward.status.err_getted;
+        else if (f.pve.now_score < world.familyPveTable.Ints(group, "familypve_rewardintegral")[at]) rsp.result = msg_g2c_coc_combat_score_reward.status.err_condition;
+        else
+        {
+            f.pve.reward_id.Add(req.reward_id);
+            int[] types = world.familyPveRewardTable.Ints((int)req.reward_id, "familypve_resourcetype"), nums = world.familyPveRewardTable.Ints((int)req.reward_id, "familypve_resourcenum");
+            for (int i = 0; i < types.Length; i++)
+            {
+                TownGain(types[i], nums[i]);
+                rsp.reward_res.Add(new msg_RewardRes { res_type = (uint)types[i], res_num = (uint)nums[i] });
+            }
+        }
+        rsp.reward_id.AddRange(f?.pve.reward_id ?? new List<uint>());
         rsp.money.AddRange(world.player.money);
         return rsp;
     }

@@ -37,7 +37,7 @@ public partial class Handlers
     }
 
     // Attacking a boss point: costs the gold of the player's level (character table); the squad (the fighting heroes
-    // with their soldiers, the first commander) goes with the reply.
+    // with their soldiers, the commander in battle) goes with the reply.
     msg_g2c_map_attack MapAttack(msg_c2g_map_attack req)
     {
         msg_g2c_map_attack rsp = new msg_g2c_map_attack { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
@@ -50,7 +50,7 @@ public partial class Handlers
         {
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
-            rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault();
+            rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
         }
         rsp.money.AddRange(world.player.money);
         return rsp;

@@ -17,7 +17,8 @@ public partial class World
     public List<uint> assisted = new List<uint>();               // others' assist requests the player has answered
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
-        familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig");
+        familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig"),
+        familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward");
 }
 
 public class Family
@@ -30,4 +31,5 @@ public class Family
     public List<msg_coc_ass_build> ass_build = new List<msg_coc_ass_build>();
     public List<msg_coc_ass_trea> ass_trea = new List<msg_coc_ass_trea>();
     public uint next_assist_id = 1;
+    public msg_g2c_coc_combat_pve_load pve = new msg_g2c_coc_combat_pve_load();   // the family's campaign (group, score, boxes taken, checkpoints)
 }

@@ -17,7 +17,7 @@ public class AccountJobTests
 {
     static World world;
 
-    static void StartInTown()
+    static void StartInTown(System.Action<World> seed = null)
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-account-prefs.json");
         File.WriteAllText(PlayerLoop.PrefsFile, "{\"language\":\"ENGLISH\"}");
@@ -29,6 +29,7 @@ public class AccountJobTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
+        seed?.Invoke(world);
         var handlers = new Handlers(world, "127.0.0.1", port);
         new Thread(() =>
         {
@@ -48,7 +49,9 @@ public class AccountJobTests
         NetController.GetInstance().ConnectLoginServerForLogin();
         Assert.True(Game.Until(() => inGame, 200));
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 300));
+        string town = GlobalConfig.GetInstance().MainSceneName;
+        if (Object.FindObjectOfType<UILogin>() == null) Singleton<GSceneManager>.GetInstance().LoadScene(town);
+        Assert.True(Game.Until(() => Application.loadedLevelName == town && UIMain.GetInstance() != null, 300));
         Game.Frames(5);
     }
 
@@ -215,5 +218,42 @@ public class AccountJobTests
         PlayerInput.Click(cmd.MToggle.gameObject);
         Assert.False(cmd.MInputField.gameObject.activeSelf || cmd.MButton.gameObject.activeSelf);
         Object.Destroy(cmd.gameObject);
+    }
+
+    // The heart tree's red dot: on once a reply changed what the player last read, off again once read.
+    [Fact]
+    public void FeedbackRedDot_ShowsWhenARepliedFeedbackChangedSinceLastRead()
+    {
+        Game.Start();
+        FeedBackManager feedback = FeedBackManager.GetInstance();
+        msg_g2c_user_feedback_push push = new msg_g2c_user_feedback_push();
+        push.msg.Add(new msg_feedback { id = 70, feedback = "Lost my gold", respond = "" });
+        feedback.On_user_feedback_push(push);
+        feedback.SetIfHaveReadToLocal();
+        Assert.False(feedback.CheckIfHaveNewUnReadFeedBack());
+        push.msg[0].respond = "Refunded, commander.";
+        feedback.On_user_feedback_push(push);
+        Assert.True(feedback.CheckIfHaveNewUnReadFeedBack());
+        feedback.SetIfHaveReadToLocal();
+        Assert.False(feedback.CheckIfHaveNewUnReadFeedBack());
+    }
+
+    // A player still named by the server ('#') is made to choose a name on opening Settings, for free, and may not leave
+    // the naming panel without one.
+    [Fact]
+    public void Settings_AFirstNameIsAskedForAtOnceAndCostsNothing()
+    {
+        StartInTown(w => w.player.name = "Guest#10001");
+        Click("MainCanvas/SetButton");
+        Assert.True(Game.Find("SetCanvas/MChangNamePanel").activeSelf);
+        Click("SetCanvas/MChangNamePanel");
+        Assert.True(Game.Find("SetCanvas/MChangNamePanel").activeSelf);
+        Type("SetCanvas/MChangNamePanel/MInputField", "Aria");
+        Click("SetCanvas/MChangNamePanel/BtChangeName");
+        Settle();
+        Assert.Null(Game.Find("MessageBoxSelectCanvas(Clone)"));
+        Assert.Equal("Aria", Shown("SetCanvas/TextName"));
+        Assert.False(Game.Find("SetCanvas/MChangNamePanel").activeSelf);
+        Assert.Equal(500u, world.player.money[0]);
     }
 }

@@ -29,7 +29,7 @@ static class BootPath
             Game.Frame();
             if (Scenes.LastOrDefault() != Scene()) Scenes.Add(Scene());
         }
-        if (!condition()) throw new TimeoutException("not reached: " + what);
+        if (!condition()) throw new TimeoutException("not reached: " + what + " (scene " + Scene() + ": " + string.Join(", ", Game.Roots().Select(r => r.name)) + ")");
     }
 
     // The server stand-in in this process, unless one already listens on its ports.

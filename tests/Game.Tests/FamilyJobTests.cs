@@ -25,11 +25,32 @@ static class FamilyPath
     static string Names(string grid, string text) => string.Join("|", Game.Find(grid).transform.Cast<Transform>()
         .Where(t => t.gameObject.activeInHierarchy).Select(t => t.Find(text).GetComponent<Text>().text));
 
+    static bool Active(string path) => Game.Find(path) is GameObject g && g.activeInHierarchy;
+
+    static void Until(Func<bool> condition, int frames, string what)
+    {
+        if (!Game.Until(condition, frames)) throw new TimeoutException("not reached: " + what);
+    }
+
+    // From the login screen (where the boot walk leaves the game) into the town, on the server chosen before.
+    static void EnterTown()
+    {
+        Until(() => Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "login panel");
+        Game.Frames(5);
+        PlayerInput.Click(Game.Find("LoginCanvas/LoginPanel/GuestBtn"));
+        Until(() => Active("LoginCanvas/StartPanel/EnterGameBtn"), 200, "signed in");
+        PlayerInput.Click(Game.Find("LoginCanvas/StartPanel/EnterGameBtn"));
+        if (Active("LoginCanvas/NoticePanel/mCloseBtn2")) PlayerInput.Click(Game.Find("LoginCanvas/NoticePanel/mCloseBtn2"));
+        Until(() => Application.loadedLevelName == Singleton<GlobalConfig>.GetInstance().MainSceneName, 600, "main town");
+        Game.Frames(40);
+    }
+
     public static void Walk()
     {
         if (walked) return;
         walked = true;
         BootPath.Walk();
+        EnterTown();
         const string info = "FamilyCanvas/FamilyInfoPartPanel/", search = "FamilyCanvas/FamilySearchPartPanel/";
         Click("MainCanvas/FamilyButton", 40);
         Seen["recommended"] = Names("FamilyCanvas/FamilyJoinPanel/MemberGrid", "TextFamilyName");
@@ -58,6 +79,26 @@ static class FamilyPath
         Seen["contribution"] = Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate).ToString();
         Click(info + "MFamilyContributePanel/ButtonCancel", 2);
 
+        // The family's own functions under its info: the shop (5th) lists the family shop's goods.
+        Transform funcs = Game.Find(info + "SonFuncGrids").transform;
+        PlayerInput.Click(funcs.GetChild((int)FmlSonFucnEmum.Shop).gameObject);
+        Game.Frames(20);
+        Seen["shop goods"] = Singleton<ShoppingMalManager>.GetInstance().GetShopDataByType(FamilyShopPanel.mShopType)?.SaleGoodsType.Length.ToString();
+        Seen["shop list"] = Game.Find("FamilyCanvas/MFamilyShopPanel/mListGrid").transform.childCount.ToString();
+
+        // A join request answered by a plain member: the item refuses (no right to manage joins).
+        var item = UnityEngine.Object.Instantiate(Resources.Load<FamilyMemberItem>("Prefab/Control/FamilyMemberItem"));
+        var reqer = new FamilyRequesterData();
+        reqer.Init(new msg_coc_reqer { guid = 10003, name = "Brenna", lv = 9, photo_id = 3, cup = 620 });
+        item.InitFamilyRequesterData(reqer);
+        Game.Frames(2);
+        PlayerInput.Click(item.ButtonAgree.gameObject);
+        Game.Frames(2);
+        Seen["agree alert"] = string.Join("|", Game.Roots().SelectMany(r => r.GetComponentsInChildren<MessageAlert>()).SelectMany(a => a.GetComponentsInChildren<Text>()).Select(t => t.text));
+        Console.WriteLine("DUMP " + Dump.Tree(Game.Find("FamilyCanvas/MFamilyShopPanel")) + Dump.Tree(Game.Find("AlertMessage")));
+        Seen["my post"] = Singleton<FamilyManager>.GetInstance().GetMyPostInFamily().ToString();
+        UnityEngine.Object.Destroy(item.gameObject);
+
         const string sci = "FamilyCanvas/FamilyScienceResearchPartPanel/";
         Click("FamilyCanvas/BtnScienceProduction", 30);
         Seen["techs"] = Names(sci + "ScienceGrid", "TextFamilyScienceName");
@@ -72,6 +113,22 @@ static class FamilyPath
         Click(info + "ButtonExitFamily", 2);
         Click("MessageBoxCanvas(Clone)/btnOK", 30);
         Seen["left"] = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily.ToString();
+
+        // Back in, the family's campaign: the battle function loads it (score, boxes, checkpoints) and asks for its map.
+        Click("FamilyCanvas/BtnFamilyResearch", 2);
+        PlayerInput.Type(Game.Find(search + "InputFieldFriendName"), "Wolves");
+        Click(search + "ButtonFriendSearch");
+        Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
+        Click(info + "ButtonJoinFamilyDown", 30);
+        PlayerInput.Click(Game.Find(info + "SonFuncGrids").transform.GetChild((int)FmlSonFucnEmum.Battle).gameObject);
+        Game.Frames(20);
+        var pve = Singleton<FamilyPveManager>.GetInstance();
+        Seen["pve"] = pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum;
+        Seen["pve map"] = Singleton<GSceneManager>.GetInstance().loadingSceneName;
+
+        foreach (var kv in Seen) Console.WriteLine("SEEN " + kv.Key + " = " + kv.Value);
+        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
+        Until(() => Application.loadedLevelName == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "logged out");
     }
 }
 
@@ -107,9 +164,37 @@ public class FamilyJobTests
     {
         FamilyPath.Walk();
         Assert.Equal(2, FamilyPath.Seen["techs"].Split('|').Length);
-        Assert.Contains("101", FamilyPath.Seen["studied"].Split(','));
+        Assert.Equal(new[] { 0, 1 }, FamilyPath.Seen["studied"].Split(',').Select(id => int.Parse(id) % 100).OrderBy(l => l));
         Assert.Equal("0", FamilyPath.Seen["contribution after study"]);
         Assert.Equal(FamilyPath.Seen["studied"], FamilyPath.Seen["studied again"]);
+    }
+}
+
+[Collection("Game")]
+public class FamilyMoreJobTests
+{
+    [Fact]
+    public void FamilyShop_OpensTheFamilyShopWithItsGoods()
+    {
+        FamilyPath.Walk();
+        Assert.Equal("1", FamilyPath.Seen["shop list"]);
+        Assert.Equal("1", FamilyPath.Seen["shop goods"]);
+    }
+
+    [Fact]
+    public void FamilyMembersAdmin_APlainMemberMayNotAnswerJoinRequests()
+    {
+        FamilyPath.Walk();
+        Assert.Equal("3", FamilyPath.Seen["my post"]);
+        Assert.Contains(Lang.GetUIString(217806), FamilyPath.Seen["agree alert"].Split('|'));
+    }
+
+    [Fact]
+    public void FamilyPveCampaign_LoadsTheOpenCampaignAndAsksForItsMap()
+    {
+        FamilyPath.Walk();
+        Assert.Equal("1 150 3", FamilyPath.Seen["pve"]);
+        Assert.Equal("family_map", FamilyPath.Seen["pve map"]);
     }
 }
 
@@ -183,5 +268,18 @@ public class FamilyRulesTests
         Assert.Equal(500u, up.base_info.prosperity);
         f.base_info.lv = 2;
         Assert.Equal(msg_g2c_coc_tech_lvup.status.level_limit, ((msg_g2c_coc_tech_lvup)Send(h, 12351, new msg_c2g_coc_tech_lvup { tech_id = 102 })).result);
+    }
+
+    [Fact]
+    public void CampaignBoxesOpenOnceEachAtTheirScore()
+    {
+        var (h, w) = Server();
+        Join(h, 7);
+        msg_g2c_coc_combat_score_reward Box(uint id) => (msg_g2c_coc_combat_score_reward)Send(h, 12384, new msg_c2g_coc_combat_score_reward { reward_id = id });
+        uint gold = w.player.money[1];
+        Assert.Equal(msg_g2c_coc_combat_score_reward.status.success, Box(1).result);
+        Assert.Equal(gold + 100, w.player.money[1]);
+        Assert.Equal(msg_g2c_coc_combat_score_reward.status.err_getted, Box(1).result);
+        Assert.Equal(msg_g2c_coc_combat_score_reward.status.err_condition, Box(2).result);
     }
 }

@@ -38,20 +38,20 @@ public class HeroJobTests
                 new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
+        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));   // the init scene has handed over to login
+        if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
         GlobalConfig.GetInstance().LoginServerPort = port;
         PlayerManager.GetInstance().Uid = "hero-tests";
-        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));   // the init scene has handed over to login
         bool inGame = false;
         Callback onIn = () => inGame = true;
         Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         NetController.GetInstance().ConnectLoginServerForLogin();
         Assert.True(Game.Until(() => inGame, 200));
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        ArmyHeroManager.GetInstance().CleanGuideFaleData();
-        SceneManager.LoadSceneAsync("main");
-        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 100));
-        NetController.Send(10402, new msg_c2g_items_request_info { guid = PlayerManager.GetInstance().Guid }, true);
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
+        NetController.Send(10402, new msg_c2g_items_request_info { guid = PlayerManager.GetInstance().Guid }, true);   // the items, once in town
         Game.Frames(5);
     }
 
@@ -145,5 +145,43 @@ public class HeroJobTests
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxCanvas(Clone)"));
         Assert.Equal(100u, world.heroes.herosArray[0].hero_exp);
+    }
+
+    [Fact]
+    public void WarehouseSellsAndUsesItemsForGoldAndAPotionIsNotAResourceToUse()
+    {
+        StartInTown();
+        Click("MainCanvas/WareHouseButton");
+        Game.Frames(5);
+        Game.Find("WarehouseCanvas/mDebrisComposePanel").SetActive(false);   // closed in the prefab until a compose opens it
+        Assert.Equal("Gold Pouch", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
+        var items = Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>();
+        PlayerInput.Click(items[1].gameObject);                                   // Wood Crate: sell one (5 gold)
+        Game.Frames(2);
+        Click("WarehouseCanvas/mWarehouseItemInformationPanel/ButtonSellItem");
+        Game.Frames(2);
+        Assert.Equal("1/5", Shown("WarehouseCanvas/mUISailingItemsPanel/TextInputNum"));
+        Click("WarehouseCanvas/mUISailingItemsPanel/goOkBtn");
+        Game.Frames(10);
+        Assert.Equal("4", Shown("WarehouseCanvas/mUISailingItemsPanel/TextObjCount"));
+        Assert.Equal(20005, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        items = Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>();
+        PlayerInput.Click(items[0].gameObject);                                   // Gold Pouch: use one (1000 gold)
+        Game.Frames(2);
+        Click("WarehouseCanvas/mWarehouseItemInformationPanel/ButtonUseItem");
+        Game.Frames(2);
+        Click("WarehouseCanvas/MWareHouseUseItemPanel/goOkBtn");
+        Game.Frames(10);
+        Assert.Equal(21005, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(4, ItemManager.GetInstance().GetSpecialItemNumber(100301));
+        Click("WarehouseCanvas/ButtonUpObj");                                      // the EXP potion is fed to heroes, not used here
+        Game.Frames(5);
+        Assert.Equal("Hero EXP Potion", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
+        Click("WarehouseCanvas/mWarehouseItemInformationPanel/ButtonUseItem");
+        Game.Frames(2);
+        Click("WarehouseCanvas/MWareHouseUseItemPanel/goOkBtn");
+        Game.Frames(10);
+        Assert.Equal(20, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Equal(21005u, world.player.money[1]);
     }
 }

@@ -34,6 +34,7 @@ public class MapJobTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
+        world.guide_chapters.Add((uint)GuideGroupEnum.FirstFight);   // a player past the tutorial fight
         var handlers = new Handlers(world, "127.0.0.1", port);
         new Thread(() =>
         {
@@ -137,5 +138,35 @@ public class MapJobTests
         Game.Frames(40);
         Assert.Equal(EnterMapModle.DETECT_PVE, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void Scratch()
+    {
+        var err = new StreamWriter("/tmp/map/err.txt") { AutoFlush = true };
+        System.Console.SetError(err);
+        StartInTown();
+        ToMap();
+        Messenger.AddListener<bool>("NOTIFY_PAUSE", b => err.WriteLine("PAUSE " + b + System.Environment.StackTrace));
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject); Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
+        File.WriteAllText("/tmp/map/dump4.txt", DumpAll());
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        err.WriteLine("level " + Application.loadedLevelName);
+        Game.Until(() => Application.loadedLevelName == "fight", 300);
+        Game.Frames(40);
+        err.WriteLine("attend " + string.Join(",", MapDataManager.GetInstance().GetAttendBattleHeroList()) + " state " + FightManager.GetInstance().GetFightManagerState());
+        File.WriteAllText("/tmp/map/dump5.txt", DumpAll());
+        var areas = Game.Roots().Where(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0).ToArray();
+        err.WriteLine("areas " + string.Join(",", areas.Select(a => a.name + a.transform.position)));
+        foreach (var a in areas) a.AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        PlayerInput.Click(areas[0]); Game.Frames(3);
+        err.WriteLine("armies " + FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null) + " state " + FightManager.GetInstance().GetFightManagerState());
+        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        err.WriteLine("over " + FightManager.GetInstance().IsGameOver() + " t " + Time.time + " started " + FightSceneController.GetInstance().BattleIsStarted() + " remain " + FightSceneController.GetInstance().GetFightRemainTime() + " pause " + typeof(FightSceneController).GetField("bPauseForGuide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FightSceneController.GetInstance()) + " ts " + Time.timeScale + " dt " + Time.deltaTime);
+        foreach (var a in FightManager.GetInstance().GetMyArmys().Values) if (a != null) err.WriteLine("army hero " + (a.GetHero() ? a.GetHero().transform.position.ToString() : "none"));
+        Game.Frames(100);
+        File.WriteAllText("/tmp/map/dump6.txt", DumpAll() + Application.loadedLevelName + " " + FightManager.GetInstance()?.GetFightManagerState());
     }
 }

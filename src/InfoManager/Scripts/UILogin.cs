@@ -144,6 +144,7 @@ public class UILogin : MonoBehaviour
     {
         Singleton<ArmyHeroManager>.GetInstance().CleanGuideFaleData();
         Singleton<CommanderHeroManager>.GetInstance().CleanGuideFaleData();
+        Singleton<TreasureManager>.GetInstance().CleanGuideFaleData();
         Singleton<PlayerData>.GetInstance().LoadTownFromServer();
         MonoSingleton<MapDataManager>.GetInstance().LoadMapFromServer();
         Singleton<GSceneManager>.GetInstance().LoadScene(Singleton<GlobalConfig>.GetInstance().MainSceneName);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Common.Base;
 
+[System.Serializable]
 public struct SearchEnemyData
 {
 	public float MinSearchRange;

@@ -103,6 +103,6 @@ public class FeedBackManager : Singleton<FeedBackManager>
     }
     public bool CheckIfHaveNewUnReadFeedBack()
     {
-        return (LocalStorage.GetString("FeedBackIfNew", string.Empty) != string.Empty && GetPassSignal() == LocalStorage.GetString("FeedBackIfNew", string.Empty));
+        return (LocalStorage.GetString("FeedBackIfNew", string.Empty) != string.Empty && GetPassSignal() != LocalStorage.GetString("FeedBackIfNew", string.Empty));
     }
 }

@@ -62,7 +62,7 @@ public class TrapListPanel : UIPanel
     [HideInInspector]
     public Button ButtonRecoveryCancel;
 
-    private TrapTotemItemType mCurTrapTotemItemType = TrapTotemItemType.Normoal;
+    private TrapTotemItemType mCurTrapTotemItemType = TrapTotemItemType.None;
     private TrapAndStatueBase mQueueData;
     private bool mRun = false;
     private float mLastRefreshTime;
@@ -80,7 +80,7 @@ public class TrapListPanel : UIPanel
     }
     protected override void OnOpenPanel()
     {
-        mCurTrapTotemItemType = TrapTotemItemType.Normoal;
+        mCurTrapTotemItemType = TrapTotemItemType.None;
         OnTrapBtnClick(null, null);
         mTrapBtn.GetComponent<UIButtonSignal>().OnSelectThisOne();
         Invoke("OnTaskGuide", Time.deltaTime);
@@ -173,7 +173,7 @@ public class TrapListPanel : UIPanel
     }
     private void OnButtonRecoveryCancelClick (GameObject go, PointerEventData eventData)
     {
-        mCurTrapTotemItemType = TrapTotemItemType.Normoal;
+        mCurTrapTotemItemType = TrapTotemItemType.None;
         ButtonRecoveryCancel.gameObject.SetActive(false);
         ButtonRecoverySure.gameObject.SetActive(false);
         mRecoveryBtn.gameObject.SetActive(true);
