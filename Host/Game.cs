@@ -12,7 +12,7 @@ public static class Game
 {
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
-    // for a value the scene gives a component, "tag=..", "position=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start).
+    // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
@@ -21,9 +21,11 @@ public static class Game
             ("LoginCanvas", new[] { "Canvas", "UILogin" }) }),
         ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
             ("LoadingCanvas", new[] { "Canvas", "UILoading" }) }),
-        ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main" }),
+        ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30",
+                "SceneConfig.CameraDefaultPos=0,60,-60", "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200",
+                "SceneConfig.UpDistanceFromMapCenter=200", "SceneConfig.DownDistanceFromMapCenter=200" }),
             ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
-            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "position=0,60,-60" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "position=0,60,-60", "rotation=45,0,0" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("CameraPath", new[] { "CameraPathController" }),
             ("BuildingManager", new[] { "BuildingManager" }),
@@ -38,6 +40,7 @@ public static class Game
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
+            ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }),
             ("SocialSync", new[] { "SocialSync" }) }),
         ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
             ("MapRoot", new[] { "BigMap" }),
@@ -48,9 +51,11 @@ public static class Game
             ("SquadBridge", new[] { "SquadUIBridge" }),
             ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
-        ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight" }),
-            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=8,1,8" }),
-            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "CameraShake", "position=0,60,-60" }),
+        ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30", "SceneConfig.CameraDefaultPos=0,60,-60",
+                "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200", "SceneConfig.UpDistanceFromMapCenter=200",
+                "SceneConfig.DownDistanceFromMapCenter=200" }),
+            ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "CameraShake", "position=0,60,-60", "rotation=45,0,0" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FightManager", new[] { "FightSceneController", "FightManager", "ArmyFactory", "FightSkillPowerManager",
                 "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager" }),
@@ -112,7 +117,9 @@ public static class Game
             case "tag": go.tag = kv[1]; return;
             case "hide": foreach (var name in kv[1].Split(',')) go.transform.Find(name).gameObject.SetActive(false); return;
             case "position": go.transform.position = V(); return;
+            case "rotation": go.transform.eulerAngles = V(); return;
             case "scale": go.transform.localScale = V(); return;
+            case "active": go.SetActive(bool.Parse(kv[1])); return;
         }
         var member = kv[0].Split('.');
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
@@ -128,7 +135,7 @@ public static class Game
             f.SetValue(c, array);
             return;
         }
-        f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+        f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, kv[1]) : f.FieldType == typeof(Vector3) ? V() : Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
     }
 
     // A frame takes at least this long on the clock, as on the phone, so that the servers' answers come in between frames.

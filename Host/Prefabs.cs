@@ -27,6 +27,10 @@ public static class Prefabs
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mFream", N("Reward", 4, "")),
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mIcon", N("Reward", 4, "/Icon")),
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mNum", N("Reward", 4, "/Num")),
+        ("Prefab/Canvas/KingDefensePanel", "KingDefensePanel", "mDefenseBtn", N("mDefenseBtn", 3, "")),
+        ("Prefab/Control/PromotionItem", "PromotionItem", "mFreams", N("Reward", 5, "")),
+        ("Prefab/Control/PromotionItem", "PromotionItem", "mIcons", N("Reward", 5, "/Icon")),
+        ("Prefab/Control/PromotionItem", "PromotionItem", "mNums", N("Reward", 5, "/Num")),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togs", new[] { "togZS", "togLB" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togBgs", new[] { "togZS/bg", "togLB/bg" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togMarks", new[] { "togZS/mark", "togLB/mark" }),
@@ -36,10 +40,22 @@ public static class Prefabs
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
     static readonly (string path, string child)[] Rects = { ("Prefab/Canvas/TasksCanvas", "tasksLiveness") };
 
+    // prefabs whose root holds a game class the code loads them by a base class of: prefab path, class
+    static readonly (string path, string type)[] Roots = { ("Prefab/Control/PromotionView_1", "PromotionView_1"), ("Prefab/Control/PromotionView_9", "PromotionView_9"),
+        ("Prefab/Control/PromotionView_2", "PromotionView_2") };
+
+    // children a prefab holds inactive (sub-views its code shows when asked): prefab path, children
+    static readonly (string path, string[] children)[] Hidden =
+    {
+        ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
+    };
+
     static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
 
     public static void Build(Assembly game)
     {
+        foreach (var (path, type) in Roots)
+            Get(Resources.Load<GameObject>(path), game.GetType(type));
         foreach (var (path, typeName, field, children) in Arrays)
         {
             var asset = Resources.Load<GameObject>(path);
@@ -57,6 +73,12 @@ public static class Prefabs
         }
         foreach (var (path, child) in Rects)
             Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
+        foreach (var (path, children) in Hidden)
+        {
+            var canvas = Resources.Load<GameObject>(path);
+            Get(canvas, game.GetType(path.Substring(path.LastIndexOf('/') + 1)));
+            foreach (var child in children) canvas.transform.Find(child).gameObject.SetActive(false);
+        }
     }
 
     static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);

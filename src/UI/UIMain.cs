@@ -118,6 +118,8 @@ public class UIMain : MonoSceneSingleton<UIMain>
         EventTriggerManager.SetClickHandler(MapButton, OnMapClick);
         EventTriggerManager.SetClickHandler(FunctionButton, OnFunctionClick);
         FunctionPanel.SetActive(false);
+        //进入主城时取背包道具（回复 items_sync_info 由 ProtocolReceiveManager 在主城里处理）
+        NetController.Send(10402, new NetProto.msg_c2g_items_request_info { guid = Singleton<PlayerManager>.GetInstance().Guid }, true);
     }
 
     protected override void OnSingletonDestroy()

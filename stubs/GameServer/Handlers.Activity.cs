@@ -25,6 +25,12 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_get_deadline_reward] = p => DeadlineReward();
         handlers[(int)c2g_packet_id.packet_c2g_olreward_load] = p => OlRewardLoad();
         handlers[(int)c2g_packet_id.packet_c2g_olreward_reward] = p => OlReward();
+        handlers[(int)c2g_packet_id.packet_c2g_activity_base_load] = p => new msg_g2c_activity_base_load { ad_times = world.adventure_times };
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times };
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
+        handlers[(int)c2g_packet_id.packet_c2g_activity_load_task] = p => ActLoadTask();
+        handlers[(int)c2g_packet_id.packet_c2g_activity_load_base] = p => ActLoadBase(p.GetProtoData<msg_c2g_act_load_base>());
+        handlers[(int)c2g_packet_id.packet_c2g_activity_get_award] = p => ActGetAward(p.GetProtoData<msg_c2g_act_get_award>());
     }
 
     static DateTime ActNow() => DateTime.UtcNow;
@@ -230,6 +236,68 @@ public partial class Handlers
             rsp.reward_tm = 0;
             rsp.money.AddRange(world.player.money);
         }
+        return rsp;
+    }
+
+    // ---- promotions: the open events (times in seconds), their tasks (task_id / 1000 = the event; state: 1 in progress, 2 reached, 3 taken) and their awards (type << 48 | amount << 16 for resources, type << 48 | id << 16 | count for others)
+    msg_g2c_act_load_task ActLoadTask()
+    {
+        msg_g2c_act_load_task rsp = new msg_g2c_act_load_task();
+        rsp.base_info.AddRange(world.acts);
+        rsp.base_task.AddRange(world.act_tasks);
+        return rsp;
+    }
+
+    msg_g2c_act_load_base ActLoadBase(msg_c2g_act_load_base req)
+    {
+        msg_g2c_act_load_base rsp = new msg_g2c_act_load_base();
+        rsp.open_task_act.AddRange(world.open_acts);
+        rsp.base_info.AddRange(world.acts.Where(a => a.act_type == req.act_type));
+        rsp.base_task.AddRange(world.act_tasks.Where(t => t.task_id / 1000 == req.act_type));
+        return rsp;
+    }
+
+    msg_g2c_act_get_award ActGetAward(msg_c2g_act_get_award req)
+    {
+        msg_g2c_act_get_award rsp = new msg_g2c_act_get_award { result = (AWARD_RESULT)1 };
+        msg_act_base_task task = world.act_tasks.FirstOrDefault(t => t.task_id == req.task_id);
+        msg_act_base_info act = world.acts.FirstOrDefault(a => task != null && a.act_type == task.task_id / 1000);
+        ulong now = ActNowMs() / 1000;
+        if (task == null || act == null || task.state != 2 || act.process < task.condition || now < act.beg_tm || now >= act.end_tm) return rsp;
+        task.state = 3;
+        foreach (ulong award in task.award)
+        {
+            int type = (int)(award >> 48), id = (int)((award >> 16) & 0xFFFFFFFF), num = (int)(award & 0xFFFF);
+            if (type < 100)
+            {
+                world.player.money[type] = (uint)Math.Min((long)world.player.money[type] + id,
+                    type < world.player.money_bound.Count && world.player.money_bound[type] > 0 ? world.player.money_bound[type] : uint.MaxValue);
+                rsp.reward_res.Add(new msg_RewardRes { res_type = (uint)type, res_num = (uint)id });
+            }
+            else if (type == 102)
+            {
+                AddToBag(id, num);
+                rsp.item.Add(new msg_item { itemid = id, count = (uint)num, isnew = true });
+            }
+        }
+        rsp.result = AWARD_RESULT.AWARD_OK;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- king's defense attempts: the first costs shareconfig 100061 diamonds, the n-th after it that times
+    // 100062/100 * n (the price the panel shows)
+    msg_g2c_kingdefence_buy_times KingBuyTimes()
+    {
+        msg_g2c_kingdefence_buy_times rsp = new msg_g2c_kingdefence_buy_times { result = (EC)1, remain_times = world.king_remain_times, buy_times = world.king_buy_times };
+        int price = world.actShareconfigTable.Int(100061, "value");
+        if (world.king_buy_times > 0) price *= world.actShareconfigTable.Int(100062, "value") / 100 * (int)world.king_buy_times;
+        if (world.player.money[(int)SourceType.Diamond] < price) return rsp;
+        world.player.money[(int)SourceType.Diamond] -= (uint)price;
+        rsp.result = EC.SUCCESS;
+        rsp.remain_times = ++world.king_remain_times;
+        rsp.buy_times = ++world.king_buy_times;
+        rsp.money.AddRange(world.player.money);
         return rsp;
     }
 }

@@ -375,7 +375,7 @@ public partial class Handlers
         return rsp;
     }
 
-    // Asks the family to speed up a building that is being built or upgraded, once per building.
+    // Asks the family to speed up a building that is being built or upgraded, once per kind of building (data_id: its row).
     msg_g2c_coc_ass_build_request AssBuildRequest(msg_c2g_coc_ass_build_request req)
     {
         Family f = MyFamily();
@@ -383,10 +383,10 @@ public partial class Handlers
         msg_g2c_coc_ass_build_request rsp = new msg_g2c_coc_ass_build_request { guid = world.guid, server_timestampms = FamilyNowMs() };
         if (f == null) rsp.result = msg_g2c_coc_ass_build_request.status.no_coc;
         else if (b == null || b.lvup_tm == 0) rsp.result = msg_g2c_coc_ass_build_request.status.not_lvup;
-        else if (f.ass_build.Any(a => a.guid == (uint)world.guid && a.data_id == b.id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
+        else if (f.ass_build.Any(a => a.guid == (uint)world.guid && a.data_id == b.data_id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
         else
         {
-            rsp.build_item = new msg_coc_ass_build { guid = (uint)world.guid, assist_id = f.next_assist_id++, data_id = b.id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            rsp.build_item = new msg_coc_ass_build { guid = (uint)world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = FamilyNowMs() };
             f.ass_build.Add(rsp.build_item);
         }
         return rsp;

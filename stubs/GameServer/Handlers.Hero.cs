@@ -17,6 +17,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_tavern_explore_free_ten] = p => Explore<msg_g2c_tavern_explore_free_ten>(10, Prestige, false);
         handlers[(int)c2g_packet_id.packet_c2g_tavern_explore_ten] = p => Explore<msg_g2c_tavern_explore_ten>(10, Advices, false);
         handlers[(int)c2g_packet_id.packet_c2g_heroes_add_exp] = p => AddExp(p.GetProtoData<msg_c2g_heroes_add_exp>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_repatriate] = p => Repatriate(p.GetProtoData<msg_c2g_hero_repatriate>());
         handlers[(int)c2g_packet_id.packet_c2g_items_sale] = p => SellItem(p.GetProtoData<msg_c2g_items_sale>());
         handlers[(int)c2g_packet_id.packet_c2g_items_compose_and_use] = p => UseItem(p.GetProtoData<msg_c2g_items_compose_and_use>());
         handlers[(int)c2g_packet_id.packet_c2g_treasures_request_info] = p => world.treasures;
@@ -116,6 +117,31 @@ public partial class Handlers
         return rsp;
     }
 
+    // Dismisses heroes not in the squad for their items; free a few times, then for diamonds (base + step a time, capped).
+    msg_g2c_hero_repatriate Repatriate(msg_c2g_hero_repatriate req)
+    {
+        msg_g2c_hero_repatriate rsp = new msg_g2c_hero_repatriate { server_timestamps = NowSec(), result = (msg_g2c_hero_repatriate.status)1 };
+        var heroes = req.hero_arr.Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).ToList();
+        HeroRepatriate r = world.repatriate;
+        uint times = world.heroes.repat_times;
+        uint cost = times < r.free ? 0 : Math.Min(r.cost + r.step * (uint)Math.Round((times - r.free) * 1.0 / r.per), r.max);
+        if (heroes.Count > 0 && heroes.All(h => h != null && !world.heroes.fightingids.Contains((int)h.id)) && Pay(0, cost))
+        {
+            foreach (msg_Heros h in heroes)
+            {
+                world.heroes.herosArray.Remove(h);
+                rsp.del_hero.Add(h.id);
+                msg_item gain = r.items[(int)(h.dataid / 10000)];
+                AddToBag(gain.itemid, (int)gain.count);
+                rsp.item.Add(new msg_item { itemid = gain.itemid, count = gain.count });
+            }
+            world.heroes.repat_times = rsp.repat_times = times + 1;
+            rsp.result = msg_g2c_hero_repatriate.status.success;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
     msg_g2c_items_sync_info BagInfo()
     {
         msg_g2c_items_sync_info rsp = new msg_g2c_items_sync_info();
@@ -155,14 +181,13 @@ public partial class Handlers
         return rsp;
     }
 
-    // Levels a treasure up one step (data id + 100) for its level's items and gold.
+    // Levels a treasure up one step (data id + 100) for that next level's items and gold.
     msg_g2c_treasures_levelup TreasureLevelUp(msg_c2g_treasures_levelup req)
     {
         msg_g2c_treasures_levelup rsp = new msg_g2c_treasures_levelup { server_timestampms = NowMs(), result = (msg_g2c_treasures_levelup.status)1, uniqueid = req.uniqueid };
         msg_treasure t = world.treasures.treasures.FirstOrDefault(x => x.uniqueid == req.uniqueid);
         HeroTreasureLevel cost;
-        if (t != null && world.treasure_levels.TryGetValue(t.treasureid / 100 * 100, out cost) && world.treasure_levels.ContainsKey(t.treasureid / 100 * 100 + 100)
-            && BagCount(cost.item) >= cost.items && Pay(1, cost.gold))
+        if (t != null && world.treasure_levels.TryGetValue(t.treasureid / 100 * 100 + 100, out cost) && BagCount(cost.item) >= cost.items && Pay(1, cost.gold))
         {
             AddToBag(cost.item, -(int)cost.items);
             t.treasureid += 100;

@@ -18,6 +18,11 @@ public partial class World
     public bool dragon_taken;
     public int ol_reward_id = 1;                           // the online chest's row (0: all taken)
     public uint ol_counted;                                // seconds online already counted when the server starts
+    public uint adventure_times;                             // the Activity hub's adventure attempts left today
+    public uint king_remain_times, king_buy_times;           // king's defense attempts left today, bought today
+    public List<uint> open_acts = new List<uint>();          // the events open now (100: the online chest)
+    public List<msg_act_base_info> acts = new List<msg_act_base_info>();
+    public List<msg_act_base_task> act_tasks = new List<msg_act_base_task>();
     [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),

@@ -11,21 +11,26 @@ public partial class World
     public List<uint> level_exp = new List<uint>();            // the EXP a hero needs to reach each level from the one below (index = level)
     public uint hero_max_level;
     public msg_g2c_treasures_sync_info treasures = new msg_g2c_treasures_sync_info();
-    public Dictionary<int, HeroTreasureLevel> treasure_levels = new Dictionary<int, HeroTreasureLevel>();   // by treasure data id
+    public Dictionary<int, HeroTreasureLevel> treasure_levels = new Dictionary<int, HeroTreasureLevel>();   // the cost of reaching each treasure data id
+    public HeroRepatriate repatriate = new HeroRepatriate();
     public List<uint> captain_level_exp = new List<uint>();    // a captain's EXP to reach each next data id
 }
 
 // What an item is worth: its sale price in gold, the hero or captain EXP it gives, the resource it adds when used.
 public class HeroItem { public uint price, hero_exp, captain_exp; public int res_type = -1; public uint res_amount; }
 
-// What leveling a treasure of this data id costs.
+// Dismissing heroes: free times, then diamonds (cost + step * round((times - free) / per), at most max); the items each
+// hero type (data id / 10000) gives back.
+public class HeroRepatriate { public uint free, cost, step, per, max; public Dictionary<int, msg_item> items = new Dictionary<int, msg_item>(); }
+
+// What reaching a treasure level costs.
 public class HeroTreasureLevel { public int item; public uint items, gold; }
 
 // The tavern's rules: free summons a day and their cooldown, prices (prestige 13 / advices 9), and the pool the
 // summons draw from in turn (a hero data id, or an item id when below 10000000).
 public class HeroTavern
 {
-    public uint free_times, free_total, free_tm, one_tm, free_cd, one_cd;
+    public uint free_times, free_tm, one_tm, free_cd, one_cd;
     public uint prestige_one, prestige_ten, advices_one, advices_ten;
     public List<int> pool = new List<int>();
     public int next;

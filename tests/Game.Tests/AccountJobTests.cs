@@ -50,8 +50,9 @@ public class AccountJobTests
         Assert.True(Game.Until(() => inGame, 200));
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         string town = GlobalConfig.GetInstance().MainSceneName;
+        UIMain before = UIMain.GetInstance();
         if (Object.FindObjectOfType<UILogin>() == null) Singleton<GSceneManager>.GetInstance().LoadScene(town);
-        Assert.True(Game.Until(() => Application.loadedLevelName == town && UIMain.GetInstance() != null, 300));
+        Assert.True(Game.Until(() => Application.loadedLevelName == town && UIMain.GetInstance() != null && UIMain.GetInstance() != before, 300));
         Game.Frames(5);
     }
 

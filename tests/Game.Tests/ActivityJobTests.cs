@@ -16,6 +16,8 @@ using Xunit;
 public class ActivityJobTests
 {
     static World world;
+    static Handlers server;
+    static NetworkStream gate;   // the game's connection, for the server's pushes
 
     static void StartInTown()
     {
@@ -26,7 +28,7 @@ public class ActivityJobTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        var handlers = new Handlers(world, "127.0.0.1", port);
+        var handlers = server = new Handlers(world, "127.0.0.1", port);
         new Thread(() =>
         {
             while (true)
@@ -57,6 +59,7 @@ public class ActivityJobTests
         using (client)
         using (NetworkStream stream = client.GetStream())
         {
+            gate = stream;
             try
             {
                 NetPackage request;
@@ -65,11 +68,19 @@ public class ActivityJobTests
                     object reply = handlers.Answer(request);
                     if (reply == null) continue;
                     byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    stream.Write(frame, 0, frame.Length);
+                    lock (stream) stream.Write(frame, 0, frame.Length);
                 }
             }
             catch (IOException) { }
         }
+    }
+
+    // A push of the server (no request), as the gateway sends it.
+    static void Push(int id, object msg)
+    {
+        byte[] frame = NetController.Pack(id, msg);
+        lock (gate) gate.Write(frame, 0, frame.Length);
+        Game.Frames(5);
     }
 
     // Asks the server stand-in directly (for the rules of its replies).
@@ -206,5 +217,152 @@ public class ActivityJobTests
         Assert.Equal(msg_g2c_new_task_reward.status.success, Ask<msg_g2c_new_task_reward>(h, 11811, new msg_c2g_new_task_reward { data_id = 2 }).result);
         Assert.Equal(msg_g2c_new_task_reward_act.status.success, Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
         Assert.Equal(msg_g2c_new_task_reward_act.status.err_getted, Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
+    }
+
+    [Fact]
+    public void TheSevenDragonShardsBuyTheCaptainBeforeTheDeadlineOnlyOnce()
+    {
+        StartInTown();
+        ulong began = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;
+        Push(NetMsgNo.msg_g2c_deadline_reward_load, new msg_g2c_deadline_reward_load { deadline_status = (uint)began });
+        Push(NetMsgNo.msg_g2c_items_sync_info, Ask<msg_g2c_items_sync_info>(server, (int)c2g_packet_id.packet_c2g_items_request_info, new msg_c2g_items_request_info()));
+        Click("MainCanvas/SaveDragonButton");
+        Wait(10);
+        Assert.Equal("7/7", Shown("SaveDragonCanvas/TextProgressValue"));
+        Assert.StartsWith("22:59:", Shown("SaveDragonCanvas/TextLeftTime"));
+        Assert.False(CommanderHeroManager.GetInstance().GetSpecialCaptainByDataId(201).ifHave);
+        Click("SaveDragonCanvas/ButtonGet");
+        Wait(20);
+        Click("SaveDragonCanvas/ButtonGet");   // taken: nothing more is asked
+        Wait(20);
+        Assert.Equal(1, PlayerManager.GetInstance().SaveDragonStatus);
+        Assert.True(CommanderHeroManager.GetInstance().GetSpecialCaptainByDataId(201).ifHave);
+        Assert.Equal(0, ItemManager.GetInstance().GetSpecialItemNumber(100501));
+        Assert.True(world.dragon_taken);
+    }
+
+    [Fact]
+    public void TheDragonNeedsEveryShardAndIsGivenOnce()
+    {
+        Handlers h = Server(out World w);
+        w.bag.RemoveAll(i => i.itemid == 100507);
+        Assert.Equal(msg_result_type.REFUSED, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
+        w.bag.Add(new msg_item { itemid = 100507, count = 1 });
+        Assert.Equal(7, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).del_item.Count);
+        w.bag.AddRange(Enumerable.Range(1, 7).Select(i => new msg_item { itemid = 100500 + i, count = 1 }));
+        Assert.Equal(msg_result_type.REFUSED, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
+    }
+
+    [Fact]
+    public void TheOnlineChestOpensAfterItsTimeAndTheNextCountsDownFromThen()
+    {
+        StartInTown();
+        world.ol_since = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 300000;   // five minutes online
+        Click("MainCanvas/PromotionButton");
+        Wait(40);
+        Click("PromotionCanvas/tabsTogGrid/panel_100/tog");
+        Wait();
+        Click("PromotionCanvas/viewTrans/PromotionView_9(Clone)/mBoxImg");
+        Wait(40);
+        Click("PromotionCanvas/viewTrans/PromotionView_9(Clone)/mBoxImg");   // the next chest is not ready
+        Wait(20);
+        Assert.StartsWith("00:09:", Shown("PromotionCanvas/viewTrans/PromotionView_9(Clone)/mBoxTime"));
+        Assert.Equal(2, OnLineRewardManager.GetInstance().mRewardID);
+        Assert.Equal(2, world.ol_reward_id);
+        Assert.Equal(20100, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+    }
+
+    [Fact]
+    public void TheOnlineChestIsRefusedBeforeItsTimeAndAfterTheLastOne()
+    {
+        Handlers h = Server(out World w);
+        w.ol_since = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 10000;
+        Assert.Equal(msg_g2c_olreward_reward.status.tm_unenough, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
+        w.ol_since -= 600000;
+        w.ol_reward_id = 2;
+        Assert.Equal(0, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).reward_id);
+        Assert.Equal(msg_g2c_olreward_reward.status.no_award, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
+    }
+
+    [Fact]
+    public void PromotionTabsShowTheOpenEventsAndTheMonthlyCardIsBoughtThroughTheRechargeScreen()
+    {
+        StartInTown();
+        Click("MainCanvas/PromotionButton");
+        Wait(40);
+        Assert.Equal(new[] { "Events", "Online Chest" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
+            .Select(t => t.transform.Find("txtName").GetComponent<Text>().text));
+        Assert.Equal("Buy", Shown("PromotionCanvas/viewTrans/PromotionView_1(Clone)/txtBtnName"));
+        Click("PromotionCanvas/viewTrans/PromotionView_1(Clone)/goGet");
+        Wait(20);
+        Assert.NotNull(Game.Find("RechargeCanvas(Clone)"));
+        Assert.Equal(0u, PlayerManager.GetInstance().RemainMonCardDay);
+    }
+
+    [Fact]
+    public void AnEventTaskAwardNeedsItsConditionReachedInsideTheEventsTimeAndIsGivenOnce()
+    {
+        Handlers h = Server(out World w);
+        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
+        msg_g2c_act_get_award got = Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 });
+        Assert.Equal((AWARD_RESULT.AWARD_OK, 20500u), (got.result, got.money[(int)SourceType.Gold]));
+        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 }).result);
+        w.act_tasks[1].state = 2;
+        w.acts[0].process = 5;
+        w.acts[0].end_tm = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
+        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
+        Assert.Equal(new[] { 100u }, Ask<msg_g2c_act_load_base>(h, 12600, new msg_c2g_act_load_base { act_type = 100 }).open_task_act.Skip(1));
+    }
+
+    [Fact]
+    public void TheActivityHubListsItsThreeModesWithTheServersAdventureAttemptsAndKeepsThemShutBelowTheirLevel()
+    {
+        StartInTown();
+        Click("MainCanvas/ActivityButton");
+        Wait();
+        ActivityCanvasItem[] items = Game.Find("ActivityCanvas/trans").GetComponentsInChildren<ActivityCanvasItem>();
+        Assert.Equal(3, items.Length);
+        Assert.StartsWith("Adventure:", items[2].txtItemDesc.text);
+        Assert.Contains(">3</color>", items[2].txtCanRest.text);
+        PlayerInput.Click(items[2].gameObject);   // the castle is below level 5
+        Wait(5);
+        Assert.False(Game.Find("ActivityCanvas/adventureView").activeSelf);
+        Assert.True(items[2].goLock.activeSelf);
+    }
+
+    void BuyKingDefenseAttempt()
+    {
+        Click("KingDefensePanel/mAddNumBtn");
+        Wait(5);
+        UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+        Wait(10);
+    }
+
+    [Fact]
+    public void KingsDefenseAttemptsAreBoughtWithDiamondsAtARisingPriceUntilTheDiamondsRunShort()
+    {
+        StartInTown();
+        UIMain.GetInstance().OpenPanel(PanelName.KingDefense);   // as the town's defense flag opens it
+        Wait(10);
+        Assert.Equal("Attempts left: 0", Shown("KingDefensePanel/mAttNum"));
+        BuyKingDefenseAttempt();
+        BuyKingDefenseAttempt();
+        Assert.Equal("Attempts left: 2", Shown("KingDefensePanel/mAttNum"));
+        Assert.Equal(460, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
+        PlayerManager.GetInstance().SetMoney(Enumerable.Range(0, 18).Select(i => i == 0 ? 30u : (uint)PlayerManager.GetInstance().GetMoney((SourceType)i)).ToList(), "test");
+        BuyKingDefenseAttempt();   // the third costs 40
+        Assert.Equal(2u, world.king_remain_times);
+        Assert.Equal("Attempts left: 2", Shown("KingDefensePanel/mAttNum"));
+    }
+
+    [Fact]
+    public void KingsDefenseAttemptsCostMoreEachTimeAndNeedTheDiamonds()
+    {
+        Handlers h = Server(out World w);
+        foreach (uint left in new uint[] { 480, 460, 420, 360 })
+            Assert.Equal(left, Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times()).money[0]);
+        w.player.money[0] = 79;
+        msg_g2c_kingdefence_buy_times refused = Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times());
+        Assert.Equal(((EC)1, 4u, 79u), (refused.result, refused.remain_times, w.player.money[0]));
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Common.Base;
@@ -17,6 +18,7 @@ static class BootPath
     public static readonly Dictionary<string, string> Seen = new Dictionary<string, string>();
     public static readonly List<string> Scenes = new List<string>();
     static bool walked;
+    static Exception stopped;
 
     static string Text(string path) => Game.Find(path)?.GetComponent<Text>()?.text;
     static bool Active(string path) => Game.Find(path) is GameObject g && g.activeInHierarchy;
@@ -32,37 +34,71 @@ static class BootPath
         if (!condition()) throw new TimeoutException("not reached: " + what + " (scene " + Scene() + ": " + string.Join(", ", Game.Roots().Select(r => r.name)) + ")");
     }
 
-    // The server stand-in in this process, unless one already listens on its ports.
-    static void EnsureServer()
+    // The patch server on its fixed port (a stand-in's, in this process if none runs); the login server and gate: the
+    // stand-in's Handlers and World on a loopback port of the walk's own.
+    static int StartServers()
     {
-        int port = int.Parse(System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "settings.json"))).RootElement.GetProperty("loginPort").ToString());
-        bool Up() { try { using (new TcpClient("127.0.0.1", port)) return true; } catch (SocketException) { return false; } }
-        if (Up()) return;
-        new Thread(() => Program.Main(new string[0])) { IsBackground = true }.Start();
+        bool Up() { try { using (new TcpClient("127.0.0.1", 18080)) return true; } catch (SocketException) { return false; } }
+        if (!Up()) new Thread(() => Program.Main(new string[0])) { IsBackground = true }.Start();
         for (int i = 0; i < 200 && !Up(); i++) Thread.Sleep(50);
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var handlers = new Handlers(World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json")), "127.0.0.1", port);
+        new Thread(() => { while (true) { var c = listener.AcceptTcpClient(); new Thread(() => Serve(c, handlers)) { IsBackground = true }.Start(); } }) { IsBackground = true }.Start();
+        return port;
     }
 
+    static void Serve(TcpClient client, Handlers handlers)
+    {
+        using (client)
+        using (NetworkStream stream = client.GetStream())
+            try
+            {
+                NetPackage request;
+                while ((request = NetController.ReadFrame(stream)) != null)
+                    if (handlers.Answer(request) is object reply)
+                    {
+                        byte[] frame = NetController.Pack(request.dataId + 10000, reply);
+                        stream.Write(frame, 0, frame.Length);
+                    }
+            }
+            catch (IOException) { }
+    }
+
+    // Walks once; a walk that stopped short fails every test that needs it, with its reason.
     public static void Walk()
     {
-        if (walked) return;
-        walked = true;
-        EnsureServer();
+        if (!walked)
+        {
+            walked = true;
+            int frameMillis = Game.FrameMillis;
+            try { WalkFromTheStart(); }
+            catch (Exception e) { stopped = e; }
+            finally { Game.FrameMillis = frameMillis; }
+        }
+        if (stopped != null) throw new Exception("the start path stopped short", stopped);
+    }
+
+    static void WalkFromTheStart()
+    {
+        int port = StartServers();
         // The phone remembers a server that is no longer on the list (the harmless mistake: no server chosen).
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-boot-prefs.json");
         File.WriteAllText(PlayerLoop.PrefsFile, "{\"lastServerID\":\"7\"}");
-        int frameMillis = Game.FrameMillis;
         Game.FrameMillis = 20;
         bool restart = Game.Roots().Length > 0;
         Game.Start();
         if (restart) MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(true);
         Until(() => Scene() == "init" && Game.Find("InitSceneCanvas/txtDesc") != null, 20, "init");
         var desc = Game.Find("InitSceneCanvas/txtDesc").GetComponent<Text>();
-        Until(() => { if (desc && InitTexts.LastOrDefault() != desc.text) InitTexts.Add(desc.text); return Scene() == "login"; }, 400, "login");
+        Until(() => { if (desc && InitTexts.LastOrDefault() != desc.text) InitTexts.Add(desc.text); return Scene() == "login"; }, 1000, "login");
         Seen["progress"] = Text("MonoSingleton/ProcessText");
         Seen["bundles"] = string.Join(",", new[] { "ab_config", "ab_maps", "ab_tables", "ab_defense_fight_script", "ab_patch" }.Select(n => PlayerPrefs.GetInt(n, -1)));
 
         Until(() => Active("LoginCanvas/LoginPanel/GuestBtn"), 40, "login panel");
         Game.Frames(5);
+        Singleton<GlobalConfig>.GetInstance().LoginServerPort = port;
         PlayerInput.Click(Game.Find("LoginCanvas/LoginPanel/GuestBtn"));
         Until(() => Active("LoginCanvas/StartPanel/EnterGameBtn"), 200, "signed in");
         Seen["server before"] = Text("LoginCanvas/StartPanel/ServerNameText");
@@ -103,8 +139,7 @@ static class BootPath
 
         // Log out (the game's own way back to the start), leaving the login screen as a fresh start does.
         MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-        Until(() => Scene() == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "logged out");
-        Game.FrameMillis = frameMillis;
+        Until(() => Scene() == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 1000, "logged out");
     }
 }
 

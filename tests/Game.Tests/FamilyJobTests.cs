@@ -79,13 +79,6 @@ static class FamilyPath
         Seen["contribution"] = Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate).ToString();
         Click(info + "MFamilyContributePanel/ButtonCancel", 2);
 
-        // The family's own functions under its info: the shop (5th) lists the family shop's goods.
-        Transform funcs = Game.Find(info + "SonFuncGrids").transform;
-        PlayerInput.Click(funcs.GetChild((int)FmlSonFucnEmum.Shop).gameObject);
-        Game.Frames(20);
-        Seen["shop goods"] = Singleton<ShoppingMalManager>.GetInstance().GetShopDataByType(FamilyShopPanel.mShopType)?.SaleGoodsType.Length.ToString();
-        Seen["shop list"] = Game.Find("FamilyCanvas/MFamilyShopPanel/mListGrid").transform.childCount.ToString();
-
         // A join request answered by a plain member: the item refuses (no right to manage joins).
         var item = UnityEngine.Object.Instantiate(Resources.Load<FamilyMemberItem>("Prefab/Control/FamilyMemberItem"));
         var reqer = new FamilyRequesterData();
@@ -95,9 +88,18 @@ static class FamilyPath
         PlayerInput.Click(item.ButtonAgree.gameObject);
         Game.Frames(2);
         Seen["agree alert"] = string.Join("|", Game.Roots().SelectMany(r => r.GetComponentsInChildren<MessageAlert>()).SelectMany(a => a.GetComponentsInChildren<Text>()).Select(t => t.text));
-        Console.WriteLine("DUMP " + Dump.Tree(Game.Find("FamilyCanvas/MFamilyShopPanel")) + Dump.Tree(Game.Find("AlertMessage")));
         Seen["my post"] = Singleton<FamilyManager>.GetInstance().GetMyPostInFamily().ToString();
         UnityEngine.Object.Destroy(item.gameObject);
+
+        // Asking the family to speed up a building that is not being upgraded: the server refuses, the ask stays open.
+        var tower = Game.Roots().First(r => r.name == "b201(Clone)").GetComponents<Building>()[0];
+        var remain = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Control/RemainTime")).GetComponent<RemainTime>();
+        remain.Init(tower);
+        Game.Frames(2);
+        PlayerInput.Click(remain.SpeedUpForFamily);
+        Game.Frames(20);
+        Seen["assist"] = Singleton<FamilyManager>.GetInstance().GetAssBuildDatasDic().Count + " " + remain.SpeedUpForFamily.activeSelf;
+        UnityEngine.Object.Destroy(remain.gameObject);
 
         const string sci = "FamilyCanvas/FamilyScienceResearchPartPanel/";
         Click("FamilyCanvas/BtnScienceProduction", 30);
@@ -109,7 +111,23 @@ static class FamilyPath
         Click(sci + "ButtonUplevel");                                              // above the family's cap: refused
         Seen["studied again"] = string.Join(",", Singleton<FamilyManager>.GetInstance().GetFamilyTechDatas().Select(t => t.char_tech_id));
 
+        // The family's own functions under its info: the shop (5th) lists the family shop's goods, bought with
+        // contribution: first with none left (refused), then after another donation.
         Click("FamilyCanvas/BtnFamilyInfo", 30);
+        const string shop = "FamilyCanvas/MFamilyShopPanel/";
+        PlayerInput.Click(Game.Find(info + "SonFuncGrids").transform.GetChild((int)FmlSonFucnEmum.Shop).gameObject);
+        Game.Frames(20);
+        Seen["shop list"] = string.Join("|", Game.Find(shop + "mListGrid").GetComponentsInChildren<ShoppingMalItem>().Select(i => i.mName.text));
+        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
+        Click(shop + "mBuyBtn");
+        Seen["buy without contribution"] = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201).ToString();
+        Click(info + "ButtonNormalDonate", 2);
+        Click(info + "MFamilyContributePanel/ButtonSure");
+        Click(info + "MFamilyContributePanel/ButtonCancel", 2);
+        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
+        Click(shop + "mBuyBtn");
+        Seen["bought"] = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) + " " + Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate);
+
         Click(info + "ButtonExitFamily", 2);
         Click("MessageBoxCanvas(Clone)/btnOK", 30);
         Seen["left"] = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily.ToString();
@@ -126,7 +144,6 @@ static class FamilyPath
         Seen["pve"] = pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum;
         Seen["pve map"] = Singleton<GSceneManager>.GetInstance().loadingSceneName;
 
-        foreach (var kv in Seen) Console.WriteLine("SEEN " + kv.Key + " = " + kv.Value);
         MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
         Until(() => Application.loadedLevelName == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "logged out");
     }
@@ -174,11 +191,12 @@ public class FamilyJobTests
 public class FamilyMoreJobTests
 {
     [Fact]
-    public void FamilyShop_OpensTheFamilyShopWithItsGoods()
+    public void FamilyShop_ListsTheFamilyGoodsAndBuysWithContribution()
     {
         FamilyPath.Walk();
-        Assert.Equal("1", FamilyPath.Seen["shop list"]);
-        Assert.Equal("1", FamilyPath.Seen["shop goods"]);
+        Assert.Equal("Captain EXP Book", FamilyPath.Seen["shop list"]);
+        Assert.Equal("0", FamilyPath.Seen["buy without contribution"]);
+        Assert.Equal("1 0", FamilyPath.Seen["bought"]);
     }
 
     [Fact]
@@ -187,6 +205,13 @@ public class FamilyMoreJobTests
         FamilyPath.Walk();
         Assert.Equal("3", FamilyPath.Seen["my post"]);
         Assert.Contains(Lang.GetUIString(217806), FamilyPath.Seen["agree alert"].Split('|'));
+    }
+
+    [Fact]
+    public void FamilyAssistRequests_AskingForABuildingNotBeingUpgradedIsRefused()
+    {
+        FamilyPath.Walk();
+        Assert.Equal("0 True", FamilyPath.Seen["assist"]);
     }
 
     [Fact]
@@ -281,5 +306,23 @@ public class FamilyRulesTests
         Assert.Equal(gold + 100, w.player.money[1]);
         Assert.Equal(msg_g2c_coc_combat_score_reward.status.err_getted, Box(1).result);
         Assert.Equal(msg_g2c_coc_combat_score_reward.status.err_condition, Box(2).result);
+    }
+
+    [Fact]
+    public void AssistRequestsOncePerUpgradingBuildingAndAnswersOncePerMember()
+    {
+        var (h, w) = Server();
+        msg_g2c_coc_ass_build_request Ask(uint id) => (msg_g2c_coc_ass_build_request)Send(h, 12364, new msg_c2g_coc_ass_build_request { build_id = id });
+        msg_g2c_coc_ass_build_respond Answer(uint id) => (msg_g2c_coc_ass_build_respond)Send(h, 12365, new msg_c2g_coc_ass_build_respond { assist_id = id });
+        Assert.Equal(msg_g2c_coc_ass_build_request.status.no_coc, Ask(2).result);
+        Join(h, 7);
+        Assert.Equal(msg_g2c_coc_ass_build_request.status.not_lvup, Ask(2).result);
+        w.buildings.First(b => b.id == 2).lvup_tm = 1;
+        var asked = Ask(2);
+        Assert.Equal(msg_g2c_coc_ass_build_request.status.succeed, asked.result);
+        Assert.Equal(msg_g2c_coc_ass_build_request.status.has_req, Ask(2).result);
+        Assert.Equal(msg_g2c_coc_ass_build_respond.status.failed, Answer(asked.build_item.assist_id).result);
+        Assert.Equal(2u, Answer(1).build_item.get_count);
+        Assert.Equal(msg_g2c_coc_ass_build_respond.status.has_res, Answer(1).result);
     }
 }

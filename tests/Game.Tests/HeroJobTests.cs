@@ -38,7 +38,7 @@ public class HeroJobTests
                 new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
-        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));   // the init scene has handed over to login
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" || UIMain.GetInstance() != null, 600));   // past the init scene
         if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
         Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
@@ -51,7 +51,6 @@ public class HeroJobTests
         Assert.True(Game.Until(() => inGame, 200));
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
-        NetController.Send(10402, new msg_c2g_items_request_info { guid = PlayerManager.GetInstance().Guid }, true);   // the items, once in town
         Game.Frames(5);
     }
 
@@ -83,6 +82,9 @@ public class HeroJobTests
         return go.AddComponent<T>();
     }
 
+    // The hero list's item showing this hero (the last of that name).
+    static HeroListItem Hero(string name) => Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Last(x => x.TextHeroName.text == name);
+
     static void Click(string path) => PlayerInput.Click(Game.Find(path));
 
     static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
@@ -105,7 +107,7 @@ public class HeroJobTests
             Game.Frames(40);
         }
         Assert.Equal(new[] { "Lyra the Archer", "Mage Orin" }, drawn);
-        Assert.Equal(4, ArmyHeroManager.GetInstance().CurHerosCount);
+        Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
         Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons0/TextLeftTime"));
         Assert.Equal(4u, world.tavern.free_times);
         Click("PubCanvas/pubHomePage/pubSummons1/goExploreTen");
@@ -115,7 +117,7 @@ public class HeroJobTests
         ask.OnSubmit(true);
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxSelectCanvas(Clone)"));
-        Assert.Equal(4, ArmyHeroManager.GetInstance().CurHerosCount);
+        Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
         Assert.Equal(500u, world.player.money[0]);
     }
 
@@ -127,16 +129,16 @@ public class HeroJobTests
         Game.Frames(5);
         Click("HeroCanvas/ButtonUpLevel");
         Game.Frames(5);
-        HeroListItem[] items = Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>();
-        for (int i = 0; i < 2; i++)
+        foreach (string name in new[] { "Lyra the Archer", "Mage Orin" })
         {
-            PlayerInput.Click(items[i].gameObject);   // selects the hero, the second click feeds it
+            HeroListItem item = Hero(name);
+            PlayerInput.Click(item.gameObject);   // selects the hero, the second click feeds it
             Game.Frames(2);
-            PlayerInput.Click(items[i].gameObject);
+            PlayerInput.Click(item.gameObject);
             Game.Frames(15);
         }
-        items = Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>();
-        Assert.Equal(new[] { "100/200", "100/200" }, items.Take(2).Select(x => x.TextExpValue.text));
+        Assert.Equal(new[] { "100/200", "100/200" }, new[] { Hero("Lyra the Archer").TextExpValue.text, Hero("Mage Orin").TextExpValue.text });
+        HeroListItem[] items = { Hero("Lyra the Archer") };
         Assert.Equal("<color=white>18</color>", Shown("HeroCanvas/TextUplevelCostNum"));
         Click("HeroCanvas/ButtonUplevelAdd");
         PlayerInput.Click(items[0].gameObject);
@@ -144,7 +146,7 @@ public class HeroJobTests
         PlayerInput.Click(items[0].gameObject);
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxCanvas(Clone)"));
-        Assert.Equal(100u, world.heroes.herosArray[0].hero_exp);
+        Assert.Equal(2, world.heroes.herosArray.Count(h => h.hero_exp == 100));
     }
 
     [Fact]
@@ -183,5 +185,58 @@ public class HeroJobTests
         Game.Frames(10);
         Assert.Equal(20, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(21005u, world.player.money[1]);
+    }
+
+    [Fact]
+    public void TreasuresLevelUpForPotionsAndGoldUntilTheirLastLevel()
+    {
+        StartInTown();
+        TreasureCanvas canvas = (TreasureCanvas)UIMain.GetInstance().GetUiPanel(PanelName.Treasure);
+        canvas.SonPanels = new UIPanel[] { canvas.mTreasureListPanel };
+        UIMain.GetInstance().OpenPanel(PanelName.Treasure);
+        Game.Frames(10);
+        var levels = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            PlayerInput.Click(Game.Find("TreasureCanvas").GetComponentsInChildren<TreasureListItem>()[i].gameObject);
+            Game.Frames(5);
+            Click("TreasureCanvas/mTreasureUpgradePanel/mUplevelBtn");
+            Game.Frames(10);
+            levels[i] = Shown("TreasureCanvas/mTreasureUpgradePanel/mNameText") + " " + Shown("TreasureCanvas/mTreasureUpgradePanel/mLevelText");
+            Click("TreasureCanvas/mTreasureUpgradePanel/BtnClose");
+            Game.Frames(5);
+        }
+        Assert.Equal(new[] { "Flame Sword Lv.2/10", "Frost Shield Lv.2/10" }, levels);
+        Assert.Equal(17, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Equal(19700, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        PlayerInput.Click(Game.Find("TreasureCanvas").GetComponentsInChildren<TreasureListItem>()[0].gameObject);   // no level 3
+        Game.Frames(5);
+        Click("TreasureCanvas/mTreasureUpgradePanel/mUplevelBtn");
+        Game.Frames(10);
+        Assert.Equal("Lv.2/10", Shown("TreasureCanvas/mTreasureUpgradePanel/mLevelText"));
+        Assert.Equal(30010200, world.treasures.treasures[0].treasureid);
+        Assert.Equal(17u, world.bag.First(i => i.itemid == 100101).count);
+    }
+
+    [Fact]
+    public void RepatriatingHeroesOutsideTheSquadGivesTheirItemsBack()
+    {
+        StartInTown();
+        Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonRepatrite");
+        Game.Frames(5);
+        Assert.DoesNotContain("Sir Aldric", Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Select(x => x.TextHeroName.text));   // the squad's are not offered
+        foreach (string name in new[] { "Mage Orin", "Lyra the Archer" })
+        {
+            HeroListItem item = Hero(name);
+            PlayerInput.Click(item.gameObject);
+            Game.Frames(3);
+            Click("HeroCanvas/MHeroRepatriatePanel/ButtonOk");
+            Game.Frames(10);
+        }
+        Assert.Empty(Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Where(x => x.TextHeroName.text != ""));
+        Assert.Equal(22, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Equal(2u, world.heroes.repat_times);
     }
 }

@@ -18,7 +18,7 @@ public class MapJobTests
     static World world;
 
     // A fresh server world each time; the player logs in on the login screen, whose UILogin loads the town and the map
-    // and opens the town. The map's data of an earlier test's login is dropped first (MapDataManager lives on).
+    // and opens the town.
     static void StartInTown()
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-map-prefs.json");
@@ -27,9 +27,6 @@ public class MapJobTests
         Game.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
         NetController.GetInstance().CloseAll();
-        MapDataManager old = MapDataManager.GetInstance();
-        old.OnUninitSingleton();
-        Object.DestroyImmediate(old);
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -54,8 +51,6 @@ public class MapJobTests
             SceneManager.LoadSceneAsync("login");
         }
         Assert.True(Game.Until(() => Game.Find("LoginCanvas") != null, 300));
-        MapDataManager.GetInstance();
-        Game.Frames(2);
         NetController.GetInstance().ConnectLoginServerForLogin();
         Assert.True(Game.Until(() => Application.loadedLevelName == "main" && UIMain.GetInstance() != null, 400));
         Game.Frames(5);
@@ -125,7 +120,7 @@ public class MapJobTests
     }
 
     // Scouting a boss point: the server answers 10603, the fight scene opens in scout mode and FightManager builds the
-    // enemy camp from the point's map file (mapid 1000000 -> guanka_1: a castle b101 and a tower b201).
+    // enemy camp from the point's map file (mapid 1000000 -> guanka_1: a castle b101, two towers b201 and a trap).
     [Fact]
     public void MapPveScout_BuildsTheEnemyCampFromThePointsMapFile()
     {
@@ -137,36 +132,64 @@ public class MapJobTests
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
         Game.Frames(40);
         Assert.Equal(EnterMapModle.DETECT_PVE, MapDataManager.GetInstance().GetEnterMapModle());
-        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)", "b201(Clone)", "trap(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+    }
+
+    // Attacking a boss point: the squad screen opens, its attack button sends 10604; the server takes the level's
+    // gold (character table) and sends the squad; the fight scene opens in ATTACK_PVE with a button per squad hero and
+    // FightManager waiting for the troops to be placed.
+    [Fact]
+    public void MapPveAttack_PaysTheGoldAndOpensTheFightWithTheSquadsHeroes()
+    {
+        StartInTown();
+        uint gold = world.player.money[1];
+        ToMap();
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
+        Assert.Equal("30", Game.Find("SquadBridge/SquadCanvas/ShowNowSettingPnl/txtSpendNum").GetComponent<Text>().text);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        Assert.Equal(gold - 30, world.player.money[1]);
+        Assert.Equal(EnterMapModle.ATTACK_PVE, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Equal(new[] { "hero_1", "hero_2" }, new[] { "ArmyButton1", "ArmyButton2" }
+            .Select(b => Game.Find("UIFight/herosContainer/" + b + "/ImageHeroIcon").GetComponent<Image>().overrideSprite.name));
+        Assert.Equal(FightManagerState.PLACE_ARMY, FightManager.GetInstance().GetFightManagerState());
     }
 
     [Fact]
     public void Scratch()
     {
-        var err = new StreamWriter("/tmp/map/err.txt") { AutoFlush = true };
+        var err = new StreamWriter("/tmp/map/err-" + System.Environment.ProcessId + ".txt") { AutoFlush = true };
         System.Console.SetError(err);
         StartInTown();
         ToMap();
-        Messenger.AddListener<bool>("NOTIFY_PAUSE", b => err.WriteLine("PAUSE " + b + System.Environment.StackTrace));
         PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject); Game.Frames(3);
         Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
         Game.Frames(20);
-        File.WriteAllText("/tmp/map/dump4.txt", DumpAll());
         Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
-        err.WriteLine("level " + Application.loadedLevelName);
         Game.Until(() => Application.loadedLevelName == "fight", 300);
         Game.Frames(40);
-        err.WriteLine("attend " + string.Join(",", MapDataManager.GetInstance().GetAttendBattleHeroList()) + " state " + FightManager.GetInstance().GetFightManagerState());
-        File.WriteAllText("/tmp/map/dump5.txt", DumpAll());
         var areas = Game.Roots().Where(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0).ToArray();
         err.WriteLine("areas " + string.Join(",", areas.Select(a => a.name + a.transform.position)));
-        foreach (var a in areas) a.AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        var scr = Camera.main.WorldToScreenPoint(areas[0].transform.position); var ray = Camera.main.ScreenPointToRay(scr);
+        err.WriteLine("cam " + Camera.main.transform.position + " scr " + scr + " ray " + ray.origin + ray.direction + " hits " + string.Join(",", Physics.RaycastAll(ray).Select(h => h.collider.name + h.point)) + " overUI " + Util.IsPointerOverUIObject(scr) + " state " + FightManager.GetInstance().GetFightManagerState() + " white " + UserGuideWhiteList.IfCanTouchLand + " cols " + string.Join(",", areas[0].GetComponents<Collider>().Select(c => c.GetType().Name + c.enabled + c.bounds)) + " scale " + areas[0].transform.localScale);
         PlayerInput.Click(areas[0]); Game.Frames(3);
-        err.WriteLine("armies " + FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null) + " state " + FightManager.GetInstance().GetFightManagerState());
-        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
-        err.WriteLine("over " + FightManager.GetInstance().IsGameOver() + " t " + Time.time + " started " + FightSceneController.GetInstance().BattleIsStarted() + " remain " + FightSceneController.GetInstance().GetFightRemainTime() + " pause " + typeof(FightSceneController).GetField("bPauseForGuide", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FightSceneController.GetInstance()) + " ts " + Time.timeScale + " dt " + Time.deltaTime);
-        foreach (var a in FightManager.GetInstance().GetMyArmys().Values) if (a != null) err.WriteLine("army hero " + (a.GetHero() ? a.GetHero().transform.position.ToString() : "none"));
+        Click("UIFight/herosContainer/ArmyButton2");
+        PlayerInput.Click(areas[0]); Game.Frames(3);
+        err.WriteLine("armies " + FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null));
+        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++)
+        {
+            PlayerLoop.Frame();
+            if (i % 200 == 0)
+                foreach (var a in FightManager.GetInstance().GetMyArmys().Values) if (a != null) err.WriteLine("hero target " + a.GetHero().GetComponent<AttackController>().GetTarget() + " side " + a.GetHero().GetComponent<FightObject>().GetSide() + " q " + ((System.Collections.ICollection)typeof(FightManager).GetField("mPawnSearchEnemyInfos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FightManager.GetInstance())).Count + " comps " + string.Join(",", a.GetHero().GetComponents<Component>().Select(c => c.GetType().Name)));
+            if (i % 200 == 0)
+                err.WriteLine("t " + Time.time + " hp " + string.Join(",", Game.Roots().SelectMany(r => r.GetComponents<Attackable>()).Select(a => a.name + ":" + a.GetHp() + "@" + a.transform.position)));
+        }
+        err.WriteLine("over " + FightManager.GetInstance().IsGameOver() + " " + FightManager.GetInstance().GetFightResult());
         Game.Frames(100);
-        File.WriteAllText("/tmp/map/dump6.txt", DumpAll() + Application.loadedLevelName + " " + FightManager.GetInstance()?.GetFightManagerState());
+        File.WriteAllText("/tmp/map/dump6.txt", DumpAll() + Application.loadedLevelName);
     }
 }

@@ -77,7 +77,13 @@ public class ShopJobTests
         Game.Frames(frames);
     }
 
-    static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
+    static string Shown(string path) => (Game.Find(path) ?? throw new Xunit.Sdk.XunitException("not shown: " + path)).GetComponent<Text>().text;
+
+    static void OpenShop()
+    {
+        Click("MainCanvas/ShopButton", 0);
+        Assert.True(Game.Until(() => Game.Find(Goods + "[3]") != null, 100));
+    }
 
     static object Answer(Handlers h, int id, object req)
     {
@@ -101,7 +107,7 @@ public class ShopJobTests
     public void BuyingGoodsTakesTheirPriceAndGivesThemAndGoodsBeyondTheDiamondsAreRefused()
     {
         StartInTown();
-        Click("MainCanvas/ShopButton", 30);
+        OpenShop();
         Assert.Equal("Hero EXP Potion", Shown(Goods + "[0]/mName"));
         Assert.Equal("<color=#DC0A0AFF>600</color>", Shown(Goods + "[2]/mCostNumText"));
         int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101);
@@ -122,13 +128,14 @@ public class ShopJobTests
         Assert.Equal(460u, world.player.money[0]);
         Assert.Equal(heroes, world.heroes.herosArray.Count);
         Assert.Equal("1", Shown(Goods + "[2]/mNumText"));
+        Click("ShopCanvas/mCloseBtn", 2);   // the panel lets go of its server replies as it closes
     }
 
     [Fact]
     public void RefreshingForDiamondsPutsThePoolsNextGoodsOnSale()
     {
         StartInTown();
-        Click("MainCanvas/ShopButton", 30);
+        OpenShop();
         Click("ShopCanvas/mRefBrn", 5);
         var ask = Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
         Assert.Equal("Spend 10 diamonds to refresh the goods?", ask.ContextText.text);
@@ -137,6 +144,7 @@ public class ShopJobTests
         Assert.Equal(new[] { "Captain EXP Book", "Wood Crate", "Mage Orin", "Frost Shield" },
             Enumerable.Range(0, 4).Select(i => Shown(Goods + "[" + i + "]/mName")));
         Assert.Equal("490", Shown("ShopCanvas/mDimNumText"));
+        Click("ShopCanvas/mCloseBtn", 2);
     }
 
     [Fact]

@@ -1,11 +1,11 @@
 namespace Common.Base
 {
-    /// <summary>What a shop good is.</summary>
+    /// <summary>What a shop good is (the shop table's salegoodstype).</summary>
     public enum ShopItemType
     {
-        Item = 1,
-        Hero,
+        Hero = 100,
         Treasure,
+        Item,
         Trap,
         Squad,
     }

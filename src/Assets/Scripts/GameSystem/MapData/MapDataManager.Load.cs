@@ -17,7 +17,12 @@ public partial class MapDataManager
     {
         NetMsgQueue.RemoveHandler((int)g2c_packet_id.packet_g2c_map_look_over, OnMapLookOver);
         msg_g2c_map_look_over msg = (pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_map_look_over>();
-        if (msg.result == msg_g2c_map_look_over.status.success)
-            InitMapPointInfo(msg);
+        if (msg.result != msg_g2c_map_look_over.status.success)
+            return;
+        //再次登录时替换上次的地图数据
+        mAllBigMapForce.Clear();
+        mMapPointCollect.Clear();
+        mPointsInOpendCloud.Clear();
+        InitMapPointInfo(msg);
     }
 }
