@@ -44,6 +44,7 @@ public static class Game
             ("SocialSync", new[] { "SocialSync" }) }),
         ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
             ("MapRoot", new[] { "BigMap" }),
+            ("MapRoot/2/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=2" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MapCameraController", "position=0,60,-60" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("UIMapCanvas", new[] { "Canvas", "UIMap" }),

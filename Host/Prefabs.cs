@@ -35,6 +35,12 @@ public static class Prefabs
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togBgs", new[] { "togZS/bg", "togLB/bg" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togMarks", new[] { "togZS/mark", "togLB/mark" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togTexts", new[] { "togZS/text", "togLB/text" }),
+        ("Prefab/Canvas/PubCanvas", "pubHomePage/PubHomePage", "pubSummons", N("pubHomePage/pubSummons", 2, "")),
+        ("Prefab/Canvas/PubCanvas", "pubShowGetHeroView/PubShowGetHeroView", "MTfTargets", N("pubShowGetHeroView/MTfTargets", 10, "")),
+        ("Prefab/Canvas/TreasureCanvas", "TreasureCanvas", "SonPanels", new[] { "mTreasureListPanel" }),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelGetPanel/ChancelGetPanel", "MChangelGetSonItems", N("MChancelPlatformPanel/MChancelGetPanel/MChangelGetSonItems", 2, "")),
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/CaptianSkillPanel", "ImageSkillIcons", N("CaptianSkillPanel/ImageSkillIcons", 4, "")),
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/CaptianSkillPanel", "mNewSkillEffect", N("CaptianSkillPanel/mNewSkillEffect", 4, "")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
@@ -48,6 +54,7 @@ public static class Prefabs
     static readonly (string path, string[] children)[] Hidden =
     {
         ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
+        ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
     };
 
     static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
@@ -60,7 +67,7 @@ public static class Prefabs
         {
             var asset = Resources.Load<GameObject>(path);
             var at = typeName.Split('/');   // "child/Type": the array's owner is a child of the prefab
-            var owner = Get(at.Length > 1 ? asset.transform.Find(at[0]).gameObject : asset, game.GetType(at[^1]));
+            var owner = Get(at.Length > 1 ? asset.transform.Find(string.Join("/", at[..^1])).gameObject : asset, game.GetType(at[^1]));
             var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var element = f.FieldType.GetElementType();
             var items = Array.CreateInstance(element, children.Length);

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: replies of the family area (load, create, join, exit, join requests, search,
-// members, posts, edit, sign-in and its box, donations, technologies, building and treasure assist requests),
+// members, posts, edit, sign-in and its box, donations, technologies, building and treasure assist requests,
+// the campaign's load and score boxes),
 // computed from the request, the world's families and the game's tables.
 using System;
 using System.Collections.Generic;

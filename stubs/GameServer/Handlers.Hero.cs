@@ -23,6 +23,9 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_treasures_request_info] = p => world.treasures;
         handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => BagInfo();
         handlers[(int)c2g_packet_id.packet_c2g_treasures_levelup] = p => TreasureLevelUp(p.GetProtoData<msg_c2g_treasures_levelup>());
+        handlers[(int)c2g_packet_id.packet_c2g_captain_skill_strong] = p => CaptainSkill(p.GetProtoData<msg_c2g_captain_skill_strong>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_random] = p => DrawSeal(p.GetProtoData<msg_c2g_coc_seal_random>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_buy_platform] = p => BuyPlatform();
         handlers[(int)c2g_packet_id.packet_c2g_captain_user_exp_item] = p => CaptainExpItem(p.GetProtoData<msg_c2g_captain_user_exp_item>());
     }
 
@@ -214,6 +217,59 @@ public partial class Handlers
         rsp.result = 0;
         rsp.del_item.Add(new msg_item { itemid = (int)req.itemid, count = (uint)req.count });
         rsp.new_captain = c;
+        return rsp;
+    }
+
+    // Raises a captain's skill one step (up to the last) for that step's books.
+    msg_g2c_captain_skill_strong CaptainSkill(msg_c2g_captain_skill_strong req)
+    {
+        msg_g2c_captain_skill_strong rsp = new msg_g2c_captain_skill_strong { server_timestamps = NowMs(), result = 1, dataid = req.dataid };
+        msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
+        HeroCaptainSkill k = world.captain_skill;
+        if (c != null && c.skill_step < k.counts.Count + 1 && BagCount(k.itemid) >= k.counts[(int)c.skill_step - 1])
+        {
+            AddToBag(k.itemid, -(int)k.counts[(int)c.skill_step - 1]);
+            c.skill_step++;
+            rsp.result = 0;
+        }
+        rsp.skill_step = c?.skill_step ?? 0;
+        return rsp;
+    }
+
+    // Buys the next seal platform (id = count + 1, level 0, empty) for its price in diamonds.
+    msg_g2c_coc_seal_buy_platform BuyPlatform()
+    {
+        msg_g2c_coc_seal_buy_platform rsp = new msg_g2c_coc_seal_buy_platform { result = 1 };
+        uint id = (uint)world.platforms.Count + 1;
+        uint price;
+        if (world.platform_prices.TryGetValue((int)id, out price) && Pay(0, price))
+        {
+            msg_coc_platform plat = new msg_coc_platform { id = id, lv = 0, hero_uid = 65535, seal_uid = 255 };
+            world.platforms.Add(plat);
+            rsp.coc_plat.Add(plat);
+            rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Draws a seal with the chosen offer's price (money type, amount): the next seal of the pool, plus the offer's bonus.
+    msg_g2c_coc_seal_random DrawSeal(msg_c2g_coc_seal_random req)
+    {
+        msg_g2c_coc_seal_random rsp = new msg_g2c_coc_seal_random { result = (proto_enums_common_result_id)1 };
+        HeroSealDraw d = world.seal_draw;
+        uint[] price;
+        if (d.prices.TryGetValue((int)req.rand_id, out price) && Pay((int)price[0], price[1]))
+        {
+            msg_coc_seal seal = new msg_coc_seal { uid = (uint)world.seals.Count + 1, data_id = d.pool[d.next++ % d.pool.Count] };
+            seal.property.Add(d.property);
+            world.seals.Add(seal);
+            world.player.money[d.bonus_type] += d.bonus_num;
+            rsp.coc_seal.Add(seal);
+            rsp.add_res.Add(new msg_RewardRes { res_type = (uint)d.bonus_type, res_num = d.bonus_num });
+            rsp.result = proto_enums_common_result_id.PROTO_COMMON_RESULT_OK;
+        }
+        rsp.money.AddRange(world.player.money);
         return rsp;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: replies of the world map and its battles (look over, scout, attack, fight result),
 // computed from the request, the world and the game's tables.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using NetProto;
 
@@ -9,8 +10,11 @@ public partial class Handlers
     partial void AddMapHandlers()
     {
         handlers[(int)c2g_packet_id.packet_c2g_map_look_over] = p => MapLookOver();
+        handlers[(int)c2g_packet_id.packet_c2g_map_open_cloud] = p => MapOpenCloud(p.GetProtoData<msg_c2g_map_open_cloud>());
         handlers[(int)c2g_packet_id.packet_c2g_map_detect_pve] = p => MapDetectPve(p.GetProtoData<msg_c2g_map_detect_pve>());
         handlers[(int)c2g_packet_id.packet_c2g_map_attack] = p => MapAttack(p.GetProtoData<msg_c2g_map_attack>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_detect_pvp] = p => MapDetectPvp(p.GetProtoData<msg_c2g_map_detect_pvp>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_fight_change_pvp] = p => MapChangePvp(p.GetProtoData<msg_c2g_map_fight_change_pvp>());
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_result] = p => MapFightResult(p.GetProtoData<msg_c2g_map_fight_result>());
     }
 
@@ -29,6 +33,29 @@ public partial class Handlers
         return rsp;
     }
 
+    // Exploring a cloud: costs its gold (explore costresourceamount); the points under it (explore bosspoint,
+    // resourcepoint, activitypoint) come with the reply.
+    msg_g2c_map_open_cloud MapOpenCloud(msg_c2g_map_open_cloud req)
+    {
+        msg_g2c_map_open_cloud rsp = new msg_g2c_map_open_cloud { guid = world.guid, server_timestamps = MapNowMs(), cloud_id = req.cloud_id };
+        int cloud = req.cloud_id;
+        if (!world.exploreTable.Has(cloud) || world.map_clouds.Contains((uint)cloud)
+            || !TownPay(new[] { 1 }, new[] { world.exploreTable.Int(cloud, "costresourceamount") }))
+            rsp.result = msg_g2c_map_open_cloud.status.fail;
+        else
+        {
+            world.map_clouds.Add((uint)cloud);
+            int[] points = world.exploreTable.Ints(cloud, "bosspoint").Concat(world.exploreTable.Ints(cloud, "activitypoint"))
+                .Append(world.exploreTable.Int(cloud, "resourcepoint")).ToArray();
+            rsp.BossPointArr.AddRange(world.map_boss_points.Where(b => points.Contains((int)b.boss_id)));
+            rsp.PvpPointArr.AddRange(world.map_pvp_points.Where(b => points.Contains((int)b.boss_id)));
+            rsp.ResPointArr.AddRange(world.resource_points.Where(b => points.Contains((int)b.boss_id)));
+            rsp.ActPointArr.AddRange(world.map_act_points.Where(b => points.Contains((int)b.boss_id)));
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
     // Scouting a boss point: only a point the player sees on the map.
     msg_g2c_map_detect_pve MapDetectPve(msg_c2g_map_detect_pve req)
     {
@@ -37,13 +64,14 @@ public partial class Handlers
             result = seen ? msg_g2c_map_detect_pve.status.success : msg_g2c_map_detect_pve.status.fail };
     }
 
-    // Attacking a boss point: costs the gold of the player's level (character table); the squad (the fighting heroes
-    // with their soldiers, the commander in battle) goes with the reply.
+    // Attacking a boss point or another player's castle: costs the gold of the player's level (character table); the
+    // squad (the fighting heroes with their soldiers, the commander in battle) and a castle's buildings go with the reply.
     msg_g2c_map_attack MapAttack(msg_c2g_map_attack req)
     {
         msg_g2c_map_attack rsp = new msg_g2c_map_attack { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
         int cost = world.characterTable.Int(100000 + (int)world.player.level, "cost");
-        if (!world.map_boss_points.Any(b => b.boss_id == req.boss_id))
+        msg_PvpPoint pvp = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
+        if (pvp == null && !world.map_boss_points.Any(b => b.boss_id == req.boss_id))
             rsp.result = msg_g2c_map_attack.status.err_not_find;
         else if (!TownPay(new[] { 1 }, new[] { cost }))
             rsp.result = msg_g2c_map_attack.status.err_cost_res;
@@ -52,6 +80,11 @@ public partial class Handlers
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
             rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+            if (pvp != null)
+            {
+                rsp.playerInfo = pvp.enemy_info;
+                rsp.buildingInfo.AddRange(MapPvpBase(pvp));
+            }
         }
         rsp.money.AddRange(world.player.money);
         return rsp;
@@ -91,6 +124,46 @@ public partial class Handlers
         }
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound.Select(b => (int)b));
+        return rsp;
+    }
+
+    List<msg_PlayerBuildingInfo> MapPvpBase(msg_PvpPoint point) =>
+        world.map_pvp_bases.TryGetValue(point.enemy_info.guid, out var b) ? b : new List<msg_PlayerBuildingInfo>();
+
+    // Scouting another player's castle: its owner's buildings as the server keeps them.
+    msg_g2c_map_detect_pvp MapDetectPvp(msg_c2g_map_detect_pvp req)
+    {
+        msg_PvpPoint point = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
+        msg_g2c_map_detect_pvp rsp = new msg_g2c_map_detect_pvp { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
+        if (point == null) rsp.result = msg_g2c_map_detect_pvp.status.fail;
+        else
+        {
+            rsp.playerInfo = point.enemy_info;
+            rsp.buildingInfo.AddRange(MapPvpBase(point));
+        }
+        return rsp;
+    }
+
+    // Re-rolling another player's castle: the next opponent of the pool takes the point; none left is a failure.
+    msg_g2c_map_fight_change_pvp MapChangePvp(msg_c2g_map_fight_change_pvp req)
+    {
+        msg_PvpPoint point = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
+        msg_g2c_map_fight_change_pvp rsp = new msg_g2c_map_fight_change_pvp { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
+        if (point == null)
+            rsp.result = msg_g2c_map_fight_change_pvp.status.err_not_find;
+        else if (world.map_pvp_pool.Count == 0)
+            rsp.result = msg_g2c_map_fight_change_pvp.status.fail;
+        else
+        {
+            msg_PlayerInfo next = world.map_pvp_pool[0];
+            world.map_pvp_pool.RemoveAt(0);
+            point.enemy_info = next;
+            point.last_refresh_time = (uint)(MapNowMs() / 1000);
+            world.map_pvp_changes++;
+            rsp.pvp_point = point;
+        }
+        rsp.chg_times = (uint)world.map_pvp_changes;
+        rsp.money.AddRange(world.player.money);
         return rsp;
     }
 }

@@ -13,6 +13,11 @@ public partial class World
     public msg_g2c_treasures_sync_info treasures = new msg_g2c_treasures_sync_info();
     public Dictionary<int, HeroTreasureLevel> treasure_levels = new Dictionary<int, HeroTreasureLevel>();   // the cost of reaching each treasure data id
     public HeroRepatriate repatriate = new HeroRepatriate();
+    public List<msg_coc_seal> seals = new List<msg_coc_seal>();
+    public HeroSealDraw seal_draw = new HeroSealDraw();
+    public List<msg_coc_platform> platforms = new List<msg_coc_platform>();                       // seal platforms owned
+    public Dictionary<int, uint> platform_prices = new Dictionary<int, uint>();                     // diamonds, by platform id
+    public HeroCaptainSkill captain_skill = new HeroCaptainSkill();
     public List<uint> captain_level_exp = new List<uint>();    // a captain's EXP to reach each next data id
 }
 
@@ -22,6 +27,12 @@ public class HeroItem { public uint price, hero_exp, captain_exp; public int res
 // Dismissing heroes: free times, then diamonds (cost + step * round((times - free) / per), at most max); the items each
 // hero type (data id / 10000) gives back.
 public class HeroRepatriate { public uint free, cost, step, per, max; public Dictionary<int, msg_item> items = new Dictionary<int, msg_item>(); }
+
+// What raising a captain's skill from each step costs (item, counts by step).
+public class HeroCaptainSkill { public int itemid; public List<uint> counts = new List<uint>(); }
+
+// Seal draws: each offer's price (money type, amount) by offer id, the seals drawn in turn, the bonus each draw gives.
+public class HeroSealDraw { public Dictionary<int, uint[]> prices = new Dictionary<int, uint[]>(); public List<uint> pool = new List<uint>(); public int next; public uint property; public int bonus_type; public uint bonus_num; }
 
 // What reaching a treasure level costs.
 public class HeroTreasureLevel { public int item; public uint items, gold; }

@@ -10,7 +10,9 @@ public partial class World
     public List<msg_force> map_forces = new List<msg_force>();
     public List<msg_BossPoint> map_boss_points = new List<msg_BossPoint>();
     public List<msg_PvpPoint> map_pvp_points = new List<msg_PvpPoint>();
-    public List<msg_PvpPoint> map_pvp_pool = new List<msg_PvpPoint>();     // opponents a re-roll may bring
+    public List<msg_PlayerInfo> map_pvp_pool = new List<msg_PlayerInfo>();  // opponents a re-roll brings, in turn
+    public Dictionary<uint, List<msg_PlayerBuildingInfo>> map_pvp_bases = new Dictionary<uint, List<msg_PlayerBuildingInfo>>(); // by player guid
+    public int map_pvp_changes;                                             // re-rolls made
     public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 

@@ -9,7 +9,8 @@ using UnityEngine.UI;
 using Xunit;
 
 // The family jobs, walked once from the main town with the server stand-in as the player does them: open the family
-// screen, search, join, sign in, open the box, donate, study a technology, leave; each test checks what its job showed.
+// screen, search, join, sign in, open the box, donate, answer a join request, ask for building help, study a
+// technology, buy in the family shop, leave, join again and open the campaign; each test checks what its job showed.
 static class FamilyPath
 {
     public static readonly Dictionary<string, string> Seen = new Dictionary<string, string>();
@@ -118,15 +119,16 @@ static class FamilyPath
         PlayerInput.Click(Game.Find(info + "SonFuncGrids").transform.GetChild((int)FmlSonFucnEmum.Shop).gameObject);
         Game.Frames(20);
         Seen["shop list"] = string.Join("|", Game.Find(shop + "mListGrid").GetComponentsInChildren<ShoppingMalItem>().Select(i => i.mName.text));
+        int books = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
         Click(shop + "mBuyBtn");
-        Seen["buy without contribution"] = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201).ToString();
+        Seen["buy without contribution"] = (Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) - books).ToString();
         Click(info + "ButtonNormalDonate", 2);
         Click(info + "MFamilyContributePanel/ButtonSure");
         Click(info + "MFamilyContributePanel/ButtonCancel", 2);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
         Click(shop + "mBuyBtn");
-        Seen["bought"] = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) + " " + Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate);
+        Seen["bought"] = (Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) - books) + " " + Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate);
 
         Click(info + "ButtonExitFamily", 2);
         Click("MessageBoxCanvas(Clone)/btnOK", 30);

@@ -74,14 +74,6 @@ public class HeroJobTests
         }
     }
 
-    // An element of an array field the panel's prefab fills (the stand-in's blank prefab leaves arrays empty).
-    static T Part<T>(Component owner, string name) where T : Component
-    {
-        GameObject go = PlayerLoop.Placeholder(name);
-        go.transform.SetParent(owner.transform);
-        return go.AddComponent<T>();
-    }
-
     // The hero list's item showing this hero (the last of that name).
     static HeroListItem Hero(string name) => Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Last(x => x.TextHeroName.text == name);
 
@@ -94,23 +86,22 @@ public class HeroJobTests
     {
         StartInTown();
         UIPubShowHeroPanel pub = (UIPubShowHeroPanel)UIMain.GetInstance().GetUiPanel(PanelName.Pub);
-        pub.pubHomePage.pubSummons = new[] { Part<PubSummonItem>(pub.pubHomePage, "pubSummons0"), Part<PubSummonItem>(pub.pubHomePage, "pubSummons1") };
         UIMain.GetInstance().OpenPanel(PanelName.Pub);
         Game.Frames(10);
-        Assert.Equal("Free now", Shown("PubCanvas/pubHomePage/pubSummons1/TextLeftTime"));
+        Assert.Equal("Free now", Shown("PubCanvas/pubHomePage/pubSummons_1/TextLeftTime"));
         string[] drawn = new string[2];
         for (int i = 0; i < 2; i++)
         {
-            Click("PubCanvas/pubHomePage/pubSummons" + i + "/goExploreOne");
+            Click("PubCanvas/pubHomePage/pubSummons_" + i + "/goExploreOne");
             Assert.True(Game.Until(() => pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>() != null, 100));
             drawn[i] = pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>().TextHeroName.text;
             Game.Frames(40);
         }
         Assert.Equal(new[] { "Lyra the Archer", "Mage Orin" }, drawn);
         Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
-        Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons0/TextLeftTime"));
+        Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons_0/TextLeftTime"));
         Assert.Equal(4u, world.tavern.free_times);
-        Click("PubCanvas/pubHomePage/pubSummons1/goExploreTen");
+        Click("PubCanvas/pubHomePage/pubSummons_1/goExploreTen");
         Game.Frames(10);
         var ask = UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
         Assert.Equal("<color=#DC0A0AFF>90001</color>", ask.OkText.text);
@@ -155,7 +146,6 @@ public class HeroJobTests
         StartInTown();
         Click("MainCanvas/WareHouseButton");
         Game.Frames(5);
-        Game.Find("WarehouseCanvas/mDebrisComposePanel").SetActive(false);   // closed in the prefab until a compose opens it
         Assert.Equal("Gold Pouch", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
         var items = Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>();
         PlayerInput.Click(items[1].gameObject);                                   // Wood Crate: sell one (5 gold)
@@ -191,8 +181,6 @@ public class HeroJobTests
     public void TreasuresLevelUpForPotionsAndGoldUntilTheirLastLevel()
     {
         StartInTown();
-        TreasureCanvas canvas = (TreasureCanvas)UIMain.GetInstance().GetUiPanel(PanelName.Treasure);
-        canvas.SonPanels = new UIPanel[] { canvas.mTreasureListPanel };
         UIMain.GetInstance().OpenPanel(PanelName.Treasure);
         Game.Frames(10);
         var levels = new string[2];
@@ -238,5 +226,72 @@ public class HeroJobTests
         Assert.Empty(Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Where(x => x.TextHeroName.text != ""));
         Assert.Equal(22, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(2u, world.heroes.repat_times);
+    }
+
+    [Fact]
+    public void CaptainSkillRisesStepByStepForBooksUntilTheyRunShort()
+    {
+        StartInTown();
+        UIMain.GetInstance().OpenPanel(PanelName.Commander);
+        Game.Frames(5);
+        Click("CaptainCanvas/BtnSkill");
+        Game.Frames(10);
+        Assert.Equal("10/1", Shown("CaptainCanvas/CaptianSkillPanel/TextNeedPerHave"));
+        var shown = new string[3];
+        for (int i = 0; i < 3; i++)   // steps 1->2 (1 book), 2->3 (2 books), then 3->4 needs 20 of the 7 left
+        {
+            Click("CaptainCanvas/CaptianSkillPanel/ButtonUpLevel");
+            Game.Frames(10);
+            shown[i] = Shown("CaptainCanvas/CaptianSkillPanel/TextNeedPerHave");
+        }
+        Assert.Equal(new[] { "9/2", "7/20", "7/20" }, shown);
+        Assert.Equal(3u, world.captains.captain_array[0].skill_step);
+        Assert.Equal(7u, world.bag.First(i => i.itemid == 100201).count);
+    }
+
+    [Fact]
+    public void SealPlatformsAreBoughtForDiamondsAndTheOneBeyondThemOffersTheShop()
+    {
+        StartInTown();
+        Click("MainCanvas/ChancelButton");
+        Game.Frames(10);
+        for (int i = 0; i < 3; i++)
+        {
+            ChancelBaseItem add = Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().Last();
+            PlayerInput.Click(add.NotHaveContainer.gameObject);
+            Game.Frames(3);
+            UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+            Game.Frames(10);
+        }
+        Assert.Equal(2, Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().Count(x => x.HavedContainer.activeSelf));
+        Assert.Equal("300", Shown("MainCanvas/ResourceBar/TextDiamond"));
+        Assert.NotNull(Game.Find("RechargeCanvas(Clone)"));   // the third (1000) is more than the 300 left: the diamond shop
+        Assert.Equal(2, world.platforms.Count);
+    }
+
+    [Fact]
+    public void SealDrawsForDiamondsShowTheDrawnSealsAndSealCoinsLackingDrawsNone()
+    {
+        StartInTown();
+        Click("MainCanvas/ChancelButton");
+        Game.Frames(10);
+        Click("ChancelCanvas/MChancelPlatformPanel/ButtonGetChancel");
+        Game.Frames(5);
+        const string get = "ChancelCanvas/MChancelPlatformPanel/MChancelGetPanel/";
+        var drawn = new string[2];
+        for (int i = 0; i < 2; i++)   // the diamond offer (100 each)
+        {
+            Click(get + "MChangelGetSonItems_1/ButtonBuy");
+            Game.Frames(3);
+            UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+            Game.Frames(10);
+            drawn[i] = Game.Find(get + "MChanceShowGetlView").GetComponentInChildren<ShowGetChancelViewItem>().txtName.text;
+        }
+        Assert.Equal(new[] { "<color=#12FF00FF>Seal of Might</color>", "<color=#12FF00FF>Seal of Guard</color>" }, drawn);
+        Assert.Equal("300", Shown("MainCanvas/ResourceBar/TextDiamond"));
+        Assert.Equal(2, ChancelManager.GetInstance().GetChancelDatas().Count);
+        Click(get + "MChangelGetSonItems_0/ButtonBuy");   // 10 seal coins, the player has none
+        Game.Frames(5);
+        Assert.Equal(2, world.seals.Count);
     }
 }

@@ -99,15 +99,15 @@ public class MapJobTests
         Game.Frames(20);
     }
 
-    static string DumpAll() { var w = new StringWriter(); foreach (var r in Game.Roots()) w.Write(Dump.Tree(r)); return w.ToString(); }
 
     static GameObject[] BossPoints() => Game.Find("MapRoot/MapPlane/Map").transform.Cast<Transform>()
         .Where(t => t.name == "Map_BossPoint(Clone)" && t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToArray();
 
     // The town's map button opens the world map with the points the server sent, each drawn only if its cloud is open
-    // (boss point 2003 lies under cloud 2, still closed); tapping a point opens its panel with the map's name.
+    // (boss point 2003 lies under cloud 2, still closed); tapping a point opens its panel with the map's name;
+    // exploring cloud 2 costs its gold and brings the points under it.
     [Fact]
-    public void WorldMapExplore_ShowsThePointsOfOpenedCloudsOnlyAndTheirPanels()
+    public void WorldMapExplore_ShowsThePointsOfOpenedCloudsAndOpensAnotherForGold()
     {
         StartInTown();
         ToMap();
@@ -117,6 +117,15 @@ public class MapJobTests
         PlayerInput.Click(points[1].transform.Find("CanClickArea").gameObject);
         Game.Frames(3);
         Assert.Equal("Goblin Camp 2", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mName").GetComponent<Text>().text);
+        uint gold = world.player.money[1];
+        Click("MapRoot/2/Button");
+        Assert.Equal("1000", Game.Find("MapRoot/UIMapCanvasTransform/ExplorePanel(Clone)/TextCost").GetComponent<Text>().text);
+        Click("MapRoot/UIMapCanvasTransform/ExplorePanel(Clone)/BtnOk");
+        Game.Frames(10);
+        Assert.Null(Game.Find("MapRoot/2"));
+        Assert.Equal(3, BossPoints().Length);
+        Assert.Equal(gold - 1000, world.player.money[1]);
+        Assert.Equal((int)gold - 1000, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
     }
 
     // Scouting a boss point: the server answers 10603, the fight scene opens in scout mode and FightManager builds the
@@ -159,37 +168,72 @@ public class MapJobTests
         Assert.Equal(FightManagerState.PLACE_ARMY, FightManager.GetInstance().GetFightManagerState());
     }
 
+    // The fight itself: both squad heroes are dropped on the deploy zone (a tap there, as the game traces it); the
+    // troops find their way to the camp, set off the trap on the way and reach the castle, but the camp stands when
+    // the round's time runs out: FightManager decides Fail, sends 10605 and the fail screen lists each hero's losses.
     [Fact]
-    public void Scratch()
+    public void BattleFightPlay_TheDroppedSquadMarchesOnTheCampAndLosesOnTime()
     {
-        var err = new StreamWriter("/tmp/map/err-" + System.Environment.ProcessId + ".txt") { AutoFlush = true };
-        System.Console.SetError(err);
         StartInTown();
         ToMap();
-        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject); Game.Frames(3);
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
         Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
         Game.Frames(20);
         Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
-        Game.Until(() => Application.loadedLevelName == "fight", 300);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
         Game.Frames(40);
-        var areas = Game.Roots().Where(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0).ToArray();
-        err.WriteLine("areas " + string.Join(",", areas.Select(a => a.name + a.transform.position)));
-        var scr = Camera.main.WorldToScreenPoint(areas[0].transform.position); var ray = Camera.main.ScreenPointToRay(scr);
-        err.WriteLine("cam " + Camera.main.transform.position + " scr " + scr + " ray " + ray.origin + ray.direction + " hits " + string.Join(",", Physics.RaycastAll(ray).Select(h => h.collider.name + h.point)) + " overUI " + Util.IsPointerOverUIObject(scr) + " state " + FightManager.GetInstance().GetFightManagerState() + " white " + UserGuideWhiteList.IfCanTouchLand + " cols " + string.Join(",", areas[0].GetComponents<Collider>().Select(c => c.GetType().Name + c.enabled + c.bounds)) + " scale " + areas[0].transform.localScale);
-        PlayerInput.Click(areas[0]); Game.Frames(3);
+        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
+        PlayerInput.Click(zone);
+        Game.Frames(3);
         Click("UIFight/herosContainer/ArmyButton2");
-        PlayerInput.Click(areas[0]); Game.Frames(3);
-        err.WriteLine("armies " + FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null));
-        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++)
+        PlayerInput.Click(zone);
+        Game.Frames(3);
+        Assert.Equal(2, FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null));
+        for (int i = 0; i < 5000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Fail, FightManager.GetInstance().GetFightResult());
+        GameObject trap = Game.Find("trap(Clone)");
+        Assert.True(trap == null || trap.GetComponent<Attackable>().GetHp() == 0);                     // set off on the way
+        Assert.True(Vector3.Distance(FightManager.GetInstance().GetMyArmys()[0].GetHero().transform.position, Game.Find("b101(Clone)").transform.position) < 10);
+        Assert.True(Game.Until(() => Game.Find("UIFight/FailedCanves/FightDeaths") != null, 100));
+        Assert.Equal(new[] { "hero_1", "hero_2" }, Game.Find("UIFight/FailedCanves/FightDeaths/ArmyInjureContainer").transform.Cast<Transform>()
+            .Select(t => t.Find("HeroIcon").GetComponent<Image>().overrideSprite.name));
+        Assert.Contains(world.map_boss_points, b => b.boss_id == 2001);   // a lost point stays on the map
+    }
+
+    // Another player's castle on the map: its panel's re-roll sends 10606 and the point shows the opponent the server
+    // brought; with no opponent left to bring the re-roll fails and the point keeps the last one.
+    [Fact]
+    public void MapPvpReroll_BringsTheNextOpponentsUntilNoneIsLeft()
+    {
+        StartInTown();
+        ToMap();
+        string Shown() => Game.Find("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/PlayerName").GetComponent<Text>().text
+            + " " + Game.Find("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/PlayerLevel").GetComponent<Text>().text;
+        Assert.Equal("Baron Hugo Lv.4", Shown());
+        foreach (string expected in new[] { "Countess Ilse Lv.5", "Sir Oswin Lv.3", "Sir Oswin Lv.3" })
         {
-            PlayerLoop.Frame();
-            if (i % 200 == 0)
-                foreach (var a in FightManager.GetInstance().GetMyArmys().Values) if (a != null) err.WriteLine("hero target " + a.GetHero().GetComponent<AttackController>().GetTarget() + " side " + a.GetHero().GetComponent<FightObject>().GetSide() + " q " + ((System.Collections.ICollection)typeof(FightManager).GetField("mPawnSearchEnemyInfos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(FightManager.GetInstance())).Count + " comps " + string.Join(",", a.GetHero().GetComponents<Component>().Select(c => c.GetType().Name)));
-            if (i % 200 == 0)
-                err.WriteLine("t " + Time.time + " hp " + string.Join(",", Game.Roots().SelectMany(r => r.GetComponents<Attackable>()).Select(a => a.name + ":" + a.GetHp() + "@" + a.transform.position)));
+            Click("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/CanClickArea");
+            Assert.Equal(Shown().Split(" Lv.")[0], Game.Find("UIMapCanvas/EnemyStrongholdPanelSimple(Clone)/mName").GetComponent<Text>().text);
+            Click("UIMapCanvas/EnemyStrongholdPanelSimple(Clone)/mChangeBtn");
+            Game.Frames(10);
+            Assert.Equal(expected, Shown());
         }
-        err.WriteLine("over " + FightManager.GetInstance().IsGameOver() + " " + FightManager.GetInstance().GetFightResult());
-        Game.Frames(100);
-        File.WriteAllText("/tmp/map/dump6.txt", DumpAll() + Application.loadedLevelName);
+        Assert.Equal(2, world.map_pvp_changes);
+    }
+
+    // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
+    // that layout (Baron Hugo: a castle and a tower).
+    [Fact]
+    public void MapPvpScout_ShowsTheOwnersBuildings()
+    {
+        StartInTown();
+        ToMap();
+        Click("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/CanClickArea");
+        Click("UIMapCanvas/EnemyStrongholdPanelSimple(Clone)/mScoutBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.DETECT_PVP, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
     }
 }

@@ -82,7 +82,7 @@ public class ShopJobTests
     static void OpenShop()
     {
         Click("MainCanvas/ShopButton", 0);
-        Assert.True(Game.Until(() => Game.Find(Goods + "[3]") != null, 100));
+        Assert.True(Game.Until(() => Game.Find(Goods + "[3]") is GameObject g && g.activeInHierarchy, 100));
     }
 
     static object Answer(Handlers h, int id, object req)

@@ -18,6 +18,7 @@ public class FightSceneController : MonoSceneSingleton<FightSceneController>
 
         //初始化战斗场景布阵平面网格信息
         MonoSceneSingleton<SceneConfig>.GetInstance().GetSceneGridPlane().InitGridPlane();
+        AStar.InitOpenList();
 
         if (MonoSceneSingleton<SceneConfig>.GetInstance().GetSceneType() == SceneType.MapEditor)
         {
