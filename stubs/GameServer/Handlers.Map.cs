@@ -15,6 +15,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_attack] = p => MapAttack(p.GetProtoData<msg_c2g_map_attack>());
         handlers[(int)c2g_packet_id.packet_c2g_map_detect_pvp] = p => MapDetectPvp(p.GetProtoData<msg_c2g_map_detect_pvp>());
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_change_pvp] = p => MapChangePvp(p.GetProtoData<msg_c2g_map_fight_change_pvp>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_log_buy_fight_back_times] = p => MapBuyFightBack();
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_result] = p => MapFightResult(p.GetProtoData<msg_c2g_map_fight_result>());
     }
 
@@ -163,6 +164,23 @@ public partial class Handlers
             rsp.pvp_point = point;
         }
         rsp.chg_times = (uint)world.map_pvp_changes;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Buying one more revenge attempt for diamonds (shareconfig 100129).
+    msg_g2c_map_log_buy_fight_back_times MapBuyFightBack()
+    {
+        msg_g2c_map_log_buy_fight_back_times rsp = new msg_g2c_map_log_buy_fight_back_times { guid = world.guid, server_timestamps = MapNowMs() };
+        if (!TownPay(new[] { 0 }, new[] { world.mapShareconfigTable.Int(100129, "value") }))
+            rsp.result = msg_g2c_map_log_buy_fight_back_times.status.money_unenough;
+        else
+        {
+            world.map_fight_back_bought++;
+            world.map_fight_back_left++;
+        }
+        rsp.fight_back_buy_n = world.map_fight_back_bought;
+        rsp.fight_back_remain_n = world.map_fight_back_left;
         rsp.money.AddRange(world.player.money);
         return rsp;
     }

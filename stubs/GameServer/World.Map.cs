@@ -12,10 +12,11 @@ public partial class World
     public List<msg_PvpPoint> map_pvp_points = new List<msg_PvpPoint>();
     public List<msg_PlayerInfo> map_pvp_pool = new List<msg_PlayerInfo>();  // opponents a re-roll brings, in turn
     public Dictionary<uint, List<msg_PlayerBuildingInfo>> map_pvp_bases = new Dictionary<uint, List<msg_PlayerBuildingInfo>>(); // by player guid
-    public int map_pvp_changes;                                             // re-rolls made
+    public int map_pvp_changes;
+    public uint map_fight_back_bought, map_fight_back_left;                 // revenge attempts bought, left                                             // re-rolls made
     public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 
-    [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"),
+    [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"), mapShareconfigTable = new Table("shareconfig"),
         characterTable = new Table("character");
 }

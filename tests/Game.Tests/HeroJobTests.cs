@@ -40,7 +40,8 @@ public class HeroJobTests
         }) { IsBackground = true }.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName == "login" || UIMain.GetInstance() != null, 600));   // past the init scene
         if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400),
+            "not at login: " + Application.loadedLevelName + " " + string.Join(",", Game.Roots().Select(r => r.name)));
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
         GlobalConfig.GetInstance().LoginServerPort = port;
         PlayerManager.GetInstance().Uid = "hero-tests";
