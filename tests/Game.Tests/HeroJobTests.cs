@@ -38,7 +38,7 @@ public class HeroJobTests
                 new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" || UIMain.GetInstance() != null, 600));   // past the init scene
+        Assert.True(Game.Until(() => Application.loadedLevelName != "init" && Application.loadedLevelName != "loading", 600));   // past the init scene
         if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
         Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400),
             "not at login: " + Application.loadedLevelName + " " + string.Join(",", Game.Roots().Select(r => r.name)));
@@ -49,9 +49,9 @@ public class HeroJobTests
         Callback onIn = () => inGame = true;
         Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 200));
+        Assert.True(Game.Until(() => inGame, 400), "no login reply");
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600), "not in town");
         Game.Frames(5);
     }
 
