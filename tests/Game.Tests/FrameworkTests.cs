@@ -64,6 +64,14 @@ public class FrameworkTests
         Assert.Equal(3, Row.Used.Count);
     }
 
+    [Fact]
+    public void LangShowsTheTableTextAndTheIdOfATextTheTableLacks()
+    {
+        Game.Start();
+        Assert.Equal("Notice", Lang.GetUIString(210011));
+        Assert.Equal("987654321", Lang.GetUIString(987654321));
+    }
+
     static object[] Shown(GameObject list) =>
         list.GetComponentsInChildren<Row>().OrderBy(r => r.Index).Select(r => r.Shown).ToArray();
 }
