@@ -41,7 +41,7 @@ public static class Program
     }
 
     // One connection: each framed request (NetController's own framing) gets its reply, id + 10000.
-    static void Serve(string name, TcpClient client, Handlers handlers)
+    public static void Serve(string name, TcpClient client, Handlers handlers)
     {
         using (client)
         using (NetworkStream stream = client.GetStream())

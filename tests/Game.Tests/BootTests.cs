@@ -45,25 +45,8 @@ static class BootPath
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         var handlers = new Handlers(World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json")), "127.0.0.1", port);
-        new Thread(() => { while (true) { var c = listener.AcceptTcpClient(); new Thread(() => Serve(c, handlers)) { IsBackground = true }.Start(); } }) { IsBackground = true }.Start();
+        new Thread(() => { while (true) { var c = listener.AcceptTcpClient(); new Thread(() => Program.Serve("gate", c, handlers)) { IsBackground = true }.Start(); } }) { IsBackground = true }.Start();
         return port;
-    }
-
-    static void Serve(TcpClient client, Handlers handlers)
-    {
-        using (client)
-        using (NetworkStream stream = client.GetStream())
-            try
-            {
-                NetPackage request;
-                while ((request = NetController.ReadFrame(stream)) != null)
-                    if (handlers.Answer(request) is object reply)
-                    {
-                        byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                        stream.Write(frame, 0, frame.Length);
-                    }
-            }
-            catch (IOException) { }
     }
 
     // Walks once; a walk that stopped short fails every test that needs it, with its reason.

@@ -35,7 +35,7 @@ public class HeroJobTests
             {
                 TcpClient client;
                 try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
+                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName != "init" && Application.loadedLevelName != "loading", 600));   // past the init scene
@@ -53,26 +53,6 @@ public class HeroJobTests
         Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600), "not in town");
         Game.Frames(5);
-    }
-
-    static void Serve(TcpClient client, Handlers handlers)
-    {
-        using (client)
-        using (NetworkStream stream = client.GetStream())
-        {
-            try
-            {
-                NetPackage request;
-                while ((request = NetController.ReadFrame(stream)) != null)
-                {
-                    object reply = handlers.Answer(request);
-                    if (reply == null) continue;
-                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    stream.Write(frame, 0, frame.Length);
-                }
-            }
-            catch (IOException) { }
-        }
     }
 
     // The hero list's item showing this hero (the last of that name).

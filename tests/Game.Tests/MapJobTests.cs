@@ -23,7 +23,6 @@ public class MapJobTests
     {
         PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-map-prefs.json");
         File.WriteAllText(PlayerLoop.PrefsFile, "{\"language\":\"ENGLISH\"}");
-        EnsurePatchServer();
         Game.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
         NetController.GetInstance().CloseAll();
@@ -39,7 +38,7 @@ public class MapJobTests
             {
                 TcpClient client;
                 try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
+                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
@@ -54,34 +53,6 @@ public class MapJobTests
         NetController.GetInstance().ConnectLoginServerForLogin();
         Assert.True(Game.Until(() => Application.loadedLevelName == "main" && UIMain.GetInstance() != null, 400));
         Game.Frames(5);
-    }
-
-    static void EnsurePatchServer()
-    {
-        bool Up() { try { using (new TcpClient("127.0.0.1", 18080)) return true; } catch (SocketException) { return false; } }
-        if (Up()) return;
-        new Thread(() => Program.Main(new string[0])) { IsBackground = true }.Start();
-        for (int i = 0; i < 200 && !Up(); i++) Thread.Sleep(50);
-    }
-
-    static void Serve(TcpClient client, Handlers handlers)
-    {
-        using (client)
-        using (NetworkStream stream = client.GetStream())
-        {
-            try
-            {
-                NetPackage request;
-                while ((request = NetController.ReadFrame(stream)) != null)
-                {
-                    object reply = handlers.Answer(request);
-                    if (reply == null) continue;
-                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    stream.Write(frame, 0, frame.Length);
-                }
-            }
-            catch (IOException) { }
-        }
     }
 
     static void Click(string path)

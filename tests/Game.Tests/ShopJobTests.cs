@@ -33,7 +33,7 @@ public class ShopJobTests
             {
                 TcpClient client;
                 try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
+                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
             }
         }) { IsBackground = true }.Start();
         GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
@@ -49,26 +49,6 @@ public class ShopJobTests
         SceneManager.LoadSceneAsync("main");
         Assert.True(Game.Until(() => UIMain.GetInstance() != null, 100));
         Game.Frames(5);
-    }
-
-    static void Serve(TcpClient client, Handlers handlers)
-    {
-        using (client)
-        using (NetworkStream stream = client.GetStream())
-        {
-            try
-            {
-                NetPackage request;
-                while ((request = NetController.ReadFrame(stream)) != null)
-                {
-                    object reply = handlers.Answer(request);
-                    if (reply == null) continue;
-                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    stream.Write(frame, 0, frame.Length);
-                }
-            }
-            catch (IOException) { }
-        }
     }
 
     static void Click(string path, int frames = 20)
