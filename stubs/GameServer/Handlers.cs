@@ -2,6 +2,9 @@
 // Each area of jobs adds its replies in its own part (Handlers.<Area>.cs), called from the constructor.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
+using Common.Base;
 using NetProto;
 
 public partial class Handlers
@@ -9,6 +12,7 @@ public partial class Handlers
     readonly Dictionary<int, Func<NetPackage, object>> handlers = new Dictionary<int, Func<NetPackage, object>>();
     readonly World world;
     readonly Random random = new Random();
+    readonly List<Stream> games = new List<Stream>();   // the connections a push goes to
 
     public Handlers(World world, string gateHost, int gatePort)
     {
@@ -47,6 +51,26 @@ public partial class Handlers
             return null;
         lock (world)
             return handler(request);
+    }
+
+    public void Join(Stream game) { lock (games) games.Add(game); }
+
+    public void Leave(Stream game) { lock (games) games.Remove(game); }
+
+    // A push of the server (no request, its own id) to every game connected.
+    public void Push(int id, object msg)
+    {
+        byte[] frame = NetController.Pack(id, msg);
+        lock (games)
+            foreach (Stream game in games)
+                try { lock (game) game.Write(frame, 0, frame.Length); }
+                catch (IOException) { }
+    }
+
+    // Runs a change of the world after a while (a timer that ends on the server), e.g. one that pushes its result.
+    public void Later(TimeSpan due, Action change)
+    {
+        Task.Delay(due).ContinueWith(_ => { lock (world) change(); });
     }
 
     msg_l2c_login Login(msg_c2l_login req, string gateHost, int gatePort)

@@ -46,6 +46,7 @@ public static class Program
         using (client)
         using (NetworkStream stream = client.GetStream())
         {
+            handlers.Join(stream);
             try
             {
                 NetPackage request;
@@ -56,10 +57,11 @@ public static class Program
                     if (reply == null)
                         continue;
                     byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    stream.Write(frame, 0, frame.Length);
+                    lock (stream) stream.Write(frame, 0, frame.Length);
                 }
             }
             catch (IOException) { }
+            handlers.Leave(stream);
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
@@ -16,45 +13,6 @@ using Xunit;
 [Collection("Game")]
 public class HeroJobTests
 {
-    static World world;
-
-    // Starts a fresh server stand-in, logs in through the game's own flow and loads the town.
-    static void StartInTown()
-    {
-        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
-        Game.Start();
-        NetController.GetInstance().CloseAll();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        var handlers = new Handlers(world, "127.0.0.1", port);
-        new Thread(() =>
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
-            }
-        }) { IsBackground = true }.Start();
-        Assert.True(Game.Until(() => Application.loadedLevelName != "init" && Application.loadedLevelName != "loading", 600));   // past the init scene
-        if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400),
-            "not at login: " + Application.loadedLevelName + " " + string.Join(",", Game.Roots().Select(r => r.name)));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = "hero-tests";
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 400), "no login reply");
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600), "not in town");
-        Game.Frames(5);
-    }
-
     // The hero list's item showing this hero (the last of that name).
     static HeroListItem Hero(string name) => Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Last(x => x.TextHeroName.text == name);
 
@@ -65,7 +23,7 @@ public class HeroJobTests
     [Fact]
     public void TavernSummonsRevealTheDrawnHeroesAndTheTenPullWithoutAdvicesAsksForDiamonds()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         UIPubShowHeroPanel pub = (UIPubShowHeroPanel)UIMain.GetInstance().GetUiPanel(PanelName.Pub);
         UIMain.GetInstance().OpenPanel(PanelName.Pub);
         Game.Frames(10);
@@ -81,7 +39,7 @@ public class HeroJobTests
         Assert.Equal(new[] { "Lyra the Archer", "Mage Orin" }, drawn);
         Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
         Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons_0/TextLeftTime"));
-        Assert.Equal(4u, world.tavern.free_times);
+        Assert.Equal(4u, TestTown.World.tavern.free_times);
         Click("PubCanvas/pubHomePage/pubSummons_1/goExploreTen");
         Game.Frames(10);
         var ask = UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
@@ -90,13 +48,13 @@ public class HeroJobTests
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxSelectCanvas(Clone)"));
         Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
-        Assert.Equal(500u, world.player.money[0]);
+        Assert.Equal(500u, TestTown.World.player.money[0]);
     }
 
     [Fact]
     public void FeedingExpItemsRaisesTheChosenHeroesExpAndTooManyAsksToUseFewer()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
         Click("HeroCanvas/ButtonUpLevel");
@@ -118,13 +76,13 @@ public class HeroJobTests
         PlayerInput.Click(items[0].gameObject);
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxCanvas(Clone)"));
-        Assert.Equal(2, world.heroes.herosArray.Count(h => h.hero_exp == 100));
+        Assert.Equal(2, TestTown.World.heroes.herosArray.Count(h => h.hero_exp == 100));
     }
 
     [Fact]
     public void WarehouseSellsAndUsesItemsForGoldAndAPotionIsNotAResourceToUse()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         Click("MainCanvas/WareHouseButton");
         Game.Frames(5);
         Assert.Equal("Gold Pouch", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
@@ -155,13 +113,13 @@ public class HeroJobTests
         Click("WarehouseCanvas/MWareHouseUseItemPanel/goOkBtn");
         Game.Frames(10);
         Assert.Equal(20, ItemManager.GetInstance().GetSpecialItemNumber(100101));
-        Assert.Equal(21005u, world.player.money[1]);
+        Assert.Equal(21005u, TestTown.World.player.money[1]);
     }
 
     [Fact]
     public void TreasuresLevelUpForPotionsAndGoldUntilTheirLastLevel()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         UIMain.GetInstance().OpenPanel(PanelName.Treasure);
         Game.Frames(10);
         var levels = new string[2];
@@ -183,14 +141,14 @@ public class HeroJobTests
         Click("TreasureCanvas/mTreasureUpgradePanel/mUplevelBtn");
         Game.Frames(10);
         Assert.Equal("Lv.2/10", Shown("TreasureCanvas/mTreasureUpgradePanel/mLevelText"));
-        Assert.Equal(30010200, world.treasures.treasures[0].treasureid);
-        Assert.Equal(17u, world.bag.First(i => i.itemid == 100101).count);
+        Assert.Equal(30010200, TestTown.World.treasures.treasures[0].treasureid);
+        Assert.Equal(17u, TestTown.World.bag.First(i => i.itemid == 100101).count);
     }
 
     [Fact]
     public void RepatriatingHeroesOutsideTheSquadGivesTheirItemsBack()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
         Click("HeroCanvas/ButtonRepatrite");
@@ -206,13 +164,13 @@ public class HeroJobTests
         }
         Assert.Empty(Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Where(x => x.TextHeroName.text != ""));
         Assert.Equal(22, ItemManager.GetInstance().GetSpecialItemNumber(100101));
-        Assert.Equal(2u, world.heroes.repat_times);
+        Assert.Equal(2u, TestTown.World.heroes.repat_times);
     }
 
     [Fact]
     public void CaptainSkillRisesStepByStepForBooksUntilTheyRunShort()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         UIMain.GetInstance().OpenPanel(PanelName.Commander);
         Game.Frames(5);
         Click("CaptainCanvas/BtnSkill");
@@ -226,14 +184,14 @@ public class HeroJobTests
             shown[i] = Shown("CaptainCanvas/CaptianSkillPanel/TextNeedPerHave");
         }
         Assert.Equal(new[] { "9/2", "7/20", "7/20" }, shown);
-        Assert.Equal(3u, world.captains.captain_array[0].skill_step);
-        Assert.Equal(7u, world.bag.First(i => i.itemid == 100201).count);
+        Assert.Equal(3u, TestTown.World.captains.captain_array[0].skill_step);
+        Assert.Equal(7u, TestTown.World.bag.First(i => i.itemid == 100201).count);
     }
 
     [Fact]
     public void SealPlatformsAreBoughtForDiamondsAndTheOneBeyondThemOffersTheShop()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         Click("MainCanvas/ChancelButton");
         Game.Frames(10);
         for (int i = 0; i < 3; i++)
@@ -247,13 +205,13 @@ public class HeroJobTests
         Assert.Equal(2, Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().Count(x => x.HavedContainer.activeSelf));
         Assert.Equal("300", Shown("MainCanvas/ResourceBar/TextDiamond"));
         Assert.NotNull(Game.Find("RechargeCanvas(Clone)"));   // the third (1000) is more than the 300 left: the diamond shop
-        Assert.Equal(2, world.platforms.Count);
+        Assert.Equal(2, TestTown.World.platforms.Count);
     }
 
     [Fact]
     public void SealDrawsForDiamondsShowTheDrawnSealsAndSealCoinsLackingDrawsNone()
     {
-        StartInTown();
+        TestTown.Start("hero-tests");
         Click("MainCanvas/ChancelButton");
         Game.Frames(10);
         Click("ChancelCanvas/MChancelPlatformPanel/ButtonGetChancel");
@@ -273,6 +231,6 @@ public class HeroJobTests
         Assert.Equal(2, ChancelManager.GetInstance().GetChancelDatas().Count);
         Click(get + "MChangelGetSonItems_0/ButtonBuy");   // 10 seal coins, the player has none
         Game.Frames(5);
-        Assert.Equal(2, world.seals.Count);
+        Assert.Equal(2, TestTown.World.seals.Count);
     }
 }
