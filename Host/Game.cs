@@ -15,12 +15,13 @@ public static class Game
     // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
-        ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner" }), ("UISplash", new[] { "UISplash" }),
+        ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer" }), ("UISplash", new[] { "UISplash" }),
             ("InitSceneCanvas", new[] { "Canvas", "InitSceneCanvas" }) }),
         ("login", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Login" }),
             ("LoginCanvas", new[] { "Canvas", "UILogin" }) }),
         ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
-            ("LoadingCanvas", new[] { "Canvas", "UILoading" }) }),
+            ("LoadingCanvas", new[] { "Canvas", "UILoading" }),
+            ("LoadingCanvas/MPvPLoadingCanvas", new[] { "PvPLoadingCanvas", "PvPLoadingCanvas.imgFlags=imgFlagMy,imgFlagEnemy" }) }),
         ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30",
                 "SceneConfig.CameraDefaultPos=0,60,-60", "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200",
                 "SceneConfig.UpDistanceFromMapCenter=200", "SceneConfig.DownDistanceFromMapCenter=200" }),
@@ -36,33 +37,69 @@ public static class Game
                 + "FourButtonLevelUP,TrapTotemPanelTwoButton,TrapTotemPanelThreeButton,TwoButtonNormalBase,ThreeButtonNormalBase,"
                 + "FourButtonLevelUPBase,NamePanel,OneButtonKingDefBarracks,BarracksCanvas" }),
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
-            ("GameObjectHandle", new[] { "Canvas" }),
+            ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
+            ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
+            ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=60,0,60" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
             ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }),
-            ("SocialSync", new[] { "SocialSync" }) }),
+            ("SocialSync", new[] { "SocialSync" }),
+            ("SquadBridge", new[] { "SquadUIBridge" }),
+            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
+                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
+            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
+            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }) }),
         ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
             ("MapRoot", new[] { "BigMap" }),
             ("MapRoot/2/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=2" }),
+            ("MapRoot/3/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=3" }),
+            ("MapRoot/4/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=4" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MapCameraController", "position=0,60,-60" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("UIMapCanvas", new[] { "Canvas", "UIMap" }),
+            ("UIMapCanvas/PveActivityPanel", new[] { "hide=mHelpPanel,mRefreshOKPanel,mBuyNumPanel,mPveHowToPlayPanel", "PveActivityPanel.mResIconImg=Res0/Icon,Res1/Icon,Res2/Icon,Res3/Icon",
+                "PveActivityPanel.mResNameText=Res0/Name,Res1/Name,Res2/Name,Res3/Name", "PveActivityPanel.mResNum=Res0/Num,Res1/Num,Res2/Num,Res3/Num" }),
+            ("UIMapCanvas/LogPanel", new[] { "LogPanel", "hide=mPvpGroudFaildOrWinPanel,mPvpPointFaildPanel,mPvpPointWinPanel,mRamdomEventPanel" }),
+            ("UIMapCanvas/LogPanel/mPvpPointWinPanel", new[] { "PvpPointWin", "PvpPointWin.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpPointWin.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
+                "PvpPointWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpPointWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
+            ("UIMapCanvas/LogPanel/mPvpPointFaildPanel", new[] { "PvpPointFaild", "PvpPointFaild.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpPointFaild.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
+                "PvpPointFaild.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpPointFaild.mStarsItem=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars", "PvpPointFaild.mResIcon=Res0/Icon,Res1/Icon,Res2/Icon,Res3/Icon", "PvpPointFaild.mResName=Res0/Name,Res1/Name,Res2/Name,Res3/Name", "PvpPointFaild.mNum=Res0/Num,Res1/Num,Res2/Num,Res3/Num" }),
             ("EffectCanvas", new[] { "Canvas", "EffectCanvasController" }),
             ("SquadBridge", new[] { "SquadUIBridge" }),
-            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
+                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
+            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
+            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
         ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30", "SceneConfig.CameraDefaultPos=0,60,-60",
                 "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200", "SceneConfig.UpDistanceFromMapCenter=200",
                 "SceneConfig.DownDistanceFromMapCenter=200" }),
             ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
+            ("Land", new[] { "plain", "Land", "BoxCollider", "scale=400,0.01,400" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "CameraShake", "position=0,60,-60", "rotation=45,0,0" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FightManager", new[] { "FightSceneController", "FightManager", "ArmyFactory", "FightSkillPowerManager",
-                "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager" }),
+                "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager", "ActivityKingDefenseFightScriptManager" }),
             ("BuildingManager", new[] { "BuildingManager" }),
             ("UIFight", new[] { "Canvas", "UIFight" }),
+            ("UIFight/RankLookPlayerInfo", new[] { "RankLookPlayerInfo" }),
+            ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("GameObjectHandle", new string[0]),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
+        ("family_map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "FamilyPVEMapCameraController", "position=0,60,-60" }),
+            ("UICamera", new[] { "Camera", "UICamera" }),
+            ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
+            ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
+            ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),
+            ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
+            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
+            ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
     };
 
@@ -92,7 +129,8 @@ public static class Game
                 foreach (var (path, parts) in objects)
                 {
                     var names = path.Split('/', 2);
-                    if (!made.TryGetValue(names[0], out var root)) made[names[0]] = root = PlayerLoop.Placeholder(names[0]);
+                    if (!made.TryGetValue(names[0], out var root))   // "plain": an object the scene holds as it is (no made-up content)
+                        made[names[0]] = root = parts.Contains("plain") ? new GameObject(names[0]) : PlayerLoop.Placeholder(names[0]);
                     var go = names.Length > 1 ? root.transform.Find(names[1]).gameObject : root;
                     foreach (var part in parts) Apply(game, go, part);
                 }
@@ -104,6 +142,7 @@ public static class Game
     static void Apply(Assembly game, GameObject go, string part)
     {
         var kv = part.Split('=', 2);
+        if (part == "plain") return;
         if (kv.Length == 1)
         {
             var type = game.GetType(part) ?? game.GetTypes().FirstOrDefault(t => t.Name == part)
@@ -126,11 +165,17 @@ public static class Game
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
         if (c == null) return;
         var f = c.GetType().GetField(member[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (kv[1][0] == '@' && !f.FieldType.IsArray)   // the scene object of that path (for the blank child made for the field)
+        {
+            if (f.GetValue(c) is Component blank) UnityEngine.Object.DestroyImmediate(blank.gameObject);
+            f.SetValue(c, Find(kv[1][1..]).GetComponents<Component>().First(f.FieldType.IsInstanceOfType));
+            return;
+        }
         if (f.FieldType.IsArray)   // an array of components: the named children's (of the type named so, if there is one)
         {
-            var items = kv[1].Split(',').Select(n => typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes)
-                .MakeGenericMethod(game.GetTypes().FirstOrDefault(t => t.Name == n && f.FieldType.GetElementType().IsAssignableFrom(t)) ?? f.FieldType.GetElementType())
-                .Invoke(go.transform.Find(n).gameObject, null)).ToArray();
+            var items = kv[1].Split(',').Select(n => typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes)   // "@path": a scene object of its own
+                .MakeGenericMethod(game.GetTypes().FirstOrDefault(t => t.Name == n.Split('/')[^1].TrimStart('@') && f.FieldType.GetElementType().IsAssignableFrom(t)) ?? f.FieldType.GetElementType())
+                .Invoke(n[0] == '@' ? Find(n[1..]) : go.transform.Find(n).gameObject, null)).ToArray();
             var array = Array.CreateInstance(f.FieldType.GetElementType(), items.Length);
             Array.Copy(items, array, items.Length);
             f.SetValue(c, array);

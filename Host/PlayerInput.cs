@@ -80,6 +80,7 @@ public static class PlayerInput
         }
 
         Finger(pos, TouchPhase.Ended);
+        if (steps > 0) es.SetPointer(pos, null);   // a finger dragged away is lifted over what lies there, not over the thing it dragged
         Input.SetMouseButton(0, false);
         if (world) { go.SendMessage("OnMouseUp"); if (click) go.SendMessage("OnMouseUpAsButton"); }
         else Release(go, e);

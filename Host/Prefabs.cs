@@ -28,6 +28,7 @@ public static class Prefabs
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mIcon", N("Reward", 4, "/Icon")),
         ("Prefab/Control/CompletionDegreeItem", "CompletionDegreeItem", "mNum", N("Reward", 4, "/Num")),
         ("Prefab/Canvas/KingDefensePanel", "KingDefensePanel", "mDefenseBtn", N("mDefenseBtn", 3, "")),
+        ("Prefab/Control/ActivityItem", "ActivityItem", "mStars", N("Star", 3, "")),
         ("Prefab/Control/PromotionItem", "PromotionItem", "mFreams", N("Reward", 5, "")),
         ("Prefab/Control/PromotionItem", "PromotionItem", "mIcons", N("Reward", 5, "/Icon")),
         ("Prefab/Control/PromotionItem", "PromotionItem", "mNums", N("Reward", 5, "/Num")),
@@ -41,45 +42,147 @@ public static class Prefabs
         ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelGetPanel/ChancelGetPanel", "MChangelGetSonItems", N("MChancelPlatformPanel/MChancelGetPanel/MChangelGetSonItems", 2, "")),
         ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/CaptianSkillPanel", "ImageSkillIcons", N("CaptianSkillPanel/ImageSkillIcons", 4, "")),
         ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/CaptianSkillPanel", "mNewSkillEffect", N("CaptianSkillPanel/mNewSkillEffect", 4, "")),
+        ("Prefab/Canvas/HeroHandBookCanvas", "HeroHandBookCanvas", "Btns", N("Btn", 7, "")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "TextAtributes", N("MChancelPlatformPanel/MChancelRefinePanel/Add", 2, "")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "ImageDetailAttributeBg", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "TextDetailAtributes", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Text")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "TextDetailAtributesRange", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Range")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "ImageLocks", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Lock")),
+        ("Prefab/Canvas/HeroHandBookCanvas", "HeroHandBookCanvas", "RedPonits", N("Btn", 7, "/RedPoint")),
+        ("Prefab/Canvas/HeroHandBookCanvas", "HeroHandBookCanvas", "RedPointNums", N("Btn", 7, "/RedPoint/Num")),
+        ("Prefab/Canvas/RankCanvas", "RankCanvas", "togs", new[] { "togSingle", "togFamily", "togPeerage" }),
+        ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "mConsumeObj", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "")),
+        ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "mConsumeText", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Num")),
+        ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "mConsumeImg", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Icon")),
+        ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "TextCostNames", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Name")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
     static readonly (string path, string child)[] Rects = { ("Prefab/Canvas/TasksCanvas", "tasksLiveness") };
 
+    // UI children that are RectTransforms before the prefab's class takes them in a Transform field: prefab path, child
+    static readonly (string path, string child)[] RectFields = { ("Prefab/Canvas/RankCanvas", "tfGrid") };
+
+    // ScrollRects whose prefab gives them a vertical Scrollbar (a child "Scrollbar"): prefab path, prefab class, ScrollRect child
+    static readonly (string path, string type, string child)[] VScrollbars = { ("Prefab/Canvas/RankCanvas", "RankCanvas", "scrollRect") };
+
     // prefabs whose root holds a game class the code loads them by a base class of: prefab path, class
     static readonly (string path, string type)[] Roots = { ("Prefab/Control/PromotionView_1", "PromotionView_1"), ("Prefab/Control/PromotionView_9", "PromotionView_9"),
-        ("Prefab/Control/PromotionView_2", "PromotionView_2") };
+        ("Prefab/Control/PromotionView_2", "PromotionView_2"), ("Prefab/Control/PromotionView_6", "PromotionView_6"),
+        ("Prefab/UIFight/CaptainSkillImage", "CommanderSkillPanelController"), ("Prefab/UIFight/CaptainSkillImage", "FightSkillPanel") };
 
     // children a prefab holds inactive (sub-views its code shows when asked): prefab path, children
     static readonly (string path, string[] children)[] Hidden =
     {
         ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
+        ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
     };
+
+    // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
+    static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "", "Scrollbar") };
+
+    // the WorldObject kind the fight's prefabs are set to: folder, table (its model column names the prefabs), kind
+    static readonly (string folder, string table, string kind)[] Kinds = { ("Prefab/Buildings/", "buildings", "Building"),
+        ("Prefab/Buildings/", "trigger", "Building"), ("Prefab/Pawn/", "modelid", "Pawn") };
+
+    // animation events of a prefab's clips: prefab path, child holding the Animator, state, time (s), function
+    static readonly (string path, string child, string state, float time, string function)[] ClipEvents =
+        { ("Prefab/Buildings/Model/b201", "Head", "attack", 0.3f, "AnimaAttackHit") };
+
+    // the same for prefabs loaded by a class not named as the prefab: prefab path, class, children
+    static readonly (string path, string type, string[] children)[] HiddenOf =
+    {
+        ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", new[] { "mainBaseBuildingUpgrade", "BuildingNamePanel", "BuildingUpgradesCanvas",
+            "BuildingUpgradesPanel", "BuildingUpgradesLimitPanel" }),
+        ("Prefab/Canvas/TechupgradeCanvas", "UITechupgradeCanvas", new[] { "mStrengthenPanel/mUplevelPanel", "mStrengthenPanel/mEvolutionPanel" }),
+        ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", new[] { "goImageSourceIcon" }),
+    };
+
+    // Texts a prefab's child holds (a template's label): prefab path, child
+    static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
+
+    // the building upgrade panels' rows (attributes, costs): panel, its class, rows, then each array field and its child in a row
+    static readonly (string path, string type, string field, string[] children)[] UpgradeRows =
+        new[] { ("BuildingUpgradesPanel", "BuildingUpgrade", 6, 2), ("mainBaseBuildingUpgrade", "MainBaseBuildingUpgrade", 3, 2), ("BuildingUpgradesLimitPanel", "BuildingUpgradeLimit", 6, 0) }
+        .SelectMany(p => (p.Item2 == "BuildingUpgradeLimit"
+                ? new[] { ("Attribute", "Attr", ""), ("ArrtibuteName", "Attr", "/Name"), ("ArrtibuteValue", "Attr", "/Before"), ("AfterArrtibuteNum", "Attr", "/After"), ("ArrtibuteIcon", "Attr", "/Icon") }
+                : new[] { ("AttriButeObj", "Attr", ""), ("BeforeAttriButeText", "Attr", "/Before"), ("AfterAttriButeText", "Attr", "/After"), ("AttriButeNameTeXT", "Attr", "/Name"),
+                    ("AttriButeIcon", "Attr", "/Icon"), ("NeedResourse", "Res", ""), ("ResourseIcon", "Res", "/Icon"), ("ResourseNames", "Res", "/Name"), ("ResourseNum", "Res", "/Num"),
+                    ("AddResourceButtons", "Res", "/Add") })
+            .Select(f => ("Prefab/Canvas/BuildingUpgradesCanvas", p.Item1 + "/" + p.Item2, f.Item1, N(p.Item1 + "/" + f.Item2, f.Item2 == "Attr" ? p.Item3 : p.Item4, f.Item3))))
+        .ToArray();
+
+    // buttons whose prefab calls a method of the prefab's class on a click (a persistent onClick): prefab path, class, button, method, argument
+    static readonly (string path, string type, string button, string method, bool arg)[] Clicks =
+        { ("Prefab/Common/MessageBoxSelectAddIconCanvas", "MessageBoxSelectAddIconCanvas", "OkBtn", "OnSubmit", true),
+          ("Prefab/Common/MessageBoxSelectAddIconCanvas", "MessageBoxSelectAddIconCanvas", "CancelBtn", "OnSubmit", false),
+          ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", "OkBtn", "OnSubmit", true),
+          ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", "CancelBtn", "OnSubmit", false) };
 
     static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
 
     public static void Build(Assembly game)
     {
+        foreach (var (path, child) in RectFields)
+            Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
         foreach (var (path, type) in Roots)
             Get(Resources.Load<GameObject>(path), game.GetType(type));
-        foreach (var (path, typeName, field, children) in Arrays)
+        foreach (var (path, typeName, field, children) in Arrays.Concat(UpgradeRows))
         {
             var asset = Resources.Load<GameObject>(path);
             var at = typeName.Split('/');   // "child/Type": the array's owner is a child of the prefab
             var owner = Get(at.Length > 1 ? asset.transform.Find(string.Join("/", at[..^1])).gameObject : asset, game.GetType(at[^1]));
             var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            var element = f.FieldType.GetElementType();
+            var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];   // an array or a List
             var items = Array.CreateInstance(element, children.Length);
             for (int i = 0; i < children.Length; i++)
             {
                 var child = asset.transform.Find(children[i]).gameObject;
                 items.SetValue(element == typeof(GameObject) ? child : Get(child, game.GetType(children[i]) ?? element), i);
             }
-            f.SetValue(owner, items);
+            f.SetValue(owner, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
         }
+        foreach (var (path, child) in Texts) Resources.Load<GameObject>(path).transform.Find(child).gameObject.GetComponent<UnityEngine.UI.Text>();
+        foreach (var (path, type, children) in HiddenOf)
+        {
+            var canvas = Resources.Load<GameObject>(path);
+            Get(canvas, game.GetType(type));
+            foreach (var child in children) canvas.transform.Find(child).gameObject.SetActive(false);
+        }
+        foreach (var (path, owner, bar) in Scrollbars)
+        {
+            var go = Resources.Load<GameObject>(path);
+            var at = owner == "" ? go : go.transform.Find(owner).gameObject;
+            at.GetComponent<UnityEngine.UI.ScrollRect>().horizontalScrollbar = go.transform.Find(bar).gameObject.GetComponent<UnityEngine.UI.Scrollbar>();
+        }
+        foreach (var (folder, table, kind) in Kinds)
+        {
+            var lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(PlayerLoop.DataFolder, "Tables", "en", table + ".csv.txt"));
+            int column = Array.IndexOf(lines[1].Split(','), "model");
+            foreach (var line in lines.Skip(3).Where(l => l.Length > 0))
+            {
+                var wo = Get(Resources.Load<GameObject>(folder + line.Split(',')[column]), game.GetType("WorldObject"));
+                wo.GetType().GetField("WOType").SetValue(wo, Enum.Parse(game.GetType("WorldObjectType"), kind));
+            }
+        }
+        foreach (var (path, child, state, time, function) in ClipEvents)
+            ((Animator)Get(Resources.Load<GameObject>(path).transform.Find(child).gameObject, typeof(Animator))).events =
+                new System.Collections.Generic.Dictionary<string, (float, string)> { [state] = (time, function) };
         foreach (var (path, child) in Rects)
             Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
+        foreach (var (path, type, child) in VScrollbars)
+        {
+            var rect = Get(Resources.Load<GameObject>(path), game.GetType(type)).transform.Find(child).GetComponent<UnityEngine.UI.ScrollRect>();
+            rect.verticalScrollbar = rect.transform.Find("Scrollbar").GetComponent<UnityEngine.UI.Scrollbar>();
+        }
+        foreach (var (path, type, button, method, arg) in Clicks)
+        {
+            var go = Resources.Load<GameObject>(path);
+            Get(go, game.GetType(type));
+            var call = go.transform.Find(button).gameObject.AddComponent<PersistentClick>();
+            (call.type, call.method, call.arg) = (type, method, arg);
+        }
         foreach (var (path, children) in Hidden)
         {
             var canvas = Resources.Load<GameObject>(path);
@@ -89,4 +192,21 @@ public static class Prefabs
     }
 
     static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
+}
+
+// A persistent onClick of a prefab's button: calls the method of the named class on the button or above it.
+public class PersistentClick : MonoBehaviour, UnityEngine.EventSystems.IPointerClickHandler
+{
+    public string type, method;
+    public bool arg;
+
+    public void OnPointerClick(UnityEngine.EventSystems.PointerEventData e)
+    {
+        for (var t = transform; t != null; t = t.parent)
+            foreach (var c in t.gameObject.GetComponents<MonoBehaviour>().Where(c => c.GetType().Name == type))
+            {
+                c.GetType().GetMethod(method).Invoke(c, new object[] { arg });
+                return;
+            }
+    }
 }

@@ -5,8 +5,8 @@ namespace NetProto
   {
     [global::ProtoBuf.ProtoEnum(Name=@"NORMAL_LOG", Value=0)]
     NORMAL_LOG = 0,
-    [global::ProtoBuf.ProtoEnum(Name=@"PVP_POINT_LOG", Value=1)]
-    PVP_POINT_LOG = 1,
+    [global::ProtoBuf.ProtoEnum(Name=@"PVP_POINT_LOG", Value=0)]
+    PVP_POINT_LOG = 0,
     [global::ProtoBuf.ProtoEnum(Name=@"EVENT_LOG", Value=2)]
     EVENT_LOG = 2
   }

@@ -6,10 +6,10 @@ namespace NetProto
     [global::ProtoBuf.ProtoContract(Name=@"status")]
     public enum status
     {
-      [global::ProtoBuf.ProtoEnum(Name=@"main_defended", Value=0)]
-      main_defended = 0,
-      [global::ProtoBuf.ProtoEnum(Name=@"main_raided", Value=1)]
-      main_raided = 1,
+      [global::ProtoBuf.ProtoEnum(Name=@"main_raided", Value=0)]
+      main_raided = 0,
+      [global::ProtoBuf.ProtoEnum(Name=@"main_defended", Value=1)]
+      main_defended = 1,
       [global::ProtoBuf.ProtoEnum(Name=@"throne_defended", Value=2)]
       throne_defended = 2,
       [global::ProtoBuf.ProtoEnum(Name=@"throne_raided", Value=3)]

@@ -4,7 +4,7 @@ namespace NetProto
   public partial class msg_coc_gvg_user : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"user_guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint user_guid { get; set; }
+    public ulong user_guid { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"user_name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string user_name { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"user_lv", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

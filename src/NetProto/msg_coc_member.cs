@@ -4,7 +4,7 @@ namespace NetProto
   public partial class msg_coc_member : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint guid { get; set; }
+    public ulong guid { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public string name { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"lv", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -4,7 +4,7 @@ namespace NetProto
   public partial class msg_g2c_check_other_by_guid : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"server_timestamps", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint server_timestamps { get; set; }
+    public ulong server_timestamps { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint result { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"check_player", DataFormat = global::ProtoBuf.DataFormat.Default)]

@@ -8,7 +8,7 @@ namespace NetProto
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"post", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint post { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"tar_guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint tar_guid { get; set; }
+    public ulong tar_guid { get; set; }
     [global::ProtoBuf.ProtoMember(4, IsRequired = true, Name=@"tar_post", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint tar_post { get; set; }
     private global::ProtoBuf.IExtension extensionObject;

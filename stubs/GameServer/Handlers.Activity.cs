@@ -12,6 +12,9 @@ public partial class Handlers
         ulong now = ActNowMs();
         if (world.new_task_start == 0) world.new_task_start = now / 1000;
         world.ol_since = now - world.ol_counted * 1000ul;
+        if (world.dragon_began == 0) world.dragon_began = now / 1000;
+        Func<NetPackage, object> items = handlers[(int)c2g_packet_id.packet_c2g_items_request_info];
+        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => { object r = items(p); Later(TimeSpan.Zero, DeadlinePush); return r; };
         handlers[(int)c2g_packet_id.packet_c2g_sign_load] = p => SignLoad();
         handlers[(int)c2g_packet_id.packet_c2g_sign_result] = p => SignResult();
         handlers[(int)c2g_packet_id.packet_c2g_new_signin_load] = p => NewSignLoad();
@@ -28,6 +31,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_activity_base_load] = p => new msg_g2c_activity_base_load { ad_times = world.adventure_times };
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times };
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
+        handlers[(int)c2g_packet_id.packet_c2g_pveact_refresh] = p => PveRefresh();
+        handlers[(int)c2g_packet_id.packet_c2g_pveact_buy_times] = p => PveBuyTimes();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_task] = p => ActLoadTask();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_base] = p => ActLoadBase(p.GetProtoData<msg_c2g_act_load_base>());
         handlers[(int)c2g_packet_id.packet_c2g_activity_get_award] = p => ActGetAward(p.GetProtoData<msg_c2g_act_get_award>());
@@ -195,7 +200,10 @@ public partial class Handlers
         return rsp;
     }
 
-    // ---- dragon rescue: the seven items of shareconfig 102 (one each) buy the captain, once
+    // ---- dragon rescue: when the town asks for its bag, the server tells when the rescue began (s)
+    void DeadlinePush() => Push(NetMsgNo.msg_g2c_deadline_reward_load, new msg_g2c_deadline_reward_load { deadline_status = (uint)world.dragon_began });
+
+    // the seven items of shareconfig 102 (one each) buy the captain, once
     msg_g2c_get_deadline_reward DeadlineReward()
     {
         msg_g2c_get_deadline_reward rsp = new msg_g2c_get_deadline_reward { result = msg_result_type.REFUSED };
@@ -254,6 +262,7 @@ public partial class Handlers
         rsp.open_task_act.AddRange(world.open_acts);
         rsp.base_info.AddRange(world.acts.Where(a => a.act_type == req.act_type));
         rsp.base_task.AddRange(world.act_tasks.Where(t => t.task_id / 1000 == req.act_type));
+        rsp.shop_tm.AddRange(world.limit_shop_tm);
         return rsp;
     }
 
@@ -297,6 +306,40 @@ public partial class Handlers
         rsp.result = EC.SUCCESS;
         rsp.remain_times = ++world.king_remain_times;
         rsp.buy_times = ++world.king_buy_times;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- bounty hunt (PVE act point): a refresh (shareconfig 100105 diamonds) deals the next two stages of the pool the
+    // player's level opens; the n-th attempt bought costs 100102 * (100103/100)^n diamonds
+    msg_g2c_pveact_refresh PveRefresh()
+    {
+        msg_g2c_pveact_refresh rsp = new msg_g2c_pveact_refresh { guid = world.guid, server_timestampms = ActNowMs() };
+        uint[] open = world.pve_stages.Where(id => world.pveTable.Int((int)id, "levellv") <= world.player.level).ToArray();
+        if (open.Length == 0 || !Pay((int)SourceType.Diamond, (uint)world.actShareconfigTable.Int(100105, "value")))
+        {
+            rsp.result = open.Length == 0 ? msg_g2c_pveact_refresh.status.failed : msg_g2c_pveact_refresh.status.money_unenough;
+            return rsp;
+        }
+        world.pve_level_ids = Enumerable.Range(0, Math.Min(2, open.Length)).Select(i => open[(world.pve_next + i) % open.Length]).ToList();
+        world.pve_next = (world.pve_next + 2) % open.Length;
+        rsp.level_ids.AddRange(world.pve_level_ids);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_pveact_buy_times PveBuyTimes()
+    {
+        msg_g2c_pveact_buy_times rsp = new msg_g2c_pveact_buy_times { guid = world.guid, server_timestampms = ActNowMs(),
+            remain_times = world.pve_remain_times, buy_times = world.pve_buy_times };
+        double price = world.actShareconfigTable.Int(100102, "value") * Math.Pow(world.actShareconfigTable.Int(100103, "value") / 100.0, world.pve_buy_times);
+        if (!Pay((int)SourceType.Diamond, (uint)price))
+        {
+            rsp.result = msg_g2c_pveact_buy_times.status.money_unenough;
+            return rsp;
+        }
+        rsp.remain_times = ++world.pve_remain_times;
+        rsp.buy_times = ++world.pve_buy_times;
         rsp.money.AddRange(world.player.money);
         return rsp;
     }

@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: replies of the family area (load, create, join, exit, join requests, search,
-// members, posts, edit, sign-in and its box, donations, technologies, building and treasure assist requests,
-// the campaign's load and score boxes),
-// computed from the request, the world's families and the game's tables.
+// members, posts, kicks, edit, sign-in and its box, donations, technologies, building and treasure assist requests,
+// the campaign's load and score boxes, the domain, its war record and the war's sign-up) and its pushes (at login the
+// player's family and post; "family data valid" after joining; member changes), computed from the request, the world's
+// families and the game's tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,10 +11,12 @@ using NetProto;
 
 public partial class Handlers
 {
-    const uint FamilyOwner = 1, AssistMax = 5;
+    const uint FamilyOwner = 0, AssistMax = 5;
 
     partial void AddFamilyHandlers()
     {
+        Func<NetPackage, object> check = handlers[(int)c2g_packet_id.packet_c2g_login_check];
+        handlers[(int)c2g_packet_id.packet_c2g_login_check] = p => { object r = check(p); if (((msg_g2c_login_check)r).result == 0) FamilyLoginPush(); return r; };
         handlers[(int)c2g_packet_id.packet_c2g_coc_load_base] = p => FamilyLoadBase();
         handlers[(int)c2g_packet_id.packet_c2g_coc_create] = p => FamilyCreate(p.GetProtoData<msg_c2g_coc_create>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_join] = p => FamilyJoin(p.GetProtoData<msg_c2g_coc_join>());
@@ -26,6 +29,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_member_list] = p => FamilyMemberList(p.GetProtoData<msg_c2g_coc_member_list>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_change_base] = p => FamilyChangeBase(p.GetProtoData<msg_c2g_coc_change_base>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_change_post] = p => FamilyChangePost(p.GetProtoData<msg_c2g_coc_change_post>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kick_member] = p => FamilyKick(p.GetProtoData<msg_c2g_coc_kick_member>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_sign_in] = p => FamilySignIn();
         handlers[(int)c2g_packet_id.packet_c2g_coc_sign_award] = p => FamilySignAward();
         handlers[(int)c2g_packet_id.packet_c2g_coc_donate] = p => FamilyDonate(p.GetProtoData<msg_c2g_coc_donate>());
@@ -39,13 +43,17 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_request] = p => AssTreaRequest(p.GetProtoData<msg_c2g_coc_ass_trea_request>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_load] = p => PveLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_load] = p => ManorLoad();
+        handlers[12392] = p => GvgRecords();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_load] = p => KgvgLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_sign_up] = p => KgvgSignUp();
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_score_reward] = p => PveScoreReward(p.GetProtoData<msg_c2g_coc_combat_score_reward>());
     }
 
     static ulong FamilyNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
     Family FamilyById(uint id) => world.families.FirstOrDefault(f => f.base_info.coc_id == id);
     Family MyFamily() => FamilyById(world.my_coc_id);
-    msg_coc_member Me(Family f) => f?.members.FirstOrDefault(m => m.guid == (uint)world.guid);
+    msg_coc_member Me(Family f) => f?.members.FirstOrDefault(m => m.guid == world.guid);
     bool MayManage(Family f, string right) => Me(f) is msg_coc_member me && world.familyPeopleTable.Int((int)me.post, right) == 1;
     uint Cups() => world.player.money[(int)SourceType.HONOR];
     int FamilyCap(Family f) => world.familyTable.Int((int)f.base_info.lv, "family_people");
@@ -64,16 +72,30 @@ public partial class Handlers
         return new msg_coc_simple { coc_id = b.coc_id, name = b.name, photo_id = b.photo_id, lv = b.lv, mem_n = b.mem_n, cup = b.sum_cup, join_type = b.join_type };
     }
 
-    msg_coc_member NewMember(uint post) => new msg_coc_member { guid = (uint)world.guid, name = world.player.name, lv = world.player.level,
+    msg_coc_member NewMember(uint post) => new msg_coc_member { guid = world.guid, name = world.player.name, lv = world.player.level,
         photo_id = world.player.photo_id, cup = Cups(), post = post, join_tm = (uint)(FamilyNowMs() / 1000) };
 
     void FamilyEnter(Family f, uint post)
     {
         f.members.Add(NewMember(post));
-        f.reqers.RemoveAll(r => r.guid == (uint)world.guid);
+        f.reqers.RemoveAll(r => r.guid == world.guid);
         world.my_coc_id = f.base_info.coc_id;
         world.join_coc_tm = (uint)(FamilyNowMs() / 1000);
         world.is_sign = world.is_sign_award = false;
+    }
+
+    // At login the server tells a member's game his family and post, and that its data is ready to load.
+    void FamilyLoginPush()
+    {
+        Family f = MyFamily();
+        if (f == null) return;
+        msg_g2c_coc_base_info_push push = new msg_g2c_coc_base_info_push { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = f.base_info.coc_id,
+            name = f.base_info.name, lv = f.base_info.lv, photo_id = f.base_info.photo_id, post = Me(f).post };
+        Later(TimeSpan.FromMilliseconds(50), () =>
+        {
+            Push((int)g2c_packet_id.packet_g2c_coc_base_info_push, push);
+            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() });
+        });
     }
 
     msg_g2c_coc_load_base FamilyLoadBase()
@@ -121,14 +143,16 @@ public partial class Handlers
         else if (f.base_info.join_type == (uint)FamilyJoinType.Close) rsp.result = msg_g2c_coc_join.status.failed;
         else if (f.base_info.join_type == (uint)FamilyJoinType.NeedAgree)
         {
-            if (f.reqers.All(r => r.guid != (uint)world.guid))
-                f.reqers.Add(new msg_coc_reqer { guid = (uint)world.guid, name = world.player.name, lv = world.player.level, photo_id = world.player.photo_id, cup = Cups() });
+            if (f.reqers.All(r => r.guid != world.guid))
+                f.reqers.Add(new msg_coc_reqer { guid = world.guid, name = world.player.name, lv = world.player.level, photo_id = world.player.photo_id, cup = Cups() });
             rsp.result = msg_g2c_coc_join.status.succeed_req;
         }
         else
         {
             FamilyEnter(f, (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
             rsp.result = msg_g2c_coc_join.status.succeed;
+            Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid,
+                new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() }));
         }
         return rsp;
     }
@@ -160,9 +184,11 @@ public partial class Handlers
         else
         {
             f.reqers.Remove(r);
-            f.members.Add(new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
-                post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) });
+            msg_coc_member m = new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
+                post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) };
+            f.members.Add(m);
             rsp.result = msg_g2c_coc_req_agree.status.succeed;
+            FamilyMemberPush(m, 0);
         }
         return rsp;
     }
@@ -233,7 +259,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_member me = Me(f), tar = f?.members.FirstOrDefault(m => m.guid == req.tar_guid);
-        msg_g2c_coc_change_post rsp = new msg_g2c_coc_change_post { result = 1, post = me?.post ?? 0, tar_guid = (uint)req.tar_guid, tar_post = tar?.post ?? 0 };
+        msg_g2c_coc_change_post rsp = new msg_g2c_coc_change_post { result = 1, post = me?.post ?? 0, tar_guid = req.tar_guid, tar_post = tar?.post ?? 0 };
         if (!MayManage(f, "manage_people") || tar == null || tar == me || tar.post <= me.post || req.post < me.post || !world.familyPeopleTable.Has((int)req.post)) return rsp;
         if (req.post == FamilyOwner) me.post = FamilyOwner + 1;
         tar.post = req.post;
@@ -241,6 +267,26 @@ public partial class Handlers
         rsp.post = me.post;
         rsp.tar_post = tar.post;
         return rsp;
+    }
+
+    // An officer removes a member of a lower post; the family's members learn of it.
+    msg_g2c_coc_kick_member FamilyKick(msg_c2g_coc_kick_member req)
+    {
+        Family f = MyFamily();
+        msg_coc_member me = Me(f), tar = f?.members.FirstOrDefault(m => m.guid == req.tar_guid);
+        if (!MayManage(f, "manage_people") || tar == null || tar.post <= me.post) return new msg_g2c_coc_kick_member { tar_guid = req.tar_guid, result = 1 };
+        f.members.Remove(tar);
+        FamilyMemberPush(null, tar.guid);
+        return new msg_g2c_coc_kick_member { tar_guid = tar.guid };
+    }
+
+    // The family's member list changed (one in, or one out): the server tells the members' games.
+    void FamilyMemberPush(msg_coc_member added, ulong removed)
+    {
+        msg_g2c_coc_member_sync_push push = new msg_g2c_coc_member_sync_push { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (added != null) push.add_member.Add(added);
+        if (removed != 0) push.del_member.Add(removed);
+        Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_member_sync_push, push));
     }
 
     void FamilyGive(IEnumerable<msg_RewardRes> rewards)
@@ -384,10 +430,10 @@ public partial class Handlers
         msg_g2c_coc_ass_build_request rsp = new msg_g2c_coc_ass_build_request { guid = world.guid, server_timestampms = FamilyNowMs() };
         if (f == null) rsp.result = msg_g2c_coc_ass_build_request.status.no_coc;
         else if (b == null || b.lvup_tm == 0) rsp.result = msg_g2c_coc_ass_build_request.status.not_lvup;
-        else if (f.ass_build.Any(a => a.guid == (uint)world.guid && a.data_id == b.data_id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
+        else if (f.ass_build.Any(a => a.guid == world.guid && a.data_id == b.data_id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
         else
         {
-            rsp.build_item = new msg_coc_ass_build { guid = (uint)world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            rsp.build_item = new msg_coc_ass_build { guid = world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = FamilyNowMs() };
             f.ass_build.Add(rsp.build_item);
         }
         return rsp;
@@ -399,7 +445,7 @@ public partial class Handlers
         msg_coc_ass_build a = f?.ass_build.FirstOrDefault(x => x.assist_id == req.assist_id);
         msg_g2c_coc_ass_build_respond rsp = new msg_g2c_coc_ass_build_respond { guid = world.guid, server_timestampms = FamilyNowMs(), build_item = a };
         if (f == null) rsp.result = msg_g2c_coc_ass_build_respond.status.no_coc;
-        else if (a == null || a.guid == (uint)world.guid || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_build_respond.status.failed;
+        else if (a == null || a.guid == world.guid || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_build_respond.status.failed;
         else if (world.assisted.Contains(a.assist_id)) rsp.result = msg_g2c_coc_ass_build_respond.status.has_res;
         else
         {
@@ -417,7 +463,7 @@ public partial class Handlers
         if (f != null)
         {
             rsp.assist_arr.AddRange(f.ass_trea);
-            rsp.remain_times = (uint)f.ass_trea.Count(a => a.guid != (uint)world.guid && !world.assisted.Contains(a.assist_id));
+            rsp.remain_times = (uint)f.ass_trea.Count(a => a.guid != world.guid && !world.assisted.Contains(a.assist_id));
         }
         return rsp;
     }
@@ -429,10 +475,10 @@ public partial class Handlers
         msg_g2c_coc_ass_trea_request rsp = new msg_g2c_coc_ass_trea_request { guid = world.guid, server_timestampms = FamilyNowMs() };
         if (f == null) rsp.result = msg_g2c_coc_ass_trea_request.status.no_coc;
         else if (req.trea_id == 0) rsp.result = msg_g2c_coc_ass_trea_request.status.no_trea;
-        else if (f.ass_trea.Any(a => a.guid == (uint)world.guid && a.get_count < a.max_count)) rsp.result = msg_g2c_coc_ass_trea_request.status.has_req;
+        else if (f.ass_trea.Any(a => a.guid == world.guid && a.get_count < a.max_count)) rsp.result = msg_g2c_coc_ass_trea_request.status.has_req;
         else
         {
-            rsp.trea_item = new msg_coc_ass_trea { guid = (uint)world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            rsp.trea_item = new msg_coc_ass_trea { guid = world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = FamilyNowMs() };
             f.ass_trea.Add(rsp.trea_item);
         }
         return rsp;
@@ -446,7 +492,7 @@ public partial class Handlers
         msg_item item = world.bag.FirstOrDefault(i => i.itemid == (int)req.item_id);
         msg_g2c_coc_ass_trea_respond rsp = new msg_g2c_coc_ass_trea_respond { guid = world.guid, server_timestampms = FamilyNowMs(), trea_item = a };
         if (f == null) rsp.result = msg_g2c_coc_ass_trea_respond.status.no_coc;
-        else if (a == null || a.item_id != req.item_id || a.guid == (uint)world.guid) rsp.result = msg_g2c_coc_ass_trea_respond.status.invalid_id;
+        else if (a == null || a.item_id != req.item_id || a.guid == world.guid) rsp.result = msg_g2c_coc_ass_trea_respond.status.invalid_id;
         else if (world.assisted.Contains(a.assist_id) || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_trea_respond.status.has_res;
         else if (item == null || item.count == 0) rsp.result = msg_g2c_coc_ass_trea_respond.status.item_unenough;
         else
@@ -497,6 +543,47 @@ public partial class Handlers
         }
         rsp.reward_id.AddRange(f?.pve.reward_id ?? new List<uint>());
         rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_coc_my_manor_load ManorLoad()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_my_manor_load rsp = new msg_g2c_coc_my_manor_load { guid = world.guid, server_timestamps = FamilyNowMs(),
+            result = f == null ? msg_g2c_coc_my_manor_load.status.failed : msg_g2c_coc_my_manor_load.status.succeed };
+        if (f != null) rsp.gk_list.AddRange(f.manor);
+        return rsp;
+    }
+
+    // The family's war record: a war is won against no enemy or with more score, drawn with the same.
+    msg_g2c_coc_manor_gvgrd_load GvgRecords()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_manor_gvgrd_load rsp = new msg_g2c_coc_manor_gvgrd_load { server_timestamps = FamilyNowMs(), result = f == null ? 1u : 0u };
+        if (f == null) return rsp;
+        rsp.gvgrd_list.AddRange(f.gvgrd);
+        rsp.win_n = (uint)f.gvgrd.Count(r => r.is_tar_valid == 0 || r.src_coc_score > r.tar_coc_score);
+        rsp.tie_n = (uint)f.gvgrd.Count(r => r.is_tar_valid != 0 && r.src_coc_score == r.tar_coc_score);
+        rsp.lose_n = (uint)f.gvgrd.Count - rsp.win_n - rsp.tie_n;
+        return rsp;
+    }
+
+    msg_g2c_coc_kgvg_load KgvgLoad()
+    {
+        Family f = MyFamily();
+        if (f == null) return new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), result = 1 };
+        return new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), is_sign_up = f.kgvg_sign_up ? 1u : 0u, my_coc_lv = f.base_info.lv };
+    }
+
+    // An officer with the war right signs his family up, once, when it has the level (shareconfig 100152) and cups (100206).
+    msg_g2c_coc_kgvg_sign_up KgvgSignUp()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_kgvg_sign_up rsp = new msg_g2c_coc_kgvg_sign_up { guid = world.guid, server_timestampms = FamilyNowMs() };
+        if (f == null) rsp.result = msg_g2c_coc_kgvg_sign_up.status.no_coc;
+        else if (!MayManage(f, "manage_pvp") || f.kgvg_sign_up || f.base_info.lv < world.familyShareconfigTable.Int(100152, "value")
+            || FamilyBase(f).sum_cup < world.familyShareconfigTable.Int(100206, "value")) rsp.result = msg_g2c_coc_kgvg_sign_up.status.failed;
+        else f.kgvg_sign_up = true;
         return rsp;
     }
 }

@@ -27,6 +27,159 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_random] = p => DrawSeal(p.GetProtoData<msg_c2g_coc_seal_random>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_buy_platform] = p => BuyPlatform();
         handlers[(int)c2g_packet_id.packet_c2g_captain_user_exp_item] = p => CaptainExpItem(p.GetProtoData<msg_c2g_captain_user_exp_item>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_get_man_award] = p => ManualAward(p.GetProtoData<msg_c2g_heroes_get_man_award>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_upgrade] = p => Compose(p.GetProtoData<msg_c2g_hero_gp>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_relive] = p => Rebirth(p.GetProtoData<msg_c2g_heroes_relive>());
+        handlers[(int)c2g_packet_id.packet_c2g_treasures_qt_up] = p => TreasureQualityUp(p.GetProtoData<msg_c2g_treasures_qt_up>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_plat_open_prop] = p => OpenPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_open_prop>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_platform_xl] = p => WashPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_xl>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_set_hero_seal] = p => SetPlatform(p.GetProtoData<msg_c2g_coc_seal_set_hero_seal>());
+        handlers[(int)c2g_packet_id.packet_c2g_request_hero_fighting] = p => SetSquad(p.GetProtoData<msg_c2g_request_hero_fighting>());
+        handlers[(int)c2g_packet_id.packet_c2g_treasures_equip] = p => EquipTreasures(p.GetProtoData<msg_c2g_treasures_equip>());
+        handlers[(int)c2g_packet_id.packet_c2g_captain_fight_ready] = p => CaptainReady(p.GetProtoData<msg_c2g_captain_fight_ready>());
+        handlers[(int)c2g_packet_id.packet_c2g_captain_recover_speed] = p => ReviveCaptain(p.GetProtoData<msg_c2g_captain_recover_speed>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_soldier_all] = p =>
+        {
+            var rsp = new msg_g2c_heroes_soldier_all { server_timestamps = NowSec() };
+            rsp.result = (msg_g2c_heroes_soldier_all.status)(Refill(world.heroes.fightingids.Select(i => (uint)i), rsp.heroid) ? 0 : 1);
+            rsp.money.AddRange(world.player.money);
+            return rsp;
+        };
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_training_speedup] = p =>
+        {
+            var rsp = new msg_g2c_hero_training_speedup { server_timestamps = NowSec() };
+            rsp.result = (msg_g2c_hero_training_speedup.status)(Refill(p.GetProtoData<msg_c2g_hero_training_speedup>().heroid, rsp.heroid) ? 0 : 1);
+            rsp.money.AddRange(world.player.money);
+            return rsp;
+        };
+    }
+
+    int Grade(uint dataid) => world.heroesTable.Int((int)(dataid / 100 * 100 + 1), "grade");
+
+    // The data id of the tavern pool's hero of that grade (0: none); composing and rebirth give a new one at level 1.
+    int PoolHero(int grade) => world.tavern.pool.FirstOrDefault(d => d >= 10000000 && Grade((uint)d) == grade);
+
+    // Composing two heroes of one grade at their last level and skill level, outside the squad, for the first's
+    // upgradecostgold: both go, a hero of the next grade comes.
+    msg_g2c_hero_gp Compose(msg_c2g_hero_gp req)
+    {
+        msg_g2c_hero_gp rsp = new msg_g2c_hero_gp { server_timestamps = NowSec(), result = (msg_g2c_hero_gp.status)1 };
+        var heroes = req.heroid.Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).ToList();
+        Func<msg_Heros, bool> full = h => h != null && !world.heroes.fightingids.Contains((int)h.id) && h.dataid % 100 == world.heroesTable.Int((int)(h.dataid / 100 * 100 + 1), "maxlv")
+            && h.skilllv == world.talentTable.Int(world.heroesTable.Int((int)(h.dataid / 100 * 100 + 1), "talent"), "maxlv");
+        if (heroes.Count == 2 && heroes[0] != heroes[1] && heroes.All(full) && Grade(heroes[0].dataid) == Grade(heroes[1].dataid)
+            && PoolHero(Grade(heroes[0].dataid) + 1) != 0
+            && Pay(1, (uint)world.heroesTable.Int((int)(heroes[0].dataid / 100 * 100 + 1), "upgradecostgold")))
+        {
+            foreach (msg_Heros h in heroes) { world.heroes.herosArray.Remove(h); rsp.del_id.Add(h.id); }
+            rsp.hero = NewHero((uint)PoolHero(Grade(heroes[0].dataid) + 1));
+            rsp.result = msg_g2c_hero_gp.status.success;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Rebirth of a hero outside the squad (grade at least shareconfig 100210): for heroesgain's items of its grade, or
+    // its resource when the items are short, the hero goes and a hero of its grade comes at level 1.
+    msg_g2c_heroes_relive Rebirth(msg_c2g_heroes_relive req)
+    {
+        msg_g2c_heroes_relive rsp = new msg_g2c_heroes_relive { server_timestamps = NowSec(), result = (msg_g2c_heroes_relive.status)1 };
+        msg_Heros hero = world.heroes.herosArray.FirstOrDefault(h => h.id == req.heroid);
+        int g = hero == null ? 0 : Grade(hero.dataid), item = world.heroesGainTable.Int(g, "rebirthitem"), items = world.heroesGainTable.Int(g, "rebirthitemnum");
+        if (hero != null && !world.heroes.fightingids.Contains((int)hero.id) && g >= world.heroShareTable.Int(100210, "value") && world.heroesGainTable.Has(g) && PoolHero(g) != 0)
+        {
+            bool byItems = BagCount(item) >= items;
+            if (byItems || Pay(world.heroesGainTable.Int(g, "rebirthres"), (uint)world.heroesGainTable.Int(g, "rebirthresnum")))
+            {
+                if (byItems) { AddToBag(item, -items); rsp.del_item.Add(new msg_item { itemid = item, count = (uint)items }); }
+                world.heroes.herosArray.Remove(hero);
+                rsp.hero = NewHero((uint)PoolHero(g));
+                rsp.result = msg_g2c_heroes_relive.status.success;
+            }
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // The handbook's reward for a hero brought to its last level (state 1), once (state 2): the world's diamonds.
+    msg_g2c_heroes_get_man_award ManualAward(msg_c2g_heroes_get_man_award req)
+    {
+        msg_g2c_heroes_get_man_award rsp = new msg_g2c_heroes_get_man_award { result = (msg_g2c_heroes_get_man_award.status)1 };
+        msg_hero_manual m = world.heroes.hero_manual.FirstOrDefault(x => x.id == req.heroid);
+        if (m != null && m.state == 1)
+        {
+            m.state = 2;
+            world.player.money[0] += world.manual_award;
+            rsp.result = msg_g2c_heroes_get_man_award.status.success;
+            rsp.award.Add(new msg_RewardRes { res_type = 0, res_num = world.manual_award });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // The slots a building of that kind (601 knights' hall: heroes, 605 scholar tower: treasures) gives at its level;
+    // without a scholar tower, shareconfig 100050's.
+    int Slots(int kind)
+    {
+        msg_Building b = world.buildings.FirstOrDefault(x => x.data_id / 100 == kind);
+        return b != null ? world.buildingsTable.Ints((int)b.data_id, "heroslots")[0] : kind == 601 ? world.buildingsTable.Ints(60101, "heroslots")[0] : world.heroShareTable.Int(100050, "value");
+    }
+
+    // The squad: heroes the player has, no more than the knights' hall's slots, no two of one kind.
+    msg_g2c_sync_hero_fighting SetSquad(msg_c2g_request_hero_fighting req)
+    {
+        var heroes = req.heroid.Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).ToList();
+        bool ok = heroes.All(h => h != null) && heroes.Count <= Slots(601) && heroes.Select(h => h.dataid / 100).Distinct().Count() == heroes.Count;
+        if (ok) { world.heroes.fightingids.Clear(); world.heroes.fightingids.AddRange(req.heroid); }
+        return new msg_g2c_sync_hero_fighting { result = (msg_g2c_sync_hero_fighting.status)(ok ? 0 : 1) };
+    }
+
+    // The treasures taken to battle: ones the player has, no more than the scholar tower's slots.
+    msg_g2c_treasures_equip EquipTreasures(msg_c2g_treasures_equip req)
+    {
+        bool ok = req.uniqueid.All(u => world.treasures.treasures.Any(t => t.uniqueid == u)) && req.uniqueid.Count <= Slots(605);
+        if (ok) { world.treasures.equipids.Clear(); world.treasures.equipids.AddRange(req.uniqueid); }
+        return new msg_g2c_treasures_equip { result = (msg_g2c_treasures_equip.status)(ok ? 0 : 1) };
+    }
+
+    // A captain is dead while its recover time (captain table, ms) since its death has not passed.
+    bool Dead(msg_Captain c) => c.recover_tm != 0 && NowMs() < c.recover_tm + (ulong)world.captainTable.Int((int)c.dataid, "recovertime");
+
+    // The captain that goes to battle: one the player has, alive.
+    msg_g2c_captain_fight_ready CaptainReady(msg_c2g_captain_fight_ready req)
+    {
+        msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
+        bool ok = c != null && !Dead(c);
+        if (ok) foreach (msg_Captain x in world.captains.captain_array) x.state = x == c ? 1u : 0u;
+        return new msg_g2c_captain_fight_ready { result = (msg_g2c_captain_fight_ready.status)(ok ? 0 : 1), dataid = req.dataid };
+    }
+
+    // Reviving a dead captain at once for its reborn items (captain table).
+    msg_g2c_captain_recover_speed ReviveCaptain(msg_c2g_captain_recover_speed req)
+    {
+        msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
+        int item = c == null ? 0 : world.captainTable.Int((int)c.dataid, "reborncostitemid"), count = c == null ? 0 : world.captainTable.Int((int)c.dataid, "reborncostitemamount");
+        bool ok = c != null && Dead(c) && BagCount(item) >= count;
+        if (ok) { AddToBag(item, -count); c.recover_tm = 0; }
+        return new msg_g2c_captain_recover_speed { result = (msg_g2c_captain_recover_speed.status)(ok ? 0 : 1), dataid = req.dataid };
+    }
+
+    // Fills the heroes' soldiers up to what they command (commandid lvlN / the soldier's needcommander) for gold: each
+    // missing soldier costs its (level-one) creatcost + costgrowth * (hero level - 1). Lists the heroes filled.
+    bool Refill(IEnumerable<uint> ids, List<uint> filled)
+    {
+        var heroes = ids.Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).Where(h => h != null).ToList();
+        long gold = 0;
+        var totals = new Dictionary<msg_Heros, uint>();
+        foreach (msg_Heros h in heroes)
+        {
+            int first = (int)(h.dataid / 100 * 100 + 1), level = (int)(h.dataid % 100), soldier = world.heroesTable.Int(first, "soliderid");
+            totals[h] = (uint)(world.commandTable.Int(world.heroesTable.Int(first, "commandid"), "lvl" + level) / Math.Max(1, world.soldiersTable.Int(soldier, "needcommander")));
+            gold += (world.soldiersTable.Int(soldier, "creatcost") + world.soldiersTable.Int(soldier, "costgrowth") * (level - 1)) * Math.Max(0L, totals[h] - (long)h.soldiercount);
+        }
+        if (!Pay(1, (uint)gold)) return false;
+        foreach (msg_Heros h in heroes) { h.soldiercount = Math.Max(h.soldiercount, totals[h]); filled.Add(h.id); }
+        return true;
     }
 
     static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -166,12 +319,25 @@ public partial class Handlers
         return rsp;
     }
 
-    // Uses `count` of a resource item: each adds its amount of its resource.
+    // Uses `count` of a resource item: each adds its amount of its resource. A fragment (items rightuse 2) is composed
+    // instead: necessarypropnum of it and consumernum of its consumer resource a time give its heroamount of its hero.
     msg_g2c_items_compose_and_use UseItem(msg_c2g_items_compose_and_use req)
     {
         msg_g2c_items_compose_and_use rsp = new msg_g2c_items_compose_and_use { server_timestampms = NowMs(), result = (msg_g2c_items_compose_and_use.status)1 };
         HeroItem rule;
-        if (req.count > 0 && BagCount(req.itemid) >= req.count && world.item_rules.TryGetValue(req.itemid, out rule) && rule.res_type >= 0)
+        if (world.itemsTable.Int(req.itemid, "rightuse") == 2)
+        {
+            int need = world.itemsTable.Ints(req.itemid, "necessarypropnum")[0] * req.count, res = world.itemsTable.Ints(req.itemid, "consumer")[0];
+            if (req.count > 0 && BagCount(req.itemid) >= need && Pay(res, (uint)(world.itemsTable.Ints(req.itemid, "consumernum")[0] * req.count)))
+            {
+                AddToBag(req.itemid, -need);
+                for (int i = 0; i < world.itemsTable.Ints(req.itemid, "heroamount")[0] * req.count; i++) rsp.hero.Add(NewHero((uint)world.itemsTable.Ints(req.itemid, "heroid")[0]));
+                rsp.result = msg_g2c_items_compose_and_use.status.success;
+                rsp.itemid = (uint)req.itemid;
+                rsp.del_item.Add(new msg_item { itemid = req.itemid, count = (uint)need });
+            }
+        }
+        else if (req.count > 0 && BagCount(req.itemid) >= req.count && world.item_rules.TryGetValue(req.itemid, out rule) && rule.res_type >= 0)
         {
             AddToBag(req.itemid, -req.count);
             world.player.money[rule.res_type] += rule.res_amount * (uint)req.count;
@@ -197,6 +363,25 @@ public partial class Handlers
             rsp.result = msg_g2c_treasures_levelup.status.success;
             rsp.treasures = t;
             rsp.del_item.Add(new msg_item { itemid = cost.item, count = cost.items });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Raises a treasure's quality (up to 6) for the treasure table's improve items of its quality.
+    msg_g2c_treasures_qt_up TreasureQualityUp(msg_c2g_treasures_qt_up req)
+    {
+        msg_g2c_treasures_qt_up rsp = new msg_g2c_treasures_qt_up { server_timestampms = (uint)NowSec(), result = (msg_g2c_treasures_qt_up.status)1 };
+        msg_treasure t = world.treasures.treasures.FirstOrDefault(x => x.uniqueid == req.uniqueid);
+        int row = t == null ? 0 : t.treasureid / 100 * 100, item = world.treasureTable.Int(row, "improvecostitemtype");
+        int[] counts = t == null ? new int[0] : world.treasureTable.Ints(row, "improvecostitemamount");
+        if (t != null && t.qt < 6 && t.qt < counts.Length && BagCount(item) >= counts[t.qt])
+        {
+            AddToBag(item, -counts[t.qt]);
+            rsp.del_item.Add(new msg_item { itemid = item, count = (uint)counts[t.qt] });
+            t.qt++;
+            rsp.treasures = t;
+            rsp.result = msg_g2c_treasures_qt_up.status.success;
         }
         rsp.money.AddRange(world.player.money);
         return rsp;
@@ -245,9 +430,85 @@ public partial class Handlers
         if (world.platform_prices.TryGetValue((int)id, out price) && Pay(0, price))
         {
             msg_coc_platform plat = new msg_coc_platform { id = id, lv = 0, hero_uid = 65535, seal_uid = 255 };
+            plat.property.AddRange(new uint[4]);   // its first level's four properties, none opened
             world.platforms.Add(plat);
             rsp.coc_plat.Add(plat);
             rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // What sits on a platform: a seal (255: none) and a hero (65535: none), each the player's and on no other platform.
+    msg_g2c_coc_seal_set_hero_seal SetPlatform(msg_c2g_coc_seal_set_hero_seal req)
+    {
+        msg_g2c_coc_seal_set_hero_seal rsp = new msg_g2c_coc_seal_set_hero_seal { result = 1 };
+        msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
+        var others = world.platforms.Where(x => x != plat).ToList();
+        bool sealOk = req.seal_uid == 255 || world.seals.Any(x => x.uid == req.seal_uid) && others.All(x => x.seal_uid != req.seal_uid);
+        bool heroOk = req.hero_uid == 65535 || world.heroes.herosArray.Any(x => x.id == req.hero_uid) && others.All(x => x.hero_uid != req.hero_uid);
+        if (plat != null && sealOk && heroOk)
+        {
+            plat.seal_uid = req.seal_uid;
+            plat.hero_uid = req.hero_uid;
+            rsp.coc_plat.Add(plat);
+            rsp.result = 0;
+        }
+        return rsp;
+    }
+
+    // A platform property's row of the jiangyintai table (platform id * 100 + its level page) and place in that row.
+    (int row, int at) PropertyRow(uint plat, uint idx) => ((int)(plat * 100 + idx / 4), (int)(idx % 4));
+
+    // Pays a jiangyintai_cost row: its items (-1: none) and its resources.
+    bool PayPlatformCost(int cost, List<msg_item> taken)
+    {
+        int[] items = world.jiangyintaiCostTable.Ints(cost, "itemid"), counts = world.jiangyintaiCostTable.Ints(cost, "itemnum");
+        int[] res = world.jiangyintaiCostTable.Ints(cost, "res"), amounts = world.jiangyintaiCostTable.Ints(cost, "resnum");
+        bool itemsOk = items.Select((it, i) => it == -1 || BagCount(it) >= counts[i]).All(b => b);
+        bool resOk = res.Select((r, i) => r == -1 || world.player.money[r] >= amounts[i]).All(b => b);
+        if (!itemsOk || !resOk) return false;
+        for (int i = 0; i < items.Length; i++) if (items[i] != -1) { AddToBag(items[i], -counts[i]); taken.Add(new msg_item { itemid = items[i], count = (uint)counts[i] }); }
+        for (int i = 0; i < res.Length; i++) if (res[i] != -1) world.player.money[res[i]] -= (uint)amounts[i];
+        return true;
+    }
+
+    // The next roll of a property within its row's refresh_min..refresh_max (the world's rolls, in turn, in percent).
+    uint RollProperty(int row, int at)
+    {
+        int min = world.jiangyintaiTable.Ints(row, "refresh_min")[at], max = world.jiangyintaiTable.Ints(row, "refresh_max")[at];
+        return (uint)(min + (max - min) * world.platform_rolls[world.platform_roll++ % world.platform_rolls.Count] / 100);
+    }
+
+    // Opening a platform's property (not yet open) for its row's open cost: it gets a first roll.
+    msg_g2c_coc_seal_plat_open_prop OpenPlatformProperty(msg_c2g_coc_seal_plat_open_prop req)
+    {
+        msg_g2c_coc_seal_plat_open_prop rsp = new msg_g2c_coc_seal_plat_open_prop { result = (msg_g2c_coc_seal_plat_open_prop.status)1, plat_id = req.plat_id, prop_idx = req.prop_idx };
+        msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
+        var (row, at) = PropertyRow(req.plat_id, req.prop_idx);
+        if (plat != null && req.prop_idx < plat.property.Count && plat.property[(int)req.prop_idx] == 0 && PayPlatformCost(world.jiangyintaiTable.Ints(row, "open")[at], rsp.del_item))
+        {
+            plat.property[(int)req.prop_idx] = rsp.prop_value = RollProperty(row, at);
+            rsp.result = 0;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Washing an open property for its row's refresh cost: a new roll, kept only when higher (succeed_min when not).
+    msg_g2c_coc_seal_plat_xl WashPlatformProperty(msg_c2g_coc_seal_plat_xl req)
+    {
+        msg_g2c_coc_seal_plat_xl rsp = new msg_g2c_coc_seal_plat_xl { server_timestampms = NowMs(), result = msg_g2c_coc_seal_plat_xl.status.failed };
+        msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
+        var (row, at) = PropertyRow(req.plat_id, req.prot_idx);
+        if (plat != null && req.prot_idx < plat.property.Count && plat.property[(int)req.prot_idx] > 0 && PayPlatformCost(world.jiangyintaiTable.Ints(row, "refresh_costid")[at], rsp.del_item))
+        {
+            uint roll = RollProperty(row, at), old = plat.property[(int)req.prot_idx];
+            plat.property[(int)req.prot_idx] = Math.Max(old, roll);
+            rsp.result = roll > old ? msg_g2c_coc_seal_plat_xl.status.succeed : msg_g2c_coc_seal_plat_xl.status.succeed_min;
+            rsp.plat_id = req.plat_id;
+            rsp.prop_idx = req.prot_idx;
+            rsp.property = roll;
         }
         rsp.money.AddRange(world.player.money);
         return rsp;

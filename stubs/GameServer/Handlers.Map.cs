@@ -17,6 +17,9 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_change_pvp] = p => MapChangePvp(p.GetProtoData<msg_c2g_map_fight_change_pvp>());
         handlers[(int)c2g_packet_id.packet_c2g_map_log_buy_fight_back_times] = p => MapBuyFightBack();
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_result] = p => MapFightResult(p.GetProtoData<msg_c2g_map_fight_result>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_fight_video] = p => MapFightVideo(p.GetProtoData<msg_c2g_map_fight_video>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back] = p => MapFightBack(p.GetProtoData<msg_c2g_map_log_fight_back>());
+        handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back_result] = p => MapFightBackResult(p.GetProtoData<msg_c2g_map_log_fight_back_result>());
     }
 
     static ulong MapNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -31,7 +34,104 @@ public partial class Handlers
         rsp.ResPointArr.AddRange(world.resource_points);
         rsp.MyPointArr.AddRange(world.map_my_points);
         rsp.ActPointArr.AddRange(world.map_act_points);
+        // the kept logs reach the game as pushes (its log list request 10630 has no caller); raids start their timers
+        foreach (msg_LogInfos log in world.map_logs) Later(TimeSpan.Zero, () => Push((int)g2c_packet_id.packet_g2c_map_log_push, new msg_g2c_map_log_push { guid = world.guid, log = log }));
+        foreach (MapRaid raid in world.map_raids.Where(r => !r.done)) { raid.done = true; Later(TimeSpan.FromSeconds(raid.after_s), () => MapRaidHome(raid)); }
         return rsp;
+    }
+
+    // Another player raids the player's home: takes loss_percent of each resource, keeps the log and the raid's
+    // commands as a video of the home's layout, and pushes the log and the money left.
+    void MapRaidHome(MapRaid raid)
+    {
+        msg_LogInfos log = raid.log;
+        log.event_time = (uint)(MapNowMs() / 1000);
+        log.lost_money.Clear();
+        for (int i = 0; i < world.player.money.Count; i++)
+        {
+            uint lost = i >= 1 && i <= 4 ? world.player.money[i] * (uint)raid.loss_percent / 100 : 0;
+            world.player.money[i] -= lost;
+            log.lost_money.Add(lost);
+        }
+        world.map_videos[log.video_id] = raid.video;
+        world.map_logs.Add(log);
+        Push((int)g2c_packet_id.packet_g2c_map_log_push, new msg_g2c_map_log_push { guid = world.guid, log = log });
+        msg_g2c_money_data_sync_push money = new msg_g2c_money_data_sync_push();
+        money.money.AddRange(world.player.money);
+        Push((int)g2c_packet_id.packet_g2c_money_data_sync_push, money);
+    }
+
+    // A fight's replay: its commands and the layout it was fought on (a raid: the player's home with its deploy zones;
+    // a layout reads ids 3xxxx/4xxxx as traps and totems, which the home's buildings list does not hold).
+    msg_g2c_map_fight_video MapFightVideo(msg_c2g_map_fight_video req)
+    {
+        msg_g2c_map_fight_video rsp = new msg_g2c_map_fight_video { server_timestamps = (uint)(MapNowMs() / 1000) };
+        if (!world.map_videos.TryGetValue(req.video_id, out var video)) { rsp.result = 1; return rsp; }
+        rsp.video = video;
+        rsp.buildingInfo.AddRange(world.buildings.Where(b => b.data_id / 10000 != 3 && b.data_id / 10000 != 4).Select(b => new msg_PlayerBuildingInfo { dataId = b.data_id, buildingId = (int)b.id, posX = b.pos_x, posY = b.pos_y }));
+        rsp.buildingInfo.AddRange(world.map_home_areas);
+        return rsp;
+    }
+
+    // Revenge on a log's raider: one attempt left and not taken yet; the raider's castle and the squad go with the reply.
+    msg_g2c_map_log_fight_back MapFightBack(msg_c2g_map_log_fight_back req)
+    {
+        msg_LogInfos log = world.map_logs.FirstOrDefault(l => l.log_id == req.log_id);
+        msg_g2c_map_log_fight_back rsp = new msg_g2c_map_log_fight_back { guid = world.guid, server_timestamps = MapNowMs(), log_id = req.log_id };
+        if (log == null) rsp.result = msg_g2c_map_log_fight_back.status.log_expired;
+        else if (log.is_fight_back > 0) rsp.result = msg_g2c_map_log_fight_back.status.have_fight;
+        else if (world.map_fight_back_left == 0) rsp.result = msg_g2c_map_log_fight_back.status.no_times;
+        else
+        {
+            world.map_fight_back_left--;
+            log.is_fight_back = 1;
+            rsp.playerInfo = new msg_PlayerInfo { guid = log.enemy_guid, level = log.enemy_lev, name = log.enemy_name, photo = log.enemy_ph };
+            rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue(log.enemy_guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
+            foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
+                rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+            rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        }
+        rsp.fight_back_buy_n = world.map_fight_back_bought;
+        rsp.fight_back_remain_n = world.map_fight_back_left;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // The end of a revenge, as the client's fight decided it: the heroes keep the soldiers left; a won revenge takes
+    // back what the raid took.
+    msg_g2c_map_log_fight_back_result MapFightBackResult(msg_c2g_map_log_fight_back_result req)
+    {
+        msg_LogInfos log = world.map_logs.FirstOrDefault(l => l.log_id == req.log_id);
+        msg_g2c_map_log_fight_back_result rsp = new msg_g2c_map_log_fight_back_result { guid = world.guid, server_timestamps = MapNowMs(), log_id = req.log_id,
+            battle_result = (msg_g2c_map_log_fight_back_result.battle_status)req.battle_result, attack_cd_tm = req.cd_tm };
+        if (log == null) rsp.result = msg_g2c_map_log_fight_back_result.status.fail;
+        else
+        {
+            MapKeepSoldiers(req.hero, rsp.hero);
+            if (req.battle_result == msg_c2g_map_log_fight_back_result.battle_status.battle_success)
+                for (int i = 1; i < log.lost_money.Count; i++)
+                    if (log.lost_money[i] > 0)
+                    {
+                        TownGain(i, (int)log.lost_money[i]);
+                        rsp.reward_res.Add(new msg_RewardRes { res_type = (uint)i, res_num = log.lost_money[i] });
+                    }
+        }
+        rsp.fight_back_buy_n = world.map_fight_back_bought;
+        rsp.fight_back_remain_n = world.map_fight_back_left;
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound.Select(b => (int)b));
+        return rsp;
+    }
+
+    void MapKeepSoldiers(List<msg_MapFightHeroes> fought, List<msg_FightHeroes> kept)
+    {
+        foreach (msg_MapFightHeroes f in fought)
+        {
+            msg_Heros h = world.heroes.herosArray.FirstOrDefault(x => x.id == f.hero_id);
+            if (h == null) continue;
+            h.soldiercount = f.soldier_num;
+            kept.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+        }
     }
 
     // Exploring a cloud: costs its gold (explore costresourceamount); the points under it (explore bosspoint,
@@ -91,25 +191,28 @@ public partial class Handlers
         return rsp;
     }
 
-    // The end of a boss point fight, as the client's fight decided it: the heroes keep the soldiers they have left;
-    // a won point gives the map's gains (mapid gaintype/gainamount resources, gainitems one each) and leaves the map.
+    // The end of a boss point or castle fight, as the client's fight decided it: the heroes keep the soldiers they have
+    // left; a won boss point gives the map's gains (mapid gaintype/gainamount resources, gainitems one each) and leaves
+    // the map; a won castle gives the loot its point offers.
     msg_g2c_map_fight_result MapFightResult(msg_c2g_map_fight_result req)
     {
         msg_g2c_map_fight_result rsp = new msg_g2c_map_fight_result { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id,
             battle_result = (msg_g2c_map_fight_result.battle_status)req.battle_result, attack_cd_tm = req.cd_tm };
         msg_BossPoint point = world.map_boss_points.FirstOrDefault(b => b.boss_id == req.boss_id);
-        if (point == null)
+        msg_PvpPoint castle = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
+        bool won = req.battle_result == msg_c2g_map_fight_result.battle_status.battle_success;
+        if (point == null && castle == null)
             rsp.result = msg_g2c_map_fight_result.status.fail;
         else
         {
-            foreach (msg_MapFightHeroes fought in req.hero)
-            {
-                msg_Heros h = world.heroes.herosArray.FirstOrDefault(x => x.id == fought.hero_id);
-                if (h == null) continue;
-                h.soldiercount = fought.soldier_num;
-                rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
-            }
-            if (req.battle_result == msg_c2g_map_fight_result.battle_status.battle_success)
+            MapKeepSoldiers(req.hero, rsp.hero);
+            if (won && castle != null)
+                foreach (msg_RewardRes loot in castle.reward)
+                {
+                    TownGain((int)loot.res_type, (int)loot.res_num);
+                    rsp.reward_res.Add(loot);
+                }
+            else if (won)
             {
                 int map = (int)point.map_id;
                 int[] types = world.mapidTable.Ints(map, "gaintype"), amounts = world.mapidTable.Ints(map, "gainamount");

@@ -22,6 +22,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_friend_load] = p => FriendLoad();
         handlers[(int)c2g_packet_id.packet_c2g_friend_maybe] = p => FriendMaybe();
         handlers[(int)c2g_packet_id.packet_c2g_load_other_info_by_guid] = p => FindPlayers(o => o.guid == p.GetProtoData<msg_c2g_load_other_info_by_guid>().tar_guid);
+        handlers[(int)c2g_packet_id.packet_c2g_load_other_info_by_name] = p => SearchByName(p.GetProtoData<msg_c2g_load_other_info_by_name>());
         handlers[(int)c2g_packet_id.packet_c2g_friend_req_add] = p => FriendReqAdd(p.GetProtoData<msg_c2g_friend_req_add>());
         handlers[(int)c2g_packet_id.packet_c2g_friend_deal_req] = p => FriendDealReq(p.GetProtoData<msg_c2g_friend_deal_req>());
         handlers[(int)c2g_packet_id.packet_c2g_friend_delete] = p => FriendDelete(p.GetProtoData<msg_c2g_friend_delete>());
@@ -29,6 +30,9 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_friend_send_chat] = p => FriendChat(p.GetProtoData<msg_c2g_friend_chat>());
         handlers[(int)c2g_packet_id.packet_c2g_chat_send] = p => WorldChatSend(p.GetProtoData<msg_c2g_chat_world_send>());
         handlers[(int)c2g_packet_id.packet_c2g_chat_request] = p => WorldChatRequest();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_chat_send] = p => FamilyChatSend(p.GetProtoData<msg_c2g_coc_chat_send>());
+        handlers[(int)c2g_packet_id.packet_c2g_check_other_by_guid] = p => CheckOther(p.GetProtoData<msg_c2g_check_other_by_guid>());
+        handlers[(int)c2g_packet_id.packet_c2g_friend_fight_play] = p => FriendFight(p.GetProtoData<msg_c2g_friend_fight_play>());
     }
 
     static ulong SocialNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -101,15 +105,43 @@ public partial class Handlers
         return rsp;
     }
 
+    // The server's families, most cups of their members first.
     msg_g2c_coc_rank_list FamilyRanking()
     {
         msg_g2c_coc_rank_list rsp = new msg_g2c_coc_rank_list();
         uint pos = 0;
-        foreach (msg_coc_rank f in world.rank_families.OrderByDescending(f => f.cup))
-        {
-            f.rank_id = ++pos;
-            rsp.coc_arr.Add(f);
-        }
+        foreach (msg_coc_base f in world.families.Select(FamilyBase).OrderByDescending(f => f.sum_cup).ThenBy(f => f.coc_id))
+            rsp.coc_arr.Add(new msg_coc_rank { rank_id = ++pos, coc_id = f.coc_id, name = f.name, photo_id = f.photo_id, lv = f.lv, mem_n = f.mem_n, cup = f.sum_cup });
+        return rsp;
+    }
+
+    // Another player's base to look at: who he is (level, name, cups) and his buildings.
+    msg_g2c_check_other_by_guid CheckOther(msg_c2g_check_other_by_guid req)
+    {
+        OtherPlayer o = Other(req.check_guid);
+        msg_g2c_check_other_by_guid rsp = new msg_g2c_check_other_by_guid { server_timestamps = SocialNowMs(), result = o == null ? 1u : 0u };
+        if (o == null)
+            return rsp;
+        rsp.check_player = new msg_PlayerInfo { guid = (uint)o.guid, level = o.level, name = o.name, photo = o.photo_id };
+        rsp.check_player.money.AddRange(Enumerable.Range(0, world.player.money.Count).Select(i => i == (int)SourceType.Resource_Medal ? o.cups : 0u));
+        if (world.map_pvp_bases.TryGetValue((uint)o.guid, out List<msg_PlayerBuildingInfo> b))
+            rsp.check_player_build.AddRange(b);
+        return rsp;
+    }
+
+    // A friendly battle on a friend's base: his buildings, the player's fighting heroes with their soldiers and his captain.
+    msg_g2c_friend_fight_play FriendFight(msg_c2g_friend_fight_play req)
+    {
+        OtherPlayer o = world.friends.Contains(req.tar_guid) ? Other(req.tar_guid) : null;
+        msg_g2c_friend_fight_play rsp = new msg_g2c_friend_fight_play { server_timestamps = SocialNowMs(), result = o == null ? 1u : 0u };
+        if (o == null)
+            return rsp;
+        rsp.playerInfo = new msg_PlayerInfo { guid = (uint)o.guid, level = o.level, name = o.name, photo = o.photo_id };
+        if (world.map_pvp_bases.TryGetValue((uint)o.guid, out List<msg_PlayerBuildingInfo> b))
+            rsp.buildingInfo.AddRange(b);
+        foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
+            rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+        rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
         return rsp;
     }
 
@@ -127,6 +159,13 @@ public partial class Handlers
         msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = SocialNowMs(), recv_times = world.power_received };
         rsp.list.AddRange(world.friends.Select(Other).Where(o => o != null).Select(FriendEntry));
         rsp.req.AddRange(world.friend_requests.Select(Other).Where(o => o != null).Select(FriendEntry));
+        if (world.friend_lines.Count > 0)   // what friends wrote while the player was away comes once the list is out
+        {
+            msg_g2c_friend_chat_push lines = new msg_g2c_friend_chat_push();
+            lines.chat_msg.AddRange(world.friend_lines);
+            world.friend_lines.Clear();
+            Later(TimeSpan.FromMilliseconds(300), () => Push((int)g2c_packet_id.packet_g2c_friend_send_chat_push, lines));
+        }
         return rsp;
     }
 
@@ -145,6 +184,13 @@ public partial class Handlers
         rsp.user_data.AddRange(world.others.Where(match).Select(PlayerEntry));
         rsp.result = rsp.user_data.Count == 0 ? 1u : 0u;
         return rsp;
+    }
+
+    // Both searches answer with the one reply id 20005 (there is no 20006): sent as the server's own message, no reply of 10006.
+    object SearchByName(msg_c2g_load_other_info_by_name req)
+    {
+        Push((int)g2c_packet_id.packet_g2c_load_other_info, FindPlayers(o => o.name == req.name));
+        return null;
     }
 
     msg_g2c_friend_req_add FriendReqAdd(msg_c2g_friend_req_add req)
@@ -199,6 +245,24 @@ public partial class Handlers
         msg_g2c_chat_world_request rsp = new msg_g2c_chat_world_request();
         rsp.data.AddRange(world.world_chat.Skip(world.world_chat_delivered));
         world.world_chat_delivered = world.world_chat.Count;
+        return rsp;
+    }
+
+    // A family line goes out to the family's members (the player too) as a push.
+    msg_g2c_coc_chat_send FamilyChatSend(msg_c2g_coc_chat_send req)
+    {
+        msg_g2c_coc_chat_send rsp = new msg_g2c_coc_chat_send { guid = world.guid, server_timestampms = SocialNowMs() };
+        msg_coc_member me = Me(MyFamily());
+        if (me == null || string.IsNullOrEmpty(req.msg))
+        {
+            rsp.result = me == null ? msg_g2c_coc_chat_send.status.no_coc : msg_g2c_coc_chat_send.status.failed;
+            return rsp;
+        }
+        msg_coc_chat_msg line = new msg_coc_chat_msg { msg_type = 1, msg_data = req.msg, msg_tm = SocialNowMs() / 1000, user_guid = world.guid,
+            user_lv = world.player.level, user_name = world.player.name, user_ph = world.player.photo_id, user_post = me.post };
+        msg_g2c_coc_chat_sync_push push = new msg_g2c_coc_chat_sync_push { guid = world.guid, server_timestampms = rsp.server_timestampms };
+        push.chat_msg_info.Add(line);
+        Push((int)g2c_packet_id.packet_g2c_coc_chat_sync_push, push);
         return rsp;
     }
 }

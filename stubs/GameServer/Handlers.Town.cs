@@ -2,6 +2,7 @@
 // finish, remove; traps and totems: load, place, level up, speed up, finish, evolve, decompose, recover; resource points:
 // upgrade, speed up, finish, collect), computed from the request, the world and the game's tables.
 // Times are server milliseconds (resource points: seconds); "requiretime"/"uptime" in the tables are milliseconds.
+// A timer that ends on the server finishes there and pushes its result (the reply of the game's own "completed" request).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,6 +54,32 @@ public partial class Handlers
         money[type] = (uint)Math.Min((long)money[type] + amount, type < world.player.money_bound.Count && world.player.money_bound[type] > 0 ? world.player.money_bound[type] : long.MaxValue);
     }
 
+    // at the timer's end: the change, if the world still waits for it, pushed as the given message
+    void TownTimer(ulong startMs, int requireMs, Func<bool> waiting, Action finish, int pushId, Func<object> msg)
+    {
+        Later(TimeSpan.FromMilliseconds(Math.Max(0, (long)(startMs + (ulong)requireMs) - (long)TownNowMs())), () =>
+        {
+            if (!waiting()) return;
+            finish();
+            Push(pushId, msg());
+        });
+    }
+
+    void TownBuildTimer(msg_Building b)
+    {
+        ulong start = b.lvup_tm;
+        TownTimer(start, world.buildingsTable.Int(TownTargetRow(b), "requiretime"), () => world.buildings.Contains(b) && b.lvup_tm == start,
+            () => TownFinish(b), (int)g2c_packet_id.packet_g2c_building_levelup_completed, () => TownBuildDone(b));
+    }
+
+    msg_g2c_building_levelup_completed TownBuildDone(msg_Building b)
+    {
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 0, buildId = b.id, user_level = world.player.level };
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
     uint TownIdleWorkers() => (uint)Math.Max(0, world.workers - world.buildings.Count(b => b.lvup_tm > 0));
 
     msg_Building TownFindBuilding(uint id) => world.buildings.FirstOrDefault(b => b.id == id);
@@ -75,7 +102,9 @@ public partial class Handlers
             && TownPay(world.buildingsTable.Ints(row, "upgradecosttype"), world.buildingsTable.Ints(row, "upgradecostnumber")))
         {
             ulong now = TownNowMs();
-            world.buildings.Add(new msg_Building { id = (uint)world.next_build_id, data_id = req.dataid, pos_x = req.posx, pos_y = req.posy, create_tm = now, lvup_tm = now });
+            msg_Building b = new msg_Building { id = (uint)world.next_build_id, data_id = req.dataid, pos_x = req.posx, pos_y = req.posy, create_tm = now, lvup_tm = now };
+            world.buildings.Add(b);
+            TownBuildTimer(b);
             rsp.result = 0;
             rsp.nextBuildId = ++world.next_build_id;
         }
@@ -118,7 +147,11 @@ public partial class Handlers
                 : TownPay(world.buildingsTable.Ints(next, "upgradecosttype"), world.buildingsTable.Ints(next, "upgradecostnumber"))))
         {
             if (req.is_immediately != 0) b.data_id = (uint)next;
-            else b.lvup_tm = TownNowMs();
+            else
+            {
+                b.lvup_tm = TownNowMs();
+                TownBuildTimer(b);
+            }
             rsp.result = msg_g2c_building_levelup.status.succeed;
         }
         rsp.money.AddRange(world.player.money);
@@ -176,13 +209,13 @@ public partial class Handlers
 
     msg_g2c_building_levelup_completed LevelupCompleted(msg_c2g_building_levelup_completed req)
     {
-        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
         msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && b.lvup_tm > 0 && TownNowMs() >= b.lvup_tm + (ulong)world.buildingsTable.Int(TownTargetRow(b), "requiretime"))
         {
             TownFinish(b);
-            rsp.result = 0;
+            return TownBuildDone(b);
         }
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound);
         return rsp;
@@ -220,12 +253,17 @@ public partial class Handlers
         msg_TrapTotem t = TownFindTrap(req.id);
         int next = t == null ? 0 : TownTrapRow(t) + 100;
         if (t != null && t.lvup_tm == 0 && world.triggerTable.Has(next)
-            && (req.way != 0
+            && (req.way == 2
                 ? TownPay(new[] { 0 }, new[] { world.triggerTable.Int(next, "updiamond") })
                 : TownPay(world.triggerTable.Ints(next, "upcostresourcetype"), world.triggerTable.Ints(next, "upcostresourceamount"))))
         {
-            if (req.way != 0) t.data_id = (uint)next;
-            else t.lvup_tm = TownNowMs();
+            if (req.way == 2) t.data_id = (uint)next;
+            else
+            {
+                ulong start = t.lvup_tm = TownNowMs();
+                TownTimer(start, world.triggerTable.Int(next, "uptime"), () => world.trap_totems.Contains(t) && t.lvup_tm == start, () => TownTrapUp(t),
+                    (int)g2c_packet_id.packet_g2c_trap_totem_lvup_com, () => TownTrapDone(t, msg_g2c_trap_totem_lvup_com.status.succeed));
+            }
             rsp.result = 0;
         }
         rsp.money.AddRange(world.player.money);
@@ -234,14 +272,21 @@ public partial class Handlers
 
     msg_g2c_trap_totem_lvup_com TrapTotemLvupCom(msg_c2g_trap_totem_lvup_com req)
     {
-        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = TownNowMs(), result = msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive, id = req.id, user_level = world.player.level };
         msg_TrapTotem t = TownFindTrap(req.id);
-        if (t != null && t.lvup_tm > 0 && TownNowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime"))
-        {
-            t.data_id += 100;
-            t.lvup_tm = 0;
-            rsp.result = msg_g2c_trap_totem_lvup_com.status.succeed;
-        }
+        bool due = t != null && t.lvup_tm > 0 && TownNowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime");
+        if (due) TownTrapUp(t);
+        return TownTrapDone(t ?? new msg_TrapTotem { id = req.id }, due ? msg_g2c_trap_totem_lvup_com.status.succeed : msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive);
+    }
+
+    void TownTrapUp(msg_TrapTotem t)
+    {
+        t.data_id += 100;
+        t.lvup_tm = 0;
+    }
+
+    msg_g2c_trap_totem_lvup_com TownTrapDone(msg_TrapTotem t, msg_g2c_trap_totem_lvup_com.status result)
+    {
+        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = TownNowMs(), result = result, id = t.id, user_level = world.player.level };
         rsp.money.AddRange(world.player.money);
         return rsp;
     }
@@ -318,7 +363,12 @@ public partial class Handlers
                     : TownPay(world.resourceBuildingTable.Ints(next, "upgradecosttype"), world.resourceBuildingTable.Ints(next, "upgradecostnumber"))))
         {
             if (now) TownLevelRes(r, next);
-            else r.level_tm = TownNowS();
+            else
+            {
+                uint start = r.level_tm = TownNowS();
+                TownTimer(start * 1000ul, world.resourceBuildingTable.Int(next, "requiretime"), () => world.resource_points.Contains(r) && r.level_tm == start,
+                    () => TownLevelRes(r, next), (int)g2c_packet_id.packet_g2c_map_res_levelup_completed, () => TownResDone(r));
+            }
             rsp.result = 0;
         }
         rsp.res_info = r;
@@ -353,14 +403,21 @@ public partial class Handlers
 
     msg_g2c_map_res_levelup_completed ResLevelupCompleted(msg_c2g_map_res_levelup_completed req)
     {
-        msg_g2c_map_res_levelup_completed rsp = new msg_g2c_map_res_levelup_completed { result = 1, user_level = world.player.level };
         msg_ResPoint r = TownFindRes(req.boss_id);
         if (r != null && r.level_tm > 0 && TownNowMs() >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
         {
             TownLevelRes(r, (int)r.dataid + 1);
-            rsp.result = 0;
+            return TownResDone(r);
         }
-        rsp.res_info = r;
+        msg_g2c_map_res_levelup_completed rsp = new msg_g2c_map_res_levelup_completed { result = 1, user_level = world.player.level, res_info = r };
+        rsp.money.AddRange(world.player.money);
+        rsp.money_bound.AddRange(world.player.money_bound);
+        return rsp;
+    }
+
+    msg_g2c_map_res_levelup_completed TownResDone(msg_ResPoint r)
+    {
+        msg_g2c_map_res_levelup_completed rsp = new msg_g2c_map_res_levelup_completed { result = 0, user_level = world.player.level, res_info = r };
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound);
         return rsp;

@@ -16,6 +16,7 @@ public partial class World
     public ulong new_task_start;                           // when the seven days began (s; 0: when the server started)
     public uint dragon_captain;                            // the captain the dragon rescue gives
     public bool dragon_taken;
+    public ulong dragon_began;                             // when the dragon rescue began (s; 0: when the server started)
     public int ol_reward_id = 1;                           // the online chest's row (0: all taken)
     public uint ol_counted;                                // seconds online already counted when the server starts
     public uint adventure_times;                             // the Activity hub's adventure attempts left today
@@ -23,9 +24,14 @@ public partial class World
     public List<uint> open_acts = new List<uint>();          // the events open now (100: the online chest)
     public List<msg_act_base_info> acts = new List<msg_act_base_info>();
     public List<msg_act_base_task> act_tasks = new List<msg_act_base_task>();
+    public List<uint> limit_shop_tm = new List<uint>();      // the limited shop (shop 250) opens, closes (s)
+    public List<uint> pve_stages = new List<uint>();         // the bounty hunt's stages (pve rows) a refresh deals from, in turn
+    public List<uint> pve_level_ids = new List<uint>();      // the stages dealt now
+    public int pve_next;                                     // where the next refresh deals from
+    public uint pve_remain_times, pve_buy_times;             // bounty hunt attempts left today, bought today
     [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),
         activityBoxTable = new Table("activitybox"), newTargetTable = new Table("newtarget"), newProgressTable = new Table("newprogress"),
-        timeChestTable = new Table("timechest"), actShareconfigTable = new Table("shareconfig");
+        timeChestTable = new Table("timechest"), actShareconfigTable = new Table("shareconfig"), pveTable = new Table("pve");
 }

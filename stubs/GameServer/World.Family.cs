@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the family area's part of the world (the server's families with their members,
-// join requests, news, technologies and assist requests; the player's family day: sign-in, donations) and the
-// tables its replies read (family, family_people, family_technology, common, shareconfig).
+// join requests, news, technologies, assist requests, campaign, domain and wars; the player's family day: sign-in,
+// donations) and the tables its replies read (family, family_people, family_technology, common, shareconfig).
 using System.Collections.Generic;
 using NetProto;
 using Newtonsoft.Json;
@@ -32,4 +32,7 @@ public class Family
     public List<msg_coc_ass_trea> ass_trea = new List<msg_coc_ass_trea>();
     public uint next_assist_id = 1;
     public msg_g2c_coc_combat_pve_load pve = new msg_g2c_coc_combat_pve_load();   // the family's campaign (group, score, boxes taken, checkpoints)
+    public List<msg_coc_manorgk> manor = new List<msg_coc_manorgk>();              // the domain's buildings and their defenders
+    public List<msg_manor_gvgrd> gvgrd = new List<msg_manor_gvgrd>();               // the family's past wars
+    public bool kgvg_sign_up;                                                        // signed up for this week's war
 }

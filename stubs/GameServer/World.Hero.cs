@@ -2,6 +2,7 @@
 // seeded from world.hero.json.
 using System.Collections.Generic;
 using NetProto;
+using Newtonsoft.Json;
 
 public partial class World
 {
@@ -17,8 +18,15 @@ public partial class World
     public HeroSealDraw seal_draw = new HeroSealDraw();
     public List<msg_coc_platform> platforms = new List<msg_coc_platform>();                       // seal platforms owned
     public Dictionary<int, uint> platform_prices = new Dictionary<int, uint>();                     // diamonds, by platform id
+    public List<int> platform_rolls = new List<int>();         // the rolls of platform properties in turn, in percent of their range
+    public int platform_roll;
     public HeroCaptainSkill captain_skill = new HeroCaptainSkill();
+    public uint manual_award;                                  // diamonds the handbook gives for a hero at its last level
     public List<uint> captain_level_exp = new List<uint>();    // a captain's EXP to reach each next data id
+    [JsonIgnore] public readonly Table heroesTable = new Table("heroes"), commandTable = new Table("commandid"), soldiersTable = new Table("soldiers"),
+        captainTable = new Table("captain"), heroShareTable = new Table("shareconfig"), talentTable = new Table("talent"), heroesGainTable = new Table("heroesgain"),
+        treasureTable = new Table("treasure"), jiangyintaiTable = new Table("jiangyintai"), jiangyintaiCostTable = new Table("jiangyintai_cost"),
+        itemsTable = new Table("items");
 }
 
 // What an item is worth: its sale price in gold, the hero or captain EXP it gives, the resource it adds when used.

@@ -12,11 +12,23 @@ public partial class World
     public List<msg_PvpPoint> map_pvp_points = new List<msg_PvpPoint>();
     public List<msg_PlayerInfo> map_pvp_pool = new List<msg_PlayerInfo>();  // opponents a re-roll brings, in turn
     public Dictionary<uint, List<msg_PlayerBuildingInfo>> map_pvp_bases = new Dictionary<uint, List<msg_PlayerBuildingInfo>>(); // by player guid
-    public int map_pvp_changes;
-    public uint map_fight_back_bought, map_fight_back_left;                 // revenge attempts bought, left                                             // re-rolls made
+    public int map_pvp_changes;                                             // re-rolls made
+    public uint map_fight_back_bought, map_fight_back_left;                 // revenge attempts bought, left
+    public List<msg_LogInfos> map_logs = new List<msg_LogInfos>();          // fights about the player's home
+    public Dictionary<uint, msg_FightVideoInfo> map_videos = new Dictionary<uint, msg_FightVideoInfo>();   // fight commands by video id
+    public List<MapRaid> map_raids = new List<MapRaid>();                   // raids on the player's home to come, after the map is looked over
+    public List<msg_PlayerBuildingInfo> map_home_areas = new List<msg_PlayerBuildingInfo>();   // the home's deploy zones for its attackers
     public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 
     [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"), mapShareconfigTable = new Table("shareconfig"),
         characterTable = new Table("character");
+}
+
+public class MapRaid
+{
+    public int after_s, loss_percent;   // seconds after the map is looked over; share of each resource taken
+    public msg_LogInfos log;
+    public msg_FightVideoInfo video;    // the raider's commands
+    public bool done;
 }

@@ -3,7 +3,8 @@
 // would, by UnitySendMessage to the connector GameObject ("SDK", the game's AndroidConnector):
 //   Login / GuestLogin -> SdkLoginResult {"ret":0,"uid":<guest>,"session":...}   (sign-in as a guest)
 //   Pay / PayOther     -> OnBuyError "1" (unpaid), or OnBuyCallBack {"receipt","signature"} once a test sets BillingPays
-//   anything else (share, rating, push alarms, wifi settings, quit) is accepted and answers nothing.
+//   GalrinexShare      -> the phone's share sheet: kept in Shared (link, title, text, image), answers nothing
+//   anything else (rating, push alarms, wifi settings, quit) is accepted and answers nothing.
 using System;
 using System.Linq;
 
@@ -34,6 +35,7 @@ namespace UnityEngine
         public static string ConnectorName = "SDK";
         public static string GuestId = "guest0001";
         public static bool BillingPays; // only a test's own call sets this
+        public static readonly System.Collections.Generic.List<string[]> Shared = new System.Collections.Generic.List<string[]>();
 
         internal static void Answer(string cls, string method, object[] args)
         {
@@ -47,6 +49,9 @@ namespace UnityEngine
                     var flat = args.SelectMany(a => a is Array arr ? arr.Cast<object>() : new[] { a }); // a Java String[] argument
                     var receipt = string.Join(",", flat.Select(a => Convert.ToString(a)));
                     Send("OnBuyCallBack", "{\"receipt\":\"" + receipt.Replace("\"", "'") + "\",\"signature\":\"\"}");
+                    break;
+                case "GalrinexShare":
+                    Shared.Add(args.Select(a => Convert.ToString(a)).ToArray());
                     break;
             }
         }

@@ -107,13 +107,14 @@ namespace UnityEngine
         // Placeholder only: fields of Unity-object type of a game component get blank children named after the field.
         void FillFields(Component c)
         {
-            if (c.GetType().Assembly == typeof(Object).Assembly || fillDepth > 3) return;
+            if (c.GetType().Assembly == typeof(Object).Assembly) return;
             foreach (var f in SerializedFields(c.GetType()))
             {
                 if (f.GetValue(c) != null) continue;
                 Type ft = f.FieldType;
                 if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType())) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
+                else if (fillDepth > 3) continue;   // serialized arrays are never null; blank children stop at this depth
                 else if (ft == typeof(GameObject) || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract))
                 {
                     Transform child = tr.children.FirstOrDefault(t => t.name == f.Name && !t.destroyed) ?? Blank(f.Name, tr, fillDepth + 1).transform;

@@ -58,9 +58,16 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public float speed { get; set; } = 1f;
         public string playingState { get; private set; } // the state last played, for the host and tests
-        public void Play(string stateName) => playingState = stateName;
-        public void Play(string stateName, int layer) => playingState = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => playingState = stateName;
+        public Dictionary<string, (float time, string function)> events;   // the clips' animation events (prefab content): state -> event
+        public void Play(string stateName) => Play(stateName, 0, 0f);
+        public void Play(string stateName, int layer) => Play(stateName, layer, 0f);
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            playingState = stateName;
+            if (events != null && events.TryGetValue(stateName, out var e))   // like Unity: the event's function on the scripts of the animator's object
+                foreach (var mb in gameObject.GetComponents<MonoBehaviour>())
+                    if (mb.Has(e.function)) PlayerLoop.invokes.Add(new PlayerLoop.Invocation { owner = mb, method = e.function, due = Time.time + e.time, repeat = -1 });
+        }
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
     }

@@ -19,7 +19,7 @@ namespace UnityEngine
         void Resize(int w, int h) { base.width = w; base.height = h; pixels = new Color[w * h]; }
         public override int width { get => base.width; set { } }
         public override int height { get => base.height; set { } }
-        public Color[] GetPixels() => (Color[])pixels.Clone();
+        public Color[] GetPixels() => pixels == null ? new Color[width * height] : (Color[])pixels.Clone();   // a blank placeholder: blank pixels
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
             for (int j = 0; j < blockHeight; j++)

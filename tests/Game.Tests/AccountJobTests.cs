@@ -1,8 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
@@ -10,51 +6,11 @@ using UnityEngine.UI;
 using Xunit;
 
 // The account area's jobs (settings, feedback, gift code, guide, GM console), each run the way the game runs it: the
-// player logs in to the server stand-in (its Handlers and World on a loopback port of the test's own), the town opens
-// the job's screen, the player clicks and types, the screen shows what the game computed.
+// player logs in to the server stand-in (TestTown), the town opens the job's screen, the player clicks and types, the
+// screen shows what the game computed.
 [Collection("Game")]
 public class AccountJobTests
 {
-    static World world;
-
-    static void StartInTown(System.Action<World> seed = null)
-    {
-        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-account-prefs.json");
-        File.WriteAllText(PlayerLoop.PrefsFile, "{\"language\":\"ENGLISH\"}");
-        Game.Start();
-        Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
-        NetController.GetInstance().CloseAll();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        seed?.Invoke(world);
-        var handlers = new Handlers(world, "127.0.0.1", port);
-        new Thread(() =>
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
-            }
-        }) { IsBackground = true }.Start();
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = "account-tests";
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 200));
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        string town = GlobalConfig.GetInstance().MainSceneName;
-        UIMain before = UIMain.GetInstance();
-        if (Object.FindObjectOfType<UILogin>() == null) Singleton<GSceneManager>.GetInstance().LoadScene(town);
-        Assert.True(Game.Until(() => Application.loadedLevelName == town && UIMain.GetInstance() != null && UIMain.GetInstance() != before, 300));
-        Game.Frames(5);
-    }
-
     static void Click(string path)
     {
         GameObject go = Game.Find(path);
@@ -65,16 +21,16 @@ public class AccountJobTests
 
     static void Type(string path, string text) => PlayerInput.Type(Game.Find(path), text);
 
-    static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
+    static string Shown(string path) => Game.Find(path)?.GetComponent<Text>().text;
 
     static void Settle() => Game.Frames(30);
 
     [Fact]
     public void Settings_RenamesTwiceForDiamondsIgnoresAnEmptyNameAndChangesThePhoto()
     {
-        StartInTown();
+        TestTown.Start("account-tests");
         Click("MainCanvas/SetButton");
-        Assert.Equal(world.player.name, Shown("SetCanvas/TextName"));
+        Assert.Equal(TestTown.World.player.name, Shown("SetCanvas/TextName"));
         Click("SetCanvas/ButtonNameChange");
         Click("SetCanvas/MChangNamePanel/BtChangeName");
         Assert.Null(Game.Find("MessageBoxSelectCanvas(Clone)"));
@@ -87,11 +43,11 @@ public class AccountJobTests
             Assert.Equal(name, Shown("SetCanvas/TextName"));
             Click("SetCanvas/ButtonNameChange");
         }
-        Assert.Equal("300 300", world.player.money[0] + " " + PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
+        Assert.Equal("300 300", TestTown.World.player.money[0] + " " + PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
         Click("SetCanvas/ButtonChangePhoto");
         PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(0).gameObject);
         Settle();
-        Assert.Equal(3u, world.player.photo_id);
+        Assert.Equal(3u, TestTown.World.player.photo_id);
         Assert.Equal("head_3", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
     }
 
@@ -99,12 +55,12 @@ public class AccountJobTests
     [Fact]
     public void Feedback_SendsTwoQuestionsRefusesAnEmptyOneAndListsThemAwaitingReplies()
     {
-        StartInTown();
+        TestTown.Start("account-tests");
         MonoSceneSingleton<UIMain>.GetInstance().OpenPanel(PanelName.FeedBack, null, null);
         Game.Frames(3);
         Assert.Equal("Up to 250 letters", Shown("FeedBackCanvas/TextQuestionLetters"));
         Click("FeedBackCanvas/ButtonSummit");
-        Assert.Empty(world.feedbacks);
+        Assert.Empty(TestTown.World.feedbacks);
         foreach (string question in new[] { "Where is my hero?", "Gold vanished" })
         {
             Type("FeedBackCanvas/InputFieldQuestion", question);
@@ -121,7 +77,7 @@ public class AccountJobTests
     [Fact]
     public void GiftCode_GrantsEachCodeOnceAndShowsTheGrantedItems()
     {
-        StartInTown();
+        TestTown.Start("account-tests");
         Click("MainCanvas/SetButton");
         Click("SetCanvas/BtGiftBagFor");
         int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101), pouches = ItemManager.GetInstance().GetSpecialItemNumber(100301);
@@ -133,45 +89,61 @@ public class AccountJobTests
         }
         Assert.Equal(potions + 6, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(pouches + 2, ItemManager.GetInstance().GetSpecialItemNumber(100301));
-        Assert.Equal(new[] { "WELCOME", "GOLD2026" }, world.used_gift_codes);
+        Assert.Equal(new[] { "WELCOME", "GOLD2026" }, TestTown.World.used_gift_codes);
     }
 
-    // The guide's state comes from the server at login (10700) and goes back when a group is done (10701); its words
-    // are shown step by step as the guide's first battle shows them (FightManager: step 1000, then CLOSE_GUIDE_WORD).
+    // A new player (no guide group done) goes from the login into the guide's first fight (guanka_guide1) with the guide's
+    // heroes: the intro text, the words of each step click by click (a click elsewhere is ignored), the enemy comes, then
+    // the guide's hero to send.
     [Fact]
-    public void Guide_LoadsCompletedGroupsShowsTheStepWordsClickByClickAndReportsACompletedGroup()
+    public void Guide_ANewPlayerIsLedFromTheLoginIntoTheFirstFightWordByWord()
     {
-        StartInTown();
-        UserGuideManager guide = UserGuideManager.GetInstance();
-        Assert.False(guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight));
-        int closed = 0;
-        Callback onClose = () => closed++;
-        Messenger.AddListener("CLOSE_GUIDE_WORD", onClose);
-        guide.SetGuideStepInfo(GuideGroupEnum.FirstFight, 1000);
-        guide.CreateGuideWordCanvas(guide.GetGuideStepInfo());
-        GuideCanvasController canvas = MonoSingleton<GuideCanvasController>.GetInstance();
-        Assert.Equal("Commander! The enemy is at our gates!", canvas.WordText.text);
-        PlayerInput.Click(canvas.ImagedMessagePanel);
-        Assert.Equal("Tap a hero to send him into battle.", canvas.WordText.text);
-        PlayerInput.Click(canvas.ImagedMessagePanel);
-        Messenger.RemoveListener("CLOSE_GUIDE_WORD", onClose);
-        Assert.Equal(1, closed);
-        Assert.False(canvas.ImagedMessagePanel.activeSelf);
-        guide.CompleteGroup(GuideGroupEnum.FirstFight);
-        Assert.True(Game.Until(() => world.guide_chapters.Contains(1u), 100));
-        World before = world;
-        StartInTown();
-        Assert.False(guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight));
-        world.guide_chapters.AddRange(before.guide_chapters);
-        guide.LoadGuide();
-        Assert.True(Game.Until(() => guide.GuideGroupIsCompleted(GuideGroupEnum.FirstFight), 100));
+        TestTown.Start("account-tests");
+        TestTown.World.guide_chapters.Clear();
+        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
+        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
+        GlobalConfig.GetInstance().LoginServerPort = TestTown.Port;
+        PlayerManager.GetInstance().Uid = "account-tests";
+        NetController.GetInstance().ConnectLoginServerForLogin();
+        Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "My lord! The raiders have found our camp.", 800));
+        Assert.Equal("fight", Application.loadedLevelName);
+        Assert.Equal("The old kingdom has fallen.\nRaiders burn the borderlands...", Shown("UIFight/GuideText"));
+        Click("UIFight/FightSpeedUpButton");
+        Assert.Equal("My lord! The raiders have found our camp.", Shown("MonoSingleton/WordText"));
+        Click("MonoSingleton/ImagedMessagePanel");
+        Assert.Equal("Hold the walls until our heroes arrive!", Shown("MonoSingleton/WordText"));
+        Click("MonoSingleton/ImagedMessagePanel");
+        Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "Commander! The enemy is at our gates!", 200));
+        Assert.NotEmpty(Game.Roots().Where(r => r.name == "m2001(Clone)"));
+        Click("MonoSingleton/ImagedMessagePanel");
+        Click("MonoSingleton/ImagedMessagePanel");
+        Assert.False(Game.Find("MonoSingleton/ImagedMessagePanel").activeSelf);
+        Assert.True(Game.Find("UIFight/goArmyHeroButtonAreas").activeSelf);
+        Assert.Equal("hero_1", Game.Find("UIFight/herosContainer/ArmyButton0/ImageHeroIcon").GetComponent<Common.Tools.AtlasImage>().spriteName);
+        EventTriggerManager.ClearWhiteList();   // the guide's click limits are static: not for the next tests
+        UserGuideWhiteList.ClearWhiteList();
+        UserGuideWhiteList.IfCanTouchLand = true;
+    }
+
+    // A group done goes to the server (10701) and comes back with the guide's state at the next login (10700).
+    [Fact]
+    public void Guide_ACompletedGroupIsKeptByTheServerForTheNextLogin()
+    {
+        TestTown.Start("account-tests");
+        Assert.False(UserGuideManager.GetInstance().GuideGroupIsCompleted(GuideGroupEnum.UpHeroLevel));
+        UserGuideManager.GetInstance().CompleteGroup(GuideGroupEnum.UpHeroLevel);
+        Assert.True(Game.Until(() => TestTown.World.guide_chapters.Contains((uint)GuideGroupEnum.UpHeroLevel), 100));
+        var done = TestTown.World.guide_chapters;
+        TestTown.Start("account-tests", w => w.guide_chapters = done);
+        Assert.True(UserGuideManager.GetInstance().GuideGroupIsCompleted(GuideGroupEnum.UpHeroLevel));
     }
 
     // The GM console as its prefab joins it: the toggle shows the command line, the button sends the typed command.
     [Fact]
     public void GmConsole_ShowsOnToggleAndRunsTypedCommandsOnTheServer()
     {
-        StartInTown();
+        TestTown.Start("account-tests");
         CmdToggle cmd = PlayerLoop.Placeholder("GMCanvas").AddComponent<CmdToggle>();
         cmd.MToggle.onValueChanged.AddListener(on => cmd.OnToggleClick());
         cmd.MButton.onClick.AddListener(cmd.OnSendClick);
@@ -184,8 +156,8 @@ public class AccountJobTests
             PlayerInput.Click(cmd.MButton.gameObject);
             Settle();
         }
-        Assert.Equal(999u, world.player.money[0]);
-        Assert.Equal(7u, world.player.level);
+        Assert.Equal(999u, TestTown.World.player.money[0]);
+        Assert.Equal(7u, TestTown.World.player.level);
         PlayerInput.Click(cmd.MToggle.gameObject);
         Assert.False(cmd.MInputField.gameObject.activeSelf || cmd.MButton.gameObject.activeSelf);
         Object.Destroy(cmd.gameObject);
@@ -214,7 +186,7 @@ public class AccountJobTests
     [Fact]
     public void Settings_AFirstNameIsAskedForAtOnceAndCostsNothing()
     {
-        StartInTown(w => w.player.name = "Guest#10001");
+        TestTown.Start("account-tests", w => w.player.name = "Guest#10001");
         Click("MainCanvas/SetButton");
         Assert.True(Game.Find("SetCanvas/MChangNamePanel").activeSelf);
         Click("SetCanvas/MChangNamePanel");
@@ -225,6 +197,6 @@ public class AccountJobTests
         Assert.Null(Game.Find("MessageBoxSelectCanvas(Clone)"));
         Assert.Equal("Aria", Shown("SetCanvas/TextName"));
         Assert.False(Game.Find("SetCanvas/MChangNamePanel").activeSelf);
-        Assert.Equal(500u, world.player.money[0]);
+        Assert.Equal(500u, TestTown.World.player.money[0]);
     }
 }

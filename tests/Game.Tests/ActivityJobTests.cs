@@ -1,98 +1,17 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The activity area's jobs, each run the way the game runs it: the player logs in to the server stand-in (its Handlers
-// and World on a loopback port of the test's own), the town opens the job's screen, the player clicks, the screen shows.
+// The activity area's jobs, each run the way the game runs it from the town (TestTown): the town opens the job's screen,
+// the player clicks, the screen shows.
 [Collection("Game")]
 public class ActivityJobTests
 {
-    static World world;
-    static Handlers server;
-    static NetworkStream gate;   // the game's connection, for the server's pushes
-
-    static void StartInTown()
-    {
-        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
-        Game.Start();
-        NetController.GetInstance().CloseAll();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        var handlers = server = new Handlers(world, "127.0.0.1", port);
-        new Thread(() =>
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Serve(client, handlers)) { IsBackground = true }.Start();
-            }
-        }) { IsBackground = true }.Start();
-        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));
-        if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";   // after the log-out, which reads the settings again
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = "activity-tests";
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 200));
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
-        Game.Frames(5);
-    }
-
-    static void Serve(TcpClient client, Handlers handlers)
-    {
-        using (client)
-        using (NetworkStream stream = client.GetStream())
-        {
-            gate = stream;
-            try
-            {
-                NetPackage request;
-                while ((request = NetController.ReadFrame(stream)) != null)
-                {
-                    object reply = handlers.Answer(request);
-                    if (reply == null) continue;
-                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    lock (stream) stream.Write(frame, 0, frame.Length);
-                }
-            }
-            catch (IOException) { }
-        }
-    }
-
-    // A push of the server (no request), as the gateway sends it.
-    static void Push(int id, object msg)
-    {
-        byte[] frame = NetController.Pack(id, msg);
-        lock (gate) gate.Write(frame, 0, frame.Length);
-        Game.Frames(5);
-    }
-
-    // Asks the server stand-in directly (for the rules of its replies).
-    static T Ask<T>(Handlers h, int id, object req)
-    {
-        using (var ms = new MemoryStream())
-        {
-            ProtoBuf.Serializer.NonGeneric.Serialize(ms, req);
-            return (T)h.Answer(new NetPackage(id, ms.ToArray()));
-        }
-    }
-
     static Handlers Server(out World w)
     {
         w = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
@@ -102,11 +21,13 @@ public class ActivityJobTests
     static void Click(string path) => PlayerInput.Click(Game.Find(path));
     static string Shown(string path) => Game.Find(path).GetComponent<Text>().text;
     static void Wait(int frames = 30) => Game.Frames(frames);
+    static int Gold() => PlayerManager.GetInstance().GetMoney(SourceType.Gold);
 
     [Fact]
     public void SignInTakesTodaysCalendarRewardOnceAndTheSevenDaySignItsFirstDayOnly()
     {
-        StartInTown();
+        TestTown.Start("activity-tests");
+        int gold = Gold();
         string today = "SignInCanvas/ListContainer/SignInItem" + (10000 + DateTime.UtcNow.Month * 100 + 1);
         Click("MainCanvas/SignButton");
         Wait();
@@ -114,10 +35,10 @@ public class ActivityJobTests
         Wait();
         Assert.Equal("1", Shown("SignInCanvas/TextHaveSignDays"));
         Assert.True(Game.Find(today + "/ImageHaveSignFront").activeSelf);
-        Assert.Equal(20100, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 100, Gold());
         Click(today.Substring(0, today.Length - 1) + "2");   // tomorrow's day: only its tip, no sign-in
         Wait(5);
-        Assert.Equal(1u, world.sign_day);
+        Assert.Equal(1u, TestTown.World.sign_day);
         UIMain.GetInstance().GetUiPanel(PanelName.Signin).ClosePanel();
 
         Click("MainCanvas/NewSignButton");
@@ -129,27 +50,28 @@ public class ActivityJobTests
         Assert.False(Game.Find("NewSignCanvas/gridTf/newSignItem(Clone)[0]/btnGet").activeSelf);
         Assert.True(Game.Find("NewSignCanvas/gridTf/newSignItem(Clone)[1]/btnGet").activeSelf);
         Assert.Equal(1u, PlayerManager.GetInstance().NewSignDayCurDay);
-        Assert.Equal(20200, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 200, Gold());
     }
 
     [Fact]
     public void SignInTwiceADayIsRefusedAndANewMonthStartsAgain()
     {
         Handlers h = Server(out World w);
-        Assert.Equal(msg_g2c_sign_result.status.succeed, Ask<msg_g2c_sign_result>(h, 11601, new msg_c2g_sign_result()).result);
-        msg_g2c_sign_result again = Ask<msg_g2c_sign_result>(h, 11601, new msg_c2g_sign_result());
+        Assert.Equal(msg_g2c_sign_result.status.succeed, TestTown.Ask<msg_g2c_sign_result>(h, 11601, new msg_c2g_sign_result()).result);
+        msg_g2c_sign_result again = TestTown.Ask<msg_g2c_sign_result>(h, 11601, new msg_c2g_sign_result());
         Assert.Equal(msg_g2c_sign_result.status.has_sighed, again.result);
         Assert.Equal(1u, again.sign_day);
         w.sign_date = "2000-01-31";
-        Assert.Equal(0u, Ask<msg_g2c_sign_load>(h, 11600, new msg_c2g_sign_load()).sign_day);
-        Assert.Equal(1u, Ask<msg_g2c_new_signin_award>(h, 11430, new msg_c2g_new_signin_award()).sign_day);
-        Assert.Equal(1u, Ask<msg_g2c_new_signin_award>(h, 11430, new msg_c2g_new_signin_award()).result);
+        Assert.Equal(0u, TestTown.Ask<msg_g2c_sign_load>(h, 11600, new msg_c2g_sign_load()).sign_day);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_new_signin_award>(h, 11430, new msg_c2g_new_signin_award()).sign_day);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_new_signin_award>(h, 11430, new msg_c2g_new_signin_award()).result);
     }
 
     [Fact]
     public void QuestRewardsAddGoldAndLivenessThenTheFirstLivenessBoxOpensAndTheSecondStaysShut()
     {
-        StartInTown();
+        TestTown.Start("activity-tests");
+        int gold = Gold();
         Click("MainCanvas/TaskButton");
         Wait();
         Click("TasksCanvas/tableViewControl/tableView/TasksCanvasItem(Clone)/goBtn");
@@ -163,9 +85,9 @@ public class ActivityJobTests
         Click("TasksCanvas/tasksLiveness/Box_0");
         Wait(60);
         Assert.Equal("60", Shown("TasksCanvas/tasksLiveness/txtLiveness"));
-        Assert.Equal(20200, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 200, Gold());
         Assert.Equal("goods_activitybox02", Game.Find("TasksCanvas/tasksLiveness/Box_0/imgIcon").GetComponent<Common.Tools.AtlasImage>().spriteName);
-        Assert.Equal(new uint[] { 1 }, world.quest_boxes);
+        Assert.Equal(new uint[] { 1 }, TestTown.World.quest_boxes);
     }
 
     [Fact]
@@ -173,19 +95,20 @@ public class ActivityJobTests
     {
         Handlers h = Server(out World w);
         w.quests[0].state = 1;
-        Assert.Equal(msg_g2c_quest_reward.status.fail, Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 1 }).result);
-        Assert.Equal(msg_g2c_quest_reward_act.status.fail, Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 1 }).result);
-        Assert.Null(Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 2 }).next);
-        Assert.Equal(msg_g2c_quest_reward.status.err_getted, Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 2 }).result);
+        Assert.Equal(msg_g2c_quest_reward.status.fail, TestTown.Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 1 }).result);
+        Assert.Equal(msg_g2c_quest_reward_act.status.fail, TestTown.Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 1 }).result);
+        Assert.Null(TestTown.Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 2 }).next);
+        Assert.Equal(msg_g2c_quest_reward.status.err_getted, TestTown.Ask<msg_g2c_quest_reward>(h, 11801, new msg_c2g_quest_reward { data_id = 2 }).result);
         Assert.Equal(60u, w.player.money[(int)SourceType.LIVENESS]);
-        Assert.Equal(msg_g2c_quest_reward_act.status.success, Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 1 }).result);
-        Assert.Equal(msg_g2c_quest_reward_act.status.fail, Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 2 }).result);
+        Assert.Equal(msg_g2c_quest_reward_act.status.success, TestTown.Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 1 }).result);
+        Assert.Equal(msg_g2c_quest_reward_act.status.fail, TestTown.Ask<msg_g2c_quest_reward_act>(h, 11802, new msg_c2g_quest_reward_act { act_id = 2 }).result);
     }
 
     [Fact]
     public void SevenDaysGivesTheFirstDaysGoalAndTheHalfwayBoxWhileDayTwoStaysLocked()
     {
-        StartInTown();
+        TestTown.Start("activity-tests");
+        int gold = Gold();
         Click("MainCanvas/SevenDaysButton");
         Wait();
         Assert.Equal("Completion: 50%", Shown("SevenDaysCanvas/CompletionDegreeText"));
@@ -201,31 +124,28 @@ public class ActivityJobTests
         Assert.Equal("Claimed", Shown("SevenDaysCanvas/mGrid/SevenDaysItem(Clone)/mGetLabel"));
         Assert.Equal(new[] { "Claimed", "Not reached" }, Game.Find("SevenDaysCanvas/mCompletionDegreePanel/mGrid").GetComponentsInChildren<CompletionDegreeItem>()
             .Select(i => i.mGetLabel.gameObject.activeSelf ? i.mGetLabel.text : i.mGetText.text));
-        Assert.Equal(20200, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 200, Gold());
     }
 
     [Fact]
     public void SevenDayGoalsOpenDayByDayAndBoxesNeedTheirShareOfGoalsReached()
     {
         Handlers h = Server(out World w);
-        Assert.Equal(msg_g2c_new_task_reward.status.fail, Ask<msg_g2c_new_task_reward>(h, 11811, new msg_c2g_new_task_reward { data_id = 2 }).result);
-        Assert.Equal(msg_g2c_new_task_reward_act.status.fail, Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
+        Assert.Equal(msg_g2c_new_task_reward.status.fail, TestTown.Ask<msg_g2c_new_task_reward>(h, 11811, new msg_c2g_new_task_reward { data_id = 2 }).result);
+        Assert.Equal(msg_g2c_new_task_reward_act.status.fail, TestTown.Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
         w.new_tasks[1].state = 2;
         w.new_task_start -= 86400;
-        msg_g2c_new_task_load load = Ask<msg_g2c_new_task_load>(h, 11810, new msg_c2g_new_task_load());
+        msg_g2c_new_task_load load = TestTown.Ask<msg_g2c_new_task_load>(h, 11810, new msg_c2g_new_task_load());
         Assert.Equal((2u, 2u), (load.now_day_num, load.done_n));
-        Assert.Equal(msg_g2c_new_task_reward.status.success, Ask<msg_g2c_new_task_reward>(h, 11811, new msg_c2g_new_task_reward { data_id = 2 }).result);
-        Assert.Equal(msg_g2c_new_task_reward_act.status.success, Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
-        Assert.Equal(msg_g2c_new_task_reward_act.status.err_getted, Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
+        Assert.Equal(msg_g2c_new_task_reward.status.success, TestTown.Ask<msg_g2c_new_task_reward>(h, 11811, new msg_c2g_new_task_reward { data_id = 2 }).result);
+        Assert.Equal(msg_g2c_new_task_reward_act.status.success, TestTown.Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
+        Assert.Equal(msg_g2c_new_task_reward_act.status.err_getted, TestTown.Ask<msg_g2c_new_task_reward_act>(h, 11812, new msg_c2g_new_task_reward_act { act_id = 2 }).result);
     }
 
     [Fact]
     public void TheSevenDragonShardsBuyTheCaptainBeforeTheDeadlineOnlyOnce()
     {
-        StartInTown();
-        ulong began = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600;
-        Push(NetMsgNo.msg_g2c_deadline_reward_load, new msg_g2c_deadline_reward_load { deadline_status = (uint)began });
-        Push(NetMsgNo.msg_g2c_items_sync_info, Ask<msg_g2c_items_sync_info>(server, (int)c2g_packet_id.packet_c2g_items_request_info, new msg_c2g_items_request_info()));
+        TestTown.Start("activity-tests", w => w.dragon_began = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600);
         Click("MainCanvas/SaveDragonButton");
         Wait(10);
         Assert.Equal("7/7", Shown("SaveDragonCanvas/TextProgressValue"));
@@ -238,7 +158,7 @@ public class ActivityJobTests
         Assert.Equal(1, PlayerManager.GetInstance().SaveDragonStatus);
         Assert.True(CommanderHeroManager.GetInstance().GetSpecialCaptainByDataId(201).ifHave);
         Assert.Equal(0, ItemManager.GetInstance().GetSpecialItemNumber(100501));
-        Assert.True(world.dragon_taken);
+        Assert.True(TestTown.World.dragon_taken);
     }
 
     [Fact]
@@ -246,18 +166,19 @@ public class ActivityJobTests
     {
         Handlers h = Server(out World w);
         w.bag.RemoveAll(i => i.itemid == 100507);
-        Assert.Equal(msg_result_type.REFUSED, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
+        Assert.Equal(msg_result_type.REFUSED, TestTown.Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
         w.bag.Add(new msg_item { itemid = 100507, count = 1 });
-        Assert.Equal(7, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).del_item.Count);
+        Assert.Equal(7, TestTown.Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).del_item.Count);
         w.bag.AddRange(Enumerable.Range(1, 7).Select(i => new msg_item { itemid = 100500 + i, count = 1 }));
-        Assert.Equal(msg_result_type.REFUSED, Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
+        Assert.Equal(msg_result_type.REFUSED, TestTown.Ask<msg_g2c_get_deadline_reward>(h, 10011, new msg_c2g_get_deadline_reward()).result);
     }
 
     [Fact]
     public void TheOnlineChestOpensAfterItsTimeAndTheNextCountsDownFromThen()
     {
-        StartInTown();
-        world.ol_since = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 300000;   // five minutes online
+        TestTown.Start("activity-tests");
+        int gold = Gold();
+        TestTown.World.ol_since = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 300000;   // five minutes online
         Click("MainCanvas/PromotionButton");
         Wait(40);
         Click("PromotionCanvas/tabsTogGrid/panel_100/tog");
@@ -268,8 +189,8 @@ public class ActivityJobTests
         Wait(20);
         Assert.StartsWith("00:09:", Shown("PromotionCanvas/viewTrans/PromotionView_9(Clone)/mBoxTime"));
         Assert.Equal(2, OnLineRewardManager.GetInstance().mRewardID);
-        Assert.Equal(2, world.ol_reward_id);
-        Assert.Equal(20100, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(2, TestTown.World.ol_reward_id);
+        Assert.Equal(gold + 100, Gold());
     }
 
     [Fact]
@@ -277,47 +198,67 @@ public class ActivityJobTests
     {
         Handlers h = Server(out World w);
         w.ol_since = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 10000;
-        Assert.Equal(msg_g2c_olreward_reward.status.tm_unenough, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
+        Assert.Equal(msg_g2c_olreward_reward.status.tm_unenough, TestTown.Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
         w.ol_since -= 600000;
         w.ol_reward_id = 2;
-        Assert.Equal(0, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).reward_id);
-        Assert.Equal(msg_g2c_olreward_reward.status.no_award, Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
+        Assert.Equal(0, TestTown.Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).reward_id);
+        Assert.Equal(msg_g2c_olreward_reward.status.no_award, TestTown.Ask<msg_g2c_olreward_reward>(h, 11428, new msg_c2g_olreward_reward()).result);
     }
 
     [Fact]
-    public void PromotionTabsShowTheOpenEventsAndTheMonthlyCardIsBoughtThroughTheRechargeScreen()
+    public void PromotionsCountDownTheLimitedShopSellItsGoodsForDiamondsAndSendTheMonthlyCardToTheUnpaidRecharge()
     {
-        StartInTown();
+        TestTown.Start("activity-tests", w => w.limit_shop_tm[1] = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7230);
         Click("MainCanvas/PromotionButton");
         Wait(40);
-        Assert.Equal(new[] { "Events", "Online Chest" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
+        Assert.Equal(new[] { "Events", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
             .Select(t => t.transform.Find("txtName").GetComponent<Text>().text));
-        Assert.Equal("Buy", Shown("PromotionCanvas/viewTrans/PromotionView_1(Clone)/txtBtnName"));
+        Click("PromotionCanvas/tabsTogGrid/panel_300/tog");
+        Wait(40);
+        const string shop = "PromotionCanvas/viewTrans/PromotionView_6(Clone)/";
+        Assert.Equal("Ends in: 2h 0m", Shown(shop + "mText"));
+        int books = (int)TestTown.World.bag.Single(i => i.itemid == 100201).count, diamonds = PlayerManager.GetInstance().GetMoney(SourceType.Diamond);
+        foreach (var (goods, count) in new[] { (0, 2), (1, 1), (0, 0) })   // the last: none, which the server refuses
+        {
+            Click(shop + "mGrid/XSGMItem(Clone)[" + goods + "]/mOkBtn");
+            Wait(5);
+            if (count != 1) Click(shop + (count == 2 ? "mAddBtn" : "mDelBtn"));
+            Click(shop + "mBuyBtn");
+            Wait(40);
+            Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel");
+            Wait(5);
+        }
+        Assert.Equal(new[] { "Left: 1", "Left: 0" }, Game.Find(shop + "mGrid").GetComponentsInChildren<XSGMItem>().Select(i => i.mNum.text));
+        Assert.Equal(diamonds - 40 - 30, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
+        Assert.Equal(books + 2, (int)TestTown.World.bag.Single(i => i.itemid == 100201).count);   // (the game's count may also take a shop left open before a log-out: its handler stays)
+        Click("PromotionCanvas/tabsTogGrid/panel_1/tog");
+        Wait(40);
         Click("PromotionCanvas/viewTrans/PromotionView_1(Clone)/goGet");
         Wait(20);
-        Assert.NotNull(Game.Find("RechargeCanvas(Clone)"));
-        Assert.Equal(0u, PlayerManager.GetInstance().RemainMonCardDay);
+        Click("RechargeCanvas(Clone)/mGridTf/RechargeCanvasItem(Clone)[2]/btnRecharge");   // the monthly card: ordered, the store leaves it unpaid
+        Wait(60);
+        Assert.Equal((1, 0u, 0u), (TestTown.World.open_orders.Count, TestTown.World.mon_card_days, PlayerManager.GetInstance().RemainMonCardDay));
     }
 
     [Fact]
     public void AnEventTaskAwardNeedsItsConditionReachedInsideTheEventsTimeAndIsGivenOnce()
     {
         Handlers h = Server(out World w);
-        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
-        msg_g2c_act_get_award got = Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 });
+        Assert.Equal((AWARD_RESULT)1, TestTown.Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
+        msg_g2c_act_get_award got = TestTown.Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 });
         Assert.Equal((AWARD_RESULT.AWARD_OK, 20500u), (got.result, got.money[(int)SourceType.Gold]));
-        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 }).result);
+        Assert.Equal((AWARD_RESULT)1, TestTown.Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1001 }).result);
         w.act_tasks[1].state = 2;
         w.acts[0].process = 5;
         w.acts[0].end_tm = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 1;
-        Assert.Equal((AWARD_RESULT)1, Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
-        Assert.Equal(new[] { 100u }, Ask<msg_g2c_act_load_base>(h, 12600, new msg_c2g_act_load_base { act_type = 100 }).open_task_act.Skip(1));
+        Assert.Equal((AWARD_RESULT)1, TestTown.Ask<msg_g2c_act_get_award>(h, 12602, new msg_c2g_act_get_award { task_id = 1002 }).result);
+        Assert.Equal(new[] { 100u }, TestTown.Ask<msg_g2c_act_load_base>(h, 12600, new msg_c2g_act_load_base { act_type = 100 }).open_task_act.Skip(1));
     }
 
     [Fact]
     public void TheActivityHubListsItsThreeModesWithTheServersAdventureAttemptsAndKeepsThemShutBelowTheirLevel()
     {
-        StartInTown();
+        TestTown.Start("activity-tests");
         Click("MainCanvas/ActivityButton");
         Wait();
         ActivityCanvasItem[] items = Game.Find("ActivityCanvas/trans").GetComponentsInChildren<ActivityCanvasItem>();
@@ -330,29 +271,62 @@ public class ActivityJobTests
         Assert.True(items[2].goLock.activeSelf);
     }
 
-    void BuyKingDefenseAttempt()
+    [Fact]
+    public void KingsDefenseOpensFromTheTownsFlagAndBuysAttemptsWithDiamondsUntilTheyRunShort()
     {
-        Click("KingDefensePanel/mAddNumBtn");
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.player.money[0] = 60; });   // the flag answers from castle level 3
+        Click("Flag");
         Wait(5);
-        UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
         Wait(10);
+        Assert.Equal("Attempts left: 0", Shown("KingDefensePanel/mAttNum"));
+        for (int i = 0; i < 3; i++)   // the third costs 40 of the 20 left: the game asks to buy diamonds instead
+        {
+            Click("KingDefensePanel/mAddNumBtn");
+            Wait(5);
+            Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+            Wait(10);
+        }
+        Assert.Equal("Attempts left: 2", Shown("KingDefensePanel/mAttNum"));
+        Assert.Equal((20, 2u), (PlayerManager.GetInstance().GetMoney(SourceType.Diamond), TestTown.World.king_remain_times));
     }
 
     [Fact]
-    public void KingsDefenseAttemptsAreBoughtWithDiamondsAtARisingPriceUntilTheDiamondsRunShort()
+    public void TheBountyHuntPointOnTheMapDealsStagesForDiamondsAndSellsAttemptsUntilTheDiamondsRunShort()
     {
-        StartInTown();
-        UIMain.GetInstance().OpenPanel(PanelName.KingDefense);   // as the town's defense flag opens it
-        Wait(10);
-        Assert.Equal("Attempts left: 0", Shown("KingDefensePanel/mAttNum"));
-        BuyKingDefenseAttempt();
-        BuyKingDefenseAttempt();
-        Assert.Equal("Attempts left: 2", Shown("KingDefensePanel/mAttNum"));
-        Assert.Equal(460, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
-        PlayerManager.GetInstance().SetMoney(Enumerable.Range(0, 18).Select(i => i == 0 ? 30u : (uint)PlayerManager.GetInstance().GetMoney((SourceType)i)).ToList(), "test");
-        BuyKingDefenseAttempt();   // the third costs 40
-        Assert.Equal(2u, world.king_remain_times);
-        Assert.Equal("Attempts left: 2", Shown("KingDefensePanel/mAttNum"));
+        TestTown.Start("activity-tests", w => w.player.money[0] = 35);
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Wait(20);
+        Click("MapRoot/MapPlane/Map/Map_ActPoint(Clone)");
+        Wait(5);
+        const string pve = "UIMapCanvas/PveActivityPanel/";
+        Click(pve + "mRefreshBtn");
+        Click(pve + "mOkRefreshBtn");
+        Wait(20);
+        Click(pve + "mListGrid/ActivityItem(Clone)[1]");
+        Assert.Equal(("Goblin Camp 3", "Stage 2"), (Shown(pve + "mShowNameText"), Shown(pve + "mShowInfoText")));
+        for (int i = 0; i < 3; i++)   // 10, 20, then 40 of the 0 left: refused
+        {
+            Click(pve + "mAddNumBtn");
+            Click(pve + "mBuyNumOkBtn");
+            Wait(10);
+        }
+        Assert.Equal(new[] { "Goblin Camp 2", "Goblin Camp 3" }, Game.Find(pve + "mListGrid").GetComponentsInChildren<ActivityItem>().Select(i => i.mName.text));
+        Assert.Equal("Attacks num: 2", Shown(pve + "mAttacksNumText"));
+        Assert.Equal((0, 2u), (PlayerManager.GetInstance().GetMoney(SourceType.Diamond), TestTown.World.pve_remain_times));
+    }
+
+    [Fact]
+    public void ABountyHuntRefreshDealsTheNextStagesTheLevelOpensAndNeedsItsDiamonds()
+    {
+        Handlers h = Server(out World w);
+        uint[] Refresh() => TestTown.Ask<msg_g2c_pveact_refresh>(h, 11414, new msg_c2g_pveact_refresh()).level_ids.ToArray();
+        Assert.Equal(new uint[] { 1, 2 }, Refresh());
+        Assert.Equal(new uint[] { 3, 1 }, Refresh());   // stage 4 needs level 5
+        w.player.money[0] = 4;
+        Assert.Equal(msg_g2c_pveact_refresh.status.money_unenough, TestTown.Ask<msg_g2c_pveact_refresh>(h, 11414, new msg_c2g_pveact_refresh()).result);
+        Assert.Equal(new uint[] { 3, 1 }, w.pve_level_ids);
     }
 
     [Fact]
@@ -360,9 +334,9 @@ public class ActivityJobTests
     {
         Handlers h = Server(out World w);
         foreach (uint left in new uint[] { 480, 460, 420, 360 })
-            Assert.Equal(left, Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times()).money[0]);
+            Assert.Equal(left, TestTown.Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times()).money[0]);
         w.player.money[0] = 79;
-        msg_g2c_kingdefence_buy_times refused = Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times());
+        msg_g2c_kingdefence_buy_times refused = TestTown.Ask<msg_g2c_kingdefence_buy_times>(h, 11418, new msg_c2g_kingdefence_buy_times());
         Assert.Equal(((EC)1, 4u, 79u), (refused.result, refused.remain_times, w.player.money[0]));
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using Common.Base;
 using UnityEngine;
@@ -129,6 +130,48 @@ public class BattleRulesTests
             Object.DestroyImmediate(plane.gameObject);
             UseGridSizes(sizes[0], sizes[1], sizes[2]);
         }
+    }
+
+    // A tower shoots the pawn that comes within its range ("warning" of the buildings table) and leaves the one outside
+    // alone: the head's attack clip fires its hit event, the arrow flies to the pawn and hurts it.
+    [Fact]
+    public void ATowerShootsOnlyThePawnsInItsRange()
+    {
+        TestTown.Start("battle-rules", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        FightJobTests.ToFight(0);
+        FightJobTests.PlaceAll();
+        GameObject near = FightManager.GetInstance().GetMyArmys()[0].GetHero(), far = FightManager.GetInstance().GetMyArmys()[1].GetHero();
+        GameObject tower = Game.Find("b201(Clone)");
+        near.transform.position = tower.transform.position + new Vector3(4, 0, 0);
+        for (int i = 0; i < 40; i++) PlayerLoop.Frame();
+        Assert.True(near.GetComponent<Attackable>().GetHp() < near.GetComponent<Attackable>().GetHpMax());
+        Assert.Equal(far.GetComponent<Attackable>().GetHpMax(), far.GetComponent<Attackable>().GetHp());
+    }
+
+    // The castle falling wins the fight though the towers stand (two seconds later, as the game waits); back on the
+    // map the next fight starts on its own camp alone, waiting for its troops, with no command of the last one.
+    [Fact]
+    public void TheCastleFallingWinsAndTheNextFightStartsClean()
+    {
+        TestTown.Start("battle-rules", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        FightJobTests.ToFight(0);
+        FightJobTests.PlaceAll();
+        Attackable castle = Game.Find("b101(Clone)").GetComponent<Attackable>();
+        castle.Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(FightManager.GetInstance().IsPreGameOver());
+        for (int i = 0; i < 30; i++) PlayerLoop.Frame();
+        Assert.False(FightManager.GetInstance().IsGameOver());
+        for (int i = 0; i < 15; i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));
+        FightJobTests.Click("UIFight/SuccessCanves/ReturnBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        FightJobTests.ToFight(1);                                               // Goblin Camp 2: a castle, a tower, a trap
+        Assert.Equal(FightManagerState.PLACE_ARMY, FightManager.GetInstance().GetFightManagerState());
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)", "trap(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Assert.Equal(2000, Game.Find("b101(Clone)").GetComponent<Attackable>().GetHp());
+        Assert.DoesNotContain(FightManager.GetInstance().GetArmyDatas(), a => a.isHavePlaced);
+        Assert.Empty(FightCommandRecorder.GetInstance().GetCommands());
     }
 
     static int[] UseGridSizes(int building, int path, int role)

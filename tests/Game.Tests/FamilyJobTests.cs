@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Common.Base;
@@ -8,220 +7,247 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The family jobs, walked once from the main town with the server stand-in as the player does them: open the family
-// screen, search, join, sign in, open the box, donate, answer a join request, ask for building help, study a
-// technology, buy in the family shop, leave, join again and open the campaign; each test checks what its job showed.
-static class FamilyPath
+// The family jobs, each from the town the way the player does them: the family button, the family screen's tabs and
+// functions, the family map; the server stand-in's world holds the families.
+[Collection("Game")]
+public class FamilyJobTests
 {
-    public static readonly Dictionary<string, string> Seen = new Dictionary<string, string>();
-    static bool walked;
+    const string Info = "FamilyCanvas/FamilyInfoPartPanel/", Search = "FamilyCanvas/FamilySearchPartPanel/";
+    static FamilyManager Families => Singleton<FamilyManager>.GetInstance();
 
     static string Text(string path) => Game.Find(path)?.GetComponent<Text>()?.text;
     static void Click(string path, int frames = 20)
     {
-        GameObject go = Game.Find(path) ?? throw new InvalidOperationException("not found: " + path + " in " + Application.loadedLevelName);
-        PlayerInput.Click(go);
+        PlayerInput.Click(Game.Find(path) ?? throw new InvalidOperationException("not found: " + path + " in " + Application.loadedLevelName));
         Game.Frames(frames);
     }
     static string Names(string grid, string text) => string.Join("|", Game.Find(grid).transform.Cast<Transform>()
         .Where(t => t.gameObject.activeInHierarchy).Select(t => t.Find(text).GetComponent<Text>().text));
-
-    static bool Active(string path) => Game.Find(path) is GameObject g && g.activeInHierarchy;
-
-    static void Until(Func<bool> condition, int frames, string what)
+    static void Function(FmlSonFucnEmum f, int frames = 20)
     {
-        if (!Game.Until(condition, frames)) throw new TimeoutException("not reached: " + what);
+        PlayerInput.Click(Game.Find(Info + "SonFuncGrids").transform.GetChild((int)f).gameObject);
+        Game.Frames(frames);
     }
 
-    // From the login screen (where the boot walk leaves the game) into the town, on the server chosen before.
-    static void EnterTown()
+    // The player in the Iron Wolves at a post (0 leader: Aldric steps down to elder), the family at a level.
+    static Action<World> In(uint post, uint lv = 3) => w =>
     {
-        Until(() => Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "login panel");
-        Game.Frames(5);
-        PlayerInput.Click(Game.Find("LoginCanvas/LoginPanel/GuestBtn"));
-        Until(() => Active("LoginCanvas/StartPanel/EnterGameBtn"), 200, "signed in");
-        PlayerInput.Click(Game.Find("LoginCanvas/StartPanel/EnterGameBtn"));
-        if (Active("LoginCanvas/NoticePanel/mCloseBtn2")) PlayerInput.Click(Game.Find("LoginCanvas/NoticePanel/mCloseBtn2"));
-        Until(() => Application.loadedLevelName == Singleton<GlobalConfig>.GetInstance().MainSceneName, 600, "main town");
-        Game.Frames(40);
-    }
+        Family f = w.families.First(x => x.base_info.coc_id == 7);
+        w.my_coc_id = 7;
+        f.base_info.lv = lv;
+        if (post == 0) f.members[0].post = 1;
+        f.members.Add(new msg_coc_member { guid = w.guid, name = w.player.name, lv = w.player.level, photo_id = w.player.photo_id, post = post });
+    };
 
-    public static void Walk()
+    // Starts in the town (in the family when seeded so: the server's login pushes tell the game) and opens the family screen.
+    static void OpenFamily(Action<World> seed = null)
     {
-        if (walked) return;
-        walked = true;
-        BootPath.Walk();
-        EnterTown();
-        const string info = "FamilyCanvas/FamilyInfoPartPanel/", search = "FamilyCanvas/FamilySearchPartPanel/";
+        TestTown.Start("family-tests", seed);
+        if (seed != null) Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily && Families.GetFamilyMemberDatas().Count > 0, 200), "no family pushes");
         Click("MainCanvas/FamilyButton", 40);
-        Seen["recommended"] = Names("FamilyCanvas/FamilyJoinPanel/MemberGrid", "TextFamilyName");
-        Click("FamilyCanvas/BtnFamilyResearch", 2);
-        PlayerInput.Type(Game.Find(search + "InputFieldFriendName"), "Stone");   // asks 500 cups: not one the player can join
-        Click(search + "ButtonFriendSearch");
-        Seen["search stone"] = Text("FamilyCanvas/FamilySearchResultPartPanel/TextsearchResult");
-        Click("FamilyCanvas/FamilySearchResultPartPanel/ButtonFriendSearch", 2);
-        PlayerInput.Type(Game.Find(search + "InputFieldFriendName"), "Wolves");
-        Click(search + "ButtonFriendSearch");
-        Seen["search wolves"] = Names("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid", "TextFamilyName");
-        Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
-        Seen["viewed"] = Text(info + "TextFamilyName") + " " + Text(info + "TextMemberNumValue");
-        Click(info + "ButtonJoinFamilyDown", 30);
-        Seen["joined"] = Text(info + "TextFamilyName") + " " + Text(info + "TextMemberNumValue");
-        Seen["in family"] = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily.ToString();
-
-        Seen["sign before"] = Text(info + "TextFamilySignNumPerNeed");
-        Click(info + "ButtonFamilySign");
-        Seen["sign after"] = Text(info + "TextFamilySignNumPerNeed");
-        Click(info + "ButtonGetBox");
-        Seen["box"] = Singleton<FamilyManager>.GetInstance().is_sign_award.ToString();
-        Click(info + "ButtonNormalDonate", 2);
-        Click(info + "MFamilyContributePanel/ButtonSure");
-        Seen["donated"] = Text(info + "MFamilyContributePanel/TextContributeNum");
-        Seen["contribution"] = Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate).ToString();
-        Click(info + "MFamilyContributePanel/ButtonCancel", 2);
-
-        // A join request answered by a plain member: the item refuses (no right to manage joins).
-        var item = UnityEngine.Object.Instantiate(Resources.Load<FamilyMemberItem>("Prefab/Control/FamilyMemberItem"));
-        var reqer = new FamilyRequesterData();
-        reqer.Init(new msg_coc_reqer { guid = 10003, name = "Brenna", lv = 9, photo_id = 3, cup = 620 });
-        item.InitFamilyRequesterData(reqer);
-        Game.Frames(2);
-        PlayerInput.Click(item.ButtonAgree.gameObject);
-        Game.Frames(2);
-        Seen["agree alert"] = string.Join("|", Game.Roots().SelectMany(r => r.GetComponentsInChildren<MessageAlert>()).SelectMany(a => a.GetComponentsInChildren<Text>()).Select(t => t.text));
-        Seen["my post"] = Singleton<FamilyManager>.GetInstance().GetMyPostInFamily().ToString();
-        UnityEngine.Object.Destroy(item.gameObject);
-
-        // Asking the family to speed up a building that is not being upgraded: the server refuses, the ask stays open.
-        var tower = Game.Roots().First(r => r.name == "b201(Clone)").GetComponents<Building>()[0];
-        var remain = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Control/RemainTime")).GetComponent<RemainTime>();
-        remain.Init(tower);
-        Game.Frames(2);
-        PlayerInput.Click(remain.SpeedUpForFamily);
-        Game.Frames(20);
-        Seen["assist"] = Singleton<FamilyManager>.GetInstance().GetAssBuildDatasDic().Count + " " + remain.SpeedUpForFamily.activeSelf;
-        UnityEngine.Object.Destroy(remain.gameObject);
-
-        const string sci = "FamilyCanvas/FamilyScienceResearchPartPanel/";
-        Click("FamilyCanvas/BtnScienceProduction", 30);
-        Seen["techs"] = Names(sci + "ScienceGrid", "TextFamilyScienceName");
-        Click(sci + "ScienceGrid/FamilyScienceItem(Clone)", 2);
-        Click(sci + "ButtonUplevel");
-        Seen["studied"] = string.Join(",", Singleton<FamilyManager>.GetInstance().GetFamilyTechDatas().Select(t => t.char_tech_id));
-        Seen["contribution after study"] = Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate).ToString();
-        Click(sci + "ButtonUplevel");                                              // above the family's cap: refused
-        Seen["studied again"] = string.Join(",", Singleton<FamilyManager>.GetInstance().GetFamilyTechDatas().Select(t => t.char_tech_id));
-
-        // The family's own functions under its info: the shop (5th) lists the family shop's goods, bought with
-        // contribution: first with none left (refused), then after another donation.
-        Click("FamilyCanvas/BtnFamilyInfo", 30);
-        const string shop = "FamilyCanvas/MFamilyShopPanel/";
-        PlayerInput.Click(Game.Find(info + "SonFuncGrids").transform.GetChild((int)FmlSonFucnEmum.Shop).gameObject);
-        Game.Frames(20);
-        Seen["shop list"] = string.Join("|", Game.Find(shop + "mListGrid").GetComponentsInChildren<ShoppingMalItem>().Select(i => i.mName.text));
-        int books = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201);
-        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
-        Click(shop + "mBuyBtn");
-        Seen["buy without contribution"] = (Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) - books).ToString();
-        Click(info + "ButtonNormalDonate", 2);
-        Click(info + "MFamilyContributePanel/ButtonSure");
-        Click(info + "MFamilyContributePanel/ButtonCancel", 2);
-        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
-        Click(shop + "mBuyBtn");
-        Seen["bought"] = (Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201) - books) + " " + Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate);
-
-        Click(info + "ButtonExitFamily", 2);
-        Click("MessageBoxCanvas(Clone)/btnOK", 30);
-        Seen["left"] = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily.ToString();
-
-        // Back in, the family's campaign: the battle function loads it (score, boxes, checkpoints) and asks for its map.
-        Click("FamilyCanvas/BtnFamilyResearch", 2);
-        PlayerInput.Type(Game.Find(search + "InputFieldFriendName"), "Wolves");
-        Click(search + "ButtonFriendSearch");
-        Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
-        Click(info + "ButtonJoinFamilyDown", 30);
-        PlayerInput.Click(Game.Find(info + "SonFuncGrids").transform.GetChild((int)FmlSonFucnEmum.Battle).gameObject);
-        Game.Frames(20);
-        var pve = Singleton<FamilyPveManager>.GetInstance();
-        Seen["pve"] = pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum;
-        Seen["pve map"] = Singleton<GSceneManager>.GetInstance().loadingSceneName;
-
-        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-        Until(() => Application.loadedLevelName == "login" && Active("LoginCanvas/LoginPanel/GuestBtn"), 400, "logged out");
     }
-}
 
-[Collection("Game")]
-public class FamilyJobTests
-{
     [Fact]
     public void FamilyFindJoinLeave_SearchesViewsJoinsAndLeavesAFamily()
     {
-        FamilyPath.Walk();
-        Assert.Equal(new[] { "Iron Wolves", "Red Banners", "Stone Guard" }, FamilyPath.Seen["recommended"].Split('|').OrderBy(n => n));
-        Assert.Equal("0", FamilyPath.Seen["search stone"]);
-        Assert.Equal("Iron Wolves", FamilyPath.Seen["search wolves"]);
-        Assert.Equal("Iron Wolves 2/35", FamilyPath.Seen["viewed"]);
-        Assert.Equal("Iron Wolves 3/35", FamilyPath.Seen["joined"]);
-        Assert.Equal("True", FamilyPath.Seen["in family"]);
-        Assert.Equal("False", FamilyPath.Seen["left"]);
+        OpenFamily();
+        Assert.Equal(new[] { "Iron Wolves", "Red Banners", "Stone Guard" }, Names("FamilyCanvas/FamilyJoinPanel/MemberGrid", "TextFamilyName").Split('|').OrderBy(n => n));
+        Click("FamilyCanvas/BtnFamilyResearch", 2);
+        PlayerInput.Type(Game.Find(Search + "InputFieldFriendName"), "Stone");   // asks 500 cups: not one the player can join
+        Click(Search + "ButtonFriendSearch");
+        Assert.Equal("0", Text("FamilyCanvas/FamilySearchResultPartPanel/TextsearchResult"));
+        Click("FamilyCanvas/FamilySearchResultPartPanel/ButtonFriendSearch", 2);
+        PlayerInput.Type(Game.Find(Search + "InputFieldFriendName"), "Wolves");
+        Click(Search + "ButtonFriendSearch");
+        Assert.Equal("Iron Wolves", Names("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid", "TextFamilyName"));
+        Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
+        Assert.Equal("Iron Wolves 2/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
+        Click(Info + "ButtonJoinFamilyDown", 30);
+        Assert.Equal("Iron Wolves 3/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
+        Assert.True(Game.Until(() => Families.GetFamilyMemberDatas().Count == 3, 100));   // the server's "family data valid" push: the game loads the members
+        Click(Info + "ButtonExitFamily", 2);
+        Click("MessageBoxCanvas(Clone)/btnOK", 30);
+        Assert.False(Families.GetFamilyData().ifInFamily);
+        Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Count);
     }
 
     [Fact]
     public void FamilySigninDonate_SignsInOpensTheBoxAndDonates()
     {
-        FamilyPath.Walk();
-        Assert.Equal("29/30", FamilyPath.Seen["sign before"]);
-        Assert.Equal("30/30", FamilyPath.Seen["sign after"]);
-        Assert.Equal("True", FamilyPath.Seen["box"]);
-        Assert.Equal("Contribute num: 1/1000", FamilyPath.Seen["donated"]);
-        Assert.Equal("10", FamilyPath.Seen["contribution"]);
+        OpenFamily(In(2));
+        Assert.Equal("29/30", Text(Info + "TextFamilySignNumPerNeed"));
+        Click(Info + "ButtonFamilySign");
+        Assert.Equal("30/30", Text(Info + "TextFamilySignNumPerNeed"));
+        Click(Info + "ButtonGetBox");
+        Assert.True(Families.is_sign_award);
+        Click(Info + "ButtonNormalDonate", 2);
+        Click(Info + "MFamilyContributePanel/ButtonSure");
+        Assert.Equal("Contribute num: 1/1000", Text(Info + "MFamilyContributePanel/TextContributeNum"));
+        Assert.Equal(10, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
+    }
+
+    [Fact]
+    public void FamilyMembersAdmin_TheLeaderAcceptsPromotesAndKicks()
+    {
+        const string list = "FamilyCanvas/FamilyMemberPartPanel/";
+        OpenFamily(In(0));
+        Click("FamilyCanvas/BtnFamilyMemberList", 20);
+        FamilyMemberItem Item(string name) => Game.Find(list + "MemberGrid").GetComponentsInChildren<FamilyMemberItem>().SingleOrDefault(i => i.TextMemberName.text.StartsWith(name));   // names shown cut to 5 letters
+        Assert.Equal(5, Game.Find(list + "MemberGrid").GetComponentsInChildren<FamilyMemberItem>().Length);   // 2 asking, 3 members
+        PlayerInput.Click(Item("Brenn").ButtonAgree.gameObject);
+        Assert.True(Game.Until(() => Item("Brenn")?.TextMemberIndex.text is string t && t != "", 100));   // now a member (the server's member push)
+        Assert.Equal(4, Families.GetFamilyMemberDatas().Count);
+        Game.Frames(2);
+
+        // Member -> Elder: the arrow fills the post list (the stand-in's input closes it at once, see UIHide), the choice is
+        // the list's value; first cancelled.
+        FamilyMemberItem cedric = Item("Cedri");
+        PlayerInput.Click(cedric.ImageArrow.gameObject);
+        Assert.Equal(new[] { "Elder", "Member", Lang.GetUIString(18034) }, cedric.DropdownJobSelects.options.Select(o => o.text));   // the last hands over the lead
+        cedric.DropdownJobSelects.value = 0;
+        Click("MessageBoxCanvas(Clone)/btnCancel", 5);
+        Assert.Equal("Member", cedric.TextMemberJob.text);
+        PlayerInput.Click(cedric.ImageArrow.gameObject);
+        cedric.DropdownJobSelects.value = 0;
+        Click("MessageBoxCanvas(Clone)/btnOK", 20);
+        Assert.Equal(1u, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Single(m => m.name == "Cedric").post);
+        Assert.Equal("Elder", Item("Cedri").TextMemberJob.text);
+
+        PlayerInput.Click(Item("Brenn").ImageLeftBg.gameObject);
+        Click(list + "ButtonKick", 20);
+        Assert.Null(Item("Brenn"));
+        Assert.DoesNotContain(TestTown.World.families.First(f => f.base_info.coc_id == 7).members, m => m.name == "Brenna");
+
+        Click("FamilyCanvas/BtnFamilyInfo", 30);                                  // the leader edits the family: joining needs approval, a new notice
+        Click(Info + "ButtonEditFamily", 5);
+        PlayerInput.Type(Game.Find(Info + "MFamilyEditFamilyPartPanel/InputDeclaration"), "Wolves only.");
+        Click(Info + "MFamilyEditFamilyPartPanel/ToggleNeedAgree", 1);
+        Click(Info + "MFamilyEditFamilyPartPanel/BtnOk");
+        Assert.Equal("Wolves only. Needs approval", Text(Info + "TextFamilyNoticeOrNews") + " " + Text(Info + "TextFamilyTypeValue"));
+    }
+
+    [Fact]
+    public void FamilyAssistRequests_AsksHelpForAnUpgradingBuildingAndHelpsOthers()
+    {
+        TestTown.Start("family-tests", w => { In(2)(w); w.buildings.First(b => b.id == 2).lvup_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); });
+        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily && Families.GetAssBuildDatasDic().Count == 1, 200));
+        RemainTime remain = null;
+        Assert.True(Game.Until(() => (remain = UnityEngine.Object.FindObjectOfType<RemainTime>()) != null, 100), "no building progress bar");
+        Assert.True(remain.SpeedUpForFamily.activeSelf);
+        PlayerInput.Click(remain.SpeedUpForFamily);
+        Game.Frames(20);
+        Assert.False(remain.SpeedUpForFamily.activeSelf);
+        Assert.Contains(Families.GetAssBuildDatasDic().Values, a => a.guid == TestTown.World.guid);
+        Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).ass_build.Count);
+
+        // Answering others: the family's donate function lists Cedric's building and Aldric's shard; each helps once.
+        const string donate = "FamilyCanvas/FamilyDonatePartPanel/DonateGrid/FamilyDonateItem(Clone)/";
+        Click("MainCanvas/FamilyButton", 40);
+        Function(FmlSonFucnEmum.Donate);
+        Assert.Equal("Arrow Tower Cedric 1/5", Text(donate + "TextName") + " " + Text(donate + "TextMemberName") + " " + Text(donate + "TextCount"));
+        Click(donate + "ButtonHelp");
+        Assert.Equal("2/5", Text(donate + "TextCount"));
+        Click("FamilyCanvas/BtnTreasureDonate");
+        Assert.Equal("Dragon Shard 1 Aldric 0/5", Text(donate + "TextName") + " " + Text(donate + "TextMemberName") + " " + Text(donate + "TextCount"));
+        Click(donate + "ButtonHelp");
+        Click(donate + "ButtonHelp");                                              // once only: the second is refused
+        Assert.Equal("1/5", Text(donate + "TextCount"));
+        Assert.Equal(0, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100501));
     }
 
     [Fact]
     public void FamilyScience_StudiesATechnologyUpToTheFamilysCap()
     {
-        FamilyPath.Walk();
-        Assert.Equal(2, FamilyPath.Seen["techs"].Split('|').Length);
-        Assert.Equal(new[] { 0, 1 }, FamilyPath.Seen["studied"].Split(',').Select(id => int.Parse(id) % 100).OrderBy(l => l));
-        Assert.Equal("0", FamilyPath.Seen["contribution after study"]);
-        Assert.Equal(FamilyPath.Seen["studied"], FamilyPath.Seen["studied again"]);
+        const string sci = "FamilyCanvas/FamilyScienceResearchPartPanel/";
+        OpenFamily(In(2));
+        Click(Info + "ButtonNormalDonate", 2);
+        Click(Info + "MFamilyContributePanel/ButtonSure");
+        Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
+        Click("FamilyCanvas/BtnScienceProduction", 30);
+        Assert.Equal(2, Names(sci + "ScienceGrid", "TextFamilyScienceName").Split('|').Length);
+        Click(sci + "ScienceGrid/FamilyScienceItem(Clone)", 2);
+        Click(sci + "ButtonUplevel");
+        string Studied() => string.Join(",", Families.GetFamilyTechDatas().Select(t => t.char_tech_id % 100).OrderBy(l => l));
+        Assert.Equal("0,1", Studied());
+        Assert.Equal(0, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
+        Click(sci + "ButtonUplevel");                                               // above the family's cap: refused
+        Assert.Equal("0,1", Studied());
     }
-}
 
-[Collection("Game")]
-public class FamilyMoreJobTests
-{
     [Fact]
     public void FamilyShop_ListsTheFamilyGoodsAndBuysWithContribution()
     {
-        FamilyPath.Walk();
-        Assert.Equal("Captain EXP Book", FamilyPath.Seen["shop list"]);
-        Assert.Equal("0", FamilyPath.Seen["buy without contribution"]);
-        Assert.Equal("1 0", FamilyPath.Seen["bought"]);
+        const string shop = "FamilyCanvas/MFamilyShopPanel/";
+        OpenFamily(In(2));
+        Function(FmlSonFucnEmum.Shop);
+        Assert.Equal("Captain EXP Book", string.Join("|", Game.Find(shop + "mListGrid").GetComponentsInChildren<ShoppingMalItem>().Select(i => i.mName.text)));
+        int books = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201);
+        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
+        Click(shop + "mBuyBtn");                                                    // no contribution yet: refused
+        Assert.Equal(books, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
+        Click(Info + "ButtonNormalDonate", 2);
+        Click(Info + "MFamilyContributePanel/ButtonSure");
+        Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
+        Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
+        Click(shop + "mBuyBtn");
+        Assert.Equal(books + 1, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
+        Assert.Equal(0, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
     }
 
     [Fact]
-    public void FamilyMembersAdmin_APlainMemberMayNotAnswerJoinRequests()
+    public void FamilyPveCampaign_OpensTheCampaignMapAndClaimsAScoreBox()
     {
-        FamilyPath.Walk();
-        Assert.Equal("3", FamilyPath.Seen["my post"]);
-        Assert.Contains(Lang.GetUIString(217806), FamilyPath.Seen["agree alert"].Split('|'));
+        OpenFamily(In(2));
+        Function(FmlSonFucnEmum.Battle);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPveCanvas") is GameObject g && g.activeSelf, 300), "no campaign map");
+        Game.Frames(5);
+        var pve = Singleton<FamilyPveManager>.GetInstance();
+        Assert.Equal("1 150 3", pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum);
+        Assert.StartsWith("150/", Text("UIFamilyPveCanvas/TextFightProgress"));
+        FamilyRewardBox[] boxes = Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>();
+        uint gold = TestTown.World.player.money[1];
+        PlayerInput.Click(boxes[1].gameObject);                                     // not reached yet: nothing claimed
+        Game.Frames(10);
+        PlayerInput.Click(boxes[0].gameObject);
+        Game.Frames(20);
+        Assert.Equal(new uint[] { 1 }, pve.GetRewardID);
+        Assert.Equal(gold + 100, TestTown.World.player.money[1]);
+        PlayerInput.Click(Game.Find("UIFamilyPveCanvas/mCloseBtn"));                // back to the town
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName, 300));
+    }
+
+    // The family's domain map: its function under the family info (from family level 5) loads the domain and opens it.
+    static void OpenDomain()
+    {
+        OpenFamily(In(0, lv: 5));
+        Function(FmlSonFucnEmum.Land);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyDomainCanvas") is GameObject g && g.activeSelf, 300), "no domain map");
+        Game.Frames(5);
     }
 
     [Fact]
-    public void FamilyAssistRequests_AskingForABuildingNotBeingUpgradedIsRefused()
+    public void FamilyDomainDefense_OpensTheDomainWithItsBuildingsAndTheWarRecord()
     {
-        FamilyPath.Walk();
-        Assert.Equal("0 True", FamilyPath.Seen["assist"]);
+        const string domain = "UIFamilyDomainCanvas/";
+        OpenDomain();
+        Assert.Equal(TestTown.World.player.name, Text(domain + "PlayerName"));
+        Assert.Equal(new uint[] { 1, 2 }, MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyDomainBuildingInfo().Keys.OrderBy(k => k));
+        Assert.Contains(10002ul, MonoSingleton<FamilyMapDataManager>.GetInstance().GetDefensePlayers().Keys);
+        Click(domain + "ScoreButton");
+        Assert.Equal(new[] { "Win fight num: 1", "Lose fight num: 1" }, new[] { Text(domain + "WinFightNumText"), Text(domain + "LoseFightNumText") });
+        Assert.Equal(2, Game.Find(domain + "ScoreItemParent").transform.childCount);
     }
 
     [Fact]
-    public void FamilyPveCampaign_LoadsTheOpenCampaignAndAsksForItsMap()
+    public void FamilyPvpWar_TheDomainOpensTheWarAndTheLeaderSignsUp()
     {
-        FamilyPath.Walk();
-        Assert.Equal("1 150 3", FamilyPath.Seen["pve"]);
-        Assert.Equal("family_map", FamilyPath.Seen["pve map"]);
+        OpenDomain();
+        Click("UIFamilyDomainCanvas/PVPButton");
+        Assert.True(Game.Find("UIFamilyPVPEntryCanvas").activeSelf);
+        Assert.Equal(FamilyPVPStage.SIGN_UP, UIFamilyPVPEntryCanvas.GetPVPCurStage());
+        Click("UIFamilyPVPEntryCanvas/SignUpBtn");
+        Assert.True(MonoSingleton<FamilyMapDataManager>.GetInstance().IsSignUp);
+        Assert.True(TestTown.World.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up);
     }
 }
 
@@ -234,14 +260,8 @@ public class FamilyRulesTests
         return (new Handlers(w, "127.0.0.1", 0), w);
     }
 
-    static object Send(Handlers h, int id, object req)
-    {
-        var body = new MemoryStream();
-        ProtoBuf.Serializer.NonGeneric.Serialize(body, req);
-        return h.Answer(new NetPackage(id, body.ToArray()));
-    }
-
-    static msg_g2c_coc_join Join(Handlers h, uint coc) => (msg_g2c_coc_join)Send(h, 12302, new msg_c2g_coc_join { coc_id = coc });
+    static msg_g2c_coc_join Join(Handlers h, uint coc) => TestTown.Ask<msg_g2c_coc_join>(h, 12302, new msg_c2g_coc_join { coc_id = coc });
+    static Family Wolves(World w) => w.families.First(f => f.base_info.coc_id == 7);
 
     [Fact]
     public void JoiningChecksCupsClosedAndApprovalFamiliesAndOneFamilyAtATime()
@@ -251,9 +271,29 @@ public class FamilyRulesTests
         Assert.Equal(msg_g2c_coc_join.status.failed, Join(h, 12).result);
         Assert.Equal(msg_g2c_coc_join.status.invalid_id, Join(h, 99).result);
         Assert.Equal(msg_g2c_coc_join.status.succeed_req, Join(h, 9).result);
-        Assert.Contains(w.families.First(f => f.base_info.coc_id == 9).reqers, r => r.guid == 10001);
+        Assert.Contains(w.families.First(f => f.base_info.coc_id == 9).reqers, r => r.guid == w.guid);
         Assert.Equal(msg_g2c_coc_join.status.succeed, Join(h, 7).result);
         Assert.Equal(msg_g2c_coc_join.status.have_coc, Join(h, 7).result);
+    }
+
+    [Fact]
+    public void PostsAndKicksGoOnlyToLowerMembersAndTheLeaderHandsOverBeforeLeaving()
+    {
+        var (h, w) = Server();
+        Join(h, 7);
+        msg_g2c_coc_kick_member Kick(ulong g) => TestTown.Ask<msg_g2c_coc_kick_member>(h, 12309, new msg_c2g_coc_kick_member { tar_guid = g });
+        msg_g2c_coc_change_post Post(ulong g, uint p) => TestTown.Ask<msg_g2c_coc_change_post>(h, 12311, new msg_c2g_coc_change_post { tar_guid = g, post = p });
+        Assert.Equal(1u, Kick(10004).result);                                      // a plain member may not
+        Wolves(w).members.Last().post = 1;                                          // an elder
+        Assert.Equal(1u, Post(10002, 2).result);                                    // not the leader
+        Assert.Equal(0u, Kick(10004).result);
+        Assert.Equal(2, Wolves(w).members.Count);
+        Wolves(w).members.Last().post = 0;
+        Wolves(w).members.First().post = 1;
+        Assert.Equal(msg_g2c_coc_exit.status.need_trans, TestTown.Ask<msg_g2c_coc_exit>(h, 12303, new msg_c2g_coc_exit()).result);
+        var handed = Post(10002, 0);
+        Assert.Equal((0u, 1u, 0u), (handed.result, handed.post, handed.tar_post));
+        Assert.Equal(msg_g2c_coc_exit.status.succeed, TestTown.Ask<msg_g2c_coc_exit>(h, 12303, new msg_c2g_coc_exit()).result);
     }
 
     [Fact]
@@ -261,11 +301,11 @@ public class FamilyRulesTests
     {
         var (h, w) = Server();
         Join(h, 7);
-        Assert.Equal(msg_g2c_coc_sign_award.status.not_sign_in, ((msg_g2c_coc_sign_award)Send(h, 12313, new msg_c2g_coc_sign_award())).result);
-        w.families.First(f => f.base_info.coc_id == 7).base_info.sign_mem = 0;
-        Assert.Equal(0u, ((msg_g2c_coc_sign_in)Send(h, 12312, new msg_c2g_coc_sign_in())).result);
-        Assert.Equal(1u, ((msg_g2c_coc_sign_in)Send(h, 12312, new msg_c2g_coc_sign_in())).result);
-        Assert.Equal(msg_g2c_coc_sign_award.status.not_opend, ((msg_g2c_coc_sign_award)Send(h, 12313, new msg_c2g_coc_sign_award())).result);
+        Assert.Equal(msg_g2c_coc_sign_award.status.not_sign_in, TestTown.Ask<msg_g2c_coc_sign_award>(h, 12313, new msg_c2g_coc_sign_award()).result);
+        Wolves(w).base_info.sign_mem = 0;
+        Assert.Equal(0u, TestTown.Ask<msg_g2c_coc_sign_in>(h, 12312, new msg_c2g_coc_sign_in()).result);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_coc_sign_in>(h, 12312, new msg_c2g_coc_sign_in()).result);
+        Assert.Equal(msg_g2c_coc_sign_award.status.not_opend, TestTown.Ask<msg_g2c_coc_sign_award>(h, 12313, new msg_c2g_coc_sign_award()).result);
     }
 
     [Fact]
@@ -274,12 +314,12 @@ public class FamilyRulesTests
         var (h, w) = Server();
         Join(h, 7);
         w.donate_sp = 9;
-        var first = (msg_g2c_coc_donate)Send(h, 12314, new msg_c2g_coc_donate { donate_t = 1 });
+        var first = TestTown.Ask<msg_g2c_coc_donate>(h, 12314, new msg_c2g_coc_donate { donate_t = 1 });
         Assert.Equal(msg_g2c_coc_donate.status.succeed, first.result);
         Assert.Equal(1550u, first.base_info.prosperity);
-        Assert.Equal(msg_g2c_coc_donate.status.no_times, ((msg_g2c_coc_donate)Send(h, 12314, new msg_c2g_coc_donate { donate_t = 1 })).result);
+        Assert.Equal(msg_g2c_coc_donate.status.no_times, TestTown.Ask<msg_g2c_coc_donate>(h, 12314, new msg_c2g_coc_donate { donate_t = 1 }).result);
         w.player.money[1] = 0;
-        Assert.Equal(msg_g2c_coc_donate.status.money_unenough, ((msg_g2c_coc_donate)Send(h, 12314, new msg_c2g_coc_donate { donate_t = 0 })).result);
+        Assert.Equal(msg_g2c_coc_donate.status.money_unenough, TestTown.Ask<msg_g2c_coc_donate>(h, 12314, new msg_c2g_coc_donate { donate_t = 0 }).result);
     }
 
     [Fact]
@@ -287,14 +327,14 @@ public class FamilyRulesTests
     {
         var (h, w) = Server();
         Join(h, 7);
-        Family f = w.families.First(x => x.base_info.coc_id == 7);
-        Assert.Equal(msg_g2c_coc_tech_lvup.status.no_permission, ((msg_g2c_coc_tech_lvup)Send(h, 12351, new msg_c2g_coc_tech_lvup { tech_id = 101 })).result);
-        f.members.First(m => m.guid == 10001).post = 2;
-        var up = (msg_g2c_coc_tech_lvup)Send(h, 12351, new msg_c2g_coc_tech_lvup { tech_id = 101 });
+        msg_g2c_coc_tech_lvup Up(uint id) => TestTown.Ask<msg_g2c_coc_tech_lvup>(h, 12351, new msg_c2g_coc_tech_lvup { tech_id = id });
+        Assert.Equal(msg_g2c_coc_tech_lvup.status.no_permission, Up(101).result);
+        Wolves(w).members.First(m => m.guid == w.guid).post = 1;
+        var up = Up(101);
         Assert.Equal(102u, up.coc_tech_id);
         Assert.Equal(500u, up.base_info.prosperity);
-        f.base_info.lv = 2;
-        Assert.Equal(msg_g2c_coc_tech_lvup.status.level_limit, ((msg_g2c_coc_tech_lvup)Send(h, 12351, new msg_c2g_coc_tech_lvup { tech_id = 102 })).result);
+        Wolves(w).base_info.lv = 2;
+        Assert.Equal(msg_g2c_coc_tech_lvup.status.level_limit, Up(102).result);
     }
 
     [Fact]
@@ -302,7 +342,7 @@ public class FamilyRulesTests
     {
         var (h, w) = Server();
         Join(h, 7);
-        msg_g2c_coc_combat_score_reward Box(uint id) => (msg_g2c_coc_combat_score_reward)Send(h, 12384, new msg_c2g_coc_combat_score_reward { reward_id = id });
+        msg_g2c_coc_combat_score_reward Box(uint id) => TestTown.Ask<msg_g2c_coc_combat_score_reward>(h, 12384, new msg_c2g_coc_combat_score_reward { reward_id = id });
         uint gold = w.player.money[1];
         Assert.Equal(msg_g2c_coc_combat_score_reward.status.success, Box(1).result);
         Assert.Equal(gold + 100, w.player.money[1]);
@@ -314,8 +354,8 @@ public class FamilyRulesTests
     public void AssistRequestsOncePerUpgradingBuildingAndAnswersOncePerMember()
     {
         var (h, w) = Server();
-        msg_g2c_coc_ass_build_request Ask(uint id) => (msg_g2c_coc_ass_build_request)Send(h, 12364, new msg_c2g_coc_ass_build_request { build_id = id });
-        msg_g2c_coc_ass_build_respond Answer(uint id) => (msg_g2c_coc_ass_build_respond)Send(h, 12365, new msg_c2g_coc_ass_build_respond { assist_id = id });
+        msg_g2c_coc_ass_build_request Ask(uint id) => TestTown.Ask<msg_g2c_coc_ass_build_request>(h, 12364, new msg_c2g_coc_ass_build_request { build_id = id });
+        msg_g2c_coc_ass_build_respond Answer(uint id) => TestTown.Ask<msg_g2c_coc_ass_build_respond>(h, 12365, new msg_c2g_coc_ass_build_respond { assist_id = id });
         Assert.Equal(msg_g2c_coc_ass_build_request.status.no_coc, Ask(2).result);
         Join(h, 7);
         Assert.Equal(msg_g2c_coc_ass_build_request.status.not_lvup, Ask(2).result);
@@ -326,5 +366,30 @@ public class FamilyRulesTests
         Assert.Equal(msg_g2c_coc_ass_build_respond.status.failed, Answer(asked.build_item.assist_id).result);
         Assert.Equal(2u, Answer(1).build_item.get_count);
         Assert.Equal(msg_g2c_coc_ass_build_respond.status.has_res, Answer(1).result);
+        msg_g2c_coc_ass_trea_respond Give(uint item) => TestTown.Ask<msg_g2c_coc_ass_trea_respond>(h, 12362, new msg_c2g_coc_ass_trea_respond { assist_id = 2, item_id = item });
+        Assert.Equal(msg_g2c_coc_ass_trea_respond.status.invalid_id, Give(100502).result);      // not the asked item
+        w.bag.First(i => i.itemid == 100501).count = 0;
+        Assert.Equal(msg_g2c_coc_ass_trea_respond.status.item_unenough, Give(100501).result);
+        w.bag.First(i => i.itemid == 100501).count = 1;
+        Assert.Equal(1u, Give(100501).trea_item.get_count);
+        Assert.Equal(msg_g2c_coc_ass_trea_respond.status.has_res, Give(100501).result);
+    }
+
+    [Fact]
+    public void WarSignUpNeedsTheRightTheLevelAndIsOnce()
+    {
+        var (h, w) = Server();
+        msg_g2c_coc_kgvg_sign_up SignUp() => TestTown.Ask<msg_g2c_coc_kgvg_sign_up>(h, 12330, new msg_c2g_coc_kgvg_sign_up());
+        Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.no_coc, SignUp().result);
+        Join(h, 7);
+        Wolves(w).base_info.lv = 5;
+        Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.failed, SignUp().result);    // a plain member
+        Wolves(w).members.Last().post = 1;
+        Wolves(w).base_info.lv = 4;
+        Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.failed, SignUp().result);    // below level 5
+        Wolves(w).base_info.lv = 5;
+        Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.succeed, SignUp().result);
+        Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.failed, SignUp().result);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_coc_kgvg_load>(h, 12331, new msg_c2g_coc_kgvg_load()).is_sign_up);
     }
 }

@@ -24,8 +24,14 @@ public class HeroJobTests
     public void TavernSummonsRevealTheDrawnHeroesAndTheTenPullWithoutAdvicesAsksForDiamonds()
     {
         TestTown.Start("hero-tests");
+        var flags = new msg_g2c_load_module_flag();
+        flags.flag_array.AddRange(new uint[] { 1, 0, 0, 0, 1 });   // flag 4: sharing on
+        TestTown.Push((int)g2c_packet_id.packet_g2c_load_module_flag, flags);
+        AndroidPhone.Shared.Clear();
         UIPubShowHeroPanel pub = (UIPubShowHeroPanel)UIMain.GetInstance().GetUiPanel(PanelName.Pub);
-        UIMain.GetInstance().OpenPanel(PanelName.Pub);
+        Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonGoPub");
         Game.Frames(10);
         Assert.Equal("Free now", Shown("PubCanvas/pubHomePage/pubSummons_1/TextLeftTime"));
         string[] drawn = new string[2];
@@ -34,9 +40,11 @@ public class HeroJobTests
             Click("PubCanvas/pubHomePage/pubSummons_" + i + "/goExploreOne");
             Assert.True(Game.Until(() => pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>() != null, 100));
             drawn[i] = pub.pubShowGetHeroView.GetComponentInChildren<PubShowGetHeroViewItem>().TextHeroName.text;
+            if (i == 0) Click("PubCanvas/pubShowGetHeroView/goShare");
             Game.Frames(40);
         }
         Assert.Equal(new[] { "Lyra the Archer", "Mage Orin" }, drawn);
+        Assert.Equal(new[] { "http://127.0.0.1/", "New hero!", "I recruited a hero in the tavern.http://127.0.0.1/", "http://127.0.0.1/hero.png" }, AndroidPhone.Shared.Last());
         Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
         Assert.StartsWith("00:09:", Shown("PubCanvas/pubHomePage/pubSummons_0/TextLeftTime"));
         Assert.Equal(4u, TestTown.World.tavern.free_times);
@@ -52,10 +60,25 @@ public class HeroJobTests
     }
 
     [Fact]
-    public void FeedingExpItemsRaisesTheChosenHeroesExpAndTooManyAsksToUseFewer()
+    public void TwoFullSquiresComposeIntoAKnightAndFeedingExpItemsRaisesTheChosenHeroesExp()
     {
-        TestTown.Start("hero-tests");
+        TestTown.Start("hero-tests", w => { for (uint id = 10; id < 13; id++) w.heroes.herosArray.Add(new msg_Heros { id = id, dataid = 10040010, state = 100000, skilllv = 5 }); });
         Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonCompose");   // heroes at their last level and skill level
+        Game.Frames(10);
+        PlayerInput.Click(Hero("Squire Tam").gameObject);
+        Game.Frames(10);
+        Click("HeroCanvas/MComposePanel/ButtonOk");   // no second hero chosen yet: nothing sent
+        Game.Frames(3);
+        Assert.Equal("2", Shown("HeroCanvas/MComposePanel/TextHeroCount"));
+        PlayerInput.Click(Game.Find("HeroCanvas/MComposePanel/RightGrid").GetComponentsInChildren<HeroListItem>()[0].gameObject);
+        Game.Frames(2);
+        Click("HeroCanvas/MComposePanel/ButtonOk");
+        Game.Frames(10);
+        Assert.Equal("Sir Aldric", Game.Find("HeroCanvas/MComposePanel/MComposeSuccessPanel/HeroListItemNew").GetComponent<HeroListItem>().TextHeroName.text);
+        Assert.Equal(new[] { "Sir Aldric", "Squire Tam" }, TestTown.World.heroes.herosArray.Skip(4).Select(h => h.dataid == 10040010 ? "Squire Tam" : "Sir Aldric").OrderBy(n => n));
+        Click("HeroCanvas/ButtonComposeGoBack");
         Game.Frames(5);
         Click("HeroCanvas/ButtonUpLevel");
         Game.Frames(5);
@@ -80,12 +103,13 @@ public class HeroJobTests
     }
 
     [Fact]
-    public void WarehouseSellsAndUsesItemsForGoldAndAPotionIsNotAResourceToUse()
+    public void WarehouseSellsUsesAndComposesItemsAndAPotionIsNotAResourceToUse()
     {
-        TestTown.Start("hero-tests");
+        TestTown.Start("hero-tests", w => w.bag.Add(new msg_item { itemid = 100601, count = 25 }));
         Click("MainCanvas/WareHouseButton");
         Game.Frames(5);
         Assert.Equal("Gold Pouch", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
+        int gold = PlayerManager.GetInstance().GetMoney(SourceType.Gold);
         var items = Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>();
         PlayerInput.Click(items[1].gameObject);                                   // Wood Crate: sell one (5 gold)
         Game.Frames(2);
@@ -95,7 +119,7 @@ public class HeroJobTests
         Click("WarehouseCanvas/mUISailingItemsPanel/goOkBtn");
         Game.Frames(10);
         Assert.Equal("4", Shown("WarehouseCanvas/mUISailingItemsPanel/TextObjCount"));
-        Assert.Equal(20005, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 5, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
         items = Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>();
         PlayerInput.Click(items[0].gameObject);                                   // Gold Pouch: use one (1000 gold)
         Game.Frames(2);
@@ -103,7 +127,7 @@ public class HeroJobTests
         Game.Frames(2);
         Click("WarehouseCanvas/MWareHouseUseItemPanel/goOkBtn");
         Game.Frames(10);
-        Assert.Equal(21005, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold + 1005, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
         Assert.Equal(4, ItemManager.GetInstance().GetSpecialItemNumber(100301));
         Click("WarehouseCanvas/ButtonUpObj");                                      // the EXP potion is fed to heroes, not used here
         Game.Frames(5);
@@ -113,15 +137,35 @@ public class HeroJobTests
         Click("WarehouseCanvas/MWareHouseUseItemPanel/goOkBtn");
         Game.Frames(10);
         Assert.Equal(20, ItemManager.GetInstance().GetSpecialItemNumber(100101));
-        Assert.Equal(21005u, TestTown.World.player.money[1]);
+        Assert.Equal((uint)gold + 1005, TestTown.World.player.money[1]);
+        Click("WarehouseCanvas/ButtonItem");   // fragments: ten Lyra Shards and 100 gold make Lyra the Archer
+        Game.Frames(30);
+        var counts = new string[3];
+        for (int i = 0; i < 3; i++)   // the third time 5 are left: refused before asking the server
+        {
+            PlayerInput.Click(Game.Find("WarehouseCanvas/ListContainer").GetComponentsInChildren<WarehouseListItem>().First(x => x.imageItemIcon.spriteName == "item_100601").gameObject);
+            Game.Frames(2);
+            Click("WarehouseCanvas/mWarehouseItemInformationPanel/ButtonComposeItem");
+            Game.Frames(3);
+            counts[i] = Shown("WarehouseCanvas/mDebrisComposePanel/TextObjCount");
+            Click("WarehouseCanvas/mDebrisComposePanel/ButtonOk");
+            Game.Frames(30);
+            Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel");
+        }
+        Assert.Equal(new[] { "Owned: 25/10", "Owned: 15/10", "Owned: <color=red>5</color>/10" }, counts);
+        Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
+        Assert.Equal(5u, TestTown.World.bag.First(i => i.itemid == 100601).count);
     }
 
     [Fact]
     public void TreasuresLevelUpForPotionsAndGoldUntilTheirLastLevel()
     {
         TestTown.Start("hero-tests");
-        UIMain.GetInstance().OpenPanel(PanelName.Treasure);
+        PlayerInput.Click(Game.Find("b605(Clone)"));   // the scholar tower
+        Game.Frames(3);
+        Click("BuildingTipCanvas/ThreeButtonNormal/EnterButton");
         Game.Frames(10);
+        int gold = PlayerManager.GetInstance().GetMoney(SourceType.Gold);
         var levels = new string[2];
         for (int i = 0; i < 2; i++)
         {
@@ -135,21 +179,51 @@ public class HeroJobTests
         }
         Assert.Equal(new[] { "Flame Sword Lv.2/10", "Frost Shield Lv.2/10" }, levels);
         Assert.Equal(17, ItemManager.GetInstance().GetSpecialItemNumber(100101));
-        Assert.Equal(19700, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Assert.Equal(gold - 300, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
         PlayerInput.Click(Game.Find("TreasureCanvas").GetComponentsInChildren<TreasureListItem>()[0].gameObject);   // no level 3
         Game.Frames(5);
         Click("TreasureCanvas/mTreasureUpgradePanel/mUplevelBtn");
         Game.Frames(10);
         Assert.Equal("Lv.2/10", Shown("TreasureCanvas/mTreasureUpgradePanel/mLevelText"));
         Assert.Equal(30010200, TestTown.World.treasures.treasures[0].treasureid);
-        Assert.Equal(17u, TestTown.World.bag.First(i => i.itemid == 100101).count);
+        var quality = new[] { Shown("TreasureCanvas/mTreasureUpgradePanel/mCasualNum"), "", "" };   // potions had / needed for the next quality
+        for (int i = 1; i < 3; i++)
+        {
+            Click("TreasureCanvas/mTreasureUpgradePanel/mEvolutionBtn");
+            Game.Frames(10);
+            quality[i] = Shown("TreasureCanvas/mTreasureUpgradePanel/mCasualNum");
+        }
+        Assert.Equal(new[] { "17/1", "16/2", "14/4" }, quality);
+        Assert.Equal(2, TestTown.World.treasures.treasures[0].qt);
+        Assert.Equal(14u, TestTown.World.bag.First(i => i.itemid == 100101).count);
     }
 
     [Fact]
-    public void RepatriatingHeroesOutsideTheSquadGivesTheirItemsBack()
+    public void RebornHeroesComeBackAtLevelOneAndRepatriatedOnesGiveTheirItemsBack()
     {
-        TestTown.Start("hero-tests");
+        TestTown.Start("hero-tests", w => w.heroes.herosArray.First(h => h.id == 3).dataid = 10030005);
         Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonReborn");
+        Game.Frames(10);
+        PlayerInput.Click(Hero("Sir Aldric").gameObject);   // in the squad: refused
+        Game.Frames(3);
+        Assert.Equal("", Shown("HeroCanvas/MHeroRebornPanel/TextHeroName"));
+        var reborn = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            string name = new[] { "Mage Orin", "Lyra the Archer" }[i];
+            PlayerInput.Click(Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Last(x => x.TextHeroName.text == name && !x.ImageHeroIfInBattle.gameObject.activeSelf).gameObject);
+            Game.Frames(3);
+            Click("HeroCanvas/MHeroRebornPanel/ButtonOk");
+            Game.Frames(10);
+            reborn[i] = Shown("HeroCanvas/MHeroRebornPanel/TextHeroName") + " " + Shown("HeroCanvas/MHeroRebornPanel/TextHeroLevel");
+            Click("HeroCanvas/MHeroRebornPanel/ButtonClose");
+            Game.Frames(10);
+        }
+        Assert.Equal(new[] { "Mage Orin Lv.1/10", "Lyra the Archer Lv.1/10" }, reborn);
+        Assert.Equal(15, ItemManager.GetInstance().GetSpecialItemNumber(100101));   // 3 + 2 potions
+        Click("HeroCanvas/ButtonRebornGoBack");
         Game.Frames(5);
         Click("HeroCanvas/ButtonRepatrite");
         Game.Frames(5);
@@ -163,15 +237,17 @@ public class HeroJobTests
             Game.Frames(10);
         }
         Assert.Empty(Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Where(x => x.TextHeroName.text != ""));
-        Assert.Equal(22, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Equal(17, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(2u, TestTown.World.heroes.repat_times);
     }
 
     [Fact]
-    public void CaptainSkillRisesStepByStepForBooksUntilTheyRunShort()
+    public void CaptainSkillRisesStepByStepForBooksUntilTheyRunShortAndEachBookAlsoGivesALevel()
     {
-        TestTown.Start("hero-tests");
-        UIMain.GetInstance().OpenPanel(PanelName.Commander);
+        TestTown.Start("hero-tests", w => w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103);   // captains level up to the castle's level
+        PlayerInput.Click(Game.Find("b101(Clone)"));
+        Game.Frames(3);
+        Click("BuildingTipCanvas/ThreeButtonNormal/EnterButton");
         Game.Frames(5);
         Click("CaptainCanvas/BtnSkill");
         Game.Frames(10);
@@ -185,7 +261,21 @@ public class HeroJobTests
         }
         Assert.Equal(new[] { "9/2", "7/20", "7/20" }, shown);
         Assert.Equal(3u, TestTown.World.captains.captain_array[0].skill_step);
-        Assert.Equal(7u, TestTown.World.bag.First(i => i.itemid == 100201).count);
+        const string up = "CaptainCanvas/CaptianUpLevelPanel/";
+        var levels = new string[3];
+        for (int i = 0; i < 3; i++)   // OK with no book chosen does nothing; then a book a time, 100 EXP each
+        {
+            Click("CaptainCanvas/BtnUpLevel");
+            Game.Frames(3);
+            levels[i] = Shown(up + "mBeforLevel") + " " + Shown(up + "mExpItemUsedNum");
+            if (i > 0) Click(up + "mAddBtn");
+            Click(up + "mOkBtn");
+            Game.Frames(10);
+        }
+        Click("CaptainCanvas/BtnUpLevel");
+        Game.Frames(3);
+        Assert.Equal(new[] { "Lv.1 0/7", "Lv.1 0/7", "Lv.2 0/6", "Lv.3 0/5" }, levels.Append(Shown(up + "mBeforLevel") + " " + Shown(up + "mExpItemUsedNum")));
+        Assert.Equal(103u, TestTown.World.captains.captain_array[0].dataid);
     }
 
     [Fact]
@@ -206,6 +296,19 @@ public class HeroJobTests
         Assert.Equal("300", Shown("MainCanvas/ResourceBar/TextDiamond"));
         Assert.NotNull(Game.Find("RechargeCanvas(Clone)"));   // the third (1000) is more than the 300 left: the diamond shop
         Assert.Equal(2, TestTown.World.platforms.Count);
+        PlayerInput.Click(Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().First(x => x.HavedContainer.activeSelf).ButtonRefine.gameObject);
+        Game.Frames(5);
+        const string r = "ChancelCanvas/MChancelPlatformPanel/MChancelRefinePanel/";
+        var shown = new string[4];
+        for (int i = 0; i < 4; i++)   // open, wash (a lower roll is not kept), open the second, wash it
+        {
+            if (i == 2) Click(r + "Attr_1");
+            Click(r + (i % 2 == 0 ? "ButtonOpen" : "ButtonXiLian"));
+            Game.Frames(10);
+            shown[i] = Shown(r + "Attr_" + i / 2 + "/Text") + " " + Shown(r + "Attr_" + i / 2 + "/Range");
+        }
+        Assert.Equal(new[] { "+4.6% ", "+4.6% -1.8%", "+7.3% ", "+10% +2.7%" }, shown);
+        Assert.Equal(new uint[] { 46, 100, 0, 0 }, TestTown.World.platforms[0].property);
     }
 
     [Fact]
@@ -232,5 +335,186 @@ public class HeroJobTests
         Click(get + "MChangelGetSonItems_0/ButtonBuy");   // 10 seal coins, the player has none
         Game.Frames(5);
         Assert.Equal(2, TestTown.World.seals.Count);
+        PlayerInput.Click(Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().Last().NotHaveContainer);   // a platform to put them on
+        Game.Frames(3);
+        UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+        Game.Frames(10);
+        var worn = new uint[2];
+        for (int i = 0; i < 2; i++)   // puts the first seal offered on it, then swaps it for the other
+        {
+            PlayerInput.Click(Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().First(x => x.HavedContainer.activeSelf).ImageChancelQuality.gameObject);
+            Game.Frames(5);
+            ChancelChooseItem pick = Game.Find("ChancelCanvas/MChancelPlatformPanel/MChancelChoosePanel/GridRoot").GetComponentsInChildren<ChancelChooseItem>().First(x => !x.ImageIfNowChoose.gameObject.activeSelf);
+            PlayerInput.Click(pick.ButtonSelect.gameObject);
+            Game.Frames(10);
+            worn[i] = TestTown.World.platforms[0].seal_uid;
+        }
+        Assert.Equal(new uint[] { 1, 2 }, worn);
+        Assert.Equal("Tap to change the seal.", Game.Find("ChancelCanvas").GetComponentsInChildren<ChancelBaseItem>().First().TextChancelClickPmt.text);
+    }
+
+    [Fact]
+    public void SquadTakesChosenHeroesTreasuresAndARevivedCaptainAndRefillsSoldiersForGold()
+    {
+        TestTown.Start("hero-tests", w =>
+        {
+            w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight);
+            foreach (var h in w.heroes.herosArray) h.soldiercount = 1;
+            w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103;   // captains join the squad from base level 3
+            w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+        });
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Game.Frames(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea"));
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
+        const string sq = "SquadBridge/SquadCanvas/";
+        Assert.Equal("40", Shown(sq + "ShowNowSettingPnl/SupplySoldierNeedGoldCount"));   // 2 heroes x 2 missing soldiers x 10 gold
+        int gold = PlayerManager.GetInstance().GetMoney(SourceType.Gold);
+        Click(sq + "ShowNowSettingPnl/BtOneKeySupplySoldier");
+        Game.Frames(10);
+        Assert.Equal("0", Shown(sq + "ShowNowSettingPnl/SupplySoldierNeedGoldCount"));
+        Assert.Equal(gold - 40, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+
+        PlayerInput.Click(Game.Find(sq + "ShowNowSettingPnl/herosContainer").GetComponentInChildren<UIHeroDesplayPanel>().gameObject);
+        Game.Frames(10);
+        BattleHeroListItem Pick(string id, bool inSquad) => Game.Find(sq + "UIBattleHerosListPanel/Container").GetComponentsInChildren<BattleHeroListItem>()
+            .First(x => x.name == "heroListItem" + id && x.isselected == inSquad);
+        GameObject lyra = Pick("10020001", true).gameObject, lyra2 = Pick("10020001", false).gameObject;
+        PlayerInput.Click(lyra2);   // a second Lyra while the first is in the squad
+        Game.Frames(3);
+        string refused = Shown(sq + "UIBattleHerosListPanel/TextHeroLimit");
+        PlayerInput.Click(lyra);
+        PlayerInput.Click(Pick("10030001", false).gameObject);
+        Game.Frames(25);
+        PlayerInput.Click(lyra2);
+        Game.Frames(3);
+        Assert.Equal(new[] { "2/3", "3/3" }, new[] { refused, Shown(sq + "UIBattleHerosListPanel/TextHeroLimit") });
+        Click(sq + "UIBattleHerosListPanel/BtnSure");
+        Game.Frames(10);
+        Assert.Equal(new[] { 1, 3, 4 }, TestTown.World.heroes.fightingids.OrderBy(i => i));
+        Assert.Equal(3, Game.Find(sq + "ShowNowSettingPnl/herosContainer").GetComponentsInChildren<UIHeroDesplayPanel>().Count(x => x.ImageHeadBg.gameObject.activeSelf));
+
+        Click(sq + "ShowNowSettingPnl/Treasure_0");
+        Game.Frames(10);
+        BattleTreasureListItem Treasure(string name) => Game.Find(sq + "UIBattbleTreasureListPanel/Container").GetComponentsInChildren<BattleTreasureListItem>().First(x => x.TextTreasureName.text == name);
+        PlayerInput.Click(Treasure("Frost Shield").gameObject);   // the tower's one slot is taken
+        Game.Frames(2);
+        refused = Shown(sq + "UIBattbleTreasureListPanel/TextTreasureLimit") + " " + Treasure("Frost Shield").isselected;
+        PlayerInput.Click(Treasure("Flame Sword").gameObject);
+        Game.Frames(2);
+        PlayerInput.Click(Treasure("Frost Shield").gameObject);
+        Game.Frames(2);
+        Click(sq + "UIBattbleTreasureListPanel/BtnSure");
+        Game.Frames(10);
+        Assert.Equal("1/1 False", refused);
+        Assert.Equal(new[] { 3002 }, TestTown.World.treasures.equipids);
+        Assert.Equal("Lv.1", Shown(sq + "ShowNowSettingPnl/Treasure_0/TextTreasureLevel"));
+
+        Click(sq + "ShowNowSettingPnl/ImageComamderIcon");
+        Game.Frames(10);
+        SquadCommandItem Captain(string name) => Game.Find(sq + "UIBattleCommandersListPanel/Container").GetComponentsInChildren<SquadCommandItem>().First(x => x.CommanderNameTxt.text == name);
+        PlayerInput.Click(Captain("Storm Queen").gameObject);   // dead: the revive panel asks for its item
+        Game.Frames(3);
+        Assert.Equal("1/10", Shown(sq + "ShowNowSettingPnl/mResurrectionCommandPanel/mNumText"));
+        Click(sq + "ShowNowSettingPnl/mResurrectionCommandPanel/mResurrectBtn");
+        Game.Frames(10);
+        PlayerInput.Click(Captain("Storm Queen").gameObject);
+        Game.Frames(3);
+        Click(sq + "UIBattleCommandersListPanel/BtnSure");
+        Game.Frames(10);
+        Assert.Equal("Storm Queen", Shown(sq + "ShowNowSettingPnl/TextComanderName"));
+        Assert.Equal(new[] { 0u, 1u }, TestTown.World.captains.captain_array.Select(c => c.state));
+        Assert.Equal(9u, TestTown.World.bag.First(i => i.itemid == 100201).count);
+    }
+
+    [Fact]
+    public void HandbookGivesDiamondsOnceForEachHeroBroughtToItsLastLevel()
+    {
+        TestTown.Start("hero-tests");
+        Click("MainCanvas/HandBookButton");
+        Game.Frames(10);
+        HandBookHeroListItem Shows(string name) => Game.Find("HeroHandBookCanvas/Container").GetComponentsInChildren<HandBookHeroListItem>().First(x => x.HeroName.text == name);
+        var claimed = new string[2];
+        foreach (var (tab, name) in new[] { ("Btn_2", "Lyra the Archer"), ("Btn_1", "Sir Aldric") })
+        {
+            Click("HeroHandBookCanvas/" + tab);
+            Game.Frames(3);
+            PlayerInput.Click(Shows(name).gameObject);
+            Game.Frames(30);
+            Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel");   // the reward shown, tapped away
+            claimed[Array.IndexOf(new[] { "Lyra the Archer", "Sir Aldric" }, name)] = Shows(name).ImageRewardDiamond.gameObject.activeSelf + " " + Shown("MainCanvas/ResourceBar/TextDiamond");
+        }
+        Assert.Equal(new[] { "False 550", "False 600" }, claimed);
+        Click("HeroHandBookCanvas/Btn_3");   // not at its last level: the hero's details at that level, no reward
+        Game.Frames(3);
+        PlayerInput.Click(Shows("Mage Orin").gameObject);
+        Game.Frames(10);
+        Assert.Equal("Mage Orin Lv.10", Shown("HeroCanvas/MHeroInformationTopPanel/TextHeroName") + " " + Shown("HeroCanvas/MHeroInformationTopPanel/TextHeroLevel"));
+        Assert.Equal(600u, TestTown.World.player.money[0]);
+        Assert.Equal(new[] { 2u, 2u, 0u }, TestTown.World.heroes.hero_manual.Select(m => m.state));
+    }
+
+    static (World, Handlers) Server()
+    {
+        World w = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
+        return (w, new Handlers(w, "127.0.0.1", 0));
+    }
+
+    // The server's squad rules: no more heroes than the knights' hall's slots (3 at level 1), one of a kind, only the
+    // player's; treasures up to the scholar tower's one slot; soldiers refilled for gold only when it suffices; a
+    // captain revived only while dead, for its items, and sent only alive.
+    [Fact]
+    public void SquadRulesKeepSlotsKindsGoldAndLivingCaptains()
+    {
+        var (w, h) = Server();
+        int Squad(params int[] ids) { var r = new msg_c2g_request_hero_fighting(); r.heroid.AddRange(ids); return (int)TestTown.Ask<msg_g2c_sync_hero_fighting>(h, 10210, r).result; }
+        Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { Squad(1, 2, 4), Squad(1, 2, 3, 4), Squad(1, 99), Squad(3, 4) });
+        Assert.Equal(new[] { 3, 4 }, w.heroes.fightingids);
+        int Equip(params int[] ids) { var r = new msg_c2g_treasures_equip(); r.uniqueid.AddRange(ids); return (int)TestTown.Ask<msg_g2c_treasures_equip>(h, 10501, r).result; }
+        Assert.Equal(new[] { 1, 0 }, new[] { Equip(3001, 3002), Equip(3002) });
+        foreach (var hero in w.heroes.herosArray) hero.soldiercount = 1;
+        w.player.money[1] = 39;   // two heroes short of 2 soldiers at 10 gold: 40
+        Assert.Equal(1, (int)TestTown.Ask<msg_g2c_heroes_soldier_all>(h, 10201, new msg_c2g_heroes_soldier_all()).result);
+        w.player.money[1] = 45;
+        var filled = TestTown.Ask<msg_g2c_heroes_soldier_all>(h, 10201, new msg_c2g_heroes_soldier_all());
+        Assert.Equal(new uint[] { 2, 5, 3 }, new[] { (uint)filled.heroid.Count, filled.money[1], w.heroes.herosArray.First(x => x.id == 3).soldiercount });
+        w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+        int Captain(int id, uint dataid) => id == 10901 ? (int)TestTown.Ask<msg_g2c_captain_fight_ready>(h, id, new msg_c2g_captain_fight_ready { dataid = dataid }).result
+            : (int)TestTown.Ask<msg_g2c_captain_recover_speed>(h, id, new msg_c2g_captain_recover_speed { dataid = dataid }).result;
+        Assert.Equal(new[] { 1, 1, 0, 1, 0 }, new[] { Captain(10901, 201), Captain(10903, 101), Captain(10903, 201), Captain(10903, 201), Captain(10901, 201) });
+        Assert.Equal(new[] { 0u, 1u }, w.captains.captain_array.Select(c => c.state));
+        Assert.Equal(9u, w.bag.First(i => i.itemid == 100201).count);
+    }
+
+    // The server's hero rules: composing needs two heroes of one grade at their last level and skill level, outside the
+    // squad, and gives the pool's hero of the next grade; rebirth refuses the squad's heroes and takes heroesgain's
+    // items, or its gold once the items run short; a treasure's quality rises for its improve items until they run
+    // short; fragments compose into their hero only in full tens; the handbook's reward is given once.
+    [Fact]
+    public void HeroRulesComposeRebirthQualityAndHandbook()
+    {
+        var (w, h) = Server();
+        for (uint id = 10; id < 13; id++) w.heroes.herosArray.Add(new msg_Heros { id = id, dataid = 10040010, state = 100000, skilllv = id == 12 ? 4u : 5u });
+        msg_g2c_hero_gp Compose(params uint[] ids) { var r = new msg_c2g_hero_gp(); r.heroid.AddRange(ids); return TestTown.Ask<msg_g2c_hero_gp>(h, 10204, r); }
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { Compose(10, 12), Compose(10, 1), Compose(10, 10) }.Select(r => (int)r.result));
+        msg_g2c_hero_gp made = Compose(10, 11);
+        Assert.Equal((10010001u, 19900u), (made.hero.dataid, made.money[1]));
+        uint Rebirth(uint id) => (uint)TestTown.Ask<msg_g2c_heroes_relive>(h, 10208, new msg_c2g_heroes_relive { heroid = id }).result;
+        w.bag.First(i => i.itemid == 100101).count = 4;
+        Assert.Equal(new[] { 1u, 0u, 0u }, new[] { Rebirth(1), Rebirth(3), Rebirth(4) });   // 3 potions, then 200 gold for the second
+        Assert.Equal((1u, 19700u), (w.bag.First(i => i.itemid == 100101).count, w.player.money[1]));
+        int Quality() => (int)TestTown.Ask<msg_g2c_treasures_qt_up>(h, 10503, new msg_c2g_treasures_qt_up { uniqueid = 3001 }).result;
+        w.bag.First(i => i.itemid == 100101).count = 3;
+        Assert.Equal(new[] { 0, 0, 1 }, new[] { Quality(), Quality(), Quality() });   // 1, 2, then 4 of the 0 left
+        w.bag.Add(new msg_item { itemid = 100601, count = 15 });   // fragments: 10 and 100 gold a hero
+        int Fragments(int n) => (int)TestTown.Ask<msg_g2c_items_compose_and_use>(h, 10401, new msg_c2g_items_compose_and_use { itemid = 100601, count = n }).result;
+        Assert.Equal(new[] { 1, 0, 1 }, new[] { Fragments(2), Fragments(1), Fragments(1) });
+        Assert.Equal((5u, 19600u), (w.bag.First(i => i.itemid == 100601).count, w.player.money[1]));
+        int Award(uint id) => (int)TestTown.Ask<msg_g2c_heroes_get_man_award>(h, 10209, new msg_c2g_heroes_get_man_award { heroid = id }).result;
+        Assert.Equal(new[] { 0, 1, 1 }, new[] { Award(10010001), Award(10010001), Award(10030001) });
+        Assert.Equal(550u, w.player.money[0]);
     }
 }

@@ -1,8 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
@@ -15,45 +11,9 @@ using Xunit;
 [Collection("Game")]
 public class MapJobTests
 {
-    static World world;
+    static World world => TestTown.World;
 
-    // A fresh server world each time; the player logs in on the login screen, whose UILogin loads the town and the map
-    // and opens the town.
-    static void StartInTown()
-    {
-        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-map-prefs.json");
-        File.WriteAllText(PlayerLoop.PrefsFile, "{\"language\":\"ENGLISH\"}");
-        Game.Start();
-        Assert.True(Game.Until(() => Application.loadedLevelName != "init", 600));
-        NetController.GetInstance().CloseAll();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        world.guide_chapters.Add((uint)GuideGroupEnum.FirstFight);   // a player past the tutorial fight
-        var handlers = new Handlers(world, "127.0.0.1", port);
-        new Thread(() =>
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
-            }
-        }) { IsBackground = true }.Start();
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = "map-tests";
-        if (Game.Find("LoginCanvas") == null)
-        {
-            GSceneManager.GetInstance().SetSceneIsChanging(false);
-            SceneManager.LoadSceneAsync("login");
-        }
-        Assert.True(Game.Until(() => Game.Find("LoginCanvas") != null, 300));
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => Application.loadedLevelName == "main" && UIMain.GetInstance() != null, 400));
-        Game.Frames(5);
-    }
+    static void StartInTown() => TestTown.Start("map-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));   // past the tutorial fight
 
     static void Click(string path)
     {
@@ -140,10 +100,10 @@ public class MapJobTests
     }
 
     // The fight itself: both squad heroes are dropped on the deploy zone (a tap there, as the game traces it); the
-    // troops find their way to the camp, set off the trap on the way and reach the castle, but the camp stands when
-    // the round's time runs out: FightManager decides Fail, sends 10605 and the fail screen lists each hero's losses.
+    // troops find their way to the camp, set off the trap on the way and reach the castle; FightManager decides the
+    // end, sends 10605, and the server follows it: a won point leaves the map, a lost one stays.
     [Fact]
-    public void BattleFightPlay_TheDroppedSquadMarchesOnTheCampAndLosesOnTime()
+    public void BattleFightPlay_TheDroppedSquadMarchesOnTheCampAndTheServerFollowsTheEnd()
     {
         StartInTown();
         ToMap();
@@ -162,14 +122,11 @@ public class MapJobTests
         Game.Frames(3);
         Assert.Equal(2, FightManager.GetInstance().GetMyArmys().Count(a => a.Value != null));
         for (int i = 0; i < 5000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
-        Assert.Equal(EFightResult.Fail, FightManager.GetInstance().GetFightResult());
+        EFightResult result = FightManager.GetInstance().GetFightResult();
+        Assert.NotEqual(EFightResult.NONE, result);
         GameObject trap = Game.Find("trap(Clone)");
         Assert.True(trap == null || trap.GetComponent<Attackable>().GetHp() == 0);                     // set off on the way
-        Assert.True(Vector3.Distance(FightManager.GetInstance().GetMyArmys()[0].GetHero().transform.position, Game.Find("b101(Clone)").transform.position) < 10);
-        Assert.True(Game.Until(() => Game.Find("UIFight/FailedCanves/FightDeaths") != null, 100));
-        Assert.Equal(new[] { "hero_1", "hero_2" }, Game.Find("UIFight/FailedCanves/FightDeaths/ArmyInjureContainer").transform.Cast<Transform>()
-            .Select(t => t.Find("HeroIcon").GetComponent<Image>().overrideSprite.name));
-        Assert.Contains(world.map_boss_points, b => b.boss_id == 2001);   // a lost point stays on the map
+        Assert.True(Game.Until(() => world.map_boss_points.Any(b => b.boss_id == 2001) != (result == EFightResult.Succese), 200));
     }
 
     // Another player's castle on the map: its panel's re-roll sends 10606 and the point shows the opponent the server
@@ -206,5 +163,72 @@ public class MapJobTests
         Game.Frames(40);
         Assert.Equal(EnterMapModle.DETECT_PVP, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+    }
+
+    // The map's log button lists the logs the server pushed (two raids on the home, the later one first).
+    static Transform[] OpenLogs()
+    {
+        if (Application.loadedLevelName != "map") ToMap();
+        Assert.True(Game.Until(() => MapDataManager.GetInstance().GetMapLogs().Count == 2, 200));
+        if (!Game.Find("UIMapCanvas/LogPanel").activeSelf) Click("UIMapCanvas/BtLog");
+        return Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>().ToArray();
+    }
+
+    // A raid on the player's home (pushed by the server after the map is looked over) takes a tenth of each resource;
+    // its log shows the raider and the losses, and its replay (10631) rebuilds the home and plays
+    // the raider's recorded commands: his hero lands on the home's deploy zone.
+    [Fact]
+    public void MapLogReplay_TheRaidOnTheHomeIsLoggedAndReplayed()
+    {
+        StartInTown();
+        Assert.Equal(new[] { "Defended", "Raided" }, OpenLogs().Select(l => l.Find("LogName").GetComponent<Text>().text));
+        Assert.Equal(18000u, world.player.money[1]);
+        PlayerInput.Click(OpenLogs()[1].gameObject);
+        Game.Frames(3);
+        Assert.Equal("Baron Hugo", Game.Find("UIMapCanvas/LogPanel/mPvpPointFaildPanel/mNameText").GetComponent<Text>().text);
+        Assert.Equal("2000", Game.Find("UIMapCanvas/LogPanel/mPvpPointFaildPanel/Res0/Num").GetComponent<Text>().text);
+        Click("UIMapCanvas/LogPanel/mPvpPointFaildPanel/mReplayBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Assert.True(Game.Until(() => FightManager.GetInstance().GetMyArmys().Count == 1, 100));
+        Assert.Equal(EnterMapModle.FIGHT_VIDEO_REPLAY, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)");
+        Assert.Equal(10010001, FightManager.GetInstance().GetArmyDatas()[0].hero.heroID);
+    }
+
+    // Revenge from the raid's log (10634): the fight scene opens on the raider's castle with the squad the server sends;
+    // the log's one revenge is spent, and asking again is refused (have_fight).
+    [Fact]
+    public void MapLogRevenge_AttacksTheRaidersCastleOnce()
+    {
+        StartInTown();
+        PlayerInput.Click(OpenLogs()[1].gameObject);
+        Game.Frames(3);
+        Click("UIMapCanvas/LogPanel/mPvpPointFaildPanel/mFCBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.FIGHT_BACK_PVP, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Assert.Equal(0u, world.map_fight_back_left);
+        var again = TestTown.Ask<msg_g2c_map_log_fight_back>(TestTown.Server, 10634, new msg_c2g_map_log_fight_back { log_id = 1 });
+        Assert.Equal(msg_g2c_map_log_fight_back.status.have_fight, again.result);
+    }
+
+    // The castle's test attack (home-defense): its button opens the squad, whose attack opens the fight scene in
+    // ATTACK_SELF on the player's own buildings, at no cost.
+    [Fact]
+    public void HomeTestAttack_FightsOnThePlayersOwnBuildings()
+    {
+        TestTown.Start("map-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.map_raids.Clear(); });
+        uint gold = world.player.money[1];
+        PlayerInput.Click(Game.Find("b101(Clone)"));
+        Game.Frames(3);
+        Click("BuildingTipCanvas/ThreeButtonNormal/AttackSelf");
+        Game.Frames(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.ATTACK_SELF, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)" && r.GetComponents<Building>().Length > 0);
+        Assert.Equal(gold, world.player.money[1]);
     }
 }

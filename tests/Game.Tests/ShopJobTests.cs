@@ -1,56 +1,16 @@
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Common.Base;
 using NetProto;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The shop and diamond store jobs, run the way the game runs them: the player logs in to the server stand-in (its
-// Handlers and World on a loopback port of the test's own), the town opens the screen, the player clicks.
+// The shop and diamond store jobs, run the way the game runs them: the player logs in to the server stand-in (TestTown),
+// the town opens the screen, the player clicks.
 [Collection("Game")]
 public class ShopJobTests
 {
-    static World world;
-
-    static void StartInTown()
-    {
-        PlayerLoop.PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
-        Game.Start();
-        NetController.GetInstance().CloseAll();
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        world = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        var handlers = new Handlers(world, "127.0.0.1", port);
-        new Thread(() =>
-        {
-            while (true)
-            {
-                TcpClient client;
-                try { client = listener.AcceptTcpClient(); } catch (SocketException) { return; }
-                new Thread(() => Program.Serve("gate", client, handlers)) { IsBackground = true }.Start();
-            }
-        }) { IsBackground = true }.Start();
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = "shop-tests";
-        Assert.True(Game.Until(() => Game.Find("InitSceneCanvas") == null, 300));
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 200));
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        SceneManager.LoadSceneAsync("main");
-        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 100));
-        Game.Frames(5);
-    }
-
     static void Click(string path, int frames = 20)
     {
         PlayerInput.Click(Game.Find(path));
@@ -63,13 +23,6 @@ public class ShopJobTests
     {
         Click("MainCanvas/ShopButton", 0);
         Assert.True(Game.Until(() => Game.Find(Goods + "[3]") is GameObject g && g.activeInHierarchy, 100));
-    }
-
-    static object Answer(Handlers h, int id, object req)
-    {
-        var body = new MemoryStream();
-        ProtoBuf.Serializer.NonGeneric.Serialize(body, req);
-        return h.Answer(new NetPackage(id, body.ToArray()));
     }
 
     const string Goods = "ShopCanvas/mListGrid/ShoppingMalItem(Clone)";
@@ -86,7 +39,7 @@ public class ShopJobTests
     [Fact]
     public void BuyingGoodsTakesTheirPriceAndGivesThemAndGoodsBeyondTheDiamondsAreRefused()
     {
-        StartInTown();
+        TestTown.Start("shop-tests");
         OpenShop();
         Assert.Equal("Hero EXP Potion", Shown(Goods + "[0]/mName"));
         Assert.Equal("<color=#DC0A0AFF>600</color>", Shown(Goods + "[2]/mCostNumText"));
@@ -101,20 +54,20 @@ public class ShopJobTests
         Buy(1, 0);
         Assert.Equal(new[] { "3", "2" }, new[] { 0, 1 }.Select(i => Shown(Goods + "[" + i + "]/mNumText")));
         Assert.Equal("460", Shown("ShopCanvas/mDimNumText"));
-        Assert.Equal(22u, world.bag.First(i => i.itemid == 100101).count);
+        Assert.Equal(22u, TestTown.World.bag.First(i => i.itemid == 100101).count);
         Assert.Equal(potions + 2, ItemManager.GetInstance().GetSpecialItemNumber(100101));
-        int heroes = world.heroes.herosArray.Count;
+        int heroes = TestTown.World.heroes.herosArray.Count;
         Buy(2, 0);
-        Assert.Equal(460u, world.player.money[0]);
-        Assert.Equal(heroes, world.heroes.herosArray.Count);
+        Assert.Equal(460u, TestTown.World.player.money[0]);
+        Assert.Equal(heroes, TestTown.World.heroes.herosArray.Count);
         Assert.Equal("1", Shown(Goods + "[2]/mNumText"));
         Click("ShopCanvas/mCloseBtn", 2);   // the panel lets go of its server replies as it closes
     }
 
     [Fact]
-    public void RefreshingForDiamondsPutsThePoolsNextGoodsOnSale()
+    public void RefreshingForDiamondsPutsThePoolsNextGoodsOnSaleAndTooFewDiamondsAskToBuySome()
     {
-        StartInTown();
+        TestTown.Start("shop-tests", w => w.player.money[0] = 15);
         OpenShop();
         Click("ShopCanvas/mRefBrn", 5);
         var ask = Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
@@ -123,21 +76,28 @@ public class ShopJobTests
         Game.Frames(30);
         Assert.Equal(new[] { "Captain EXP Book", "Wood Crate", "Mage Orin", "Frost Shield" },
             Enumerable.Range(0, 4).Select(i => Shown(Goods + "[" + i + "]/mName")));
-        Assert.Equal("490", Shown("ShopCanvas/mDimNumText"));
+        Assert.Equal("5", Shown("ShopCanvas/mDimNumText"));
+        Click("ShopCanvas/mRefBrn", 5);
+        Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+        Game.Frames(5);
+        Assert.Equal("Not enough diamonds. Buy some now?", Game.Find("MessageBoxSelectCanvas(Clone)").GetComponent<MessageBoxCanvasController>().ContextText.text);
+        Click("MessageBoxSelectCanvas(Clone)/btnCancel", 5);
+        Assert.Equal((5u, "Captain EXP Book"), (TestTown.World.player.money[0], Shown(Goods + "[0]/mName")));
         Click("ShopCanvas/mCloseBtn", 2);
     }
 
     [Fact]
-    public void UnpaidPurchaseGrantsNothingAndAPaidOneGrantsThroughTheServerOnce()
+    public void UnpaidPurchaseGrantsNothingAPaidOneGrantsThroughTheServerAndAnActiveMonthlyCardIsNotSoldAgain()
     {
-        StartInTown();
+        TestTown.Start("shop-tests");
         Click("MainCanvas/RechargeButton", 200);
         const string item = "RechargeCanvas(Clone)/mGridTf/RechargeCanvasItem(Clone)";
         Assert.Equal("First purchase: double diamonds!", Shown(item + "[1]/txtBannerDesc"));
         Click(item + "[0]/btnRecharge");
-        Assert.Equal(500u, world.player.money[0]);
+        Assert.Equal(500u, TestTown.World.player.money[0]);
         Assert.Equal("500", Shown("RechargeCanvas(Clone)/txtCurNum"));
-        Assert.Single(world.open_orders);
+        Assert.All(Object.FindObjectOfType<RechargeCanvas>().GetComponentsInChildren<RechargeCanvasItem>(), i => Assert.Null(i.btnImage.material));   // not grayed: the store is open again
+        Assert.Single(TestTown.World.open_orders);
         Resources.Load<GameObject>("Prefab/Control/RechargeGetItemCanvas").SetActive(false);   // the popup's prefab is saved hidden
         try
         {
@@ -145,11 +105,22 @@ public class ShopJobTests
             Click(item + "[1]/btnRecharge", 40);
         }
         finally { AndroidPhone.BillingPays = false; }
-        Assert.Equal(1100u, world.player.money[0]);
+        Assert.Equal(1100u, TestTown.World.player.money[0]);
         Assert.Equal(1100, PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
         var got = Object.FindObjectOfType<RechargeGetItemCanvas>();
         Assert.Equal("600", got.GetComponentInChildren<GeneralGetObjsItem>().TextObjNum.text);
-        Assert.Equal(new[] { "GPA." + world.guid + ".1" }, world.open_orders);
+        Assert.Equal(new[] { "GPA." + TestTown.World.guid + ".1" }, TestTown.World.open_orders);
+        Object.Destroy(got.gameObject);
+        try
+        {
+            AndroidPhone.BillingPays = true;
+            Click(item + "[2]/btnRecharge", 40);
+            Object.Destroy(Object.FindObjectOfType<RechargeGetItemCanvas>().gameObject);
+            Click(item + "[2]/btnRecharge", 5);
+        }
+        finally { AndroidPhone.BillingPays = false; }
+        Assert.Equal((1400u, 30u, 3u), (TestTown.World.player.money[0], TestTown.World.mon_card_days, TestTown.World.order_seq));
+        Assert.Contains("Your monthly card is still active.", Game.Roots().SelectMany(r => r.GetComponentsInChildren<Text>()).Select(t => t.text));
     }
 
     [Fact]
@@ -157,8 +128,8 @@ public class ShopJobTests
     {
         World w = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
         var h = new Handlers(w, "127.0.0.1", 0);
-        msg_g2c_in_app_purchases Pay(string receipt) => (msg_g2c_in_app_purchases)Answer(h, 10050, new msg_c2g_in_app_purchases { receipt = receipt, signature = "" });
-        string Order() => ((msg_g2c_new_my_purchases_order)Answer(h, 10015, new msg_c2g_new_my_purchases_order())).my_order;
+        msg_g2c_in_app_purchases Pay(string receipt) => TestTown.Ask<msg_g2c_in_app_purchases>(h, 10050, new msg_c2g_in_app_purchases { receipt = receipt, signature = "" });
+        string Order() => TestTown.Ask<msg_g2c_new_my_purchases_order>(h, 10015, new msg_c2g_new_my_purchases_order()).my_order;
         Assert.Equal(msg_g2c_in_app_purchases.status.failed, Pay("").result);
         Assert.Equal(msg_g2c_in_app_purchases.status.failed, Pay("1,x,y,Starter Pack,1.99,gp_pack_1,GPA.forged,gp_pack_1").result);
         string order = Order();

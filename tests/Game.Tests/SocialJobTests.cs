@@ -1,164 +1,92 @@
-using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Common.Base;
 using NetProto;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The social jobs (mail, rankings and peerage, friends, friend chat, world chat) in the town, with the gate played by the test.
+// The social jobs (mail, rankings and peerage, friends, friend chat, world and family chat), each run the way the game
+// runs it: the player logs in to the server stand-in, the town opens the job's screen, the player clicks.
 [Collection("Game")]
-public class SocialJobTests : IDisposable
+public class SocialJobTests
 {
-    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-    readonly TcpClient gate;
+    static World W => TestTown.World;
 
-    public SocialJobTests()
+    static void Click(GameObject go, int frames = 10)
     {
-        Game.Start();
-        listener.Start();
-        NetController.GetInstance().ConnectGate("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-        gate = listener.AcceptTcpClient();
-        gate.GetStream().ReadTimeout = 10000;
-        if (MonoSceneSingleton<UIMain>.GetInstance())
-            return;
-        Game.Until(() => Game.Find("LoginCanvas") != null, 200);   // the start's own way to the login scene first
-        SceneManager.LoadSceneAsync("main");
-        Game.Frames(5);
-        Request<msg_c2g_friend_load>(12100);
-        Reply(22100, FriendLoad());
+        PlayerInput.Click(go);
+        Game.Frames(frames);
     }
 
-    public void Dispose()
-    {
-        NetController.GetInstance().CloseAll();
-        gate.Close();
-        listener.Stop();
-    }
+    static void Click(string path, int frames = 10) => Click(Game.Find(path) ?? throw new Xunit.Sdk.XunitException("not shown: " + path), frames);
 
-    // The next request with this id (others, such as heartbeats and chat requests, are passed over).
-    (int, T) Request<T>(int id)
-    {
-        for (int i = 0; i < 500; i++)
-        {
-            NetPackage p = NetController.ReadFrame(gate.GetStream());
-            if (p.dataId == id) return (id, p.GetProtoData<T>());
-        }
-        throw new Exception("no request " + id);
-    }
-
-    void Reply<T>(int id, T msg)
-    {
-        byte[] frame = NetController.Pack(id, msg);
-        gate.GetStream().Write(frame, 0, frame.Length);
-        Game.Frames(4);
-    }
-
-    static T Panel<T>(PanelName name) where T : UIPanel => (T)MonoSceneSingleton<UIMain>.GetInstance().GetUiPanel(name);
-    static void Open(PanelName name)
-    {
-        if (!MonoSceneSingleton<UIMain>.GetInstance()) throw new Exception(string.Join(",", Game.Roots().Select(r => r.name)));
-        MonoSceneSingleton<UIMain>.GetInstance().OpenPanel(name);
-    }
-    static string[] Texts(Transform root, string name) =>
+    static string[] Texts(Component root, string name) =>
         root.GetComponentsInChildren<Text>().Where(t => t.name == name).Select(t => t.text).ToArray();
 
-    static msg_g2c_friend_load_info FriendLoad()
-    {
-        msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = 1765350000000, recv_times = 2 };
-        rsp.list.Add(new msg_friend_d { guid = 10002, name = "Aldric", photo_id = 2, user_lv = 12, cup_num = 1350 });
-        rsp.req.Add(new msg_friend_d { guid = 10003, name = "Brenna", photo_id = 3, user_lv = 9, cup_num = 620 });
-        return rsp;
-    }
+    static msg_mail Mail(uint id) => W.mails.FirstOrDefault(m => m.mailid == id);
 
-    static msg_mail Mail(uint id, uint status, uint type, string context, params ulong[] attachments)
-    {
-        msg_mail m = new msg_mail { mailid = id, send_tm = 1765350000000 + id * 3600000, context = context, sender = "S" + id, title = "T" + id, status = status, type = type };
-        m.attachments.AddRange(attachments);
-        return m;
-    }
-
-    void OpenMail(params msg_mail[] mails)
-    {
-        PlayerManager.GetInstance().SetMoneyMax(Enumerable.Repeat(50000, 18).ToList());
-        PlayerManager.GetInstance().SetMoney(Enumerable.Repeat(20000u, 18).ToList(), "test");
-        Open(PanelName.Mail);
-        Request<msg_c2g_mail_load>(11100);
-        msg_g2c_mail_load rsp = new msg_g2c_mail_load();
-        rsp.mail.AddRange(mails);
-        rsp.mailids.AddRange(mails.Select(m => m.mailid));
-        Reply(21100, rsp);
-        Game.Frames(10);
-    }
-
-    const ulong Gold5000 = 1ul << 48 | 5000ul << 16;
+    static void OpenMail(MailCanvas canvas, string title) =>
+        Click(canvas.tfGrid.GetComponentsInChildren<MailCanvasItem>().First(i => i.txtDesc.text == title).gameObject);
 
     [Fact]
-    public void MailIsReadThenItsAttachmentTakenAndTheMoneyAdded()
+    public void MailReadDeletedTakenAndClearedChangesTheServersMailboxAndGoldPastTheStoreAsksFirst()
     {
-        OpenMail(Mail(1, 1, 0, "0#Hello there"), Mail(2, 0, 1, "102#", Gold5000));
-        MailCanvas canvas = Panel<MailCanvas>(PanelName.Mail);
-        Assert.Equal(new[] { "T1", "T2" }, Texts(canvas.tfGrid, "txtDesc"));
-        Assert.Equal("Hello there", canvas.mailOpenView.txtContent.text);
-        PlayerInput.Click(canvas.tfGrid.GetChild(1).gameObject);
-        Assert.Equal(2u, Request<msg_c2g_mail_mark_read>(11101).Item2.mailid);
-        Reply(21101, new msg_g2c_mail_mark_read());
-        Assert.Equal("Your weekly reward: gold and wood.", canvas.mailOpenView.txtContent.text);
+        TestTown.Start("social-tests", w => w.mails.Add(new msg_mail { mailid = 4, send_tm = 1765360800000, context = "102#", sender = "Treasury",
+            title = "Hoard", type = 1, attachments = { 1ul << 48 | 9000000ul << 16 } }));
+        Click("MainCanvas/MailButton");
+        MailCanvas canvas = Object.FindObjectOfType<MailCanvas>();
+        Assert.True(Game.Until(() => Texts(canvas.tfGrid, "txtDesc").Length == 4, 100));
+        Assert.Equal(new[] { "Welcome", "Walls", "Weekly reward", "Hoard" }, Texts(canvas.tfGrid, "txtDesc"));
+        Assert.Equal(1u, Mail(1).status);   // the first opens as the list shows: read on the server
+        Assert.Equal("Welcome to the realm, Player10001! Your town awaits.", canvas.mailOpenView.txtContent.text);
+        OpenMail(canvas, "Walls");
+        Assert.Equal((1u, "Delete"), (Mail(2).status, canvas.mailOpenView.txtBtnName.text));
+        Click(canvas.mailOpenView.goGet);
+        Assert.Null(Mail(2));
+        OpenMail(canvas, "Weekly reward");
+        uint gold = W.player.money[(int)SourceType.Gold];
         Assert.Equal("Take All", canvas.mailOpenView.txtBtnName.text);
-        Assert.Equal(new[] { "5.0K" }, Texts(canvas.mailOpenView.tfAccessory, "txtNum"));
-        PlayerInput.Click(canvas.mailOpenView.goGet);
-        Assert.Equal(2u, Request<msg_c2g_mail_receive_attachment>(11105).Item2.mailid);
-        msg_g2c_mail_receive_attachment got = new msg_g2c_mail_receive_attachment();
-        got.money.AddRange(Enumerable.Repeat(20000u, 18).Select((v, i) => i == 1 ? 25000u : v));
-        Reply(21105, got);
-        Assert.Equal(new[] { "T1" }, Texts(canvas.tfGrid, "txtDesc"));
-        Assert.Equal(25000, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
-        canvas.ClosePanel();
-    }
-
-    [Fact]
-    public void MailWhoseGoldWouldPassTheStoreLimitAsksFirst()
-    {
-        OpenMail(Mail(3, 1, 1, "102#", 1ul << 48 | 40000ul << 16));
-        MailCanvas canvas = Panel<MailCanvas>(PanelName.Mail);
-        PlayerInput.Click(canvas.mailOpenView.goGet);
-        Game.Frames(3);
+        Click(canvas.mailOpenView.goGet);
+        Assert.Null(Mail(3));
+        Assert.Equal(gold + 5000, W.player.money[(int)SourceType.Gold]);
+        Assert.Equal((int)gold + 5000, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);
+        Assert.Equal(new[] { "Welcome", "Hoard" }, Texts(canvas.tfGrid, "txtDesc"));
+        OpenMail(canvas, "Hoard");
+        Click(canvas.mailOpenView.goGet, 3);
         GameObject box = Game.Find("MessageBoxSelectCanvas(Clone)");
-        Assert.Contains(box.GetComponentsInChildren<Text>(), t => t.text == "Taking this would pass your Gold store limit. Take it anyway?");
-        UnityEngine.Object.Destroy(box);
-        Assert.Equal(new[] { "T3" }, Texts(canvas.tfGrid, "txtDesc"));
+        Assert.Equal("Taking this would pass your Gold store limit. Take it anyway?", box.GetComponent<MessageBoxCanvasController>().ContextText.text);
+        Click(box.GetComponent<MessageBoxCanvasController>().btnCancel.gameObject, 3);
+        Assert.NotNull(Mail(4));
+        Click(canvas.goAllClear);   // clears the read mails with nothing left to take
+        Assert.Equal(new[] { "Hoard" }, Texts(canvas.tfGrid, "txtDesc"));
+        Assert.Equal(new uint[] { 4 }, W.mails.Select(m => m.mailid));
         canvas.ClosePanel();
     }
 
     [Fact]
-    public void RankingsListThePlayersAndFamiliesTheServerRankedAndThePeerageOfTheCups()
+    public void RankingsListTheServersPlayersAndFamiliesByCupsThePeerageOfTheCupsAndARankedPlayersBase()
     {
-        RankCanvas canvas = Panel<RankCanvas>(PanelName.Rank);
-        canvas.togs = new[] { "single", "family", "peerage" }.Select(n => new GameObject(n).AddComponent<Button>()).ToArray();
-        canvas.scrollRect.verticalScrollbar = new GameObject("bar").AddComponent<Scrollbar>();
-        PlayerManager.GetInstance().SetMoney(Enumerable.Range(0, 18).Select(i => i == (int)SourceType.Resource_Medal ? 600u : 0u).ToList(), "test");
-        Open(PanelName.Rank);
-        Assert.Equal(0u, Request<msg_c2g_ranking_single>(11200).Item2.page);
-        Request<msg_c2g_coc_rank_list>(12318);
-        msg_g2c_ranking_single ranks = new msg_g2c_ranking_single { self_pos = 3 };
-        ranks.rank_array.Add(new msg_Ranking { guid = 10004, pos = 1, level = 15, player_name = "Cedric", cups = 2100, photo_id = 1 });
-        ranks.rank_array.Add(new msg_Ranking { guid = 10002, pos = 2, level = 12, player_name = "Aldric", cups = 1350, photo_id = 2 });
-        Reply(21200, ranks);
-        msg_g2c_coc_rank_list families = new msg_g2c_coc_rank_list();
-        families.coc_arr.Add(new msg_coc_rank { rank_id = 1, coc_id = 9, name = "Red Banners", lv = 1, mem_n = 20, cup = 8800 });
-        Reply(22318, families);
-        Assert.Equal("Baron", canvas.mPeeragePanel.mPeerageName.text);
-        Assert.Equal("600/1000", canvas.mPeeragePanel.mJiangbeiNum.text);
-        PlayerInput.Click(canvas.togs[0].gameObject);
-        Request<msg_c2g_ranking_single>(11200);
-        Reply(21200, ranks);
-        Assert.Equal(new[] { "Cedric", "Aldric" }, Texts(canvas.tfGrid, "txtUserName"));
+        TestTown.Start("social-tests", w => w.player.money[(int)SourceType.Resource_Medal] = 700);
+        Click("MainCanvas/RankButton", 20);
+        RankCanvas canvas = Object.FindObjectOfType<RankCanvas>();
+        Assert.Equal(("Baron", "700/1000"), (canvas.mPeeragePanel.mPeerageName.text, canvas.mPeeragePanel.mJiangbeiNum.text));
+        Click("RankCanvas/togSingle");
+        Assert.Equal(new[] { "Cedric", "Aldric", "Player10001", "Brenna", "Dagny" }, Texts(canvas.tfGrid, "txtUserName"));
         Assert.Equal("My rank3", canvas.txtMyRank.text);
-        Assert.Equal("Red Banners", FamilyManager.GetInstance().GetFamilyRankDatas().Single().name);
-        canvas.ClosePanel();
+        Click("RankCanvas/goLeft");   // there is no page before the first
+        Assert.Equal("1/10", canvas.mPageNum.text);
+        Assert.Equal(5, Texts(canvas.tfGrid, "txtUserName").Length);
+        Click("RankCanvas/togFamily");
+        Assert.Equal(new[] { "Iron Wolves", "Red Banners", "Stone Guard", "Iron Shut" }, canvas.tfGrid.GetComponentsInChildren<FamilyRankItem>().Select(f => f.TextName.text));
+        Click("RankCanvas/togSingle");
+        Click("RankCanvas/tfGrid/RankCanvasItem(Clone)(Clone)[0]/mGo", 3);
+        Click("MessageBoxCanvas(Clone)/btnOK", 0);   // visits Cedric's base
+        Assert.True(Game.Until(() => Game.Find("UIFight/RankLookPlayerInfo") is GameObject g && g.activeInHierarchy && Game.Find("b201(Clone)") != null, 400));
+        RankLookPlayerInfo look = Game.Find("UIFight/RankLookPlayerInfo").GetComponent<RankLookPlayerInfo>();
+        Assert.Equal(("15", "Cedric", "2100"), (look.txtLevel.text, look.txtName.text, look.txtNum.text));
+        Click(look.goClose, 0);
+        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 400));
     }
 
     [Fact]
@@ -170,71 +98,89 @@ public class SocialJobTests : IDisposable
         Assert.Equal("Count", peerage.GetPeerageDataByCup(50000).name);
     }
 
+    static FriendListItem Friend(FriendCanvas canvas, ulong guid) => canvas.FrdContainerGrid.GetComponentsInChildren<FriendListItem>().First(f => f.ReturnGuid() == guid);
+
     [Fact]
-    public void FriendsAgreeingARequestAndDeletingAFriendChangeTheList()
+    public void FriendsAgreeingDeletingAndSearchingChangeTheServersFriendsAndAFriendlyBattleOpensOnTheFriendsBase()
     {
-        Open(PanelName.Friend);
-        FriendCanvas canvas = Panel<FriendCanvas>(PanelName.Friend);
-        Request<msg_c2g_friend_maybe>(12107);
-        Reply(22107, new msg_g2c_friend_maybe());
+        TestTown.Start("social-tests");
+        Click("MainCanvas/FrdButton", 20);
+        FriendCanvas canvas = Object.FindObjectOfType<FriendCanvas>();
         Assert.Equal(new[] { "Aldric" }, Texts(canvas.FrdContainerGrid, "TextFrdName"));
-        PlayerInput.Click(canvas.ButtonFriendRequest.gameObject);
-        PlayerInput.Click(canvas.FrdContainerGrid.GetComponentInChildren<FriendListItem>().ButtonAgree.gameObject);
-        msg_c2g_friend_deal_req deal = Request<msg_c2g_friend_deal_req>(12102).Item2;
-        Assert.True(deal.is_agree && deal.tar_guid == 10003);
-        Reply(22102, new msg_g2c_friend_deal_req { server_timestampms = 1765350000000, tar_guid = 10003 });
-        PlayerInput.Click(canvas.ButtonFriendAll.gameObject);
+        Click(canvas.ButtonFriendRequest.gameObject);
+        Click(Friend(canvas, 10003).ButtonAgree.gameObject);
+        Assert.Equal(new ulong[] { 10002, 10003 }, W.friends);
+        Click(canvas.ButtonFriendAll.gameObject);
         Assert.Equal(new[] { "Aldric", "Brenna" }, Texts(canvas.FrdContainerGrid, "TextFrdName").OrderBy(n => n));
-        PlayerInput.Click(canvas.FrdContainerGrid.GetComponentsInChildren<FriendListItem>().First(f => f.ReturnGuid() == 10002).gameObject);
-        Game.Frames(3);
-        PlayerInput.Click(canvas.ButtonDeleteFriend.gameObject);
-        Assert.Equal(10002ul, Request<msg_c2g_friend_delete>(12103).Item2.tar_guid);
-        Reply(22103, new msg_g2c_friend_delete { server_timestampms = 1765350000000, tar_guid = 10002 });
-        Assert.Equal(new[] { "Brenna" }, Texts(canvas.FrdContainerGrid, "TextFrdName"));
+        Click(Friend(canvas, 10003).gameObject, 3);
+        Click(canvas.ButtonDeleteFriend.gameObject);
+        Assert.Equal(new ulong[] { 10002 }, W.friends);
+        Assert.Equal(new[] { "Aldric" }, Texts(canvas.FrdContainerGrid, "TextFrdName"));
         Assert.Equal("1/50", canvas.TextFriendNum.text);
-        canvas.ClosePanel();
+        Click(canvas.ButtonFriendSearch.gameObject);   // nothing to look for yet
+        Assert.Equal(new[] { "Aldric" }, Texts(canvas.FrdContainerGrid, "TextFrdName"));
+        PlayerInput.Type(canvas.InputFieldFriendName.gameObject, "Dagny");
+        Click(canvas.ButtonFriendSearch.gameObject);
+        Assert.Equal(new[] { "Dagny" }, Texts(canvas.FrdContainerGrid, "TextFrdName"));
+        Click(canvas.ButtonFriendAll.gameObject);
+        Click(Friend(canvas, 10002).gameObject, 3);
+        Click(canvas.ButtonFightFriend.gameObject);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack", 0);
+        Assert.True(Game.Until(() => Game.Find("UIFight/herosContainer/ArmyButton1") != null && Game.Find("b201(Clone)") != null, 400));
+        Assert.Equal(EnterMapModle.FRIENDS_BATTLE, MapDataManager.GetInstance().GetEnterMapModle());
     }
 
     [Fact]
-    public void FriendChatShowsTheSentLineAndSkipsAnEmptyOne()
+    public void FriendChatShowsTheFriendsWaitingLineAndTheSentOnesAndSkipsAnEmptyOne()
     {
-        Open(PanelName.Friend);
-        FriendCanvas canvas = Panel<FriendCanvas>(PanelName.Friend);
-        PlayerManager.GetInstance().PhotoID = 1;
-        canvas.mFriendChatsPanel.gameObject.SetActive(false);   // as the prefab holds it until a chat opens
-        FriendListItem item = canvas.FrdContainerGrid.GetComponentInChildren<FriendListItem>();
-        PlayerInput.Click(item.ButtonChat.gameObject);
-        Game.Frames(2);
-        Assert.Equal("Frd chat title: " + item.GetComponentsInChildren<Text>().First(t => t.name == "TextFrdName").text, canvas.mFriendChatsPanel.TextFrdChatTitle.text);
+        TestTown.Start("social-tests");
+        Click("MainCanvas/FrdButton", 20);
+        FriendCanvas canvas = Object.FindObjectOfType<FriendCanvas>();
+        Assert.Empty(W.friend_lines);
+        Click(canvas.FrdContainerGrid.GetComponentInChildren<FriendListItem>().ButtonChat.gameObject);
         FriendChatsPanel chat = canvas.mFriendChatsPanel;
-        PlayerInput.Click(chat.ButtonSendChat.gameObject);
-        PlayerInput.Type(chat.InputFieldChat.gameObject, "Hello there");
-        PlayerInput.Click(chat.ButtonSendChat.gameObject);
-        msg_c2g_friend_chat sent = Request<msg_c2g_friend_chat>(12106).Item2;
-        Assert.Equal("Hello there", sent.chat_msg);
-        Assert.Equal(item.ReturnGuid(), sent.tar_guid);
-        Reply(22106, new msg_g2c_friend_chat { server_timestampms = 1765350000000, param = sent.param });
-        Assert.Equal("Hello there", chat.ChatsContainer.GetComponentsInChildren<ChatSeltListItem>().Last().TextChatContent.text);
+        Assert.Equal("Frd chat title: Aldric", chat.TextFrdChatTitle.text);
+        Assert.Contains("The walls held. Thanks for the help!", chat.ChatsContainer.GetComponentsInChildren<ChatFrdListItem>().Select(c => c.TextChatContent.text));
+        int mine = chat.ChatsContainer.GetComponentsInChildren<ChatSeltListItem>().Length;   // the game keeps the lines of earlier runs
+        Click(chat.ButtonSendChat.gameObject);
+        Assert.Equal(mine, chat.ChatsContainer.GetComponentsInChildren<ChatSeltListItem>().Length);
+        foreach (string line in new[] { "Hello Aldric", "Raid at dusk?" })
+        {
+            PlayerInput.Type(chat.InputFieldChat.gameObject, line);
+            Click(chat.ButtonSendChat.gameObject, 25);
+        }
+        Assert.Equal(new[] { "Hello Aldric", "Raid at dusk?" }, chat.ChatsContainer.GetComponentsInChildren<ChatSeltListItem>().Skip(mine).Select(c => c.TextChatContent.text));
         chat.ClosePanel();
         canvas.ClosePanel();
     }
 
     [Fact]
-    public void WorldChatSendsTheLineAndShowsWhatTheServerHandsBackNewestFirst()
+    public void WorldChatShowsTheSentLineAsTheServerHandsItBackAndFamilyChatAsTheFamilyPushesIt()
     {
-        Open(PanelName.WorldChat);
-        WorldChatCanvas canvas = Panel<WorldChatCanvas>(PanelName.WorldChat);
+        TestTown.Start("social-tests", w =>
+        {
+            w.my_coc_id = 7;
+            w.families.First(f => f.base_info.coc_id == 7).members.Add(new msg_coc_member { guid = w.guid, name = w.player.name, lv = w.player.level, post = 3 });
+        });
+        Assert.True(Game.Until(() => FamilyManager.GetInstance().GetFamilyData().ifInFamily, 100));
+        Click("MainCanvas/ChatButton");
+        WorldChatCanvas canvas = Object.FindObjectOfType<WorldChatCanvas>();
+        Click(canvas.ButtonSendChat.gameObject);   // an empty line is not sent
+        Assert.Single(W.world_chat);
         PlayerInput.Type(canvas.InputFieldChat.gameObject, "Hello realm");
-        PlayerInput.Click(canvas.ButtonSendChat.gameObject);
-        msg_c2g_chat_world_send sent = Request<msg_c2g_chat_world_send>(12000).Item2;
-        Assert.Equal("Hello realm", sent.msg);
-        Reply(22000, new msg_g2c_chat_world_send());
+        Click(canvas.ButtonSendChat.gameObject);
         Assert.Equal("", canvas.InputFieldChat.text);
-        msg_g2c_chat_world_request chats = new msg_g2c_chat_world_request();
-        chats.data.Add(new chat_msg { guid = 10004, msg = "Anyone up for a raid?", send_tm = 1765350000ul << 32 | 1, photo = 1, name = "Cedric", lv = 15 });
-        chats.data.Add(new chat_msg { guid = sent.guid, msg = sent.msg, send_tm = 1765353600ul << 32 | 2, photo = 1, name = "Me", lv = 3 });
-        Reply(22001, chats);
-        Assert.Equal(new[] { "Hello realm", "Anyone up for a raid?" }, Texts(canvas.tableViewController.transform, "TextChatContent").Take(2));
+        Assert.Equal("Hello realm", W.world_chat.Last().msg);
+        Game.Frames(70);   // the town asks the server for new chat every few seconds
+        Assert.Equal(new[] { "Hello realm", "Anyone up for a raid?" }, Texts(canvas.tableViewController, "TextChatContent").Take(2));
+        Click(canvas.ButtonFamily.gameObject);
+        foreach (string line in new[] { "Hold the gate", "Archers to the wall" })
+        {
+            PlayerInput.Type(canvas.InputFieldChat.gameObject, line);
+            Click(canvas.ButtonSendChat.gameObject);
+        }
+        Assert.Equal(new[] { ("Player10001", "Archers to the wall"), ("Player10001", "Hold the gate") }, canvas.tableViewController.GetComponentsInChildren<FamilyChatItem>()
+            .Where(i => !i.TextMsg.text.Contains("/")).Select(i => (i.TextName.text, i.TextMsg.text)).OrderBy(x => x.Item2));   // beside the family's help requests
         canvas.ClosePanel();
     }
 }

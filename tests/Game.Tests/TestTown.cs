@@ -14,6 +14,7 @@ static class TestTown
 {
     public static World World;
     public static Handlers Server;
+    public static int Port;   // the gate's (and login server's) port of this start
 
     public static void Start(string uid, Action<World> seed = null)
     {
@@ -23,7 +24,7 @@ static class TestTown
         NetController.GetInstance().CloseAll();
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        int port = Port = ((IPEndPoint)listener.LocalEndpoint).Port;
         World = World.Load(Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
         seed?.Invoke(World);
         var handlers = Server = new Handlers(World, "127.0.0.1", port);

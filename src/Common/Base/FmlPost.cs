@@ -3,7 +3,7 @@ namespace Common.Base
     /// <summary>Family posts (family_people rows).</summary>
     public enum FmlPost
     {
-        Owner,
-        Member,
+        Owner = 0,
+        Member = 2,
     }
 }

@@ -75,7 +75,6 @@ namespace Common.Base
             player.SetMoney(rsp.money, "load_info");
             player.SetPlayerLevel((int)rsp.level);
             player.UnLockPhotoIDs = rsp.photo_ids.ConvertAll(id => (int)id);
-            Singleton<UserGuideManager>.GetInstance().LoadGuide();
             Singleton<LockCanvasManager>.GetInstance().UnlockScreen();
             MonoSingleton<HeartBeatManager>.GetInstance().StartHeartBeat();
             Messenger.Broadcast(MessageEventType.G2CLOGIN_CHECK_OK);

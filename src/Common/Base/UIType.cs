@@ -3,6 +3,6 @@ namespace Common.Base
     /// <summary>Screens opened from the promotions.</summary>
     public enum UIType
     {
-        SyssvrShop,
+        SyssvrShop = 6,   // the limited shop: PromotionView_6
     }
 }

@@ -139,9 +139,25 @@ public class UILogin : MonoBehaviour
         NoticePanel.ShowPanel(ENoticePanelShowType.ANNOUNCEMENT);
     }
 
-    //网关登录成功：加载英雄和领主，进入主城
+    //网关登录成功：先要已完成的引导组
     void OnLoginCheckOk()
     {
+        Singleton<UserGuideManager>.GetInstance().LoadGuide(OnGuideLoaded);
+    }
+
+    //新玩家（首战引导未完成）用引导的假英雄进首战；否则加载英雄和领主，进入主城
+    void OnGuideLoaded()
+    {
+        if (!Singleton<UserGuideManager>.GetInstance().GuideGroupIsCompleted(GuideGroupEnum.FirstFight))
+        {
+            Singleton<ArmyHeroManager>.GetInstance().SetGuideFaleData();
+            Singleton<CommanderHeroManager>.GetInstance().SetGuideFaleData();
+            Singleton<TreasureManager>.GetInstance().SetGuideFaleData();
+            MonoSingleton<MapDataManager>.GetInstance().SetFaleDataForGuide(Singleton<ArmyHeroManager>.GetInstance().GetCurBattleHeroIds());
+            MonoSingleton<MapDataManager>.GetInstance().SetGuideFaleDataForCommander();
+            Singleton<GSceneManager>.GetInstance().LoadScene(Singleton<GlobalConfig>.GetInstance().MainBaseDefenseFigntSceneName);
+            return;
+        }
         Singleton<ArmyHeroManager>.GetInstance().CleanGuideFaleData();
         Singleton<CommanderHeroManager>.GetInstance().CleanGuideFaleData();
         Singleton<TreasureManager>.GetInstance().CleanGuideFaleData();

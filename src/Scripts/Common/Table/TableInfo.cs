@@ -14,8 +14,8 @@ public class TableInfo
 
     private int GetColumnIndex(string tempColumnName, string DataType)
     {
-        int columnIndex = -1;
-        ColumnIndices.TryGetValue(tempColumnName, out columnIndex);
+        int columnIndex;
+        if (!ColumnIndices.TryGetValue(tempColumnName, out columnIndex)) columnIndex = -1;
         return columnIndex;
     }
 

@@ -13,6 +13,7 @@ public class UserGuideManager : Singleton<UserGuideManager>
     private HashSet<GuideGroupEnum> mCompletedGroups = new HashSet<GuideGroupEnum>();
     private List<GuideWordData> mWords = new List<GuideWordData>();
     private int mWordIndex;
+    private Callback mOnLoaded;
 
     public GuideStepInfo GetGuideStepInfo()
     {
@@ -35,10 +36,11 @@ public class UserGuideManager : Singleton<UserGuideManager>
     }
 
     /// <summary>
-    /// 登录后向服务器要已完成的引导组
+    /// 登录后向服务器要已完成的引导组，收到后调用 onLoaded
     /// </summary>
-    public void LoadGuide()
+    public void LoadGuide(Callback onLoaded = null)
     {
+        mOnLoaded = onLoaded;
         NetMsgQueue.AddHandler((int)g2c_packet_id.packet_g2c_guide_load, OnGuideLoad);
         NetController.Send((int)c2g_packet_id.packet_c2g_guide_load, new msg_c2g_guide_load { guid = PlayerManager.GetInstance().Guid });
     }
@@ -51,6 +53,7 @@ public class UserGuideManager : Singleton<UserGuideManager>
         {
             mCompletedGroups.Add((GuideGroupEnum)chapter);
         }
+        if (mOnLoaded != null) mOnLoaded();
     }
 
     /// <summary>
@@ -93,7 +96,9 @@ public class UserGuideManager : Singleton<UserGuideManager>
     {
         mWords = UserGuideWhiteList.GetWordsAndVoiceByGroupEnum(info);
         mWordIndex = 0;
-        EventTriggerManager.SetClickHandler(MonoSingleton<GuideCanvasController>.GetInstance().ImagedMessagePanel, OnGuideWordClick);
+        GameObject panel = MonoSingleton<GuideCanvasController>.GetInstance().ImagedMessagePanel;
+        EventTriggerManager.SetClickHandler(panel, OnGuideWordClick);
+        EventTriggerManager.AddWhiteList(panel);    //引导中只有文字面板可点
         ShowCurWord();
     }
 

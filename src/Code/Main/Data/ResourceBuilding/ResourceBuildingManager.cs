@@ -58,7 +58,7 @@ public class ResourceBuildingManager : Singleton<ResourceBuildingManager>
                 }
                 tempdta.InitByID((int)item.Value.ResPointInfo.boss_id, (int)item.Value.ResPointInfo.dataid);
                 tempdta.pos =(int) item.Value.ResPointInfo.boss_id;
-                tempdta.levelTM = item.Value.ResPointInfo.level_tm*1000;
+                tempdta.levelTM = item.Value.ResPointInfo.level_tm*1000ul;
                 tempdta.productSpeed = item.Value.ResPointInfo.speed;
                 tempdta.production = (int) item.Value.ResPointInfo.production;
 				int dataId = (int)item.Value.ResPointInfo.boss_id;
@@ -102,7 +102,7 @@ public class ResourceBuildingManager : Singleton<ResourceBuildingManager>
                 ResourceBuildingData tempdta = mResourceBuildingDic[(int)msg.boss_id];
                 tempdta.InitByID((int)msg.boss_id, (int)msg.dataid);
                 tempdta.name = TableDataManager.GetInstance().bosspointTable.GetString((int)msg.boss_id, "name");
-                tempdta.levelTM = msg.level_tm * 1000;
+                tempdta.levelTM = msg.level_tm * 1000ul;
                 tempdta.productSpeed = msg.speed;
                 tempdta.production = (int) msg.production;
                 if (tempdta.levelTM > 0 && (ulong)((long)tempdta.levelTM + tempdta.requiretime) > servertm)

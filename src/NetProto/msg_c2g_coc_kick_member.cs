@@ -1,0 +1,14 @@
+namespace NetProto
+{
+  [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"msg_c2g_coc_kick_member")]
+  public partial class msg_c2g_coc_kick_member : global::ProtoBuf.IExtensible
+  {
+    [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong guid { get; set; }
+    [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"tar_guid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public ulong tar_guid { get; set; }
+    private global::ProtoBuf.IExtension extensionObject;
+    global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+      { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+  }
+}

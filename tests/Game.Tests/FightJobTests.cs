@@ -1,0 +1,80 @@
+using Common.Base;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// A battle the player plays from the world map: the fight scene FightManager builds from the point's map file, the
+// troops and the commander dropped with taps, frames run until the fight decides its end and reports it to the server.
+[Collection("Game")]
+public class FightJobTests
+{
+    internal static void Click(string path)
+    {
+        GameObject go = Game.Find(path);
+        Assert.True(go != null, "not found: " + path);
+        PlayerInput.Click(go);
+        Game.Frames(3);
+    }
+
+    // From the town (or the map) to the fight on the map's nth boss point, the squad's heroes waiting to be placed.
+    internal static void ToFight(int point)
+    {
+        if (Application.loadedLevelName != "map") Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Game.Frames(20);
+        GameObject p = Game.Find("MapRoot/MapPlane/Map").transform.Cast<Transform>()
+            .Where(t => t.name == "Map_BossPoint(Clone)" && t.gameObject.activeInHierarchy).ElementAt(point).gameObject;
+        PlayerInput.Click(p.transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+    }
+
+    // Taps on the deploy zone drop the first hero, then (its button picked) the second, then the commander.
+    internal static GameObject PlaceAll()
+    {
+        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
+        PlayerInput.Click(zone);
+        Game.Frames(3);
+        Click("UIFight/herosContainer/ArmyButton2");
+        PlayerInput.Click(zone);
+        Game.Frames(3);
+        PlayerInput.Click(zone);
+        Game.Frames(3);
+        return zone;
+    }
+
+    // Goblin Camp 1: the squad and the commander are dropped, the commander's skill (Fire Breath, a rush) is dragged
+    // onto the castle: he rushes there burning it; the troops pull the castle down while its towers stand:
+    // FightManager decides the win, sends it in 10605, the server gives the map's gold and takes the point off the
+    // map, and the win screen's panel shows.
+    [Fact]
+    public void BattleFightPlay_TheSquadPullsDownTheCastleAndWins()
+    {
+        TestTown.Start("fight-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        ToFight(0);
+        uint gold = TestTown.World.player.money[1];
+        PlaceAll();
+        FightManager fm = FightManager.GetInstance();
+        Assert.Equal(3, fm.GetArmyDatas().Count(a => a.isHavePlaced));
+        for (int i = 0; i < 80; i++) PlayerLoop.Frame();                    // the skill's start cool-down
+        GameObject commander = fm.GetMyArmys()[2].GetHero();
+        GameObject castle = Game.Find("b101(Clone)");
+        GameObject image = commander.transform.Find("CaptainSkillImage(Clone)").gameObject;
+        Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(castle.transform.position);
+        PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
+        for (int i = 0; i < 15; i++) PlayerLoop.Frame();
+        Assert.True(Vector3.Distance(commander.transform.position, castle.transform.position) < 5);     // his rush burnt it
+        Assert.InRange(castle.GetComponent<Attackable>().GetHp(), 800, 950);
+        Assert.True(fm.GetMyArmys()[0].GetHero().transform.position.z > 50);                           // the troops still far
+        for (int i = 0; i < 3000 && !fm.IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Succese, fm.GetFightResult());
+        Assert.Equal(2, Game.Roots().Count(r => r.name == "b201(Clone)"));    // the towers still stand
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));   // the win screen's panel
+        Assert.True(Game.Until(() => TestTown.World.player.money[1] == gold + 100, 100));
+        Assert.DoesNotContain(TestTown.World.map_boss_points.ToArray(), b => b.boss_id == 2001);
+    }
+}
