@@ -63,6 +63,7 @@ public static class Game
             ("UIMapCanvas/PveActivityPanel", new[] { "hide=mHelpPanel,mRefreshOKPanel,mBuyNumPanel,mPveHowToPlayPanel", "PveActivityPanel.mResIconImg=Res0/Icon,Res1/Icon,Res2/Icon,Res3/Icon",
                 "PveActivityPanel.mResNameText=Res0/Name,Res1/Name,Res2/Name,Res3/Name", "PveActivityPanel.mResNum=Res0/Num,Res1/Num,Res2/Num,Res3/Num" }),
             ("UIMapCanvas/LogPanel", new[] { "LogPanel", "hide=mPvpGroudFaildOrWinPanel,mPvpPointFaildPanel,mPvpPointWinPanel,mRamdomEventPanel" }),
+            ("UIMapCanvas/ClanForcesPanel", new[] { "ClanForcesPanel", "hide=mGetRewardPanel,mRankOfPowerPanel,mLobbySuccessPanel" }),
             ("UIMapCanvas/LogPanel/mPvpPointWinPanel", new[] { "PvpPointWin", "PvpPointWin.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpPointWin.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
                 "PvpPointWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpPointWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
             ("UIMapCanvas/LogPanel/mPvpPointFaildPanel", new[] { "PvpPointFaild", "PvpPointFaild.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpPointFaild.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
@@ -92,15 +93,18 @@ public static class Game
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
         ("family_map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
-            ("MainCamera", new[] { "tag=MainCamera", "Camera", "FamilyPVEMapCameraController", "position=0,60,-60" }),
+            ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "FamilyPVEMapCameraController", "position=0,60,-60" }),
+            ("MapRoot", new[] { "BigMap", "BigMap.mMapType=FamilMap" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
             ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
             ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
+            ("UIFamilyDomainCanvas", new[] { "UIFamilyDomainCanvas.Player=DefenseSetPanel/Player0,DefenseSetPanel/Player1,DefenseSetPanel/Player2",
+                "hide=OneButtonPanel,TwoButtonPanel,DefenseSetPanel,PlayerSelectPanel" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }), ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }) }),
     };
 
     static readonly HashSet<string> reported = new HashSet<string>();

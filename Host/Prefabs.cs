@@ -59,6 +59,7 @@ public static class Prefabs
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
     static readonly (string path, string child)[] Rects = { ("Prefab/Canvas/TasksCanvas", "tasksLiveness") };
+    static readonly string[] RectRoots = { "Prefab/Control/KingdefenceViewInfoItem" };   // prefabs whose root is a RectTransform
 
     // UI children that are RectTransforms before the prefab's class takes them in a Transform field: prefab path, child
     static readonly (string path, string child)[] RectFields = { ("Prefab/Canvas/RankCanvas", "tfGrid") };
@@ -171,6 +172,7 @@ public static class Prefabs
                 new System.Collections.Generic.Dictionary<string, (float, string)> { [state] = (time, function) };
         foreach (var (path, child) in Rects)
             Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
+        foreach (var path in RectRoots) Resources.Load<GameObject>(path).AddComponent<RectTransform>();
         foreach (var (path, type, child) in VScrollbars)
         {
             var rect = Get(Resources.Load<GameObject>(path), game.GetType(type)).transform.Find(child).GetComponent<UnityEngine.UI.ScrollRect>();

@@ -23,6 +23,8 @@ namespace NetProto
     public global::System.Collections.Generic.List<msg_magicr> magic_info { get; } = new global::System.Collections.Generic.List<msg_magicr>();
     [global::ProtoBuf.ProtoMember(10, IsRequired = true, Name=@"defenc_id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint defenc_id { get; set; }
+    [global::ProtoBuf.ProtoMember(11, IsRequired = true, Name=@"buy_times", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint buy_times { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

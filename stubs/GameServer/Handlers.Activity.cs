@@ -29,7 +29,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_olreward_load] = p => OlRewardLoad();
         handlers[(int)c2g_packet_id.packet_c2g_olreward_reward] = p => OlReward();
         handlers[(int)c2g_packet_id.packet_c2g_activity_base_load] = p => new msg_g2c_activity_base_load { ad_times = world.adventure_times };
-        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times };
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times, buy_times = world.king_buy_times };
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_refresh] = p => PveRefresh();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_buy_times] = p => PveBuyTimes();

@@ -44,6 +44,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_load] = p => PveLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_load] = p => ManorLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_set_mem] = p => ManorSetMem(p.GetProtoData<msg_c2g_coc_my_manor_set_mem>());
         handlers[12392] = p => GvgRecords();
         handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_load] = p => KgvgLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_sign_up] = p => KgvgSignUp();
@@ -552,6 +553,28 @@ public partial class Handlers
         msg_g2c_coc_my_manor_load rsp = new msg_g2c_coc_my_manor_load { guid = world.guid, server_timestamps = FamilyNowMs(),
             result = f == null ? msg_g2c_coc_my_manor_load.status.failed : msg_g2c_coc_my_manor_load.status.succeed };
         if (f != null) rsp.gk_list.AddRange(f.manor);
+        return rsp;
+    }
+
+    // An officer with the defence right puts a member, not defending elsewhere, on a free place of a domain building (its
+    // family_building.player_defense places), or takes one off (0); the family's games are told.
+    msg_g2c_coc_my_manor_set_mem ManorSetMem(msg_c2g_coc_my_manor_set_mem req)
+    {
+        Family f = MyFamily();
+        msg_coc_manorgk gk = f?.manor.FirstOrDefault(b => b.building_id == req.build_id);
+        msg_g2c_coc_my_manor_set_mem rsp = new msg_g2c_coc_my_manor_set_mem { guid = world.guid, server_timestamps = FamilyNowMs() };
+        if (f == null) rsp.result = msg_g2c_coc_my_manor_set_mem.status.not_in_coc;
+        else if (!MayManage(f, "manage_defense")) rsp.result = msg_g2c_coc_my_manor_set_mem.status.no_permission;
+        else if (gk == null || req.pos >= world.familyBuildingTable.Int((int)req.build_id, "player_defense") || req.tar_guid != 0
+            && (gk.mem_guid[(int)req.pos] != 0 || f.members.All(m => m.guid != req.tar_guid) || f.manor.Any(b => b.mem_guid.Contains(req.tar_guid))))
+            rsp.result = msg_g2c_coc_my_manor_set_mem.status.failed;
+        else
+        {
+            gk.mem_guid[(int)req.pos] = req.tar_guid;
+            msg_g2c_coc_manor_mem_sync_push push = new msg_g2c_coc_manor_mem_sync_push { guid = world.guid, server_timestampms = FamilyNowMs(),
+                build_id = req.build_id, pos = req.pos, mem_guid = req.tar_guid };
+            Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_manor_mem_sync_push, push));
+        }
         return rsp;
     }
 

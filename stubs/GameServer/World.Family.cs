@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the family area's part of the world (the server's families with their members,
 // join requests, news, technologies, assist requests, campaign, domain and wars; the player's family day: sign-in,
-// donations) and the tables its replies read (family, family_people, family_technology, common, shareconfig).
+// donations) and the tables its replies read (family, family_people, family_technology, common, shareconfig, family_pve,
+// family_pvereward, family_building).
 using System.Collections.Generic;
 using NetProto;
 using Newtonsoft.Json;
@@ -18,7 +19,8 @@ public partial class World
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
         familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig"),
-        familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward");
+        familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward"),
+        familyBuildingTable = new Table("family_building");
 }
 
 public class Family

@@ -272,6 +272,23 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void TheHubsDefenceShowsTheServersAttemptsAndEachDifficultysWavesAndKeepsTheOneAboveTheCastleShut()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 2; });
+        Click("MainCanvas/ActivityButton");
+        Wait();
+        PlayerInput.Click(Game.Find("ActivityCanvas/trans").GetComponentsInChildren<ActivityCanvasItem>()[1].gameObject);
+        Wait(10);
+        const string view = "ActivityCanvas/kingdefenceView/";
+        Assert.Equal(("剩余防守次数：2", "进攻波数：1波"), (Shown(view + "txtTimes"), Shown(view + "txtWave")));
+        Click(view + "tfGrid/KingdefenceViewItem(Clone)[1]/tog");
+        Assert.Equal(("Wave 2", "进攻波数：2波", "进行防守"), (Shown(view + "txtInfoTitel"), Shown(view + "txtWave"), Shown(view + "txtGuard")));
+        Click(view + "tfGrid/KingdefenceViewItem(Clone)[2]/tog");   // needs castle level 4
+        Assert.Equal(("进攻波数：3波", "主基地达到4级开启"), (Shown(view + "txtWave"), Shown(view + "txtGuard")));
+        Assert.False(Game.Find(view + "btnGuard").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
     public void KingsDefenseOpensFromTheTownsFlagAndBuysAttemptsWithDiamondsUntilTheyRunShort()
     {
         TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.player.money[0] = 60; });   // the flag answers from castle level 3

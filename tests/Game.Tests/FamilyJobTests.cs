@@ -204,6 +204,7 @@ public class FamilyJobTests
         var pve = Singleton<FamilyPveManager>.GetInstance();
         Assert.Equal("1 150 3", pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum);
         Assert.StartsWith("150/", Text("UIFamilyPveCanvas/TextFightProgress"));
+        Assert.Equal("Outpost 1 Outpost 2", string.Join(" ", Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPvePoint>().Select(p => p.Name.text)));
         FamilyRewardBox[] boxes = Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>();
         uint gold = TestTown.World.player.money[1];
         PlayerInput.Click(boxes[1].gameObject);                                     // not reached yet: nothing claimed
@@ -236,6 +237,38 @@ public class FamilyJobTests
         Click(domain + "ScoreButton");
         Assert.Equal(new[] { "Win fight num: 1", "Lose fight num: 1" }, new[] { Text(domain + "WinFightNumText"), Text(domain + "LoseFightNumText") });
         Assert.Equal(2, Game.Find(domain + "ScoreItemParent").transform.childCount);
+    }
+
+    // The domain's buildings stand on the map; the leader picks the Watchtower and puts two members on its places, once
+    // choosing a place already taken (refused).
+    [Fact]
+    public void FamilyDomainDefense_TheLeaderSetsDefendersOnADomainBuilding()
+    {
+        const string domain = "UIFamilyDomainCanvas/", set = domain + "DefenseSetPanel/";
+        string me = TestTown.World.player.name;
+        OpenDomain();
+        Map_FamilyDomainPoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyDomainPoint>();
+        Assert.Equal("Fortress Watchtower", string.Join(" ", points.Select(p => p.Name.text)));
+        PlayerInput.Click(points[1].CanClickArea);
+        Game.Frames(2);
+        Click(domain + "OneButtonPanel/DefenseSetButton", 2);
+        Assert.Equal("Building name: Watchtower ", Text(domain + "BuildingName"));
+        DomainPlayerSelect Choice(string name) => Game.Find(domain + "PlayerSelectItemParent").GetComponentsInChildren<DomainPlayerSelect>().First(c => c.PlayerName.text == name);
+        Click(set + "Player0/AddImage", 10);
+        Assert.Equal(new[] { me, "Cedric" }, Game.Find(domain + "PlayerSelectItemParent").GetComponentsInChildren<DomainPlayerSelect>().Select(c => c.PlayerName.text));   // by level; Aldric defends the Fortress
+        PlayerInput.Click(Choice("Cedric").DefenseButton);
+        Game.Frames(20);
+        Assert.Equal("Cedric", Text(set + "Player0/PlayerName"));
+        PlayerInput.Click(Choice(me).DefenseButton);                                 // the same place: refused
+        Game.Frames(10);
+        Assert.Equal("Someone already defends this place.", Game.Find("AlertMessage").GetComponentsInChildren<Text>().Last().text);
+        Click(domain + "CloseBtnForPlayerSelectPanel", 2);
+        Click(set + "Player1/AddImage", 10);
+        PlayerInput.Click(Choice(me).DefenseButton);
+        Game.Frames(20);
+        Assert.Equal(me, Text(set + "Player1/PlayerName"));
+        Assert.Equal(new ulong[] { 10004, TestTown.World.guid, 0 }, TestTown.World.families.First(f => f.base_info.coc_id == 7).manor[1].mem_guid);
+        Assert.Equal("Lv.15", points[1].HeadIconParent.GetChild(0).GetComponent<FamilyPVEMapHead>().Level.text);   // the point shows its defenders
     }
 
     [Fact]

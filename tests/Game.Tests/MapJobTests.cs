@@ -231,4 +231,27 @@ public class MapJobTests
         Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)" && r.GetComponents<Building>().Length > 0);
         Assert.Equal(gold, world.player.money[1]);
     }
+
+    // The map's forces button: the princes of the prince table ranked by force, the first three as icons, the rest in the
+    // list, the player's realm (row 9999) giving his rank; with no box to take the reward list stays shut; the power
+    // ranking lists them all with no lobby left, the realm's row without lobby and friendship.
+    [Fact]
+    public void ForcesRanking_RanksThePrincesAndThePlayersRealmByForce()
+    {
+        StartInTown();
+        ToMap();
+        Click("UIMapCanvas/BtForces");
+        Transform panel = Game.Find("UIMapCanvas/ClanForcesPanel").transform;
+        Assert.Equal(new[] { "prince_3", "prince_self", "prince_1" }, new[] { "mFirstIcon", "mSenIcon", "mThrIcon" }.Select(n => panel.Find(n).GetComponent<Common.Tools.AtlasImage>().spriteName));
+        Assert.Equal("Lady Mara", panel.Find("mGrid/ClanItem(Clone)/mName").GetComponent<Text>().text);
+        Assert.Equal("My rank: 2", panel.Find("mMyRankText").GetComponent<Text>().text);
+        Click("UIMapCanvas/ClanForcesPanel/mGetRewardBtn");
+        Assert.False(panel.Find("mGetRewardPanel").gameObject.activeSelf);
+        Click("UIMapCanvas/ClanForcesPanel/mRankOfPowerBtn");
+        Transform[] rows = panel.Find("mRankOfPowerPanel/mGrid").transform.Cast<Transform>().ToArray();
+        Assert.Equal(new[] { "Prince Edric", "Lady Mara", "Duke Corvin", "My Realm" }, rows.Select(r => r.Find("mNameText").GetComponent<Text>().text));
+        Assert.Equal(new[] { "Hostile", "---" }, new[] { rows[2], rows[3] }.Select(r => r.Find("mRelationShipText").GetComponent<Text>().text));
+        Assert.False(rows[3].Find("mLobbyBtn").gameObject.activeSelf);
+        Assert.Equal("Lobbies left: 0", panel.Find("mRankOfPowerPanel/mNum").GetComponent<Text>().text);
+    }
 }

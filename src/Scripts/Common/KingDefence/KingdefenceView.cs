@@ -166,6 +166,7 @@ public class KingdefenceView : MonoBehaviour
             vo.Desc = tableGuard.GetString(vo.ID, "desc");
             vo.Hard = tableGuard.GetInt(vo.ID, "hardness");
             vo.OpenLevel = tableGuard.GetInt(vo.ID, "level");
+            vo.Chapterid = tableGuard.GetIntArray(vo.ID, "chapterid");
             vo.CallBck = OnClickItem;
             vo.AwardList = new List<KingdefenceViewInfoItemVo>();
 

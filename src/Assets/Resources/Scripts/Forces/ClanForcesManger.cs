@@ -14,6 +14,7 @@ public class ClanForcesManger : Singleton<ClanForcesManger>
     {
         if (mPrinceDic == null)
             mPrinceDic = new Dictionary<int, PrinceData>();
+        foreach (int id in TableDataManager.GetInstance().princeTable.GetIDList()) { PrinceData p = new PrinceData(); p.Init(id); mPrinceDic[id] = p; }
 
 
         if (mEventDic == null)

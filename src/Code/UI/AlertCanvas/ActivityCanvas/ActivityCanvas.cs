@@ -179,6 +179,7 @@ public class ActivityCanvas : UIPanel
         EventTriggerManager.SetClickHandler(goClose, ClosePanel);
         Messenger.AddListener<ActivityView, object>("OPEN_ACTIVITY_HELP_VIEW", OnHelpShow);
         NetMsgQueue.AddHandler(21412, OnActivityBaseLoad);
+        NetMsgQueue.AddHandler(21405, OnKingdefenceLoadResponse);
     }
 
     protected override void RemoveEventHandlers()
@@ -186,6 +187,7 @@ public class ActivityCanvas : UIPanel
         EventTriggerManager.SetClickHandler(goClose, null);
         Messenger.RemoveListener<ActivityView, object>("OPEN_ACTIVITY_HELP_VIEW", OnHelpShow);
         NetMsgQueue.RemoveHandler(21412, OnActivityBaseLoad);
+        NetMsgQueue.RemoveHandler(21405, OnKingdefenceLoadResponse);
     }
 
     private void OnActivityBaseLoad(object sender,EventArgs pk)
@@ -217,6 +219,9 @@ public class ActivityCanvas : UIPanel
 
     private void OnKingdefenceLoadResponse(object sender, EventArgs pk)
     {
+        Singleton<LockCanvasManager>.GetInstance().UnlockScreen();
+        msg_g2c_kingdefence_load data = ((EventArgsNetPackage)pk).package.GetProtoData<msg_g2c_kingdefence_load>();
+        if (data.result == EC.SUCCESS) kingdefenceView.Show(data.remain_times, data.buy_times);
     }
 
     private void OnAdventureLoadResponse(object sender, EventArgs pk)

@@ -29,6 +29,23 @@ public class BigMap : MonoBehaviour
         }
         else if (mMapType == BigMapType.FamilMap)
         {
+            TableInfo points = Singleton<TableDataManager>.GetInstance().family_pvepointTable;
+            if (MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyMapType() == FamilyMapType.Family_Pve_Fight)
+                foreach (FamilyPveCheckPoint p in Singleton<FamilyPveManager>.GetInstance().GetAllCheckpoint().Values)
+                {
+                    int[] pos = points.GetIntArray(Singleton<FamilyPveManager>.GetInstance().GetCheckpointAndStrongholdData()[p.ID], "iocation");
+                    Map_FamilyPvePoint obj = Instantiate(Util.LoadResource<Map_FamilyPvePoint>("Prefab/Control/Map_FamilyPvePoint"));
+                    obj.Init(p, pos);
+                    Util.SetMapPointPos(obj.gameObject, -1, Util.MakeMapPointPos(pos));
+                }
+            else if (MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyMapType() == FamilyMapType.Family_Domain)
+                foreach (FamilyDomainBuilding b in MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyDomainBuildingInfo().Values)
+                {
+                    int[] pos = points.GetIntArray(Singleton<TableDataManager>.GetInstance().family_buildingTable.GetInt((int)b.BuildingID, "pointed"), "iocation");
+                    Map_FamilyDomainPoint obj = Instantiate(Util.LoadResource<Map_FamilyDomainPoint>("Prefab/Control/Map_FamilyDomainPoint"));
+                    obj.Init(b, pos);
+                    Util.SetMapPointPos(obj.gameObject, -1, Util.MakeMapPointPos(pos));
+                }
         }
 
         Messenger.AddListener<int>("CLICK_MAP_CLOUD", OnCloudClick);
