@@ -97,6 +97,7 @@ public static class Game
             ("MapRoot", new[] { "BigMap", "BigMap.mMapType=FamilMap" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
+            ("FamilyPveCanvas", new[] { "Canvas", "FamilyPveCanvas" }),
             ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
             ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),

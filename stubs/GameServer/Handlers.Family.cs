@@ -43,6 +43,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_request] = p => AssTreaRequest(p.GetProtoData<msg_c2g_coc_ass_trea_request>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_load] = p => PveLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_begin] = p => PveBegin(p.GetProtoData<msg_c2g_coc_combat_pve_begin>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_load] = p => ManorLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_set_mem] = p => ManorSetMem(p.GetProtoData<msg_c2g_coc_my_manor_set_mem>());
         handlers[12392] = p => GvgRecords();
@@ -517,6 +518,25 @@ public partial class Handlers
         f.pve.guid = world.guid;
         f.pve.server_timestampms = FamilyNowMs();
         return f.pve;
+    }
+
+    // Attacking a checkpoint: it must be there, not taken, not under attack, its earlier checkpoints (lastmapid) taken,
+    // and the player must have attempts left (coc_battle_num); each attack uses one.
+    msg_g2c_coc_combat_pve_begin PveBegin(msg_c2g_coc_combat_pve_begin req)
+    {
+        Family f = MyFamily();
+        var rsp = new msg_g2c_coc_combat_pve_begin { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_coc_pvegk gk = f?.pve.gk_list.Find(g => g.guanka_id == req.guanka_id);
+        if (f == null) rsp.result = msg_g2c_coc_combat_pve_begin.status.no_coc;
+        else if (gk == null) rsp.result = msg_g2c_coc_combat_pve_begin.status.failed;
+        else if (gk.is_pass > 0) rsp.result = msg_g2c_coc_combat_pve_begin.status.is_pass;
+        else if (gk.is_op > 0) rsp.result = msg_g2c_coc_combat_pve_begin.status.is_fight;
+        else if (world.familyPveGuankaTable.Ints(gk.guanka_id, "lastmapid").Any(id => id > 0 && !f.pve.gk_list.Exists(g => g.guanka_id == id && g.is_pass > 0)))
+            rsp.result = msg_g2c_coc_combat_pve_begin.status.cannot;
+        else if (f.pve.my_battle_num >= f.pve.coc_battle_num) rsp.result = msg_g2c_coc_combat_pve_begin.status.no_times;
+        else f.pve.my_battle_num++;
+        rsp.my_battle_num = f?.pve.my_battle_num ?? 0;
+        return rsp;
     }
 
     // A score box of the open campaign (familypve_rewardid, reached at familypve_rewardintegral), once; it gives the

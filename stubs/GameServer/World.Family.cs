@@ -19,7 +19,7 @@ public partial class World
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
         familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig"),
-        familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward"),
+        familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward"), familyPveGuankaTable = new Table("family_pveguanka"),
         familyBuildingTable = new Table("family_building");
 }
 

@@ -204,7 +204,13 @@ public class FamilyJobTests
         var pve = Singleton<FamilyPveManager>.GetInstance();
         Assert.Equal("1 150 3", pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum);
         Assert.StartsWith("150/", Text("UIFamilyPveCanvas/TextFightProgress"));
-        Assert.Equal("Outpost 1 Outpost 2", string.Join(" ", Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPvePoint>().Select(p => p.Name.text)));
+        Map_FamilyPvePoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPvePoint>();
+        Assert.Equal("Outpost 1 Outpost 2", string.Join(" ", points.Select(p => p.Name.text)));
+        PlayerInput.Click(points[1].CanClickArea);                                   // the open checkpoint's panel
+        Game.Frames(2);
+        var panel = Game.Find("FamilyPveCanvas").GetComponentInChildren<FamilyPveholdPanelShort>();
+        Assert.Equal("Outpost 2 Lv.2", panel.mName.text + " " + panel.mLevel.text);
+        Assert.Equal("100 1 10", string.Join(" ", panel.RewardParent.GetComponentsInChildren<FamilyPVETipRewardItem>().Select(r => r.Count.text)));   // gold, item, family resource
         FamilyRewardBox[] boxes = Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>();
         uint gold = TestTown.World.player.money[1];
         PlayerInput.Click(boxes[1].gameObject);                                     // not reached yet: nothing claimed
@@ -307,6 +313,25 @@ public class FamilyRulesTests
         Assert.Contains(w.families.First(f => f.base_info.coc_id == 9).reqers, r => r.guid == w.guid);
         Assert.Equal(msg_g2c_coc_join.status.succeed, Join(h, 7).result);
         Assert.Equal(msg_g2c_coc_join.status.have_coc, Join(h, 7).result);
+    }
+
+    // Attacking a campaign checkpoint (12382): only an untaken, unattacked one whose earlier checkpoints are taken, while
+    // attempts are left; each attack uses one.
+    [Fact]
+    public void ACampaignAttackNeedsAnOpenCheckpointAndAttemptsLeft()
+    {
+        var (h, w) = Server();
+        msg_g2c_coc_combat_pve_begin.status Attack(int gk) => TestTown.Ask<msg_g2c_coc_combat_pve_begin>(h, 12382, new msg_c2g_coc_combat_pve_begin { guanka_id = gk }).result;
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.no_coc, Attack(2));
+        Join(h, 7);
+        var pve = Wolves(w).pve;
+        pve.coc_battle_num = 2; pve.my_battle_num = 1; pve.gk_list.Clear();
+        pve.gk_list.AddRange(new[] { new msg_coc_pvegk { guanka_id = 1, is_pass = 1 }, new msg_coc_pvegk { guanka_id = 2 }, new msg_coc_pvegk { guanka_id = 3, is_op = 1 } });
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_pass, Attack(1));
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_fight, Attack(3));
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.succeed, Attack(2));
+        Assert.Equal(2u, pve.my_battle_num);
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.no_times, Attack(2));
     }
 
     [Fact]
