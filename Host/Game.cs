@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,7 +13,8 @@ public static class Game
 {
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
-    // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start).
+    // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
+    // "listen=field.event>Type.Method" (a persistent listener).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer" }), ("UISplash", new[] { "UISplash" }),
@@ -39,6 +41,8 @@ public static class Game
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
             ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
+            ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl" }),
+            ("GMCanvas", new[] { "Canvas", "CmdToggle", "hide=MButton,MInputField", "listen=MToggle.onValueChanged>CmdToggle.OnToggleClick", "listen=MButton.onClick>CmdToggle.OnSendClick" }),
             ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=60,0,60" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
@@ -68,6 +72,8 @@ public static class Game
                 "PvpPointWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpPointWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
             ("UIMapCanvas/LogPanel/mPvpPointFaildPanel", new[] { "PvpPointFaild", "PvpPointFaild.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpPointFaild.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
                 "PvpPointFaild.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpPointFaild.mStarsItem=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars", "PvpPointFaild.mResIcon=Res0/Icon,Res1/Icon,Res2/Icon,Res3/Icon", "PvpPointFaild.mResName=Res0/Name,Res1/Name,Res2/Name,Res3/Name", "PvpPointFaild.mNum=Res0/Num,Res1/Num,Res2/Num,Res3/Num" }),
+            ("UIMapCanvas/LogPanel/mPvpGroudFaildOrWinPanel", new[] { "PvpGroudFaildOrWin", "PvpGroudFaildOrWin.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpGroudFaildOrWin.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
+                "PvpGroudFaildOrWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpGroudFaildOrWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
             ("EffectCanvas", new[] { "Canvas", "EffectCanvasController" }),
             ("SquadBridge", new[] { "SquadUIBridge" }),
             ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
@@ -87,7 +93,7 @@ public static class Game
             ("FightManager", new[] { "FightSceneController", "FightManager", "ArmyFactory", "FightSkillPowerManager",
                 "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager", "ActivityKingDefenseFightScriptManager" }),
             ("BuildingManager", new[] { "BuildingManager" }),
-            ("UIFight", new[] { "Canvas", "UIFight" }),
+            ("UIFight", new[] { "Canvas", "UIFight", "UIFight.SkillButtons=SkillButton0,SkillButton1,SkillButton2,SkillButton3", "hide=SkillButton0,SkillButton1,SkillButton2,SkillButton3" }),
             ("UIFight/RankLookPlayerInfo", new[] { "RankLookPlayerInfo" }),
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("GameObjectHandle", new string[0]),
@@ -98,6 +104,13 @@ public static class Game
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
             ("FamilyPveCanvas", new[] { "Canvas", "FamilyPveCanvas" }),
+            ("SquadBridge", new[] { "SquadUIBridge" }),
+            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
+                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
+            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
+            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
             ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
             ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
@@ -165,6 +178,18 @@ public static class Game
             case "rotation": go.transform.eulerAngles = V(); return;
             case "scale": go.transform.localScale = V(); return;
             case "active": go.SetActive(bool.Parse(kv[1])); return;
+            case "listen":   // "listen=field.event>Type.Method": a call the scene sets on the event of a component's field (a persistent listener)
+            {
+                var (from, to) = (kv[1].Split('>')[0].Split('.'), kv[1].Split('>')[1].Split('.'));
+                var target = go.GetComponents<Component>().First(x => x.GetType().Name == to[0]);
+                object Member(object o, string n) => o.GetType().GetField(n)?.GetValue(o) ?? o.GetType().GetProperty(n).GetValue(o);
+                var ev = Member(Member(target, from[0]), from[1]);
+                var add = ev.GetType().GetMethod("AddListener");
+                var type = add.GetParameters()[0].ParameterType;   // UnityAction or UnityAction<T>; the method takes no argument
+                var args = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType));
+                add.Invoke(ev, new object[] { Expression.Lambda(type, Expression.Call(Expression.Constant(target), target.GetType().GetMethod(to[1])), args).Compile() });
+                return;
+            }
         }
         var member = kv[0].Split('.');
         var c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == member[0]);
@@ -176,6 +201,7 @@ public static class Game
             f.SetValue(c, Find(kv[1][1..]).GetComponents<Component>().First(f.FieldType.IsInstanceOfType));
             return;
         }
+        if (f.FieldType == typeof(GameObject[])) { f.SetValue(c, kv[1].Split(',').Select(n => go.transform.Find(n).gameObject).ToArray()); return; }   // the named children
         if (f.FieldType.IsArray)   // an array of components: the named children's (of the type named so, if there is one)
         {
             var items = kv[1].Split(',').Select(n => typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes)   // "@path": a scene object of its own

@@ -83,7 +83,7 @@ public static class PlayerInput
         if (steps > 0) es.SetPointer(pos, null);   // a finger dragged away is lifted over what lies there, not over the thing it dragged
         Input.SetMouseButton(0, false);
         if (world) { go.SendMessage("OnMouseUp"); if (click) go.SendMessage("OnMouseUpAsButton"); }
-        else Release(go, e);
+        else PlayerLoop.EarlyUpdate = () => Release(go, e);   // up and click first in the up frame: what they enable updates from the next
         PlayerLoop.Frame();
         Input.SetTouches();
     }

@@ -48,6 +48,10 @@ public static class Prefabs
         ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "TextDetailAtributes", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Text")),
         ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "TextDetailAtributesRange", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Range")),
         ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/ChancelRefinePanel", "ImageLocks", N("MChancelPlatformPanel/MChancelRefinePanel/Attr", 4, "/Lock")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelBagPanel/ChancelBagPanel", "TextAtributes", N("MChancelBagPanel/Attr", 2, "")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/ChancelXiLianPanel", "ImageCostResIcons", N("MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/Cost", 2, "")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/ChancelXiLianPanel", "TextCostResValues", N("MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/Cost", 2, "/Num")),
+        ("Prefab/Canvas/ChancelCanvas", "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/ChancelXiLianPanel", "TextResNames", N("MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel/Cost", 2, "/Name")),
         ("Prefab/Canvas/HeroHandBookCanvas", "HeroHandBookCanvas", "RedPonits", N("Btn", 7, "/RedPoint")),
         ("Prefab/Canvas/HeroHandBookCanvas", "HeroHandBookCanvas", "RedPointNums", N("Btn", 7, "/RedPoint/Num")),
         ("Prefab/Canvas/RankCanvas", "RankCanvas", "togs", new[] { "togSingle", "togFamily", "togPeerage" }),
@@ -76,6 +80,7 @@ public static class Prefabs
     static readonly (string path, string[] children)[] Hidden =
     {
         ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
+        ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
     };

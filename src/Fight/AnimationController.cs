@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 角色动画状态机：按状态播放 Animator 中同名动画。
-/// 攻击动画在 AttackHitTime 秒时发出动画事件 AnimaAttackHit，攻击/技能动画播完回到 idle。
+/// 攻击动画在 AttackHitTime 秒时发出动画事件 AnimaAttackHit，统帅技能动画此时放出技能；攻击/技能动画播完回到 idle。
 /// </summary>
 public class AnimationController : MonoBehaviour
 {
@@ -34,6 +34,16 @@ public class AnimationController : MonoBehaviour
         {
             mHitSent = true;
             SendMessage("AnimaAttackHit");
+        }
+        if (state == AnimationState.skill && !mHitSent && mStateTime >= AttackHitTime)   // the commander's skill clip: the skill goes off
+        {
+            mHitSent = true;
+            CommanderSkillManager skills = Common.Base.MonoSceneSingleton<CommanderSkillManager>.GetInstance();
+            skills.StartSkill(transform.position);
+            if (skills.CurSkillData.AreaType == CommanderAreaType.Circle)   // at the spot: the rush ends (a road's ends at its end)
+            {
+                GetComponent<FightObject>().GetArmy().SetTargetPositionLock(Vector3.zero, Common.Base.ArmyMoveTargetType.NONE);
+            }
         }
         if (mStateTime >= ClipLength)
         {

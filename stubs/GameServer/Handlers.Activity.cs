@@ -14,7 +14,7 @@ public partial class Handlers
         world.ol_since = now - world.ol_counted * 1000ul;
         if (world.dragon_began == 0) world.dragon_began = now / 1000;
         Func<NetPackage, object> items = handlers[(int)c2g_packet_id.packet_c2g_items_request_info];
-        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => { object r = items(p); Later(TimeSpan.Zero, DeadlinePush); return r; };
+        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => { object r = items(p); DeadlinePush(); return r; };
         handlers[(int)c2g_packet_id.packet_c2g_sign_load] = p => SignLoad();
         handlers[(int)c2g_packet_id.packet_c2g_sign_result] = p => SignResult();
         handlers[(int)c2g_packet_id.packet_c2g_new_signin_load] = p => NewSignLoad();
@@ -31,6 +31,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_activity_base_load] = p => new msg_g2c_activity_base_load { ad_times = world.adventure_times };
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times, buy_times = world.king_buy_times };
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_fight] = p => KingFight();
+        handlers[(int)c2g_packet_id.packet_c2g_defence_load_status] = p => DefenceLoadStatus();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_refresh] = p => PveRefresh();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_buy_times] = p => PveBuyTimes();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_task] = p => ActLoadTask();
@@ -341,6 +343,24 @@ public partial class Handlers
         rsp.remain_times = ++world.pve_remain_times;
         rsp.buy_times = ++world.pve_buy_times;
         rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- king's defense from the hub: the guard takes an attempt
+    msg_g2c_kingdefence_fight KingFight()
+    {
+        if (world.king_remain_times == 0) return new msg_g2c_kingdefence_fight { result = 1 };
+        world.king_remain_times--;
+        return new msg_g2c_kingdefence_fight();
+    }
+
+    // the squad's heroes with their soldiers and the captain in charge
+    msg_g2c_defence_load_status DefenceLoadStatus()
+    {
+        msg_g2c_defence_load_status rsp = new msg_g2c_defence_load_status { server_timestampms = ActNowMs() };
+        foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
+            rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+        rsp.captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
         return rsp;
     }
 }

@@ -44,6 +44,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_ass_trea_respond] = p => AssTreaRespond(p.GetProtoData<msg_c2g_coc_ass_trea_respond>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_load] = p => PveLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_begin] = p => PveBegin(p.GetProtoData<msg_c2g_coc_combat_pve_begin>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_combat_pve_end] = p => PveEnd(p.GetProtoData<msg_c2g_coc_combat_pve_end>());
+        handlers[11501] = p => AttackCalc(p.GetProtoData<msg_c2g_attack_calc_result>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_load] = p => ManorLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_my_manor_set_mem] = p => ManorSetMem(p.GetProtoData<msg_c2g_coc_my_manor_set_mem>());
         handlers[12392] = p => GvgRecords();
@@ -93,7 +95,7 @@ public partial class Handlers
         if (f == null) return;
         msg_g2c_coc_base_info_push push = new msg_g2c_coc_base_info_push { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = f.base_info.coc_id,
             name = f.base_info.name, lv = f.base_info.lv, photo_id = f.base_info.photo_id, post = Me(f).post };
-        Later(TimeSpan.FromMilliseconds(50), () =>
+        Later(TimeSpan.FromMilliseconds(50), () =>   // once the game's login has gone on to its next request
         {
             Push((int)g2c_packet_id.packet_g2c_coc_base_info_push, push);
             Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() });
@@ -153,8 +155,7 @@ public partial class Handlers
         {
             FamilyEnter(f, (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
             rsp.result = msg_g2c_coc_join.status.succeed;
-            Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid,
-                new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() }));
+            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() });
         }
         return rsp;
     }
@@ -288,7 +289,7 @@ public partial class Handlers
         msg_g2c_coc_member_sync_push push = new msg_g2c_coc_member_sync_push { guid = world.guid, server_timestampms = FamilyNowMs() };
         if (added != null) push.add_member.Add(added);
         if (removed != 0) push.del_member.Add(removed);
-        Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_member_sync_push, push));
+        Push((int)g2c_packet_id.packet_g2c_coc_member_sync_push, push);
     }
 
     void FamilyGive(IEnumerable<msg_RewardRes> rewards)
@@ -534,8 +535,60 @@ public partial class Handlers
         else if (world.familyPveGuankaTable.Ints(gk.guanka_id, "lastmapid").Any(id => id > 0 && !f.pve.gk_list.Exists(g => g.guanka_id == id && g.is_pass > 0)))
             rsp.result = msg_g2c_coc_combat_pve_begin.status.cannot;
         else if (f.pve.my_battle_num >= f.pve.coc_battle_num) rsp.result = msg_g2c_coc_combat_pve_begin.status.no_times;
-        else f.pve.my_battle_num++;
+        else
+        {
+            f.pve.my_battle_num++;
+            gk.is_op = 1;
+            world.pve_fight_gk = gk.guanka_id;
+            foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
+                rsp.fight_heroes.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+            rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        }
         rsp.my_battle_num = f?.pve.my_battle_num ?? 0;
+        return rsp;
+    }
+
+    // The end of a checkpoint fight, as the client's fight decided it: a win counts towards the checkpoint
+    // (familypveguanka_victorynum wins take it), adds to the campaign's score and gives its gains (gainresource_type/num,
+    // gainid/gainquantity); the family's games are told the checkpoint and the score.
+    msg_g2c_coc_combat_pve_end PveEnd(msg_c2g_coc_combat_pve_end req)
+    {
+        Family f = MyFamily();
+        msg_coc_pvegk gk = f?.pve.gk_list.Find(g => g.guanka_id == world.pve_fight_gk);
+        var rsp = new msg_g2c_coc_combat_pve_end { guid = world.guid, server_timestampms = FamilyNowMs(), battle_result = (msg_g2c_coc_combat_pve_end.battle_status)req.battle_result };
+        if (gk == null) rsp.result = msg_g2c_coc_combat_pve_end.status.fail;
+        else
+        {
+            int id = gk.guanka_id;
+            world.pve_fight_gk = 0;
+            gk.is_op = 0;
+            if (req.battle_result == msg_c2g_coc_combat_pve_end.battle_status.battle_success)
+            {
+                if (++gk.win_n >= world.familyPveGuankaTable.Int(id, "familypveguanka_victorynum")) gk.is_pass = 1;
+                f.pve.now_score += world.pve_win_score;
+                int[] types = world.familyPveGuankaTable.Ints(id, "gainresource_type"), nums = world.familyPveGuankaTable.Ints(id, "gainresource_num");
+                for (int i = 0; i < types.Length && i < nums.Length; i++)
+                    if (types[i] > 0) { TownGain(types[i], nums[i]); rsp.reward_res.Add(new msg_RewardRes { res_type = (uint)types[i], res_num = (uint)nums[i] }); }
+                int[] items = world.familyPveGuankaTable.Ints(id, "gainid"), counts = world.familyPveGuankaTable.Ints(id, "gainquantity");
+                for (int i = 0; i < items.Length && i < counts.Length; i++)
+                    if (items[i] > 0) { AddToBag(items[i], counts[i]); rsp.reward_item.Add(new msg_item { itemid = items[i], count = (uint)counts[i], isnew = true }); }
+            }
+            var push = new msg_g2c_coc_kpve_sync_push { guid = world.guid, server_timestampms = FamilyNowMs(), now_score = f.pve.now_score };
+            push.gk_list.Add(gk);
+            Push((int)g2c_packet_id.packet_g2c_coc_kpve_sync_push, push);
+        }
+        rsp.my_battle_num = f?.pve.my_battle_num ?? 0;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // A family fight's losses (sent beside its end): the heroes keep the soldiers they have left; the attack cool-down
+    // the client worked out is kept.
+    msg_g2c_attack_calc_result AttackCalc(msg_c2g_attack_calc_result req)
+    {
+        var rsp = new msg_g2c_attack_calc_result { server_timestampms = (uint)(FamilyNowMs() / 1000), attack_cd_tm = req.cd_tm };
+        MapKeepSoldiers(req.hero, rsp.heroes);
+        rsp.money.AddRange(world.player.money);
         return rsp;
     }
 
@@ -593,7 +646,7 @@ public partial class Handlers
             gk.mem_guid[(int)req.pos] = req.tar_guid;
             msg_g2c_coc_manor_mem_sync_push push = new msg_g2c_coc_manor_mem_sync_push { guid = world.guid, server_timestampms = FamilyNowMs(),
                 build_id = req.build_id, pos = req.pos, mem_guid = req.tar_guid };
-            Later(TimeSpan.FromMilliseconds(50), () => Push((int)g2c_packet_id.packet_g2c_coc_manor_mem_sync_push, push));
+            Push((int)g2c_packet_id.packet_g2c_coc_manor_mem_sync_push, push);
         }
         return rsp;
     }

@@ -33,6 +33,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_treasures_qt_up] = p => TreasureQualityUp(p.GetProtoData<msg_c2g_treasures_qt_up>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_plat_open_prop] = p => OpenPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_open_prop>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_platform_xl] = p => WashPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_xl>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_decompose] = p => DecomposeSeals(p.GetProtoData<msg_c2g_coc_seal_decompose>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_seal_platform_jl] = p => RefinePlatform(p.GetProtoData<msg_c2g_coc_seal_plat_jl>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_set_hero_seal] = p => SetPlatform(p.GetProtoData<msg_c2g_coc_seal_set_hero_seal>());
         handlers[(int)c2g_packet_id.packet_c2g_request_hero_fighting] = p => SetSquad(p.GetProtoData<msg_c2g_request_hero_fighting>());
         handlers[(int)c2g_packet_id.packet_c2g_treasures_equip] = p => EquipTreasures(p.GetProtoData<msg_c2g_treasures_equip>());
@@ -460,11 +462,11 @@ public partial class Handlers
     // A platform property's row of the jiangyintai table (platform id * 100 + its level page) and place in that row.
     (int row, int at) PropertyRow(uint plat, uint idx) => ((int)(plat * 100 + idx / 4), (int)(idx % 4));
 
-    // Pays a jiangyintai_cost row: its items (-1: none) and its resources.
-    bool PayPlatformCost(int cost, List<msg_item> taken)
+    // Pays a cost row (jiangyintai_cost, or jiangyintai's upgradecost_ columns): its items (-1: none) and its resources.
+    bool PayPlatformCost(int cost, List<msg_item> taken, Table t = null, string pre = "")
     {
-        int[] items = world.jiangyintaiCostTable.Ints(cost, "itemid"), counts = world.jiangyintaiCostTable.Ints(cost, "itemnum");
-        int[] res = world.jiangyintaiCostTable.Ints(cost, "res"), amounts = world.jiangyintaiCostTable.Ints(cost, "resnum");
+        t ??= world.jiangyintaiCostTable;
+        int[] items = t.Ints(cost, pre + "itemid"), counts = t.Ints(cost, pre + "itemnum"), res = t.Ints(cost, pre + "res"), amounts = t.Ints(cost, pre + "resnum");
         bool itemsOk = items.Select((it, i) => it == -1 || BagCount(it) >= counts[i]).All(b => b);
         bool resOk = res.Select((r, i) => r == -1 || world.player.money[r] >= amounts[i]).All(b => b);
         if (!itemsOk || !resOk) return false;
@@ -514,6 +516,50 @@ public partial class Handlers
         return rsp;
     }
 
+    // Refining a platform to its next level (the jiangyintai row id * 100 + level + 1): its properties must add up to
+    // that row's jiangyintai_value; the row's upgrade cost is paid and the level's properties come, none opened.
+    msg_g2c_coc_seal_plat_jl RefinePlatform(msg_c2g_coc_seal_plat_jl req)
+    {
+        msg_g2c_coc_seal_plat_jl rsp = new msg_g2c_coc_seal_plat_jl { server_timestampms = NowMs(), result = msg_g2c_coc_seal_plat_jl.status.failed };
+        msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
+        int row = plat == null ? 0 : (int)(plat.id * 100 + plat.lv + 1);
+        if (plat != null && world.jiangyintaiTable.Has(row) && plat.property.Sum(v => (long)v) >= world.jiangyintaiTable.Int(row, "jiangyintai_value")
+            && PayPlatformCost(row, rsp.del_item, world.jiangyintaiTable, "upgradecost_"))
+        {
+            plat.lv++;
+            plat.property.AddRange(new uint[world.jiangyintaiTable.Ints(row, "jiangyintai_addition").Length]);
+            rsp.coc_plat.Add(plat);
+            rsp.result = msg_g2c_coc_seal_plat_jl.status.succeed;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Decomposing seals (each the player's, on no platform): they go, each giving its jiangyin row's getitem_id/_num.
+    msg_g2c_coc_seal_decompose DecomposeSeals(msg_c2g_coc_seal_decompose req)
+    {
+        msg_g2c_coc_seal_decompose rsp = new msg_g2c_coc_seal_decompose { result = (ErrorCode)1 };
+        var seals = req.seal_uid.Distinct().Select(u => world.seals.FirstOrDefault(x => x.uid == u)).ToList();
+        if (seals.Count > 0 && seals.All(x => x != null && world.platforms.All(p => p.seal_uid != x.uid)))
+        {
+            foreach (msg_coc_seal seal in seals)
+            {
+                world.seals.Remove(seal);
+                rsp.seal_uid.Add(seal.uid);
+                int[] ids = world.jiangyinTable.Ints((int)seal.data_id, "getitem_id"), nums = world.jiangyinTable.Ints((int)seal.data_id, "getitem_num");
+                for (int i = 0; i < ids.Length; i++)
+                {
+                    AddToBag(ids[i], nums[i]);
+                    msg_item got = rsp.add_item.FirstOrDefault(x => x.itemid == ids[i]);
+                    if (got == null) rsp.add_item.Add(new msg_item { itemid = ids[i], count = (uint)nums[i] }); else got.count += (uint)nums[i];
+                }
+            }
+            rsp.result = ErrorCode.Success;
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
     // Draws a seal with the chosen offer's price (money type, amount): the next seal of the pool, plus the offer's bonus.
     msg_g2c_coc_seal_random DrawSeal(msg_c2g_coc_seal_random req)
     {
@@ -522,7 +568,7 @@ public partial class Handlers
         uint[] price;
         if (d.prices.TryGetValue((int)req.rand_id, out price) && Pay((int)price[0], price[1]))
         {
-            msg_coc_seal seal = new msg_coc_seal { uid = (uint)world.seals.Count + 1, data_id = d.pool[d.next++ % d.pool.Count] };
+            msg_coc_seal seal = new msg_coc_seal { uid = world.seals.Select(x => x.uid).DefaultIfEmpty(0u).Max() + 1, data_id = d.pool[d.next++ % d.pool.Count] };
             seal.property.Add(d.property);
             world.seals.Add(seal);
             world.player.money[d.bonus_type] += d.bonus_num;

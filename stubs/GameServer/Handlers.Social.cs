@@ -164,7 +164,7 @@ public partial class Handlers
             msg_g2c_friend_chat_push lines = new msg_g2c_friend_chat_push();
             lines.chat_msg.AddRange(world.friend_lines);
             world.friend_lines.Clear();
-            Later(TimeSpan.FromMilliseconds(300), () => Push((int)g2c_packet_id.packet_g2c_friend_send_chat_push, lines));
+            Push((int)g2c_packet_id.packet_g2c_friend_send_chat_push, lines);
         }
         return rsp;
     }

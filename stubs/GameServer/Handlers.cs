@@ -13,6 +13,7 @@ public partial class Handlers
     readonly World world;
     readonly Random random = new Random();
     readonly List<Stream> games = new List<Stream>();   // the connections a push goes to
+    [ThreadStatic] static List<KeyValuePair<int, object>> held;   // pushes a handler made while its reply is not yet out
 
     public Handlers(World world, string gateHost, int gatePort)
     {
@@ -53,6 +54,24 @@ public partial class Handlers
             return handler(request);
     }
 
+    // Answers a request through write; the pushes its handler made follow the reply.
+    public object Reply(NetPackage request, Action<object> write)
+    {
+        held = new List<KeyValuePair<int, object>>();
+        try
+        {
+            object reply = Answer(request);
+            if (reply != null) write(reply);
+            return reply;
+        }
+        finally
+        {
+            List<KeyValuePair<int, object>> pushes = held;
+            held = null;
+            foreach (KeyValuePair<int, object> push in pushes) Push(push.Key, push.Value);
+        }
+    }
+
     public void Join(Stream game) { lock (games) games.Add(game); }
 
     public void Leave(Stream game) { lock (games) games.Remove(game); }
@@ -60,6 +79,7 @@ public partial class Handlers
     // A push of the server (no request, its own id) to every game connected.
     public void Push(int id, object msg)
     {
+        if (held != null) { held.Add(new KeyValuePair<int, object>(id, msg)); return; }
         byte[] frame = NetController.Pack(id, msg);
         lock (games)
             foreach (Stream game in games)

@@ -52,12 +52,12 @@ public static class Program
                 NetPackage request;
                 while ((request = NetController.ReadFrame(stream)) != null)
                 {
-                    object reply = handlers.Answer(request);
+                    object reply = handlers.Reply(request, r =>
+                    {
+                        byte[] frame = NetController.Pack(request.dataId + 10000, r);
+                        lock (stream) stream.Write(frame, 0, frame.Length);
+                    });
                     Console.WriteLine("{0} {1} -> {2}", name, request.dataId, reply == null ? "no handler" : (request.dataId + 10000).ToString());
-                    if (reply == null)
-                        continue;
-                    byte[] frame = NetController.Pack(request.dataId + 10000, reply);
-                    lock (stream) stream.Write(frame, 0, frame.Length);
                 }
             }
             catch (IOException) { }

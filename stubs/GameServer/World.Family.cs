@@ -16,6 +16,8 @@ public partial class World
     public uint[] donate_gain = new uint[2];                     // contribution (and family exp, prosperity) a donation gives
     public List<msg_RewardRes> sign_reward = new List<msg_RewardRes>(), sign_box_reward = new List<msg_RewardRes>();
     public List<uint> assisted = new List<uint>();               // others' assist requests the player has answered
+    public int pve_fight_gk;                                     // the campaign checkpoint the player is fighting (0: none)
+    public uint pve_win_score;                                   // campaign score a won checkpoint fight gives
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
         familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig"),

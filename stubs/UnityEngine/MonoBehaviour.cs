@@ -10,6 +10,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started, live;
+        internal int liveFrame = -1;   // enabled by the frame's input events: updates from the next frame, as in Unity
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -41,7 +42,7 @@ namespace UnityEngine
         {
             if (destroyed || go.isAsset) return;
             if (!awoken) { awoken = true; Call("Awake"); }
-            if (enabledRaw && !live && !destroyed && go.activeInHierarchy) { live = true; Call("OnEnable"); }
+            if (enabledRaw && !live && !destroyed && go.activeInHierarchy) { live = true; if (PlayerLoop.delivering) liveFrame = Time.frameCount + 1; Call("OnEnable"); }
         }
 
         internal void Deactivate()

@@ -23,6 +23,8 @@ namespace UnityEngine
         internal static bool building;
         internal static int sceneIndex = -1;
         static int phase;
+        public static Action EarlyUpdate;
+        internal static bool delivering;
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
 
@@ -35,6 +37,11 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            var early = EarlyUpdate;   // the host's input events, delivered first in the frame as Unity's EventSystem does
+            EarlyUpdate = null;
+            delivering = true;
+            early?.Invoke();
+            delivering = false;
             Time.Advance();
             foreach (var mb in behaviours.ToArray())
                 if (mb.live && !mb.started && !mb.destroyed) mb.RunStart();
@@ -54,7 +61,7 @@ namespace UnityEngine
         static void Each(string message)
         {
             foreach (var mb in behaviours.ToArray())
-                if (mb.live && mb.started && !mb.destroyed && mb.Has(message)) mb.Call(message);
+                if (mb.live && mb.started && !mb.destroyed && mb.liveFrame != Time.frameCount && mb.Has(message)) mb.Call(message);
         }
 
         internal static void HierarchyChanged(GameObject go, bool wasActive)

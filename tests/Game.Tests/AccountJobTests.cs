@@ -51,13 +51,14 @@ public class AccountJobTests
         Assert.Equal("head_3", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
     }
 
-    // The customer-service screen (opened by the heart tree's help button: HandleButtonControl.OnConnect).
+    // The customer-service screen, opened by the help bar's ConnectButton (HandleButtonControl.OnConnect). What shows that
+    // bar (the heart tree of the town) is not in src, so the test shows it.
     [Fact]
     public void Feedback_SendsTwoQuestionsRefusesAnEmptyOneAndListsThemAwaitingReplies()
     {
         TestTown.Start("account-tests");
-        MonoSceneSingleton<UIMain>.GetInstance().OpenPanel(PanelName.FeedBack, null, null);
-        Game.Frames(3);
+        Game.Find("BuildingTipCanvas/OneButtonHelp").SetActive(true);
+        Click("BuildingTipCanvas/OneButtonHelp/ConnectButton");
         Assert.Equal("Up to 250 letters", Shown("FeedBackCanvas/TextQuestionLetters"));
         Click("FeedBackCanvas/ButtonSummit");
         Assert.Empty(TestTown.World.feedbacks);
@@ -139,28 +140,25 @@ public class AccountJobTests
         Assert.True(UserGuideManager.GetInstance().GuideGroupIsCompleted(GuideGroupEnum.UpHeroLevel));
     }
 
-    // The GM console as its prefab joins it: the toggle shows the command line, the button sends the typed command.
+    // The town's GM console (GMCanvas: CmdToggle with its toggle and button calls): the toggle shows the command line, the
+    // button sends the typed command, the server runs it on its world; a command it does not know changes nothing.
     [Fact]
     public void GmConsole_ShowsOnToggleAndRunsTypedCommandsOnTheServer()
     {
         TestTown.Start("account-tests");
-        CmdToggle cmd = PlayerLoop.Placeholder("GMCanvas").AddComponent<CmdToggle>();
-        cmd.MToggle.onValueChanged.AddListener(on => cmd.OnToggleClick());
-        cmd.MButton.onClick.AddListener(cmd.OnSendClick);
-        Game.Frames(2);
-        PlayerInput.Click(cmd.MToggle.gameObject);
-        Assert.True(cmd.MInputField.gameObject.activeSelf && cmd.MButton.gameObject.activeSelf);
+        Assert.False(Game.Find("GMCanvas/MInputField").activeSelf);
+        Click("GMCanvas/MToggle");
+        Assert.True(Game.Find("GMCanvas/MInputField").activeSelf && Game.Find("GMCanvas/MButton").activeSelf);
         foreach (string line in new[] { "money 0 999", "level 7", "money 99 1" })
         {
-            PlayerInput.Type(cmd.MInputField.gameObject, line);
-            PlayerInput.Click(cmd.MButton.gameObject);
+            Type("GMCanvas/MInputField", line);
+            Click("GMCanvas/MButton");
             Settle();
         }
-        Assert.Equal(999u, TestTown.World.player.money[0]);
+        Assert.Equal("999", Shown("MainCanvas/ResourceBar/TextDiamond"));
         Assert.Equal(7u, TestTown.World.player.level);
-        PlayerInput.Click(cmd.MToggle.gameObject);
-        Assert.False(cmd.MInputField.gameObject.activeSelf || cmd.MButton.gameObject.activeSelf);
-        Object.Destroy(cmd.gameObject);
+        Click("GMCanvas/MToggle");
+        Assert.False(Game.Find("GMCanvas/MInputField").activeSelf || Game.Find("GMCanvas/MButton").activeSelf);
     }
 
     // The heart tree's red dot: on once a reply changed what the player last read, off again once read.

@@ -286,6 +286,40 @@ public class ActivityJobTests
         Click(view + "tfGrid/KingdefenceViewItem(Clone)[2]/tog");   // needs castle level 4
         Assert.Equal(("进攻波数：3波", "主基地达到4级开启"), (Shown(view + "txtWave"), Shown(view + "txtGuard")));
         Assert.False(Game.Find(view + "btnGuard").GetComponent<Button>().interactable);
+        Click(view + "goHelp");
+        Assert.Equal("King's Defense help: defend every wave to win its reward.", Shown("ActivityCanvas/activityHelpView/txt"));
+    }
+
+    [Fact]
+    public void TheHubsGuardTakesAnAttemptAndTheSquadToTheKingsDefenseBoardOfTheWavePicked()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("MainCanvas/ActivityButton");
+        Wait();
+        PlayerInput.Click(Game.Find("ActivityCanvas/trans").GetComponentsInChildren<ActivityCanvasItem>()[1].gameObject);
+        Wait(10);
+        const string view = "ActivityCanvas/kingdefenceView/";
+        Click(view + "tfGrid/KingdefenceViewItem(Clone)[2]/tog");   // wave 3 needs castle level 4: its guard does nothing
+        Click(view + "btnGuard");
+        Wait(5);
+        Assert.Equal("", Shown("SquadBridge/SquadCanvas/ShowNowSettingPnl/TextAttackName"));   // the squad was not called
+        Click(view + "tfGrid/KingdefenceViewItem(Clone)[1]/tog");
+        Click(view + "btnGuard");
+        Wait(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        Assert.Equal((EnterMapModle.ACTIVITY_KING_DEFENSE, 2), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetDefenseFightID()));
+        Assert.Equal(0u, TestTown.World.king_remain_times);
+    }
+
+    [Fact]
+    public void TheKingsDefenseGuardNeedsAnAttemptLeft()
+    {
+        Handlers h = Server(out World w);
+        w.king_remain_times = 1;
+        Assert.Equal(0u, TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight()).result);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight()).result);
+        Assert.Equal(0u, w.king_remain_times);
     }
 
     [Fact]
@@ -332,6 +366,30 @@ public class ActivityJobTests
         Assert.Equal(new[] { "Goblin Camp 2", "Goblin Camp 3" }, Game.Find(pve + "mListGrid").GetComponentsInChildren<ActivityItem>().Select(i => i.mName.text));
         Assert.Equal("Attacks num: 2", Shown(pve + "mAttacksNumText"));
         Assert.Equal((0, 2u), (PlayerManager.GetInstance().GetMoney(SourceType.Diamond), TestTown.World.pve_remain_times));
+    }
+
+    [Fact]
+    public void AGroupStageRaidOnTheThroneShowsInTheMapsLogWithTheRaiderAndTheScoreLost()
+    {
+        TestTown.Start("activity-tests", w =>
+        {
+            msg_LogInfos log = new msg_LogInfos { log_id = 9, result = msg_LogInfos.status.throne_raided, enemy_name = "Lady Maren", enemy_lev = 7, enemy_score = 1250, enemy_ph = 1, enemy_guid = 20003,
+                event_time = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3600 };
+            log.lost_money.AddRange(Enumerable.Range(0, 11).Select(i => i == 10 ? 30u : 0u));
+            log.hero_arr.Add(new msg_LogHero { hero_id = 10010001, soldier_die = 3 });
+            w.map_logs.Add(log);
+        });
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map" && MapDataManager.GetInstance().GetMapLogs().Count > 0, 400));
+        Wait(5);
+        Click("UIMapCanvas/BtLog");
+        Wait(5);
+        PlayerInput.Click(Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>().First(l => l.Find("LogName").GetComponent<Text>().text == "Defense log").gameObject);
+        Wait(3);
+        const string panel = "UIMapCanvas/LogPanel/mPvpGroudFaildOrWinPanel/";
+        Assert.Equal(("Raided", "Lady Maren", "Lv.7", "1250", "30", "3"), (Shown(panel + "mTitle"), Shown(panel + "mNameText"), Shown(panel + "mLevelText"),
+            Shown(panel + "mCupNum"), Shown(panel + "mLossResNum"), Shown(panel + "Hero0/Num")));
+        Assert.False(Game.Find(panel + "Hero1").activeSelf);
     }
 
     [Fact]

@@ -174,6 +174,63 @@ public class BattleRulesTests
         Assert.Empty(FightCommandRecorder.GetInstance().GetCommands());
     }
 
+    // A treasure skill (Flame Strike: 10 power, 5 more at each use) is refused without the power; with 25 it strikes
+    // twice (25 -> 15 -> 0, the button asking 10, 15, then 20) and a third tap is refused.
+    [Fact]
+    public void ATreasureSkillNeedsItsPowerAndCostsMoreEachUse()
+    {
+        TestTown.Start("battle-rules", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        FightJobTests.ToFight(0);
+        FightJobTests.PlaceAll();
+        FightSkillPowerManager power = FightSkillPowerManager.GetInstance();
+        Attackable tower = Game.Find("b201(Clone)").GetComponent<Attackable>();
+        int Strike()
+        {
+            FightJobTests.Click("UIFight/SkillButton0");
+            PlayerInput.Click(tower.gameObject);
+            for (int i = 0; i < 10; i++) PlayerLoop.Frame();
+            return tower.GetHp();
+        }
+        Assert.Equal(0, power.GetCurSkillPower());
+        Assert.Equal(1000, Strike());
+        power.SetCurSkillPower(25);
+        Assert.Equal(900, Strike());
+        Assert.Equal("15", Game.Find("UIFight/SkillButton0/NeedPowerPoint").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(800, Strike());
+        Assert.Equal(800, Strike());
+        Assert.Equal("0", Game.Find("UIFight/SkillPowerPoint").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("20", Game.Find("UIFight/SkillButton0/NeedPowerPoint").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    // The commander's skill must land past her reach and its radius (Thunder: 0 + 20): dropped 15 from her it is refused
+    // (no rush) and stays ready, 40 from her she rushes; a spot past the field's edge is pulled back onto the
+    // edge, on her line to it.
+    [Fact]
+    public void ACommanderSkillTooNearIsRefusedAndOneOffTheFieldComesToItsEdge()
+    {
+        TestTown.Start("battle-rules", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; });
+        FightJobTests.ToFight(0);
+        FightJobTests.PlaceAll();
+        for (int i = 0; i < 80; i++) PlayerLoop.Frame();
+        Army army = FightManager.GetInstance().GetMyArmys()[2];
+        GameObject queen = army.GetHero();
+        Vector3 Drop(float dz)
+        {
+            GameObject image = queen.transform.Find("CaptainSkillImage(Clone)").gameObject;
+            Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(queen.transform.position + new Vector3(0, 0, dz));
+            PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
+            return army.GetTargetPositionLock();
+        }
+        Assert.Equal(Vector3.zero, Drop(-15));                                  // no rush ordered
+        Assert.True(CommanderSkillManager.GetInstance().CurrentSkillEnable());
+        Assert.NotEqual(Vector3.zero, Drop(-40));
+
+        Vector3 at = queen.transform.position, edge = SceneConfig.GetInstance().GetSceneGridPlane().GetPathPlaneOriginCoordinate();
+        Vector3 far = at + new Vector3(-3000, 0, -6000), limited = FightManager.GetInstance().LimitCommanderSkillPos(at, far);
+        Assert.True(limited.x >= edge.x - 0.01f && limited.z >= edge.z - 0.01f && (limited.x - edge.x < 0.01f || limited.z - edge.z < 0.01f));
+        Assert.Equal(0, Vector3.Cross(limited - at, far - at).y / (far - at).magnitude, 2);
+    }
+
     static int[] UseGridSizes(int building, int path, int role)
     {
         GlobalConfig config = GlobalConfig.GetInstance();

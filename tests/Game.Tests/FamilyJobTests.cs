@@ -99,16 +99,16 @@ public class FamilyJobTests
         Assert.Equal(4, Families.GetFamilyMemberDatas().Count);
         Game.Frames(2);
 
-        // Member -> Elder: the arrow fills the post list (the stand-in's input closes it at once, see UIHide), the choice is
-        // the list's value; first cancelled.
+        // Member -> Elder: the arrow opens the post list (open until a tap outside it); a pick asks first: cancelled, then confirmed.
         FamilyMemberItem cedric = Item("Cedri");
-        PlayerInput.Click(cedric.ImageArrow.gameObject);
-        Assert.Equal(new[] { "Elder", "Member", Lang.GetUIString(18034) }, cedric.DropdownJobSelects.options.Select(o => o.text));   // the last hands over the lead
-        cedric.DropdownJobSelects.value = 0;
+        GameObject[] Posts() { PlayerInput.Click(cedric.ImageArrow.gameObject); Game.Frames(2); Assert.True(cedric.DropdownJobSelects.gameObject.activeSelf);
+            return cedric.DropdownJobSelects.transform.Find("Dropdown List").Cast<Transform>().Select(t => t.gameObject).ToArray(); }
+        GameObject[] posts = Posts();
+        Assert.Equal(new[] { "Item 0: Elder", "Item 1: Member", "Item 2: " + Lang.GetUIString(18034) }, posts.Select(p => p.name));   // the last hands over the lead
+        PlayerInput.Click(posts[0]);
         Click("MessageBoxCanvas(Clone)/btnCancel", 5);
         Assert.Equal("Member", cedric.TextMemberJob.text);
-        PlayerInput.Click(cedric.ImageArrow.gameObject);
-        cedric.DropdownJobSelects.value = 0;
+        PlayerInput.Click(Posts()[0]);
         Click("MessageBoxCanvas(Clone)/btnOK", 20);
         Assert.Equal(1u, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Single(m => m.name == "Cedric").post);
         Assert.Equal("Elder", Item("Cedri").TextMemberJob.text);
@@ -127,7 +127,7 @@ public class FamilyJobTests
     }
 
     [Fact]
-    public void FamilyAssistRequests_AsksHelpForAnUpgradingBuildingAndHelpsOthers()
+    public void FamilyAssistRequests_AsksHelpForABuildingAndATreasureAndHelpsOthers()
     {
         TestTown.Start("family-tests", w => { In(2)(w); w.buildings.First(b => b.id == 2).lvup_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); });
         Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily && Families.GetAssBuildDatasDic().Count == 1, 200));
@@ -139,6 +139,23 @@ public class FamilyJobTests
         Assert.False(remain.SpeedUpForFamily.activeSelf);
         Assert.Contains(Families.GetAssBuildDatasDic().Values, a => a.guid == TestTown.World.guid);
         Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).ass_build.Count);
+
+        // Asking for a treasure's pieces: the "+" of its upgrade panel (scholar tower), confirmed; a second ask while the
+        // first is open is refused.
+        PlayerInput.Click(Game.Find("b605(Clone)"));
+        Game.Frames(3);
+        Click("BuildingTipCanvas/ThreeButtonNormal/EnterButton", 10);
+        for (int i = 0; i < 2; i++)
+        {
+            PlayerInput.Click(Game.Find("TreasureCanvas").GetComponentsInChildren<TreasureListItem>()[i].gameObject);
+            Game.Frames(5);
+            Click("TreasureCanvas/mTreasureUpgradePanel/mJiahao", 2);
+            Assert.Equal("Ask your family for pieces of this treasure?", Text("MessageBoxCanvas(Clone)/ContextText"));
+            Click("MessageBoxCanvas(Clone)/btnOK", 20);
+            Click("TreasureCanvas/mTreasureUpgradePanel/BtnClose", 5);
+        }
+        Assert.Equal(30010100u, Families.GetAssTreaDatasDic().Values.Single(a => a.guid == TestTown.World.guid).item_id);   // the first treasure's
+        Assert.Single(TestTown.World.families.First(f => f.base_info.coc_id == 7).ass_trea, a => a.guid == TestTown.World.guid);
 
         // Answering others: the family's donate function lists Cedric's building and Aldric's shard; each helps once.
         const string donate = "FamilyCanvas/FamilyDonatePartPanel/DonateGrid/FamilyDonateItem(Clone)/";
@@ -194,23 +211,22 @@ public class FamilyJobTests
         Assert.Equal(0, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
     }
 
+    // The campaign map from the family's battle function: a box not reached yet stays shut, the first opens; the taken
+    // Outpost 1 is refused; Outpost 2 (two wins take it) is attacked with the squad and the fight won: the server counts
+    // the win, the score reaches the second box, the gains come, and the game returns to the map; then Outpost 2 is scouted.
     [Fact]
-    public void FamilyPveCampaign_OpensTheCampaignMapAndClaimsAScoreBox()
+    public void FamilyPveCampaign_AttacksAndScoutsCheckpointsAndClaimsScoreBoxes()
     {
-        OpenFamily(In(2));
+        OpenFamily(w => { In(2)(w); w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); });
         Function(FmlSonFucnEmum.Battle);
         Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPveCanvas") is GameObject g && g.activeSelf, 300), "no campaign map");
         Game.Frames(5);
         var pve = Singleton<FamilyPveManager>.GetInstance();
         Assert.Equal("1 150 3", pve.NowGroupID + " " + pve.NowScore + " " + pve.BattleNum);
         Assert.StartsWith("150/", Text("UIFamilyPveCanvas/TextFightProgress"));
-        Map_FamilyPvePoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPvePoint>();
-        Assert.Equal("Outpost 1 Outpost 2", string.Join(" ", points.Select(p => p.Name.text)));
-        PlayerInput.Click(points[1].CanClickArea);                                   // the open checkpoint's panel
-        Game.Frames(2);
-        var panel = Game.Find("FamilyPveCanvas").GetComponentInChildren<FamilyPveholdPanelShort>();
-        Assert.Equal("Outpost 2 Lv.2", panel.mName.text + " " + panel.mLevel.text);
-        Assert.Equal("100 1 10", string.Join(" ", panel.RewardParent.GetComponentsInChildren<FamilyPVETipRewardItem>().Select(r => r.Count.text)));   // gold, item, family resource
+        Map_FamilyPvePoint[] Points() => Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPvePoint>();
+        Assert.Equal("Outpost 1 Outpost 2", string.Join(" ", Points().Select(p => p.Name.text)));
+        FamilyPveholdPanelShort Tap(int point) { PlayerInput.Click(Points()[point].CanClickArea); Game.Frames(2); return Game.Find("FamilyPveCanvas").GetComponentInChildren<FamilyPveholdPanelShort>(); }
         FamilyRewardBox[] boxes = Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>();
         uint gold = TestTown.World.player.money[1];
         PlayerInput.Click(boxes[1].gameObject);                                     // not reached yet: nothing claimed
@@ -219,8 +235,40 @@ public class FamilyJobTests
         Game.Frames(20);
         Assert.Equal(new uint[] { 1 }, pve.GetRewardID);
         Assert.Equal(gold + 100, TestTown.World.player.money[1]);
-        PlayerInput.Click(Game.Find("UIFamilyPveCanvas/mCloseBtn"));                // back to the town
-        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName, 300));
+
+        Assert.Null(Tap(0));                                                        // taken already
+        Assert.Equal("This checkpoint is already taken.", Game.Find("AlertMessage").GetComponentsInChildren<Text>().Last().text);
+        FamilyPveholdPanelShort panel = Tap(1);
+        Assert.Equal("Outpost 2 Lv.2", panel.mName.text + " " + panel.mLevel.text);
+        Assert.Equal("100 1 10", string.Join(" ", panel.RewardParent.GetComponentsInChildren<FamilyPVETipRewardItem>().Select(r => r.Count.text)));   // gold, item, family resource
+        Click("FamilyPveCanvas/" + panel.name + "/mAttactBtn");
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.FAMILY_PVE_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
+        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
+        PlayerInput.Click(zone);
+        Click("UIFight/herosContainer/ArmyButton2", 3);
+        PlayerInput.Click(zone);
+        PlayerInput.Click(zone);
+        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") is GameObject r && r.activeInHierarchy, 100), "no result");
+        Assert.Equal(gold + 200, TestTown.World.player.money[1]);
+        Click("UIFight/SuccessCanves/ReturnBtn", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPveCanvas") is GameObject g && g.activeSelf, 300), "not back on the map");
+        Game.Frames(5);
+        Assert.StartsWith("200/", Text("UIFamilyPveCanvas/TextFightProgress"));
+        Assert.Equal((1, false), (pve.GetAllCheckpoint()[2].WinNum, pve.GetAllCheckpoint()[2].IsPass));
+        PlayerInput.Click(Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>()[1].gameObject);
+        Game.Frames(20);
+        Assert.Equal(new uint[] { 1, 2 }, pve.GetRewardID);
+
+        PlayerInput.Click(Tap(1).mScoutBtn);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no scout");
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.FAMILY_PVE_DETECT, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)");                 // the camp of guanka_2
     }
 
     // The family's domain map: its function under the family info (from family level 5) loads the domain and opens it.
@@ -315,23 +363,38 @@ public class FamilyRulesTests
         Assert.Equal(msg_g2c_coc_join.status.have_coc, Join(h, 7).result);
     }
 
-    // Attacking a campaign checkpoint (12382): only an untaken, unattacked one whose earlier checkpoints are taken, while
-    // attempts are left; each attack uses one.
+    // Attacking a campaign checkpoint (12382): only an untaken one, not under attack (as it is till its fight ends), whose
+    // earlier checkpoints are taken, while attempts are left; each attack uses one. Its end (12383): a win counts, gives
+    // the score and gains; Outpost 2 is taken at its second win; a loss only frees it; no end without a fight.
     [Fact]
-    public void ACampaignAttackNeedsAnOpenCheckpointAndAttemptsLeft()
+    public void ACampaignAttackNeedsAnOpenCheckpointAndAttemptsLeftAndWinsTakeIt()
     {
         var (h, w) = Server();
         msg_g2c_coc_combat_pve_begin.status Attack(int gk) => TestTown.Ask<msg_g2c_coc_combat_pve_begin>(h, 12382, new msg_c2g_coc_combat_pve_begin { guanka_id = gk }).result;
+        msg_g2c_coc_combat_pve_end End(bool won) => TestTown.Ask<msg_g2c_coc_combat_pve_end>(h, 12383, new msg_c2g_coc_combat_pve_end {
+            battle_result = won ? msg_c2g_coc_combat_pve_end.battle_status.battle_success : msg_c2g_coc_combat_pve_end.battle_status.battle_fail });
         Assert.Equal(msg_g2c_coc_combat_pve_begin.status.no_coc, Attack(2));
         Join(h, 7);
         var pve = Wolves(w).pve;
-        pve.coc_battle_num = 2; pve.my_battle_num = 1; pve.gk_list.Clear();
+        pve.coc_battle_num = 2; pve.my_battle_num = 1; pve.now_score = 0; pve.gk_list.Clear();
         pve.gk_list.AddRange(new[] { new msg_coc_pvegk { guanka_id = 1, is_pass = 1 }, new msg_coc_pvegk { guanka_id = 2 }, new msg_coc_pvegk { guanka_id = 3, is_op = 1 } });
+        msg_coc_pvegk two = pve.gk_list[1];
         Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_pass, Attack(1));
         Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_fight, Attack(3));
         Assert.Equal(msg_g2c_coc_combat_pve_begin.status.succeed, Attack(2));
-        Assert.Equal(2u, pve.my_battle_num);
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_fight, Attack(2));
+        End(false);
+        Assert.Equal((0u, 0u, 0u), (two.win_n, two.is_op, pve.now_score));
         Assert.Equal(msg_g2c_coc_combat_pve_begin.status.no_times, Attack(2));
+        pve.coc_battle_num = 4;
+        uint gold = w.player.money[1];
+        Attack(2);
+        Assert.Equal(100u, End(true).reward_res.Single().res_num);
+        Assert.Equal((1u, 0u, 50u, gold + 100), (two.win_n, two.is_pass, pve.now_score, w.player.money[1]));
+        Attack(2);
+        End(true);
+        Assert.Equal(msg_g2c_coc_combat_pve_begin.status.is_pass, Attack(2));
+        Assert.Equal(msg_g2c_coc_combat_pve_end.status.fail, End(true).result);
     }
 
     [Fact]

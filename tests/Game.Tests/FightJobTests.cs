@@ -67,7 +67,7 @@ public class FightJobTests
         Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(castle.transform.position);
         PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
         for (int i = 0; i < 15; i++) PlayerLoop.Frame();
-        Assert.True(Vector3.Distance(commander.transform.position, castle.transform.position) < 5);     // his rush burnt it
+        Assert.True(Vector3.Distance(commander.transform.position, castle.transform.position) < 15);    // his rush (12 a frame) burnt it
         Assert.InRange(castle.GetComponent<Attackable>().GetHp(), 800, 950);
         Assert.True(fm.GetMyArmys()[0].GetHero().transform.position.z > 50);                           // the troops still far
         for (int i = 0; i < 3000 && !fm.IsGameOver(); i++) PlayerLoop.Frame();
@@ -76,5 +76,36 @@ public class FightJobTests
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));   // the win screen's panel
         Assert.True(Game.Until(() => TestTown.World.player.money[1] == gold + 100, 100));
         Assert.DoesNotContain(TestTown.World.map_boss_points.ToArray(), b => b.boss_id == 2001);
+    }
+
+    // The Storm Queen leads: her Thunder (a circle skill) dragged onto the left tower sends her there, the bolt strikes
+    // it (100 of its 1000); at once a second drag is refused (cool-down), after it her bolt strikes the right tower.
+    [Fact]
+    public void BattleFightPlay_TheCommandersThunderStrikesWhereItIsDropped()
+    {
+        TestTown.Start("fight-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; });
+        ToFight(0);
+        PlaceAll();
+        for (int i = 0; i < 80; i++) PlayerLoop.Frame();
+        GameObject queen = FightManager.GetInstance().GetMyArmys()[2].GetHero();
+        GameObject[] towers = Game.Roots().Where(r => r.name == "b201(Clone)").OrderBy(t => t.transform.position.x).ToArray();
+        void Cast(GameObject at)
+        {
+            GameObject image = queen.transform.Find("CaptainSkillImage(Clone)").gameObject;
+            Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(at.transform.position);
+            PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
+            for (int i = 0; i < 20; i++) PlayerLoop.Frame();
+        }
+        Cast(towers[0]);
+        Assert.True(Vector3.Distance(queen.transform.position, towers[0].transform.position) < 20);
+        Assert.Equal(900, towers[0].GetComponent<Attackable>().GetHp());
+        Assert.False(CommanderSkillManager.GetInstance().CurrentSkillEnable());
+        Vector3 stays = queen.transform.position;
+        Cast(towers[1]);                                                        // cooling down: refused
+        Assert.True(Vector3.Distance(queen.transform.position, stays) < 20);
+        Assert.Equal(1000, towers[1].GetComponent<Attackable>().GetHp());
+        Assert.True(Game.Until(() => CommanderSkillManager.GetInstance().CurrentSkillEnable(), 250));  // 10 s
+        Cast(towers[1]);
+        Assert.Equal(900, towers[1].GetComponent<Attackable>().GetHp());
     }
 }

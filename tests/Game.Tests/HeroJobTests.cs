@@ -309,6 +309,63 @@ public class HeroJobTests
         }
         Assert.Equal(new[] { "+4.6% ", "+4.6% -1.8%", "+7.3% ", "+10% +2.7%" }, shown);
         Assert.Equal(new uint[] { 46, 100, 0, 0 }, TestTown.World.platforms[0].property);
+        Click(r + "ButtonJingLian");   // 14.6% of the 20% the next level needs: nothing opens
+        Game.Frames(3);
+        Assert.False(Game.Find(r + "MChancelXiLianPanel").activeSelf);
+        var levels = new string[3];
+        for (int lv = 0; lv < 2; lv++)   // opens the page's last two properties, refines to the next level, turns to its page
+        {
+            for (int i = 2; i < 4; i++) { Click(r + "Attr_" + i); Click(r + "ButtonOpen"); Game.Frames(10); }
+            Click(r + "ButtonJingLian");
+            Game.Frames(3);
+            levels[2] = Shown(r + "MChancelXiLianPanel/Cost_0/Num") + " " + Shown(r + "MChancelXiLianPanel/Cost_1/Name") + " " + Shown(r + "MChancelXiLianPanel/Cost_1/Num");
+            Click(r + "MChancelXiLianPanel/ButtonOk");
+            Game.Frames(10);
+            Click(r + "ButtonRight");
+            Game.Frames(3);
+            levels[lv] = Shown(r + "TextChancelPlatformLv") + " " + Shown(r + "TextAfterValue");
+        }
+        Assert.Equal(new[] { "Chancel platform lv: 2 After: 22", "Chancel platform lv: 3 After: 39.3", "1 Gold 100" }, levels);
+        Assert.Equal((2u, 12, 17800u), (TestTown.World.platforms[0].lv, TestTown.World.platforms[0].property.Count, TestTown.World.player.money[1]));
+    }
+
+    [Fact]
+    public void SealsDecomposeOneByOneOrChosenTogetherIntoTheirPotionsAndNoneChosenSendsNothing()
+    {
+        TestTown.Start("hero-tests");
+        Click("MainCanvas/ChancelButton");
+        Game.Frames(10);
+        Click("ChancelCanvas/MChancelPlatformPanel/ButtonGetChancel");
+        Game.Frames(5);
+        for (int i = 0; i < 2; i++)   // Seal of Might (1 potion), Seal of Guard (2)
+        {
+            Click("ChancelCanvas/MChancelPlatformPanel/MChancelGetPanel/MChangelGetSonItems_1/ButtonBuy");
+            Game.Frames(3);
+            UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>().OnSubmit(true);
+            Game.Frames(10);
+        }
+        int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101);
+        Click("ChancelCanvas/BtnChancelBag");
+        Game.Frames(10);
+        const string bag = "ChancelCanvas/MChancelBagPanel/";
+        string Got() { Game.Frames(40); string n = Shown("GeneralGetObjsCanvas/Container/Pos0/test0/TextObjNum"); Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel"); Game.Frames(5); return n; }
+        var shown = new[] { Shown(bag + "TextSelectedChancellName"), "", "", "" };
+        Click(bag + "ButtonOneFenjieRight");   // the one selected
+        shown[1] = Got();
+        Click(bag + "ButtonManyFenjie");
+        Game.Frames(2);
+        Click(bag + "ButtonOneFenjie");   // none chosen: nothing sent
+        Game.Frames(10);
+        Assert.Single(ChancelManager.GetInstance().GetChancelDatas());
+        PlayerInput.Click(Game.Find(bag + "GridRoot").GetComponentsInChildren<ChancelBagItem>()[0].gameObject);
+        Game.Frames(2);
+        shown[2] = Shown(bag + "ChanceDesposeGetGridRoot/ChanceDesposeGetItem(Clone)/TextDesposeGetNum");
+        Click(bag + "ButtonOneFenjie");
+        shown[3] = Got();
+        Assert.Equal(new[] { "Seal of Might", "", "Despose get num: 2", "2" }, shown);
+        Assert.Equal(potions + 3, ItemManager.GetInstance().GetSpecialItemNumber(100101));
+        Assert.Empty(ChancelManager.GetInstance().GetChancelDatas());
+        Assert.Equal((0, 23u), (TestTown.World.seals.Count, TestTown.World.bag.First(i => i.itemid == 100101).count));
     }
 
     [Fact]
@@ -487,6 +544,27 @@ public class HeroJobTests
         Assert.Equal(new[] { 1, 1, 0, 1, 0 }, new[] { Captain(10901, 201), Captain(10903, 101), Captain(10903, 201), Captain(10903, 201), Captain(10901, 201) });
         Assert.Equal(new[] { 0u, 1u }, w.captains.captain_array.Select(c => c.state));
         Assert.Equal(9u, w.bag.First(i => i.itemid == 100201).count);
+    }
+
+    // The server's seal rules: only the player's seals on no platform decompose, each once; a decomposed seal's uid is
+    // not drawn again; a platform refines to the next level only when its properties reach that level's row and a next
+    // row exists, for the row's upgrade cost.
+    [Fact]
+    public void SealRulesDecomposeFreeSealsAndRefinePlatformsUpToTheTablesLastLevel()
+    {
+        var (w, h) = Server();
+        w.seals.AddRange(new[] { new msg_coc_seal { uid = 1, data_id = 101 }, new msg_coc_seal { uid = 2, data_id = 102 } });
+        var plat = new msg_coc_platform { id = 1, lv = 3, hero_uid = 65535, seal_uid = 2 };
+        plat.property.AddRange(Enumerable.Repeat(30u, 16));
+        w.platforms.Add(plat);
+        int Decompose(params uint[] uids) { var r = new msg_c2g_coc_seal_decompose(); r.seal_uid.AddRange(uids); return (int)TestTown.Ask<msg_g2c_coc_seal_decompose>(h, 12372, r).result; }
+        Assert.Equal(new[] { 1, 1, 1, 0 }, new[] { Decompose(), Decompose(2), Decompose(1, 9), Decompose(1, 1) });
+        Assert.Equal((21u, 3u), (w.bag.First(i => i.itemid == 100101).count, TestTown.Ask<msg_g2c_coc_seal_random>(h, 12371, new msg_c2g_coc_seal_random { rand_id = 2 }).coc_seal[0].uid));
+        int Refine(uint id) => (int)TestTown.Ask<msg_g2c_coc_seal_plat_jl>(h, 12376, new msg_c2g_coc_seal_plat_jl { plat_id = id }).result;
+        Assert.Equal(new[] { 1, 1 }, new[] { Refine(1), Refine(2) });   // 48% of the 50% level 4 needs; no platform 2
+        plat.property[0] = 50;
+        Assert.Equal(new[] { 0, 1 }, new[] { Refine(1), Refine(1) });   // level 4 is jiangyintai's last row
+        Assert.Equal((4u, 20, 20u, 19900u), (plat.lv, plat.property.Count, w.bag.First(i => i.itemid == 100101).count, w.player.money[1]));
     }
 
     // The server's hero rules: composing needs two heroes of one grade at their last level and skill level, outside the

@@ -36,6 +36,11 @@ public class FightSuccess : MonoBehaviour
         {
             Singleton<GSceneManager>.GetInstance().LoadScene(Singleton<GlobalConfig>.GetInstance().MainSceneName);
         }
+        else if (MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.FAMILY_PVE_ATTACK)   // as FightFailed returns
+        {
+            bool open = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily && Singleton<FamilyPveManager>.GetInstance().EndTime * 1000 > Singleton<ServerTimer>.GetInstance().GetServerTime();
+            Singleton<GSceneManager>.GetInstance().LoadScene(open ? "family_map" : Singleton<GlobalConfig>.GetInstance().MainSceneName);
+        }
         else
         {
             Singleton<GSceneManager>.GetInstance().LoadScene("map");
