@@ -95,6 +95,8 @@ public static class Game
             ("BuildingManager", new[] { "BuildingManager" }),
             ("UIFight", new[] { "Canvas", "UIFight", "UIFight.SkillButtons=SkillButton0,SkillButton1,SkillButton2,SkillButton3", "hide=SkillButton0,SkillButton1,SkillButton2,SkillButton3" }),
             ("UIFight/RankLookPlayerInfo", new[] { "RankLookPlayerInfo" }),
+            ("UIFight/ActivityKingDefenseUI", new[] { "hide=mSettlemenPanel,mSettlemenFaildPanel" }),
+            ("UIFight/ActivityKingDefenseUI/mMagicAdditionPanel", new[] { "MagicAdditionPanel", "MagicAdditionPanel.mAddNum=Add0,Add1,Add2,Add3,Add4,Add5" }),
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),

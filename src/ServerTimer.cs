@@ -14,6 +14,7 @@ public class ServerTimer : Singleton<ServerTimer>
 
     public void UpdateTime(ulong serverTimeMs)
     {
+        if (serverTimeMs >= 1000000000UL && serverTimeMs < 100000000000UL) serverTimeMs *= 1000;   // a date stamp in seconds (the messages' uint fields)
         mServerTime = serverTimeMs;
         mReceivedAt = Time.realtimeSinceStartup;
     }

@@ -25,6 +25,8 @@ namespace NetProto
     public uint defenc_id { get; set; }
     [global::ProtoBuf.ProtoMember(11, IsRequired = true, Name=@"buy_times", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
     public uint buy_times { get; set; }
+    [global::ProtoBuf.ProtoMember(12, IsRequired = true, Name=@"open_diff", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+    public uint open_diff { get; set; }
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

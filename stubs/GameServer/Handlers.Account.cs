@@ -19,7 +19,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_execute_gm_cmd] = p => ExecuteGmCmd(p.GetProtoData<msg_c2g_execute_gm_cmd>());
     }
 
-    static uint Now() => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    uint Now() => (uint)(world.NowMs / 1000);
 
     msg_g2c_change_name ChangeName(msg_c2g_change_name req)
     {

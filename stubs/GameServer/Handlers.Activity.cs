@@ -29,7 +29,10 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_olreward_load] = p => OlRewardLoad();
         handlers[(int)c2g_packet_id.packet_c2g_olreward_reward] = p => OlReward();
         handlers[(int)c2g_packet_id.packet_c2g_activity_base_load] = p => new msg_g2c_activity_base_load { ad_times = world.adventure_times };
-        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times, buy_times = world.king_buy_times };
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_load] = p => new msg_g2c_kingdefence_load { remain_times = world.king_remain_times, buy_times = world.king_buy_times,
+            open_diff = (uint)KingDiffs().Where(g => world.guardTable.Int(g, "level") <= CastleLevel()).Select(g => world.guardTable.Int(g, "grade")).DefaultIfEmpty(0).Max() };
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_start] = p => KingStart(p.GetProtoData<msg_c2g_kingdefence_start>());
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_result] = p => KingResult(p.GetProtoData<msg_c2g_kingdefence_result>());
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_fight] = p => KingFight();
         handlers[(int)c2g_packet_id.packet_c2g_defence_load_status] = p => DefenceLoadStatus();
@@ -40,8 +43,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_activity_get_award] = p => ActGetAward(p.GetProtoData<msg_c2g_act_get_award>());
     }
 
-    static DateTime ActNow() => DateTime.UtcNow;
-    static ulong ActNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    DateTime ActNow() => DateTimeOffset.FromUnixTimeMilliseconds((long)world.NowMs).UtcDateTime;
+    ulong ActNowMs() => world.NowMs;
 
     // Gives a table row's resources and items (ids "-1" or 0 are none); fills the reply's lists.
     void ActGive(Table table, int row, string resId, string resNum, string itemId, string itemNum, List<msg_RewardRes> res, List<msg_item> items)
@@ -347,8 +350,41 @@ public partial class Handlers
     }
 
     // ---- king's defense from the hub: the guard takes an attempt
+    // ---- king's defense from the flag: a difficulty (guard rows by grade, open from their castle level) takes an attempt; each
+    // wave after the first is asked for by 11407; the end gives the difficulty's defensereward row on a win
+    IEnumerable<int> KingDiffs() => Enumerable.Range(1, 99).Where(world.guardTable.Has);
+    int CastleLevel() => (int)(world.buildings.First(b => b.data_id / 100 == 101).data_id % 100);
+    IEnumerable<uint> KingMagics() => Enumerable.Range(1, 99).Where(world.guardItemTable.Has).Take(3).Select(i => (uint)i);
+
+    msg_g2c_kingdefence_start KingStart(msg_c2g_kingdefence_start req)
+    {
+        int row = KingDiffs().FirstOrDefault(g => world.guardTable.Int(g, "grade") == req.diff_lv && world.guardTable.Int(g, "level") <= CastleLevel());
+        if (row == 0 || world.king_remain_times == 0) return new msg_g2c_kingdefence_start { result = (EC)1 };
+        world.king_remain_times--;
+        world.king_defenc_id = (uint)row;
+        msg_g2c_kingdefence_start rsp = new msg_g2c_kingdefence_start { defenc_id = (uint)row };
+        rsp.magic_ids.AddRange(KingMagics());
+        return rsp;
+    }
+
+    msg_g2c_kingdefence_result KingResult(msg_c2g_kingdefence_result req)
+    {
+        msg_g2c_kingdefence_result rsp = new msg_g2c_kingdefence_result { charguid = world.guid, server_timestampms = ActNowMs() };
+        if (world.king_defenc_id == 0) { rsp.result = msg_g2c_kingdefence_result.status.no_challenge; return rsp; }
+        if (req.is_win) ActGive(world.defenseRewardTable, world.guardTable.Int((int)world.king_defenc_id, "grade"), "gaintype", "gainamount", "itemtype", "itemamount", rsp.reward_res, rsp.item);
+        world.king_defenc_id = 0;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
     msg_g2c_kingdefence_fight KingFight()
     {
+        if (world.king_defenc_id != 0)
+        {
+            msg_g2c_kingdefence_fight next = new msg_g2c_kingdefence_fight { defenc_id = world.king_defenc_id };
+            next.magic_ids.AddRange(KingMagics().Select(i => new msg_magicr { magic_id = i }));
+            return next;
+        }
         if (world.king_remain_times == 0) return new msg_g2c_kingdefence_fight { result = 1 };
         world.king_remain_times--;
         return new msg_g2c_kingdefence_fight();

@@ -1,8 +1,8 @@
 // Stand-in for the game's servers: replies of the family area (load, create, join, exit, join requests, search,
 // members, posts, kicks, edit, sign-in and its box, donations, technologies, building and treasure assist requests,
-// the campaign's load and score boxes, the domain, its war record and the war's sign-up) and its pushes (at login the
-// player's family and post; "family data valid" after joining; member changes), computed from the request, the world's
-// families and the game's tables.
+// the campaign's load and score boxes, the domain, its war record, the war's sign-up, enemy, fights and rewards) and its
+// pushes (at login the player's family and post; "family data valid" after joining; member changes; the war's state),
+// computed from the request, the world's families and the game's tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,10 +51,13 @@ public partial class Handlers
         handlers[12392] = p => GvgRecords();
         handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_load] = p => KgvgLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_sign_up] = p => KgvgSignUp();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_fight_begin] = p => KgvgFightBegin(p.GetProtoData<msg_c2g_coc_kgvg_fight_begin>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_fight_end] = p => KgvgFightEnd(p.GetProtoData<msg_c2g_coc_kgvg_fight_end>());
+        handlers[(int)c2g_packet_id.packet_c2g_coc_kgvg_reward] = p => KgvgReward();
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_score_reward] = p => PveScoreReward(p.GetProtoData<msg_c2g_coc_combat_score_reward>());
     }
 
-    static ulong FamilyNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    ulong FamilyNowMs() => world.NowMs;
     Family FamilyById(uint id) => world.families.FirstOrDefault(f => f.base_info.coc_id == id);
     Family MyFamily() => FamilyById(world.my_coc_id);
     msg_coc_member Me(Family f) => f?.members.FirstOrDefault(m => m.guid == world.guid);
@@ -664,11 +667,133 @@ public partial class Handlers
         return rsp;
     }
 
+    // The war's stage on the server's clock, by the family_war week (day of week 0 = Sunday, hour; a stage may wrap the week).
+    FamilyPVPStage KgvgStage()
+    {
+        DateTime t = DateTimeOffset.FromUnixTimeMilliseconds((long)world.NowMs).UtcDateTime;
+        int now = (int)t.DayOfWeek * 24 + t.Hour;
+        for (int s = 1; s <= 4; s++)
+        {
+            int a = world.familyWarTable.Int(s, "open_day") * 24 + world.familyWarTable.Int(s, "open_time"), b = world.familyWarTable.Int(s, "close_day") * 24 + world.familyWarTable.Int(s, "close_time");
+            if (a < b ? now >= a && now < b : now >= a || now < b) return (FamilyPVPStage)s;
+        }
+        return FamilyPVPStage.NONE;
+    }
+
+    // The enemy: the other signed-up family nearest in level.
+    Family KgvgEnemy(Family f) => f == null || !f.kgvg_sign_up ? null
+        : world.families.Where(x => x != f && x.kgvg_sign_up).OrderBy(x => Math.Abs((int)x.base_info.lv - (int)f.base_info.lv)).FirstOrDefault();
+
+    // A family's war buildings: its domain buildings with their defenders (three places each).
+    List<msg_coc_gvg_gk> KgvgPoints(Family f) => f.kgvg_points ??= f.manor.Select(b =>
+    {
+        var gk = new msg_coc_gvg_gk { building_id = b.building_id };
+        gk.user.AddRange(Enumerable.Range(0, 3).Select(i => f.members.FirstOrDefault(m => i < b.mem_guid.Count && m.guid == b.mem_guid[i]) is msg_coc_member m
+            ? new msg_coc_gvg_user { user_guid = m.guid, user_name = m.name, user_lv = m.lv, user_ph = m.photo_id, user_cup = m.cup } : new msg_coc_gvg_user()));
+        return gk;
+    }).ToList();
+
+    // The war's result for a family: 3 won (no enemy or more score), 2 drawn, 1 lost.
+    uint KgvgResult(Family f, Family e) => e == null || f.kgvg_score > e.kgvg_score ? 3u : f.kgvg_score == e.kgvg_score ? 2u : 1u;
+
     msg_g2c_coc_kgvg_load KgvgLoad()
     {
-        Family f = MyFamily();
+        Family f = MyFamily(), e = KgvgEnemy(f);
         if (f == null) return new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), result = 1 };
-        return new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), is_sign_up = f.kgvg_sign_up ? 1u : 0u, my_coc_lv = f.base_info.lv };
+        var rsp = new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), is_sign_up = f.kgvg_sign_up ? 1u : 0u, my_coc_lv = f.base_info.lv,
+            is_recv = world.kgvg_recv, fight_ret = KgvgResult(f, e), my_coc_score = f.kgvg_score, my_coc_battle_n = f.kgvg_battle_n, my_coc_win_n = f.kgvg_win_n,
+            my_battle_num = (uint)Math.Max(0, world.familyShareconfigTable.Int(100201, "value") - (int)world.kgvg_attacks), my_coc_left_n = (uint)KgvgPoints(f).Count(p => p.is_lost == 0) };
+        if (e == null) return rsp;
+        rsp.is_tar_coc_valid = 1;
+        (rsp.tar_coc_name, rsp.tar_coc_lv, rsp.tar_coc_ph, rsp.tar_coc_score) = (e.base_info.name, e.base_info.lv, e.base_info.photo_id, e.kgvg_score);
+        (rsp.tar_coc_battle_n, rsp.tar_coc_win_n, rsp.tar_coc_left_n) = (e.kgvg_battle_n, e.kgvg_win_n, (uint)KgvgPoints(e).Count(p => p.is_lost == 0));
+        rsp.my_coc_point_n = (uint)KgvgPoints(e).Count(p => p.is_lost > 0);
+        rsp.tar_coc_point_n = (uint)KgvgPoints(f).Count(p => p.is_lost > 0);
+        rsp.point_list.AddRange(KgvgPoints(e));
+        return rsp;
+    }
+
+    // Attacking an enemy building's defender in the fight stage: the place must hold a defender not beaten yet, the
+    // building not taken nor under attack, and the player attacks left (shareconfig 100201); the fight is on the defender's base.
+    msg_g2c_coc_kgvg_fight_begin KgvgFightBegin(msg_c2g_coc_kgvg_fight_begin req)
+    {
+        Family f = MyFamily(), e = KgvgEnemy(f);
+        msg_coc_gvg_gk gk = e == null ? null : KgvgPoints(e).FirstOrDefault(p => p.building_id == req.build_id);
+        msg_coc_gvg_user u = gk != null && req.pos < gk.user.Count ? gk.user[(int)req.pos] : null;
+        var rsp = new msg_g2c_coc_kgvg_fight_begin { server_timestampms = (uint)(FamilyNowMs() / 1000), result = 1 };
+        if (KgvgStage() == FamilyPVPStage.FIGHT && u != null && u.user_guid != 0 && u.is_lost == 0 && gk.is_lost == 0 && gk.is_fighting == 0
+            && world.kgvg_attacks < world.familyShareconfigTable.Int(100201, "value"))
+        {
+            rsp.result = 0;
+            world.kgvg_attacks++;
+            gk.is_fighting = 1;
+            world.kgvg_fight = new[] { gk.building_id, req.pos };
+            rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue((uint)u.user_guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
+            foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
+                rsp.fight_heroes.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+            rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        }
+        rsp.my_battle_num = (uint)Math.Max(0, world.familyShareconfigTable.Int(100201, "value") - (int)world.kgvg_attacks);
+        return rsp;
+    }
+
+    // The end of a war fight, as the client's fight decided it: the attack counts; a win beats the defender, and with all
+    // its defenders beaten the building is taken: the family gains its pvpjifen score and the player its gains (family
+    // pvp_fightrewardid by building type, family_pvereward). The families' games are told (22413).
+    msg_g2c_coc_kgvg_fight_end KgvgFightEnd(msg_c2g_coc_kgvg_fight_end req)
+    {
+        Family f = MyFamily(), e = KgvgEnemy(f);
+        uint[] at = world.kgvg_fight;
+        msg_coc_gvg_gk gk = at == null || e == null ? null : KgvgPoints(e).FirstOrDefault(p => p.building_id == at[0]);
+        var rsp = new msg_g2c_coc_kgvg_fight_end { server_timestampms = (uint)(FamilyNowMs() / 1000), battle_result = (uint)req.battle_result };
+        if (gk == null) { rsp.result = 1; return rsp; }
+        world.kgvg_fight = null;
+        gk.is_fighting = 0;
+        f.kgvg_battle_n++;
+        if (req.battle_result == msg_c2g_coc_kgvg_fight_end.battle_status.battle_success)
+        {
+            f.kgvg_win_n++;
+            gk.user[(int)at[1]].is_lost = 1;
+            if (gk.user.All(u => u.user_guid == 0 || u.is_lost > 0))
+            {
+                gk.is_lost = 1;
+                f.kgvg_score += world.familyBuildingTable.Int((int)gk.building_id, "pvpjifen");
+                int[] ids = world.familyTable.Ints((int)f.base_info.lv, "pvp_fightrewardid");
+                int type = world.familyBuildingTable.Int((int)gk.building_id, "building_type"), reward = ids.Length == 0 ? 0 : ids[Math.Min(type, ids.Length) - 1];
+                int[] types = world.familyPveRewardTable.Ints(reward, "familypve_resourcetype"), nums = world.familyPveRewardTable.Ints(reward, "familypve_resourcenum");
+                for (int i = 0; i < types.Length && i < nums.Length; i++)
+                    if (types[i] > 0) { TownGain(types[i], nums[i]); rsp.reward_res.Add(new msg_RewardRes { res_type = (uint)types[i], res_num = (uint)nums[i] }); }
+            }
+        }
+        var push = new msg_g2c_coc_kgvg_data_sync_push { server_timestampms = rsp.server_timestampms, my_coc_battle_n = f.kgvg_battle_n, my_coc_win_n = f.kgvg_win_n,
+            my_coc_score = f.kgvg_score, my_coc_point_n = (uint)KgvgPoints(e).Count(p => p.is_lost > 0), tar_coc_left_n = (uint)KgvgPoints(e).Count(p => p.is_lost == 0) };
+        push.point_list.Add(gk);
+        Push((int)g2c_packet_id.packet_g2c_coc_kgvg_data_sync_push, push);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // The war's rewards in the reward stage, once, for a signed-up family: the family level's pvpvictory/pvptie/pvplose
+    // resources and items by the war's result.
+    msg_g2c_coc_kgvg_req_reward KgvgReward()
+    {
+        Family f = MyFamily();
+        var rsp = new msg_g2c_coc_kgvg_req_reward { server_timestampms = (uint)(FamilyNowMs() / 1000), result = 1 };
+        if (f != null && f.kgvg_sign_up && world.kgvg_recv == 0 && KgvgStage() == FamilyPVPStage.REWARD)
+        {
+            rsp.result = 0;
+            world.kgvg_recv = 1;
+            string kind = new[] { "", "pvplose", "pvptie", "pvpvictory" }[KgvgResult(f, KgvgEnemy(f))];
+            int lv = (int)f.base_info.lv;
+            int[] types = world.familyTable.Ints(lv, kind + "_restype"), nums = world.familyTable.Ints(lv, kind + "_resnum");
+            for (int i = 0; i < types.Length && i < nums.Length; i++)
+                if (types[i] > 0) { TownGain(types[i], nums[i]); rsp.add_money.Add(new msg_RewardRes { res_type = (uint)types[i], res_num = (uint)nums[i] }); }
+            int[] items = world.familyTable.Ints(lv, kind + "_itemsid"), counts = world.familyTable.Ints(lv, kind + "_itemsnum");
+            for (int i = 0; i < items.Length && i < counts.Length; i++)
+                if (items[i] > 0) { AddToBag(items[i], counts[i]); rsp.add_item.Add(new msg_item { itemid = items[i], count = (uint)counts[i], isnew = true }); }
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
     }
 
     // An officer with the war right signs his family up, once, when it has the level (shareconfig 100152) and cups (100206).

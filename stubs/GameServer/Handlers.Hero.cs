@@ -184,8 +184,8 @@ public partial class Handlers
         return true;
     }
 
-    static ulong NowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-    static uint NowSec() => (uint)(NowMs() / 1000);
+    ulong NowMs() => world.NowMs;
+    uint NowSec() => (uint)(NowMs() / 1000);
 
     // Takes `cost` of money type `type` if the player has it.
     bool Pay(int type, uint cost)

@@ -22,7 +22,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back_result] = p => MapFightBackResult(p.GetProtoData<msg_c2g_map_log_fight_back_result>());
     }
 
-    static ulong MapNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    ulong MapNowMs() => world.NowMs;
 
     msg_g2c_map_look_over MapLookOver()
     {

@@ -35,7 +35,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_friend_fight_play] = p => FriendFight(p.GetProtoData<msg_c2g_friend_fight_play>());
     }
 
-    static ulong SocialNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    ulong SocialNowMs() => world.NowMs;
 
     msg_g2c_mail_load MailLoad()
     {
@@ -235,7 +235,7 @@ public partial class Handlers
     {
         if (string.IsNullOrEmpty(req.msg))
             return new msg_g2c_chat_world_send { result = 1 };
-        world.world_chat.Add(new chat_msg { guid = req.guid, msg = req.msg, send_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds() << 32 | ++chatSeq,
+        world.world_chat.Add(new chat_msg { guid = req.guid, msg = req.msg, send_tm = SocialNowMs() / 1000 << 32 | ++chatSeq,
             photo = (uint)req.photo, name = req.name, lv = (uint)req.lv, coc_id = req.coc_id });
         return new msg_g2c_chat_world_send();
     }

@@ -35,7 +35,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_res_collect_once] = p => ResCollectOnce();
     }
 
-    static ulong TownNowMs() => (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    ulong TownNowMs() => world.NowMs;
 
     // Takes the costs (money index = SourceType) if the player has all of them.
     bool TownPay(int[] types, int[] amounts)
@@ -350,7 +350,7 @@ public partial class Handlers
 
     msg_ResPoint TownFindRes(uint id) => world.resource_points.FirstOrDefault(r => r.boss_id == id);
 
-    static uint TownNowS() => (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+    uint TownNowS() => (uint)(world.NowMs / 1000);
 
     msg_g2c_map_res_levelup ResLevelup(msg_c2g_map_res_levelup req)
     {

@@ -19,7 +19,7 @@ public partial class Handlers
     {
         this.world = world;
         handlers[(int)c2l_packet_id.packet_c2l_login] = p => Login(p.GetProtoData<msg_c2l_login>(), gateHost, gatePort);
-        handlers[(int)c2g_packet_id.packet_c2g_heartbeat] = p => new msg_g2c_heartbeat { server_timestamps = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+        handlers[(int)c2g_packet_id.packet_c2g_heartbeat] = p => new msg_g2c_heartbeat { server_timestamps = world.NowMs };
         handlers[(int)c2g_packet_id.packet_c2g_login_check] = p => LoginCheck(p.GetProtoData<msg_c2g_login_check>());
         handlers[(int)c2g_packet_id.packet_c2g_load_info] = p => world.player;
         handlers[(int)c2g_packet_id.packet_c2g_heroes_load_info] = p => world.heroes;

@@ -21,6 +21,7 @@ public partial class World
     public uint ol_counted;                                // seconds online already counted when the server starts
     public uint adventure_times;                             // the Activity hub's adventure attempts left today
     public uint king_remain_times, king_buy_times;           // king's defense attempts left today, bought today
+    public uint king_defenc_id;                              // the king's defense running (its guard row; 0: none)
     public List<uint> open_acts = new List<uint>();          // the events open now (100: the online chest)
     public List<msg_act_base_info> acts = new List<msg_act_base_info>();
     public List<msg_act_base_task> act_tasks = new List<msg_act_base_task>();
@@ -33,5 +34,6 @@ public partial class World
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),
         activityBoxTable = new Table("activitybox"), newTargetTable = new Table("newtarget"), newProgressTable = new Table("newprogress"),
-        timeChestTable = new Table("timechest"), actShareconfigTable = new Table("shareconfig"), pveTable = new Table("pve");
+        timeChestTable = new Table("timechest"), actShareconfigTable = new Table("shareconfig"), pveTable = new Table("pve"),
+        guardTable = new Table("guard"), guardItemTable = new Table("guarditem"), defenseRewardTable = new Table("defensereward");
 }

@@ -18,11 +18,13 @@ public partial class World
     public List<uint> assisted = new List<uint>();               // others' assist requests the player has answered
     public int pve_fight_gk;                                     // the campaign checkpoint the player is fighting (0: none)
     public uint pve_win_score;                                   // campaign score a won checkpoint fight gives
+    public uint kgvg_attacks, kgvg_recv;                         // the player's war attacks used this week; war rewards taken
+    public uint[] kgvg_fight;                                    // the enemy building and place the player is attacking (null: none)
 
     [JsonIgnore] public readonly Table familyTable = new Table("family"), familyPeopleTable = new Table("family_people"),
         familyTechTable = new Table("family_technology"), commonTable = new Table("common"), familyShareconfigTable = new Table("shareconfig"),
         familyPveTable = new Table("family_pve"), familyPveRewardTable = new Table("family_pvereward"), familyPveGuankaTable = new Table("family_pveguanka"),
-        familyBuildingTable = new Table("family_building");
+        familyBuildingTable = new Table("family_building"), familyWarTable = new Table("family_war");
 }
 
 public class Family
@@ -39,4 +41,7 @@ public class Family
     public List<msg_coc_manorgk> manor = new List<msg_coc_manorgk>();              // the domain's buildings and their defenders
     public List<msg_manor_gvgrd> gvgrd = new List<msg_manor_gvgrd>();               // the family's past wars
     public bool kgvg_sign_up;                                                        // signed up for this week's war
+    public int kgvg_score;                                                           // this war: score, attacks made, attacks won
+    public uint kgvg_battle_n, kgvg_win_n;
+    public List<msg_coc_gvg_gk> kgvg_points;                                         // its domain buildings in the war (from the domain at first)
 }

@@ -16,7 +16,8 @@ public partial class World
     public List<msg_ResPoint> resource_points = new List<msg_ResPoint>();   // the player's resource points on the map
 
     [JsonIgnore] public readonly Dictionary<uint, ulong> res_settled_ms = new Dictionary<uint, ulong>();   // last settlement of each point
-    [JsonIgnore] public readonly ulong started_ms = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    [JsonIgnore] readonly long created_ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    [JsonIgnore] public ulong started_ms => (ulong)(created_ms + clock_shift_ms);
     [JsonIgnore] public readonly Table buildingsTable = new Table("buildings"), triggerTable = new Table("trigger"),
         resourceBuildingTable = new Table("resourcebuilding");
 }

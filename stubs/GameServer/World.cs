@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the one player's world, seeded from world.json (and each area's world.<area>.json)
 // and kept in memory.
+using System;
 using System.IO;
 using NetProto;
 using Newtonsoft.Json;
@@ -11,6 +12,8 @@ public partial class World
     public msg_g2c_get_all_heros heroes;
     public msg_g2c_captain_load captains;
     public uint[] module_flags;
+    public long clock_shift_ms;   // moves the server's clock (0: real time)
+    [JsonIgnore] public ulong NowMs => (ulong)(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + clock_shift_ms);
 
     // the key the login server gave out last; the gateway's login_check must bring it back
     [JsonIgnore] public uint loginKey;

@@ -343,6 +343,56 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void AKingsDefenseDifficultyStartedFromTheFlagRunsItsWavesToTheResult()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("Flag");
+        Wait(5);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
+        Wait(10);
+        Click("KingDefensePanel/mDefenseBtn_2");   // difficulty 3 needs castle level 4
+        Wait(10);
+        Assert.Equal(1u, TestTown.World.king_remain_times);
+        Click("KingDefensePanel/mDefenseBtn_1");
+        Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        const string ui = "UIFight/ActivityKingDefenseUI/";
+        Assert.Equal(("Wave 2", "Activity king defense attack level: 1 15"), (Shown(ui + "mAttackingSideInfoPanel/mName"), Shown(ui + "ActivityKingDefenseAttackLevel")));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));
+        foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())   // the towers' work, at once
+            pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn").activeInHierarchy, 400));   // wave 2, asked of the server
+        Assert.Equal("Activity king defense attack level: 2 15", Shown(ui + "ActivityKingDefenseAttackLevel"));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Wait(20);
+        Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => TestTown.World.king_defenc_id == 0 && Game.Find(ui + "mSettlemenPanel/mDefNum") is GameObject n && n.GetComponent<Text>().text != "", 400));
+        Assert.Equal((true, false, "1"), (Game.Find(ui + "mSettlemenPanel").activeSelf, Game.Find(ui + "mSettlemenFaildPanel").activeSelf,
+            Shown(ui + "mSettlemenPanel/mDefNum")));   // the castle fell in wave 2: one wave held
+        Assert.Equal(0u, TestTown.World.king_remain_times);
+    }
+
+    [Fact]
+    public void AKingsDefenseDifficultyOpensWithItsCastleLevelTakesAnAttemptAndOnlyAWinGivesItsReward()
+    {
+        Handlers h = Server(out World w);
+        msg_g2c_kingdefence_start Start(uint diff) => TestTown.Ask<msg_g2c_kingdefence_start>(h, 11406, new msg_c2g_kingdefence_start { diff_lv = diff });
+        msg_g2c_kingdefence_result End(bool win) => TestTown.Ask<msg_g2c_kingdefence_result>(h, 11408, new msg_c2g_kingdefence_result { is_win = win });
+        w.king_remain_times = 2;
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_kingdefence_load>(h, 11405, new msg_c2g_kingdefence_load()).open_diff);   // castle level 1
+        Assert.Equal(((EC)1, 2u), (Start(2).result, w.king_remain_times));
+        Assert.Equal(msg_g2c_kingdefence_result.status.no_challenge, End(true).result);
+        uint gold = w.player.money[1];
+        Assert.Equal((1u, 3), (Start(1).defenc_id, TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight()).magic_ids.Count));
+        Assert.Empty(End(false).reward_res);
+        Start(1);
+        Assert.Equal((gold + 100, 0u), (End(true).money[1], w.king_remain_times));
+        Assert.Equal((EC)1, Start(1).result);   // no attempt left
+    }
+
+    [Fact]
     public void TheBountyHuntPointOnTheMapDealsStagesForDiamondsAndSellsAttemptsUntilTheDiamondsRunShort()
     {
         TestTown.Start("activity-tests", w => w.player.money[0] = 35);

@@ -272,9 +272,9 @@ public class FamilyJobTests
     }
 
     // The family's domain map: its function under the family info (from family level 5) loads the domain and opens it.
-    static void OpenDomain()
+    static void OpenDomain(Action<World> seed = null)
     {
-        OpenFamily(In(0, lv: 5));
+        OpenFamily(w => { In(0, lv: 5)(w); seed?.Invoke(w); });
         Function(FmlSonFucnEmum.Land);
         Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyDomainCanvas") is GameObject g && g.activeSelf, 300), "no domain map");
         Game.Frames(5);
@@ -299,8 +299,8 @@ public class FamilyJobTests
     public void FamilyDomainDefense_TheLeaderSetsDefendersOnADomainBuilding()
     {
         const string domain = "UIFamilyDomainCanvas/", set = domain + "DefenseSetPanel/";
+        OpenDomain(w => w.clock_shift_ms = At(DayOfWeek.Monday, 12));             // not in the war's fight stage: defenders stay then
         string me = TestTown.World.player.name;
-        OpenDomain();
         Map_FamilyDomainPoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyDomainPoint>();
         Assert.Equal("Fortress Watchtower", string.Join(" ", points.Select(p => p.Name.text)));
         PlayerInput.Click(points[1].CanClickArea);
@@ -325,16 +325,78 @@ public class FamilyJobTests
         Assert.Equal("Lv.15", points[1].HeadIconParent.GetChild(0).GetComponent<FamilyPVEMapHead>().Level.text);   // the point shows its defenders
     }
 
+    // Moves the server's clock to the coming weekday and hour (the war's stages follow the family_war week).
+    internal static long At(DayOfWeek day, int hour)
+    {
+        DateTime now = DateTime.UtcNow;
+        return (long)(now.Date.AddDays(((int)day - (int)now.DayOfWeek + 7) % 7).AddHours(hour) - now).TotalMilliseconds;
+    }
+
     [Fact]
     public void FamilyPvpWar_TheDomainOpensTheWarAndTheLeaderSignsUp()
     {
-        OpenDomain();
+        OpenDomain(w => w.clock_shift_ms = At(DayOfWeek.Monday, 12));
         Click("UIFamilyDomainCanvas/PVPButton");
         Assert.True(Game.Find("UIFamilyPVPEntryCanvas").activeSelf);
         Assert.Equal(FamilyPVPStage.SIGN_UP, UIFamilyPVPEntryCanvas.GetPVPCurStage());
         Click("UIFamilyPVPEntryCanvas/SignUpBtn");
         Assert.True(MonoSingleton<FamilyMapDataManager>.GetInstance().IsSignUp);
         Assert.True(TestTown.World.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up);
+    }
+
+    // Thursday, the fight stage: the war screen from the entry shows the matched Red Banners; the war situation lists
+    // their buildings; Eirik on the Fortress is attacked with the squad and the fight won: the Fortress is taken on the
+    // server. Saturday, the reward stage: the won war's rewards are claimed, once.
+    [Fact]
+    public void FamilyPvpWar_TheFamilyFightsTheMatchedEnemyAndClaimsTheWarRewards()
+    {
+        OpenDomain(w => { w.clock_shift_ms = At(DayOfWeek.Thursday, 12); w.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up = true; });
+        Click("UIFamilyDomainCanvas/PVPButton");
+        Assert.Equal(FamilyPVPStage.FIGHT, UIFamilyPVPEntryCanvas.GetPVPCurStage());
+        Click("UIFamilyPVPEntryCanvas/EnterBattleButton", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "no war map");
+        Game.Frames(20);
+        Assert.Equal("Red Banners Lv.3", Text("UIFamilyPVPCanvas/EnemyFamilyName") + " " + Text("UIFamilyPVPCanvas/EnemyLevelText"));
+        Click("UIFamilyPVPCanvas/WarSituationButton", 10);
+        FamilyWarSituation[] buildings = Game.Find("UIFamilyPVPCanvas/BuildingsParent").GetComponentsInChildren<FamilyWarSituation>();
+        Assert.Equal("Watchtower Fortress", string.Join(" ", buildings.Select(b => b.BuildingName.text)));
+        UIFamilyPVPCanvas war = Game.Find("UIFamilyPVPCanvas").GetComponent<UIFamilyPVPCanvas>();
+        Assert.NotNull(war.AttackBtnImage.material);                                // the Watchtower, first, has no defender: greyed
+        PlayerInput.Click(buildings[1].gameObject);
+        Game.Frames(2);
+        Assert.Null(war.AttackBtnImage.material);
+        Click("UIFamilyPVPCanvas/AttackBtn", 5);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
+        Game.Frames(40);
+        Assert.Equal(EnterMapModle.FAMILY_PVP_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
+        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
+        PlayerInput.Click(zone);
+        Click("UIFight/herosContainer/ArmyButton2", 3);
+        PlayerInput.Click(zone);
+        PlayerInput.Click(zone);
+        for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") is GameObject r && r.activeInHierarchy, 100), "no result");
+        Family wolves = TestTown.World.families.First(f => f.base_info.coc_id == 7), banners = TestTown.World.families.First(f => f.base_info.coc_id == 9);
+        Assert.Equal((1u, 100), (banners.kgvg_points[0].is_lost, wolves.kgvg_score));
+
+        Click("UIFight/SuccessCanves/ReturnBtn", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "not back on the war map");
+        TestTown.World.clock_shift_ms = At(DayOfWeek.Saturday, 12);
+        Click("UIFamilyPVPCanvas/HomeButton", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600), "not in town");
+        Game.Frames(5);
+        Click("MainCanvas/FamilyButton", 40);
+        Function(FmlSonFucnEmum.Land);
+        Assert.True(Game.Until(() => Game.Find("UIFamilyDomainCanvas") is GameObject g && g.activeSelf, 300), "no domain map");
+        Click("UIFamilyDomainCanvas/PVPButton");
+        Assert.Equal(FamilyPVPStage.REWARD, UIFamilyPVPEntryCanvas.GetPVPCurStage());
+        uint gold = TestTown.World.player.money[1], stones = TestTown.World.bag.FirstOrDefault(i => i.itemid == 100101)?.count ?? 0;
+        Click("UIFamilyPVPEntryCanvas/ReceiveBtn");
+        Click("UIFamilyPVPEntryCanvas/ReceiveBtn");                                 // taken already: nothing more
+        Assert.Equal((gold + 500, stones + 1), (TestTown.World.player.money[1], TestTown.World.bag.First(i => i.itemid == 100101).count));
+        Assert.Equal(gold + 500, (uint)Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Gold));
     }
 }
 
@@ -512,5 +574,37 @@ public class FamilyRulesTests
         Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.succeed, SignUp().result);
         Assert.Equal(msg_g2c_coc_kgvg_sign_up.status.failed, SignUp().result);
         Assert.Equal(1u, TestTown.Ask<msg_g2c_coc_kgvg_load>(h, 12331, new msg_c2g_coc_kgvg_load()).is_sign_up);
+    }
+
+    // The war (12332-12334): an attack only in the fight stage, on a place with a defender not beaten, while attacks are
+    // left; a lost fight only frees the building, a won one beats the defender and, the last one, takes the building for
+    // its score; no end without a fight; the rewards only in the reward stage, once (a won war: pvpvictory).
+    [Fact]
+    public void AWarAttackNeedsTheFightStageADefenderAndAttacksLeftAndTheRewardsComeOnce()
+    {
+        var (h, w) = Server();
+        Join(h, 7);
+        (Wolves(w).kgvg_sign_up, Wolves(w).base_info.lv) = (true, 5);
+        uint Begin(int b) => TestTown.Ask<msg_g2c_coc_kgvg_fight_begin>(h, 12332, new msg_c2g_coc_kgvg_fight_begin { build_id = b }).result;
+        uint End(bool won) => TestTown.Ask<msg_g2c_coc_kgvg_fight_end>(h, 12333, new msg_c2g_coc_kgvg_fight_end { battle_result = won
+            ? msg_c2g_coc_kgvg_fight_end.battle_status.battle_success : msg_c2g_coc_kgvg_fight_end.battle_status.battle_fail }).result;
+        uint Reward() => TestTown.Ask<msg_g2c_coc_kgvg_req_reward>(h, 12334, new msg_c2g_coc_kgvg_req_reward()).result;
+        w.clock_shift_ms = FamilyJobTests.At(DayOfWeek.Monday, 12);
+        Assert.Equal(1u, Begin(1));
+        w.clock_shift_ms = FamilyJobTests.At(DayOfWeek.Thursday, 12);
+        Assert.Equal((1u, 1u), (Begin(2), End(true)));                                // the Watchtower has no defender; no fight
+        Assert.Equal((0u, 1u), (Begin(1), Begin(1)));                                 // one attack a week
+        msg_coc_gvg_gk fort = w.families.First(f => f.base_info.coc_id == 9).kgvg_points[0];
+        End(false);
+        Assert.Equal((0u, 0u, 0u), (fort.user[0].is_lost, fort.is_lost, fort.is_fighting));
+        w.kgvg_attacks = 0;
+        Begin(1);
+        End(true);
+        Assert.Equal((1u, 1u, 100), (fort.user[0].is_lost, fort.is_lost, Wolves(w).kgvg_score));
+        Assert.Equal(1u, Reward());
+        w.clock_shift_ms = FamilyJobTests.At(DayOfWeek.Saturday, 12);
+        uint gold = w.player.money[1];
+        Assert.Equal((0u, 1u), (Reward(), Reward()));
+        Assert.Equal(gold + 500, w.player.money[1]);
     }
 }

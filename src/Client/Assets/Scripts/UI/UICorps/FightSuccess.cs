@@ -41,6 +41,12 @@ public class FightSuccess : MonoBehaviour
             bool open = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily && Singleton<FamilyPveManager>.GetInstance().EndTime * 1000 > Singleton<ServerTimer>.GetInstance().GetServerTime();
             Singleton<GSceneManager>.GetInstance().LoadScene(open ? "family_map" : Singleton<GlobalConfig>.GetInstance().MainSceneName);
         }
+        else if (MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.FAMILY_PVP_ATTACK)
+        {
+            bool fight = Singleton<FamilyManager>.GetInstance().GetFamilyData().ifInFamily && UIFamilyPVPEntryCanvas.GetPVPCurStage() == FamilyPVPStage.FIGHT;
+            if (fight) MonoSingleton<FamilyMapDataManager>.GetInstance().SetFamilyMapType(FamilyMapType.Family_PVP_Fight);
+            Singleton<GSceneManager>.GetInstance().LoadScene(fight ? "family_map" : Singleton<GlobalConfig>.GetInstance().MainSceneName);
+        }
         else
         {
             Singleton<GSceneManager>.GetInstance().LoadScene("map");

@@ -92,6 +92,7 @@ public class KingDefensePanel : UIPanel
         {        
             MonoSingleton<MapDataManager>.GetInstance().CurWaveCanSkip = message.can_skip;
             MonoSingleton<MapDataManager>.GetInstance().king_num = (int)message.remain_times;
+            MonoSingleton<MapDataManager>.GetInstance().opendiff = (int)message.open_diff;
 
             mAttNum.text = String.Format(Lang.GetUIString(15254), message.remain_times);
 
