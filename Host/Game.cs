@@ -11,6 +11,18 @@ using UnityEngine.SceneManagement;
 
 public static class Game
 {
+    // The squad screen (SquadUIBridge): in each scene whose panels send a squad to a fight.
+    static readonly (string path, string[] parts)[] Squad =
+    {
+        ("SquadBridge", new[] { "SquadUIBridge" }),
+        ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
+            "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
+        ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
+        ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+        ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+        ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" })
+    };
+
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
     // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
@@ -24,7 +36,7 @@ public static class Game
         ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
             ("LoadingCanvas", new[] { "Canvas", "UILoading" }),
             ("LoadingCanvas/MPvPLoadingCanvas", new[] { "PvPLoadingCanvas", "PvPLoadingCanvas.imgFlags=imgFlagMy,imgFlagEnemy" }) }),
-        ("main", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30",
+        ("main", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Main", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30",
                 "SceneConfig.CameraDefaultPos=0,60,-60", "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200",
                 "SceneConfig.UpDistanceFromMapCenter=200", "SceneConfig.DownDistanceFromMapCenter=200" }),
             ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
@@ -49,14 +61,8 @@ public static class Game
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
             ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }),
             ("SocialSync", new[] { "SocialSync" }),
-            ("SquadBridge", new[] { "SquadUIBridge" }),
-            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
-                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
-            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
-            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }) }),
-        ("map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
+            .. Squad ]),
+        ("map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
             ("MapRoot", new[] { "BigMap" }),
             ("MapRoot/2/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=2" }),
             ("MapRoot/3/Button", new[] { "BigMapBtnHelper", "BigMapBtnHelper.BigMapCloudId=3" }),
@@ -75,14 +81,8 @@ public static class Game
             ("UIMapCanvas/LogPanel/mPvpGroudFaildOrWinPanel", new[] { "PvpGroudFaildOrWin", "PvpGroudFaildOrWin.mFreams=Hero0,Hero1,Hero2,Hero3,Hero4,Hero5,Hero6,Hero7", "PvpGroudFaildOrWin.mIcons=Hero0/Icon,Hero1/Icon,Hero2/Icon,Hero3/Icon,Hero4/Icon,Hero5/Icon,Hero6/Icon,Hero7/Icon",
                 "PvpGroudFaildOrWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpGroudFaildOrWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
             ("EffectCanvas", new[] { "Canvas", "EffectCanvasController" }),
-            ("SquadBridge", new[] { "SquadUIBridge" }),
-            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
-                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
-            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
-            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
+            .. Squad,
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) ]),
         ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight", "SceneConfig.CameraMaxY=90", "SceneConfig.CameraMinY=30", "SceneConfig.CameraDefaultPos=0,60,-60",
                 "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200", "SceneConfig.UpDistanceFromMapCenter=200",
                 "SceneConfig.DownDistanceFromMapCenter=200" }),
@@ -100,19 +100,13 @@ public static class Game
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
-        ("family_map", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
+        ("family_map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "FamilyPVEMapCameraController", "position=0,60,-60" }),
             ("MapRoot", new[] { "BigMap", "BigMap.mMapType=FamilMap" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
             ("FamilyPveCanvas", new[] { "Canvas", "FamilyPveCanvas" }),
-            ("SquadBridge", new[] { "SquadUIBridge" }),
-            ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
-                "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
-            ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
-            ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-            ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
+            .. Squad,
             ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
             ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
@@ -120,7 +114,7 @@ public static class Game
                 "hide=OneButtonPanel,TwoButtonPanel,DefenseSetPanel,PlayerSelectPanel" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }), ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }) }),
+            ("AlertMessage", new[] { "Canvas", "AlertMessage" }), ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }) ]),
     };
 
     static readonly HashSet<string> reported = new HashSet<string>();

@@ -9,7 +9,7 @@ public partial class Handlers
 {
     partial void AddActivityHandlers()
     {
-        ulong now = ActNowMs();
+        ulong now = world.NowMs;
         if (world.new_task_start == 0) world.new_task_start = now / 1000;
         world.ol_since = now - world.ol_counted * 1000ul;
         if (world.dragon_began == 0) world.dragon_began = now / 1000;
@@ -44,7 +44,6 @@ public partial class Handlers
     }
 
     DateTime ActNow() => DateTimeOffset.FromUnixTimeMilliseconds((long)world.NowMs).UtcDateTime;
-    ulong ActNowMs() => world.NowMs;
 
     // Gives a table row's resources and items (ids "-1" or 0 are none); fills the reply's lists.
     void ActGive(Table table, int row, string resId, string resNum, string itemId, string itemNum, List<msg_RewardRes> res, List<msg_item> items)
@@ -72,7 +71,7 @@ public partial class Handlers
     {
         DateTime now = ActNow();
         if (world.sign_date.Length >= 7 && world.sign_date.Substring(0, 7) != now.ToString("yyyy-MM")) world.sign_day = 0;
-        return new msg_g2c_sign_load { charguid = world.guid, server_timestampms = ActNowMs(), sign_day = world.sign_day,
+        return new msg_g2c_sign_load { charguid = world.guid, server_timestampms = world.NowMs, sign_day = world.sign_day,
             today_flag = world.sign_date == now.ToString("yyyy-MM-dd") ? 1u : 0u };
     }
 
@@ -80,7 +79,7 @@ public partial class Handlers
     {
         SignLoad();
         DateTime now = ActNow();
-        msg_g2c_sign_result rsp = new msg_g2c_sign_result { charguid = world.guid, server_timestampms = ActNowMs(), sign_day = world.sign_day };
+        msg_g2c_sign_result rsp = new msg_g2c_sign_result { charguid = world.guid, server_timestampms = world.NowMs, sign_day = world.sign_day };
         if (world.sign_date == now.ToString("yyyy-MM-dd"))
         {
             rsp.result = msg_g2c_sign_result.status.has_sighed;
@@ -96,7 +95,7 @@ public partial class Handlers
 
     // ---- 7-day sign: one row a day, in order; times in seconds
     msg_g2c_new_signin_load NewSignLoad() =>
-        new msg_g2c_new_signin_load { server_timestampms = (uint)(ActNowMs() / 1000), last_tm = world.new_sign_tm, sign_day = world.new_sign_day };
+        new msg_g2c_new_signin_load { server_timestampms = (uint)(world.NowMs / 1000), last_tm = world.new_sign_tm, sign_day = world.new_sign_day };
 
     msg_g2c_new_signin_award NewSignAward()
     {
@@ -105,7 +104,7 @@ public partial class Handlers
         if (today || !world.newSignTable.Has((int)world.new_sign_day + 1)) return rsp;
         rsp.result = 0;
         rsp.sign_day = ++world.new_sign_day;
-        rsp.last_tm = world.new_sign_tm = (uint)(ActNowMs() / 1000);
+        rsp.last_tm = world.new_sign_tm = (uint)(world.NowMs / 1000);
         ActGive(world.newSignTable, (int)world.new_sign_day, "resourceid", "resourcenum", "itemid", "itemnum", rsp.reward_res, rsp.item);
         rsp.money.AddRange(world.player.money);
         return rsp;
@@ -114,7 +113,7 @@ public partial class Handlers
     // ---- quests (TaskState: 1 in progress, 2 done, 3 rewarded) and liveness boxes (activitybox: liveness needed, item)
     msg_g2c_quest_load QuestLoad()
     {
-        msg_g2c_quest_load rsp = new msg_g2c_quest_load { guid = world.guid, server_timestamps = ActNowMs() };
+        msg_g2c_quest_load rsp = new msg_g2c_quest_load { guid = world.guid, server_timestamps = world.NowMs };
         rsp.quest_arr.AddRange(world.quests);
         rsp.act_box_arr.AddRange(world.quest_boxes);
         rsp.money.AddRange(world.player.money);
@@ -123,7 +122,7 @@ public partial class Handlers
 
     msg_g2c_quest_reward QuestReward(msg_c2g_quest_reward req)
     {
-        msg_g2c_quest_reward rsp = new msg_g2c_quest_reward { guid = world.guid, server_timestamps = ActNowMs(), data_id = req.data_id };
+        msg_g2c_quest_reward rsp = new msg_g2c_quest_reward { guid = world.guid, server_timestamps = world.NowMs, data_id = req.data_id };
         msg_Quest quest = world.quests.FirstOrDefault(q => q.data_id == req.data_id);
         if (quest == null || quest.state != 2)
         {
@@ -146,7 +145,7 @@ public partial class Handlers
 
     msg_g2c_quest_reward_act QuestRewardAct(msg_c2g_quest_reward_act req)
     {
-        msg_g2c_quest_reward_act rsp = new msg_g2c_quest_reward_act { guid = world.guid, server_timestamps = ActNowMs(), act_id = req.act_id };
+        msg_g2c_quest_reward_act rsp = new msg_g2c_quest_reward_act { guid = world.guid, server_timestamps = world.NowMs, act_id = req.act_id };
         int row = (int)req.act_id;
         if (!world.activityBoxTable.Has(row) || world.quest_boxes.Contains(req.act_id)
             || world.player.money[(int)SourceType.LIVENESS] < world.activityBoxTable.Int(row, "activity"))
@@ -165,8 +164,8 @@ public partial class Handlers
     // or rewarded) to come to its "completeinformation" (hundredths of a percent)
     msg_g2c_new_task_load NewTaskLoad()
     {
-        ulong now = ActNowMs() / 1000, end = world.new_task_start + 7 * 86400;
-        msg_g2c_new_task_load rsp = new msg_g2c_new_task_load { guid = world.guid, server_timestamps = ActNowMs(),
+        ulong now = world.NowMs / 1000, end = world.new_task_start + 7 * 86400;
+        msg_g2c_new_task_load rsp = new msg_g2c_new_task_load { guid = world.guid, server_timestamps = world.NowMs,
             done_n = (uint)world.new_tasks.Count(t => t.state >= 2), remain_tm = now < end ? (uint)(end - now) : 0,
             now_day_num = (uint)Math.Min(7, (now - Math.Min(now, world.new_task_start)) / 86400 + 1) };
         rsp.new_task_arr.AddRange(world.new_tasks);
@@ -176,7 +175,7 @@ public partial class Handlers
 
     msg_g2c_new_task_reward NewTaskReward(msg_c2g_new_task_reward req)
     {
-        msg_g2c_new_task_reward rsp = new msg_g2c_new_task_reward { guid = world.guid, server_timestamps = ActNowMs(), data_id = req.data_id };
+        msg_g2c_new_task_reward rsp = new msg_g2c_new_task_reward { guid = world.guid, server_timestamps = world.NowMs, data_id = req.data_id };
         msg_NewTask task = world.new_tasks.FirstOrDefault(t => t.data_id == req.data_id);
         if (task == null || task.state != 2 || world.newTargetTable.Int((int)task.data_id, "days") > NewTaskLoad().now_day_num)
         {
@@ -191,7 +190,7 @@ public partial class Handlers
 
     msg_g2c_new_task_reward_act NewTaskRewardAct(msg_c2g_new_task_reward_act req)
     {
-        msg_g2c_new_task_reward_act rsp = new msg_g2c_new_task_reward_act { guid = world.guid, server_timestamps = ActNowMs(), act_id = req.act_id };
+        msg_g2c_new_task_reward_act rsp = new msg_g2c_new_task_reward_act { guid = world.guid, server_timestamps = world.NowMs, act_id = req.act_id };
         int row = (int)req.act_id, goals = world.new_tasks.Count;   // the world holds every goal
         int percent = goals == 0 ? 0 : world.new_tasks.Count(t => t.state >= 2) * 100 / goals;
         if (!world.newProgressTable.Has(row) || world.new_task_boxes.Contains(req.act_id) || percent < world.newProgressTable.Int(row, "completeinformation") / 100)
@@ -228,14 +227,14 @@ public partial class Handlers
     }
 
     // ---- online chest: row n opens after "times" seconds online; reward_tm = seconds counted so far
-    uint OlCounted() => (uint)((ActNowMs() - Math.Min(ActNowMs(), world.ol_since)) / 1000);
+    uint OlCounted() => (uint)((world.NowMs - Math.Min(world.NowMs, world.ol_since)) / 1000);
 
     msg_g2c_olreward_load OlRewardLoad() =>
-        new msg_g2c_olreward_load { guid = world.guid, server_timestampms = ActNowMs(), reward_id = world.ol_reward_id, reward_tm = OlCounted() };
+        new msg_g2c_olreward_load { guid = world.guid, server_timestampms = world.NowMs, reward_id = world.ol_reward_id, reward_tm = OlCounted() };
 
     msg_g2c_olreward_reward OlReward()
     {
-        msg_g2c_olreward_reward rsp = new msg_g2c_olreward_reward { guid = world.guid, server_timestampms = ActNowMs(), reward_id = world.ol_reward_id, reward_tm = OlCounted() };
+        msg_g2c_olreward_reward rsp = new msg_g2c_olreward_reward { guid = world.guid, server_timestampms = world.NowMs, reward_id = world.ol_reward_id, reward_tm = OlCounted() };
         if (world.ol_reward_id <= 0 || !world.timeChestTable.Has(world.ol_reward_id))
             rsp.result = msg_g2c_olreward_reward.status.no_award;
         else if (OlCounted() < world.timeChestTable.Int(world.ol_reward_id, "times"))
@@ -244,7 +243,7 @@ public partial class Handlers
         {
             ActGive(world.timeChestTable, world.ol_reward_id, "resourceid", "resourcenum", "itemsid", "itemsnum", rsp.add_res, rsp.item);
             world.ol_reward_id = world.timeChestTable.Has(world.ol_reward_id + 1) ? world.ol_reward_id + 1 : 0;
-            world.ol_since = ActNowMs();
+            world.ol_since = world.NowMs;
             rsp.reward_id = world.ol_reward_id;
             rsp.reward_tm = 0;
             rsp.money.AddRange(world.player.money);
@@ -276,7 +275,7 @@ public partial class Handlers
         msg_g2c_act_get_award rsp = new msg_g2c_act_get_award { result = (AWARD_RESULT)1 };
         msg_act_base_task task = world.act_tasks.FirstOrDefault(t => t.task_id == req.task_id);
         msg_act_base_info act = world.acts.FirstOrDefault(a => task != null && a.act_type == task.task_id / 1000);
-        ulong now = ActNowMs() / 1000;
+        ulong now = world.NowMs / 1000;
         if (task == null || act == null || task.state != 2 || act.process < task.condition || now < act.beg_tm || now >= act.end_tm) return rsp;
         task.state = 3;
         foreach (ulong award in task.award)
@@ -319,7 +318,7 @@ public partial class Handlers
     // player's level opens; the n-th attempt bought costs 100102 * (100103/100)^n diamonds
     msg_g2c_pveact_refresh PveRefresh()
     {
-        msg_g2c_pveact_refresh rsp = new msg_g2c_pveact_refresh { guid = world.guid, server_timestampms = ActNowMs() };
+        msg_g2c_pveact_refresh rsp = new msg_g2c_pveact_refresh { guid = world.guid, server_timestampms = world.NowMs };
         uint[] open = world.pve_stages.Where(id => world.pveTable.Int((int)id, "levellv") <= world.player.level).ToArray();
         if (open.Length == 0 || !Pay((int)SourceType.Diamond, (uint)world.actShareconfigTable.Int(100105, "value")))
         {
@@ -335,7 +334,7 @@ public partial class Handlers
 
     msg_g2c_pveact_buy_times PveBuyTimes()
     {
-        msg_g2c_pveact_buy_times rsp = new msg_g2c_pveact_buy_times { guid = world.guid, server_timestampms = ActNowMs(),
+        msg_g2c_pveact_buy_times rsp = new msg_g2c_pveact_buy_times { guid = world.guid, server_timestampms = world.NowMs,
             remain_times = world.pve_remain_times, buy_times = world.pve_buy_times };
         double price = world.actShareconfigTable.Int(100102, "value") * Math.Pow(world.actShareconfigTable.Int(100103, "value") / 100.0, world.pve_buy_times);
         if (!Pay((int)SourceType.Diamond, (uint)price))
@@ -369,7 +368,7 @@ public partial class Handlers
 
     msg_g2c_kingdefence_result KingResult(msg_c2g_kingdefence_result req)
     {
-        msg_g2c_kingdefence_result rsp = new msg_g2c_kingdefence_result { charguid = world.guid, server_timestampms = ActNowMs() };
+        msg_g2c_kingdefence_result rsp = new msg_g2c_kingdefence_result { charguid = world.guid, server_timestampms = world.NowMs };
         if (world.king_defenc_id == 0) { rsp.result = msg_g2c_kingdefence_result.status.no_challenge; return rsp; }
         if (req.is_win) ActGive(world.defenseRewardTable, world.guardTable.Int((int)world.king_defenc_id, "grade"), "gaintype", "gainamount", "itemtype", "itemamount", rsp.reward_res, rsp.item);
         world.king_defenc_id = 0;
@@ -393,7 +392,7 @@ public partial class Handlers
     // the squad's heroes with their soldiers and the captain in charge
     msg_g2c_defence_load_status DefenceLoadStatus()
     {
-        msg_g2c_defence_load_status rsp = new msg_g2c_defence_load_status { server_timestampms = ActNowMs() };
+        msg_g2c_defence_load_status rsp = new msg_g2c_defence_load_status { server_timestampms = world.NowMs };
         foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
             rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
         rsp.captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);

@@ -57,7 +57,6 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_combat_score_reward] = p => PveScoreReward(p.GetProtoData<msg_c2g_coc_combat_score_reward>());
     }
 
-    ulong FamilyNowMs() => world.NowMs;
     Family FamilyById(uint id) => world.families.FirstOrDefault(f => f.base_info.coc_id == id);
     Family MyFamily() => FamilyById(world.my_coc_id);
     msg_coc_member Me(Family f) => f?.members.FirstOrDefault(m => m.guid == world.guid);
@@ -80,14 +79,14 @@ public partial class Handlers
     }
 
     msg_coc_member NewMember(uint post) => new msg_coc_member { guid = world.guid, name = world.player.name, lv = world.player.level,
-        photo_id = world.player.photo_id, cup = Cups(), post = post, join_tm = (uint)(FamilyNowMs() / 1000) };
+        photo_id = world.player.photo_id, cup = Cups(), post = post, join_tm = (uint)(world.NowMs / 1000) };
 
     void FamilyEnter(Family f, uint post)
     {
         f.members.Add(NewMember(post));
         f.reqers.RemoveAll(r => r.guid == world.guid);
         world.my_coc_id = f.base_info.coc_id;
-        world.join_coc_tm = (uint)(FamilyNowMs() / 1000);
+        world.join_coc_tm = (uint)(world.NowMs / 1000);
         world.is_sign = world.is_sign_award = false;
     }
 
@@ -96,19 +95,19 @@ public partial class Handlers
     {
         Family f = MyFamily();
         if (f == null) return;
-        msg_g2c_coc_base_info_push push = new msg_g2c_coc_base_info_push { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = f.base_info.coc_id,
+        msg_g2c_coc_base_info_push push = new msg_g2c_coc_base_info_push { guid = world.guid, server_timestampms = world.NowMs, coc_id = f.base_info.coc_id,
             name = f.base_info.name, lv = f.base_info.lv, photo_id = f.base_info.photo_id, post = Me(f).post };
         Later(TimeSpan.FromMilliseconds(50), () =>   // once the game's login has gone on to its next request
         {
             Push((int)g2c_packet_id.packet_g2c_coc_base_info_push, push);
-            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() });
+            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = world.NowMs });
         });
     }
 
     msg_g2c_coc_load_base FamilyLoadBase()
     {
         Family f = MyFamily();
-        msg_g2c_coc_load_base rsp = new msg_g2c_coc_load_base { guid = world.guid, server_timestampms = FamilyNowMs(), result = msg_g2c_coc_load_base.status.no_coc };
+        msg_g2c_coc_load_base rsp = new msg_g2c_coc_load_base { guid = world.guid, server_timestampms = world.NowMs, result = msg_g2c_coc_load_base.status.no_coc };
         if (f == null) return rsp;
         rsp.result = msg_g2c_coc_load_base.status.succeed;
         rsp.base_info = FamilyBase(f);
@@ -123,7 +122,7 @@ public partial class Handlers
 
     msg_g2c_coc_create FamilyCreate(msg_c2g_coc_create req)
     {
-        msg_g2c_coc_create rsp = new msg_g2c_coc_create { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_create rsp = new msg_g2c_coc_create { guid = world.guid, server_timestampms = world.NowMs };
         if (MyFamily() != null) rsp.result = msg_g2c_coc_create.status.have_coc;
         else if (string.IsNullOrEmpty(req.name) || world.families.Any(f => f.base_info.name == req.name)) rsp.result = msg_g2c_coc_create.status.failed;
         else
@@ -141,7 +140,7 @@ public partial class Handlers
 
     msg_g2c_coc_join FamilyJoin(msg_c2g_coc_join req)
     {
-        msg_g2c_coc_join rsp = new msg_g2c_coc_join { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = req.coc_id };
+        msg_g2c_coc_join rsp = new msg_g2c_coc_join { guid = world.guid, server_timestampms = world.NowMs, coc_id = req.coc_id };
         Family f = FamilyById(req.coc_id);
         if (MyFamily() != null) rsp.result = msg_g2c_coc_join.status.have_coc;
         else if (f == null) rsp.result = msg_g2c_coc_join.status.invalid_id;
@@ -158,14 +157,14 @@ public partial class Handlers
         {
             FamilyEnter(f, (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"));
             rsp.result = msg_g2c_coc_join.status.succeed;
-            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = FamilyNowMs() });
+            Push((int)g2c_packet_id.packet_g2c_coc_on_data_valid, new msg_g2c_coc_on_data_valid { guid = world.guid, server_timestampms = world.NowMs });
         }
         return rsp;
     }
 
     msg_g2c_coc_exit FamilyExit()
     {
-        msg_g2c_coc_exit rsp = new msg_g2c_coc_exit { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_exit rsp = new msg_g2c_coc_exit { guid = world.guid, server_timestampms = world.NowMs };
         Family f = MyFamily();
         if (f == null) rsp.result = msg_g2c_coc_exit.status.no_coc;
         else if (Me(f).post == FamilyOwner && f.members.Count > 1) rsp.result = msg_g2c_coc_exit.status.need_trans;
@@ -181,7 +180,7 @@ public partial class Handlers
 
     msg_g2c_coc_req_agree FamilyAgree(msg_c2g_coc_req_agree req)
     {
-        msg_g2c_coc_req_agree rsp = new msg_g2c_coc_req_agree { guid = world.guid, server_timestampms = FamilyNowMs(), tar_guid = req.tar_guid };
+        msg_g2c_coc_req_agree rsp = new msg_g2c_coc_req_agree { guid = world.guid, server_timestampms = world.NowMs, tar_guid = req.tar_guid };
         Family f = MyFamily();
         msg_coc_reqer r = f?.reqers.FirstOrDefault(x => x.guid == req.tar_guid);
         if (!MayManage(f, "manage_join")) rsp.result = msg_g2c_coc_req_agree.status.no_permission;
@@ -191,7 +190,7 @@ public partial class Handlers
         {
             f.reqers.Remove(r);
             msg_coc_member m = new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
-                post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(FamilyNowMs() / 1000) };
+                post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(world.NowMs / 1000) };
             f.members.Add(m);
             rsp.result = msg_g2c_coc_req_agree.status.succeed;
             FamilyMemberPush(m, 0);
@@ -201,7 +200,7 @@ public partial class Handlers
 
     msg_g2c_coc_req_refuse FamilyRefuse(msg_c2g_coc_req_refuse req)
     {
-        msg_g2c_coc_req_refuse rsp = new msg_g2c_coc_req_refuse { guid = world.guid, server_timestampms = FamilyNowMs(), tar_guid = req.tar_guid };
+        msg_g2c_coc_req_refuse rsp = new msg_g2c_coc_req_refuse { guid = world.guid, server_timestampms = world.NowMs, tar_guid = req.tar_guid };
         Family f = MyFamily();
         if (!MayManage(f, "manage_join")) rsp.result = msg_g2c_coc_req_refuse.status.no_permission;
         else if (f.reqers.RemoveAll(x => x.guid == req.tar_guid) == 0) rsp.result = msg_g2c_coc_req_refuse.status.failed;
@@ -212,7 +211,7 @@ public partial class Handlers
     // the closed and full ones and those asking more cups than the player has.
     msg_g2c_coc_search FamilySearch(msg_c2g_coc_search req)
     {
-        msg_g2c_coc_search rsp = new msg_g2c_coc_search { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_search rsp = new msg_g2c_coc_search { guid = world.guid, server_timestampms = world.NowMs };
         foreach (Family f in world.families)
         {
             msg_coc_base b = FamilyBase(f);
@@ -289,7 +288,7 @@ public partial class Handlers
     // The family's member list changed (one in, or one out): the server tells the members' games.
     void FamilyMemberPush(msg_coc_member added, ulong removed)
     {
-        msg_g2c_coc_member_sync_push push = new msg_g2c_coc_member_sync_push { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_member_sync_push push = new msg_g2c_coc_member_sync_push { guid = world.guid, server_timestampms = world.NowMs };
         if (added != null) push.add_member.Add(added);
         if (removed != 0) push.del_member.Add(removed);
         Push((int)g2c_packet_id.packet_g2c_coc_member_sync_push, push);
@@ -320,7 +319,7 @@ public partial class Handlers
     msg_g2c_coc_sign_award FamilySignAward()
     {
         Family f = MyFamily();
-        msg_g2c_coc_sign_award rsp = new msg_g2c_coc_sign_award { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_sign_award rsp = new msg_g2c_coc_sign_award { guid = world.guid, server_timestampms = world.NowMs };
         if (f == null) rsp.result = msg_g2c_coc_sign_award.status.failed;
         else if (!world.is_sign) rsp.result = msg_g2c_coc_sign_award.status.not_sign_in;
         else if (world.is_sign_award) rsp.result = msg_g2c_coc_sign_award.status.have_award;
@@ -341,7 +340,7 @@ public partial class Handlers
     msg_g2c_coc_donate FamilyDonate(msg_c2g_coc_donate req)
     {
         Family f = MyFamily();
-        msg_g2c_coc_donate rsp = new msg_g2c_coc_donate { guid = world.guid, server_timestampms = FamilyNowMs(), donate_t = req.donate_t };
+        msg_g2c_coc_donate rsp = new msg_g2c_coc_donate { guid = world.guid, server_timestampms = world.NowMs, donate_t = req.donate_t };
         int hall = (int)world.buildings.First(b => world.commonTable.Has((int)b.data_id)).data_id, t = req.donate_t == 0 ? 0 : 1;
         int type = t == 0 ? world.commonTable.Int(hall, "donate_resource") : (int)SourceType.Diamond;
         int cost = world.commonTable.Int(hall, t == 0 ? "donate_cost" : "donate_diamondcost");
@@ -370,7 +369,7 @@ public partial class Handlers
     msg_g2c_coc_tech_list FamilyTechList(msg_c2g_coc_tech_list req)
     {
         Family f = FamilyById(req.coc_id);
-        msg_g2c_coc_tech_list rsp = new msg_g2c_coc_tech_list { guid = world.guid, server_timestampms = FamilyNowMs(), coc_id = req.coc_id,
+        msg_g2c_coc_tech_list rsp = new msg_g2c_coc_tech_list { guid = world.guid, server_timestampms = world.NowMs, coc_id = req.coc_id,
             result = f == null ? msg_g2c_coc_tech_list.status.invalid_id : msg_g2c_coc_tech_list.status.succeed };
         if (f != null) rsp.tech.AddRange(f.tech);
         return rsp;
@@ -382,7 +381,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_tech tech = f?.tech.FirstOrDefault(x => x.coc_tech_id == req.tech_id);
-        msg_g2c_coc_tech_lvup rsp = new msg_g2c_coc_tech_lvup { guid = world.guid, server_timestampms = FamilyNowMs(), coc_tech_id = req.tech_id };
+        msg_g2c_coc_tech_lvup rsp = new msg_g2c_coc_tech_lvup { guid = world.guid, server_timestampms = world.NowMs, coc_tech_id = req.tech_id };
         int next = (int)req.tech_id + 1;
         if (tech == null || !world.familyTechTable.Has(next)) rsp.result = msg_g2c_coc_tech_lvup.status.invalid_id;
         else if (!MayManage(f, "manage_tech")) rsp.result = msg_g2c_coc_tech_lvup.status.no_permission;
@@ -408,7 +407,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_tech tech = f?.tech.FirstOrDefault(x => x.char_tech_id == req.tech_id);
-        msg_g2c_coc_tech_study rsp = new msg_g2c_coc_tech_study { guid = world.guid, server_timestampms = FamilyNowMs(), char_tech_id = req.tech_id };
+        msg_g2c_coc_tech_study rsp = new msg_g2c_coc_tech_study { guid = world.guid, server_timestampms = world.NowMs, char_tech_id = req.tech_id };
         int next = (int)req.tech_id + 1;
         if (f == null) rsp.result = msg_g2c_coc_tech_study.status.no_coc;
         else if (tech == null || !world.familyTechTable.Has(next)) rsp.result = msg_g2c_coc_tech_study.status.invalid_id;
@@ -422,7 +421,7 @@ public partial class Handlers
     msg_g2c_coc_ass_build_load AssBuildLoad()
     {
         Family f = MyFamily();
-        msg_g2c_coc_ass_build_load rsp = new msg_g2c_coc_ass_build_load { guid = world.guid, server_timestampms = FamilyNowMs(),
+        msg_g2c_coc_ass_build_load rsp = new msg_g2c_coc_ass_build_load { guid = world.guid, server_timestampms = world.NowMs,
             result = f == null ? msg_g2c_coc_ass_build_load.status.no_coc : msg_g2c_coc_ass_build_load.status.succeed };
         if (f != null) rsp.assist_arr.AddRange(f.ass_build);
         return rsp;
@@ -433,13 +432,13 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_Building b = TownFindBuilding(req.build_id);
-        msg_g2c_coc_ass_build_request rsp = new msg_g2c_coc_ass_build_request { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_ass_build_request rsp = new msg_g2c_coc_ass_build_request { guid = world.guid, server_timestampms = world.NowMs };
         if (f == null) rsp.result = msg_g2c_coc_ass_build_request.status.no_coc;
         else if (b == null || b.lvup_tm == 0) rsp.result = msg_g2c_coc_ass_build_request.status.not_lvup;
         else if (f.ass_build.Any(a => a.guid == world.guid && a.data_id == b.data_id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
         else
         {
-            rsp.build_item = new msg_coc_ass_build { guid = world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            rsp.build_item = new msg_coc_ass_build { guid = world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = world.NowMs };
             f.ass_build.Add(rsp.build_item);
         }
         return rsp;
@@ -449,7 +448,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_ass_build a = f?.ass_build.FirstOrDefault(x => x.assist_id == req.assist_id);
-        msg_g2c_coc_ass_build_respond rsp = new msg_g2c_coc_ass_build_respond { guid = world.guid, server_timestampms = FamilyNowMs(), build_item = a };
+        msg_g2c_coc_ass_build_respond rsp = new msg_g2c_coc_ass_build_respond { guid = world.guid, server_timestampms = world.NowMs, build_item = a };
         if (f == null) rsp.result = msg_g2c_coc_ass_build_respond.status.no_coc;
         else if (a == null || a.guid == world.guid || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_build_respond.status.failed;
         else if (world.assisted.Contains(a.assist_id)) rsp.result = msg_g2c_coc_ass_build_respond.status.has_res;
@@ -464,7 +463,7 @@ public partial class Handlers
     msg_g2c_coc_ass_trea_load AssTreaLoad()
     {
         Family f = MyFamily();
-        msg_g2c_coc_ass_trea_load rsp = new msg_g2c_coc_ass_trea_load { guid = world.guid, server_timestampms = FamilyNowMs(),
+        msg_g2c_coc_ass_trea_load rsp = new msg_g2c_coc_ass_trea_load { guid = world.guid, server_timestampms = world.NowMs,
             result = f == null ? msg_g2c_coc_ass_trea_load.status.no_coc : msg_g2c_coc_ass_trea_load.status.succeed };
         if (f != null)
         {
@@ -478,13 +477,13 @@ public partial class Handlers
     msg_g2c_coc_ass_trea_request AssTreaRequest(msg_c2g_coc_ass_trea_request req)
     {
         Family f = MyFamily();
-        msg_g2c_coc_ass_trea_request rsp = new msg_g2c_coc_ass_trea_request { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_ass_trea_request rsp = new msg_g2c_coc_ass_trea_request { guid = world.guid, server_timestampms = world.NowMs };
         if (f == null) rsp.result = msg_g2c_coc_ass_trea_request.status.no_coc;
         else if (req.trea_id == 0) rsp.result = msg_g2c_coc_ass_trea_request.status.no_trea;
         else if (f.ass_trea.Any(a => a.guid == world.guid && a.get_count < a.max_count)) rsp.result = msg_g2c_coc_ass_trea_request.status.has_req;
         else
         {
-            rsp.trea_item = new msg_coc_ass_trea { guid = world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = FamilyNowMs() };
+            rsp.trea_item = new msg_coc_ass_trea { guid = world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = world.NowMs };
             f.ass_trea.Add(rsp.trea_item);
         }
         return rsp;
@@ -496,7 +495,7 @@ public partial class Handlers
         Family f = MyFamily();
         msg_coc_ass_trea a = f?.ass_trea.FirstOrDefault(x => x.assist_id == req.assist_id);
         msg_item item = world.bag.FirstOrDefault(i => i.itemid == (int)req.item_id);
-        msg_g2c_coc_ass_trea_respond rsp = new msg_g2c_coc_ass_trea_respond { guid = world.guid, server_timestampms = FamilyNowMs(), trea_item = a };
+        msg_g2c_coc_ass_trea_respond rsp = new msg_g2c_coc_ass_trea_respond { guid = world.guid, server_timestampms = world.NowMs, trea_item = a };
         if (f == null) rsp.result = msg_g2c_coc_ass_trea_respond.status.no_coc;
         else if (a == null || a.item_id != req.item_id || a.guid == world.guid) rsp.result = msg_g2c_coc_ass_trea_respond.status.invalid_id;
         else if (world.assisted.Contains(a.assist_id) || a.get_count >= a.max_count) rsp.result = msg_g2c_coc_ass_trea_respond.status.has_res;
@@ -518,9 +517,9 @@ public partial class Handlers
     msg_g2c_coc_combat_pve_load PveLoad()
     {
         Family f = MyFamily();
-        if (f == null) return new msg_g2c_coc_combat_pve_load { guid = world.guid, server_timestampms = FamilyNowMs(), result = msg_g2c_coc_combat_pve_load.status.no_coc };
+        if (f == null) return new msg_g2c_coc_combat_pve_load { guid = world.guid, server_timestampms = world.NowMs, result = msg_g2c_coc_combat_pve_load.status.no_coc };
         f.pve.guid = world.guid;
-        f.pve.server_timestampms = FamilyNowMs();
+        f.pve.server_timestampms = world.NowMs;
         return f.pve;
     }
 
@@ -529,7 +528,7 @@ public partial class Handlers
     msg_g2c_coc_combat_pve_begin PveBegin(msg_c2g_coc_combat_pve_begin req)
     {
         Family f = MyFamily();
-        var rsp = new msg_g2c_coc_combat_pve_begin { guid = world.guid, server_timestampms = FamilyNowMs() };
+        var rsp = new msg_g2c_coc_combat_pve_begin { guid = world.guid, server_timestampms = world.NowMs };
         msg_coc_pvegk gk = f?.pve.gk_list.Find(g => g.guanka_id == req.guanka_id);
         if (f == null) rsp.result = msg_g2c_coc_combat_pve_begin.status.no_coc;
         else if (gk == null) rsp.result = msg_g2c_coc_combat_pve_begin.status.failed;
@@ -558,7 +557,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_pvegk gk = f?.pve.gk_list.Find(g => g.guanka_id == world.pve_fight_gk);
-        var rsp = new msg_g2c_coc_combat_pve_end { guid = world.guid, server_timestampms = FamilyNowMs(), battle_result = (msg_g2c_coc_combat_pve_end.battle_status)req.battle_result };
+        var rsp = new msg_g2c_coc_combat_pve_end { guid = world.guid, server_timestampms = world.NowMs, battle_result = (msg_g2c_coc_combat_pve_end.battle_status)req.battle_result };
         if (gk == null) rsp.result = msg_g2c_coc_combat_pve_end.status.fail;
         else
         {
@@ -576,7 +575,7 @@ public partial class Handlers
                 for (int i = 0; i < items.Length && i < counts.Length; i++)
                     if (items[i] > 0) { AddToBag(items[i], counts[i]); rsp.reward_item.Add(new msg_item { itemid = items[i], count = (uint)counts[i], isnew = true }); }
             }
-            var push = new msg_g2c_coc_kpve_sync_push { guid = world.guid, server_timestampms = FamilyNowMs(), now_score = f.pve.now_score };
+            var push = new msg_g2c_coc_kpve_sync_push { guid = world.guid, server_timestampms = world.NowMs, now_score = f.pve.now_score };
             push.gk_list.Add(gk);
             Push((int)g2c_packet_id.packet_g2c_coc_kpve_sync_push, push);
         }
@@ -589,7 +588,7 @@ public partial class Handlers
     // the client worked out is kept.
     msg_g2c_attack_calc_result AttackCalc(msg_c2g_attack_calc_result req)
     {
-        var rsp = new msg_g2c_attack_calc_result { server_timestampms = (uint)(FamilyNowMs() / 1000), attack_cd_tm = req.cd_tm };
+        var rsp = new msg_g2c_attack_calc_result { server_timestampms = (uint)(world.NowMs / 1000), attack_cd_tm = req.cd_tm };
         MapKeepSoldiers(req.hero, rsp.heroes);
         rsp.money.AddRange(world.player.money);
         return rsp;
@@ -600,7 +599,7 @@ public partial class Handlers
     msg_g2c_coc_combat_score_reward PveScoreReward(msg_c2g_coc_combat_score_reward req)
     {
         Family f = MyFamily();
-        msg_g2c_coc_combat_score_reward rsp = new msg_g2c_coc_combat_score_reward { guid = world.guid, server_timestamps = FamilyNowMs() };
+        msg_g2c_coc_combat_score_reward rsp = new msg_g2c_coc_combat_score_reward { guid = world.guid, server_timestamps = world.NowMs };
         int group = f?.pve.now_group_id ?? 0;
         int at = group > 0 ? Array.IndexOf(world.familyPveTable.Ints(group, "familypve_rewardid"), (int)req.reward_id) : -1;
         if (f == null) rsp.result = msg_g2c_coc_combat_score_reward.status.not_in_coc;
@@ -626,7 +625,7 @@ public partial class Handlers
     msg_g2c_coc_my_manor_load ManorLoad()
     {
         Family f = MyFamily();
-        msg_g2c_coc_my_manor_load rsp = new msg_g2c_coc_my_manor_load { guid = world.guid, server_timestamps = FamilyNowMs(),
+        msg_g2c_coc_my_manor_load rsp = new msg_g2c_coc_my_manor_load { guid = world.guid, server_timestamps = world.NowMs,
             result = f == null ? msg_g2c_coc_my_manor_load.status.failed : msg_g2c_coc_my_manor_load.status.succeed };
         if (f != null) rsp.gk_list.AddRange(f.manor);
         return rsp;
@@ -638,7 +637,7 @@ public partial class Handlers
     {
         Family f = MyFamily();
         msg_coc_manorgk gk = f?.manor.FirstOrDefault(b => b.building_id == req.build_id);
-        msg_g2c_coc_my_manor_set_mem rsp = new msg_g2c_coc_my_manor_set_mem { guid = world.guid, server_timestamps = FamilyNowMs() };
+        msg_g2c_coc_my_manor_set_mem rsp = new msg_g2c_coc_my_manor_set_mem { guid = world.guid, server_timestamps = world.NowMs };
         if (f == null) rsp.result = msg_g2c_coc_my_manor_set_mem.status.not_in_coc;
         else if (!MayManage(f, "manage_defense")) rsp.result = msg_g2c_coc_my_manor_set_mem.status.no_permission;
         else if (gk == null || req.pos >= world.familyBuildingTable.Int((int)req.build_id, "player_defense") || req.tar_guid != 0
@@ -647,7 +646,7 @@ public partial class Handlers
         else
         {
             gk.mem_guid[(int)req.pos] = req.tar_guid;
-            msg_g2c_coc_manor_mem_sync_push push = new msg_g2c_coc_manor_mem_sync_push { guid = world.guid, server_timestampms = FamilyNowMs(),
+            msg_g2c_coc_manor_mem_sync_push push = new msg_g2c_coc_manor_mem_sync_push { guid = world.guid, server_timestampms = world.NowMs,
                 build_id = req.build_id, pos = req.pos, mem_guid = req.tar_guid };
             Push((int)g2c_packet_id.packet_g2c_coc_manor_mem_sync_push, push);
         }
@@ -658,7 +657,7 @@ public partial class Handlers
     msg_g2c_coc_manor_gvgrd_load GvgRecords()
     {
         Family f = MyFamily();
-        msg_g2c_coc_manor_gvgrd_load rsp = new msg_g2c_coc_manor_gvgrd_load { server_timestamps = FamilyNowMs(), result = f == null ? 1u : 0u };
+        msg_g2c_coc_manor_gvgrd_load rsp = new msg_g2c_coc_manor_gvgrd_load { server_timestamps = world.NowMs, result = f == null ? 1u : 0u };
         if (f == null) return rsp;
         rsp.gvgrd_list.AddRange(f.gvgrd);
         rsp.win_n = (uint)f.gvgrd.Count(r => r.is_tar_valid == 0 || r.src_coc_score > r.tar_coc_score);
@@ -699,8 +698,8 @@ public partial class Handlers
     msg_g2c_coc_kgvg_load KgvgLoad()
     {
         Family f = MyFamily(), e = KgvgEnemy(f);
-        if (f == null) return new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), result = 1 };
-        var rsp = new msg_g2c_coc_kgvg_load { server_timestampms = FamilyNowMs(), is_sign_up = f.kgvg_sign_up ? 1u : 0u, my_coc_lv = f.base_info.lv,
+        if (f == null) return new msg_g2c_coc_kgvg_load { server_timestampms = world.NowMs, result = 1 };
+        var rsp = new msg_g2c_coc_kgvg_load { server_timestampms = world.NowMs, is_sign_up = f.kgvg_sign_up ? 1u : 0u, my_coc_lv = f.base_info.lv,
             is_recv = world.kgvg_recv, fight_ret = KgvgResult(f, e), my_coc_score = f.kgvg_score, my_coc_battle_n = f.kgvg_battle_n, my_coc_win_n = f.kgvg_win_n,
             my_battle_num = (uint)Math.Max(0, world.familyShareconfigTable.Int(100201, "value") - (int)world.kgvg_attacks), my_coc_left_n = (uint)KgvgPoints(f).Count(p => p.is_lost == 0) };
         if (e == null) return rsp;
@@ -720,7 +719,7 @@ public partial class Handlers
         Family f = MyFamily(), e = KgvgEnemy(f);
         msg_coc_gvg_gk gk = e == null ? null : KgvgPoints(e).FirstOrDefault(p => p.building_id == req.build_id);
         msg_coc_gvg_user u = gk != null && req.pos < gk.user.Count ? gk.user[(int)req.pos] : null;
-        var rsp = new msg_g2c_coc_kgvg_fight_begin { server_timestampms = (uint)(FamilyNowMs() / 1000), result = 1 };
+        var rsp = new msg_g2c_coc_kgvg_fight_begin { server_timestampms = (uint)(world.NowMs / 1000), result = 1 };
         if (KgvgStage() == FamilyPVPStage.FIGHT && u != null && u.user_guid != 0 && u.is_lost == 0 && gk.is_lost == 0 && gk.is_fighting == 0
             && world.kgvg_attacks < world.familyShareconfigTable.Int(100201, "value"))
         {
@@ -745,7 +744,7 @@ public partial class Handlers
         Family f = MyFamily(), e = KgvgEnemy(f);
         uint[] at = world.kgvg_fight;
         msg_coc_gvg_gk gk = at == null || e == null ? null : KgvgPoints(e).FirstOrDefault(p => p.building_id == at[0]);
-        var rsp = new msg_g2c_coc_kgvg_fight_end { server_timestampms = (uint)(FamilyNowMs() / 1000), battle_result = (uint)req.battle_result };
+        var rsp = new msg_g2c_coc_kgvg_fight_end { server_timestampms = (uint)(world.NowMs / 1000), battle_result = (uint)req.battle_result };
         if (gk == null) { rsp.result = 1; return rsp; }
         world.kgvg_fight = null;
         gk.is_fighting = 0;
@@ -778,7 +777,7 @@ public partial class Handlers
     msg_g2c_coc_kgvg_req_reward KgvgReward()
     {
         Family f = MyFamily();
-        var rsp = new msg_g2c_coc_kgvg_req_reward { server_timestampms = (uint)(FamilyNowMs() / 1000), result = 1 };
+        var rsp = new msg_g2c_coc_kgvg_req_reward { server_timestampms = (uint)(world.NowMs / 1000), result = 1 };
         if (f != null && f.kgvg_sign_up && world.kgvg_recv == 0 && KgvgStage() == FamilyPVPStage.REWARD)
         {
             rsp.result = 0;
@@ -800,7 +799,7 @@ public partial class Handlers
     msg_g2c_coc_kgvg_sign_up KgvgSignUp()
     {
         Family f = MyFamily();
-        msg_g2c_coc_kgvg_sign_up rsp = new msg_g2c_coc_kgvg_sign_up { guid = world.guid, server_timestampms = FamilyNowMs() };
+        msg_g2c_coc_kgvg_sign_up rsp = new msg_g2c_coc_kgvg_sign_up { guid = world.guid, server_timestampms = world.NowMs };
         if (f == null) rsp.result = msg_g2c_coc_kgvg_sign_up.status.no_coc;
         else if (!MayManage(f, "manage_pvp") || f.kgvg_sign_up || f.base_info.lv < world.familyShareconfigTable.Int(100152, "value")
             || FamilyBase(f).sum_cup < world.familyShareconfigTable.Int(100206, "value")) rsp.result = msg_g2c_coc_kgvg_sign_up.status.failed;

@@ -145,7 +145,7 @@ public partial class Handlers
     }
 
     // A captain is dead while its recover time (captain table, ms) since its death has not passed.
-    bool Dead(msg_Captain c) => c.recover_tm != 0 && NowMs() < c.recover_tm + (ulong)world.captainTable.Int((int)c.dataid, "recovertime");
+    bool Dead(msg_Captain c) => c.recover_tm != 0 && world.NowMs < c.recover_tm + (ulong)world.captainTable.Int((int)c.dataid, "recovertime");
 
     // The captain that goes to battle: one the player has, alive.
     msg_g2c_captain_fight_ready CaptainReady(msg_c2g_captain_fight_ready req)
@@ -184,8 +184,7 @@ public partial class Handlers
         return true;
     }
 
-    ulong NowMs() => world.NowMs;
-    uint NowSec() => (uint)(NowMs() / 1000);
+    uint NowSec() => (uint)(world.NowMs / 1000);
 
     // Takes `cost` of money type `type` if the player has it.
     bool Pay(int type, uint cost)
@@ -216,7 +215,7 @@ public partial class Handlers
     msg_g2c_tavern_base TavernBase()
     {
         HeroTavern t = world.tavern;
-        return new msg_g2c_tavern_base { server_timestampms = NowMs(), explore_free_times = t.free_times, explore_free_tm = t.free_tm, explore_one_tm = t.one_tm };
+        return new msg_g2c_tavern_base { server_timestampms = world.NowMs, explore_free_times = t.free_times, explore_free_tm = t.free_tm, explore_one_tm = t.one_tm };
     }
 
     // A summon: the single ones are free once their cooldown has passed (the prestige one while free times remain),
@@ -252,15 +251,15 @@ public partial class Handlers
         rsp.heroes.AddRange(heroes);
         rsp.items.AddRange(items);
         rsp.money.AddRange(world.player.money);
-        if (rsp is msg_g2c_tavern_explore_free f) { f.server_timestampms = NowMs(); f.explore_free_tm = t.free_tm; f.explore_free_times = t.free_times; }
-        if (rsp is msg_g2c_tavern_explore_one o) { o.server_timestampms = NowMs(); o.free_tm = t.one_tm; }
+        if (rsp is msg_g2c_tavern_explore_free f) { f.server_timestampms = world.NowMs; f.explore_free_tm = t.free_tm; f.explore_free_times = t.free_times; }
+        if (rsp is msg_g2c_tavern_explore_one o) { o.server_timestampms = world.NowMs; o.free_tm = t.one_tm; }
         return rsp;
     }
 
     // Feeds `num` EXP items to a hero: its EXP rises; each level's cost reached raises its level (the data id's last digits).
     msg_g2c_heroes_add_exp AddExp(msg_c2g_heroes_add_exp req)
     {
-        msg_g2c_heroes_add_exp rsp = new msg_g2c_heroes_add_exp { server_timestampms = NowMs(), result = msg_g2c_heroes_add_exp.status.failed };
+        msg_g2c_heroes_add_exp rsp = new msg_g2c_heroes_add_exp { server_timestampms = world.NowMs, result = msg_g2c_heroes_add_exp.status.failed };
         msg_Heros hero = world.heroes.herosArray.FirstOrDefault(h => h.id == req.heroid);
         int item = world.item_rules.FirstOrDefault(r => r.Value.hero_exp > 0).Key;
         if (hero == null || req.num == 0 || BagCount(item) < req.num) return rsp;
@@ -325,7 +324,7 @@ public partial class Handlers
     // instead: necessarypropnum of it and consumernum of its consumer resource a time give its heroamount of its hero.
     msg_g2c_items_compose_and_use UseItem(msg_c2g_items_compose_and_use req)
     {
-        msg_g2c_items_compose_and_use rsp = new msg_g2c_items_compose_and_use { server_timestampms = NowMs(), result = (msg_g2c_items_compose_and_use.status)1 };
+        msg_g2c_items_compose_and_use rsp = new msg_g2c_items_compose_and_use { server_timestampms = world.NowMs, result = (msg_g2c_items_compose_and_use.status)1 };
         HeroItem rule;
         if (world.itemsTable.Int(req.itemid, "rightuse") == 2)
         {
@@ -355,7 +354,7 @@ public partial class Handlers
     // Levels a treasure up one step (data id + 100) for that next level's items and gold.
     msg_g2c_treasures_levelup TreasureLevelUp(msg_c2g_treasures_levelup req)
     {
-        msg_g2c_treasures_levelup rsp = new msg_g2c_treasures_levelup { server_timestampms = NowMs(), result = (msg_g2c_treasures_levelup.status)1, uniqueid = req.uniqueid };
+        msg_g2c_treasures_levelup rsp = new msg_g2c_treasures_levelup { server_timestampms = world.NowMs, result = (msg_g2c_treasures_levelup.status)1, uniqueid = req.uniqueid };
         msg_treasure t = world.treasures.treasures.FirstOrDefault(x => x.uniqueid == req.uniqueid);
         HeroTreasureLevel cost;
         if (t != null && world.treasure_levels.TryGetValue(t.treasureid / 100 * 100 + 100, out cost) && BagCount(cost.item) >= cost.items && Pay(1, cost.gold))
@@ -410,7 +409,7 @@ public partial class Handlers
     // Raises a captain's skill one step (up to the last) for that step's books.
     msg_g2c_captain_skill_strong CaptainSkill(msg_c2g_captain_skill_strong req)
     {
-        msg_g2c_captain_skill_strong rsp = new msg_g2c_captain_skill_strong { server_timestamps = NowMs(), result = 1, dataid = req.dataid };
+        msg_g2c_captain_skill_strong rsp = new msg_g2c_captain_skill_strong { server_timestamps = world.NowMs, result = 1, dataid = req.dataid };
         msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
         HeroCaptainSkill k = world.captain_skill;
         if (c != null && c.skill_step < k.counts.Count + 1 && BagCount(k.itemid) >= k.counts[(int)c.skill_step - 1])
@@ -500,7 +499,7 @@ public partial class Handlers
     // Washing an open property for its row's refresh cost: a new roll, kept only when higher (succeed_min when not).
     msg_g2c_coc_seal_plat_xl WashPlatformProperty(msg_c2g_coc_seal_plat_xl req)
     {
-        msg_g2c_coc_seal_plat_xl rsp = new msg_g2c_coc_seal_plat_xl { server_timestampms = NowMs(), result = msg_g2c_coc_seal_plat_xl.status.failed };
+        msg_g2c_coc_seal_plat_xl rsp = new msg_g2c_coc_seal_plat_xl { server_timestampms = world.NowMs, result = msg_g2c_coc_seal_plat_xl.status.failed };
         msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
         var (row, at) = PropertyRow(req.plat_id, req.prot_idx);
         if (plat != null && req.prot_idx < plat.property.Count && plat.property[(int)req.prot_idx] > 0 && PayPlatformCost(world.jiangyintaiTable.Ints(row, "refresh_costid")[at], rsp.del_item))
@@ -520,7 +519,7 @@ public partial class Handlers
     // that row's jiangyintai_value; the row's upgrade cost is paid and the level's properties come, none opened.
     msg_g2c_coc_seal_plat_jl RefinePlatform(msg_c2g_coc_seal_plat_jl req)
     {
-        msg_g2c_coc_seal_plat_jl rsp = new msg_g2c_coc_seal_plat_jl { server_timestampms = NowMs(), result = msg_g2c_coc_seal_plat_jl.status.failed };
+        msg_g2c_coc_seal_plat_jl rsp = new msg_g2c_coc_seal_plat_jl { server_timestampms = world.NowMs, result = msg_g2c_coc_seal_plat_jl.status.failed };
         msg_coc_platform plat = world.platforms.FirstOrDefault(x => x.id == req.plat_id);
         int row = plat == null ? 0 : (int)(plat.id * 100 + plat.lv + 1);
         if (plat != null && world.jiangyintaiTable.Has(row) && plat.property.Sum(v => (long)v) >= world.jiangyintaiTable.Int(row, "jiangyintai_value")

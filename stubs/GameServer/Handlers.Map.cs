@@ -22,11 +22,9 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back_result] = p => MapFightBackResult(p.GetProtoData<msg_c2g_map_log_fight_back_result>());
     }
 
-    ulong MapNowMs() => world.NowMs;
-
     msg_g2c_map_look_over MapLookOver()
     {
-        msg_g2c_map_look_over rsp = new msg_g2c_map_look_over { guid = world.guid, server_timestamps = MapNowMs() };
+        msg_g2c_map_look_over rsp = new msg_g2c_map_look_over { guid = world.guid, server_timestamps = world.NowMs };
         rsp.cloudArr.AddRange(world.map_clouds);
         rsp.forceArr.AddRange(world.map_forces);
         rsp.BossPointArr.AddRange(world.map_boss_points);
@@ -45,7 +43,7 @@ public partial class Handlers
     void MapRaidHome(MapRaid raid)
     {
         msg_LogInfos log = raid.log;
-        log.event_time = (uint)(MapNowMs() / 1000);
+        log.event_time = (uint)(world.NowMs / 1000);
         log.lost_money.Clear();
         for (int i = 0; i < world.player.money.Count; i++)
         {
@@ -65,7 +63,7 @@ public partial class Handlers
     // a layout reads ids 3xxxx/4xxxx as traps and totems, which the home's buildings list does not hold).
     msg_g2c_map_fight_video MapFightVideo(msg_c2g_map_fight_video req)
     {
-        msg_g2c_map_fight_video rsp = new msg_g2c_map_fight_video { server_timestamps = (uint)(MapNowMs() / 1000) };
+        msg_g2c_map_fight_video rsp = new msg_g2c_map_fight_video { server_timestamps = (uint)(world.NowMs / 1000) };
         if (!world.map_videos.TryGetValue(req.video_id, out var video)) { rsp.result = 1; return rsp; }
         rsp.video = video;
         rsp.buildingInfo.AddRange(world.buildings.Where(b => b.data_id / 10000 != 3 && b.data_id / 10000 != 4).Select(b => new msg_PlayerBuildingInfo { dataId = b.data_id, buildingId = (int)b.id, posX = b.pos_x, posY = b.pos_y }));
@@ -77,7 +75,7 @@ public partial class Handlers
     msg_g2c_map_log_fight_back MapFightBack(msg_c2g_map_log_fight_back req)
     {
         msg_LogInfos log = world.map_logs.FirstOrDefault(l => l.log_id == req.log_id);
-        msg_g2c_map_log_fight_back rsp = new msg_g2c_map_log_fight_back { guid = world.guid, server_timestamps = MapNowMs(), log_id = req.log_id };
+        msg_g2c_map_log_fight_back rsp = new msg_g2c_map_log_fight_back { guid = world.guid, server_timestamps = world.NowMs, log_id = req.log_id };
         if (log == null) rsp.result = msg_g2c_map_log_fight_back.status.log_expired;
         else if (log.is_fight_back > 0) rsp.result = msg_g2c_map_log_fight_back.status.have_fight;
         else if (world.map_fight_back_left == 0) rsp.result = msg_g2c_map_log_fight_back.status.no_times;
@@ -102,7 +100,7 @@ public partial class Handlers
     msg_g2c_map_log_fight_back_result MapFightBackResult(msg_c2g_map_log_fight_back_result req)
     {
         msg_LogInfos log = world.map_logs.FirstOrDefault(l => l.log_id == req.log_id);
-        msg_g2c_map_log_fight_back_result rsp = new msg_g2c_map_log_fight_back_result { guid = world.guid, server_timestamps = MapNowMs(), log_id = req.log_id,
+        msg_g2c_map_log_fight_back_result rsp = new msg_g2c_map_log_fight_back_result { guid = world.guid, server_timestamps = world.NowMs, log_id = req.log_id,
             battle_result = (msg_g2c_map_log_fight_back_result.battle_status)req.battle_result, attack_cd_tm = req.cd_tm };
         if (log == null) rsp.result = msg_g2c_map_log_fight_back_result.status.fail;
         else
@@ -138,7 +136,7 @@ public partial class Handlers
     // resourcepoint, activitypoint) come with the reply.
     msg_g2c_map_open_cloud MapOpenCloud(msg_c2g_map_open_cloud req)
     {
-        msg_g2c_map_open_cloud rsp = new msg_g2c_map_open_cloud { guid = world.guid, server_timestamps = MapNowMs(), cloud_id = req.cloud_id };
+        msg_g2c_map_open_cloud rsp = new msg_g2c_map_open_cloud { guid = world.guid, server_timestamps = world.NowMs, cloud_id = req.cloud_id };
         int cloud = req.cloud_id;
         if (!world.exploreTable.Has(cloud) || world.map_clouds.Contains((uint)cloud)
             || !TownPay(new[] { 1 }, new[] { world.exploreTable.Int(cloud, "costresourceamount") }))
@@ -161,7 +159,7 @@ public partial class Handlers
     msg_g2c_map_detect_pve MapDetectPve(msg_c2g_map_detect_pve req)
     {
         bool seen = world.map_boss_points.Any(b => b.boss_id == req.boss_id);
-        return new msg_g2c_map_detect_pve { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id,
+        return new msg_g2c_map_detect_pve { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id,
             result = seen ? msg_g2c_map_detect_pve.status.success : msg_g2c_map_detect_pve.status.fail };
     }
 
@@ -169,7 +167,7 @@ public partial class Handlers
     // squad (the fighting heroes with their soldiers, the commander in battle) and a castle's buildings go with the reply.
     msg_g2c_map_attack MapAttack(msg_c2g_map_attack req)
     {
-        msg_g2c_map_attack rsp = new msg_g2c_map_attack { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
+        msg_g2c_map_attack rsp = new msg_g2c_map_attack { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id };
         int cost = world.characterTable.Int(100000 + (int)world.player.level, "cost");
         msg_PvpPoint pvp = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
         if (pvp == null && !world.map_boss_points.Any(b => b.boss_id == req.boss_id))
@@ -196,7 +194,7 @@ public partial class Handlers
     // the map; a won castle gives the loot its point offers.
     msg_g2c_map_fight_result MapFightResult(msg_c2g_map_fight_result req)
     {
-        msg_g2c_map_fight_result rsp = new msg_g2c_map_fight_result { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id,
+        msg_g2c_map_fight_result rsp = new msg_g2c_map_fight_result { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id,
             battle_result = (msg_g2c_map_fight_result.battle_status)req.battle_result, attack_cd_tm = req.cd_tm };
         msg_BossPoint point = world.map_boss_points.FirstOrDefault(b => b.boss_id == req.boss_id);
         msg_PvpPoint castle = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
@@ -238,7 +236,7 @@ public partial class Handlers
     msg_g2c_map_detect_pvp MapDetectPvp(msg_c2g_map_detect_pvp req)
     {
         msg_PvpPoint point = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
-        msg_g2c_map_detect_pvp rsp = new msg_g2c_map_detect_pvp { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
+        msg_g2c_map_detect_pvp rsp = new msg_g2c_map_detect_pvp { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id };
         if (point == null) rsp.result = msg_g2c_map_detect_pvp.status.fail;
         else
         {
@@ -252,7 +250,7 @@ public partial class Handlers
     msg_g2c_map_fight_change_pvp MapChangePvp(msg_c2g_map_fight_change_pvp req)
     {
         msg_PvpPoint point = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
-        msg_g2c_map_fight_change_pvp rsp = new msg_g2c_map_fight_change_pvp { guid = world.guid, server_timestamps = MapNowMs(), boss_id = req.boss_id };
+        msg_g2c_map_fight_change_pvp rsp = new msg_g2c_map_fight_change_pvp { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id };
         if (point == null)
             rsp.result = msg_g2c_map_fight_change_pvp.status.err_not_find;
         else if (world.map_pvp_pool.Count == 0)
@@ -262,7 +260,7 @@ public partial class Handlers
             msg_PlayerInfo next = world.map_pvp_pool[0];
             world.map_pvp_pool.RemoveAt(0);
             point.enemy_info = next;
-            point.last_refresh_time = (uint)(MapNowMs() / 1000);
+            point.last_refresh_time = (uint)(world.NowMs / 1000);
             world.map_pvp_changes++;
             rsp.pvp_point = point;
         }
@@ -274,7 +272,7 @@ public partial class Handlers
     // Buying one more revenge attempt for diamonds (shareconfig 100129).
     msg_g2c_map_log_buy_fight_back_times MapBuyFightBack()
     {
-        msg_g2c_map_log_buy_fight_back_times rsp = new msg_g2c_map_log_buy_fight_back_times { guid = world.guid, server_timestamps = MapNowMs() };
+        msg_g2c_map_log_buy_fight_back_times rsp = new msg_g2c_map_log_buy_fight_back_times { guid = world.guid, server_timestamps = world.NowMs };
         if (!TownPay(new[] { 0 }, new[] { world.mapShareconfigTable.Int(100129, "value") }))
             rsp.result = msg_g2c_map_log_buy_fight_back_times.status.money_unenough;
         else

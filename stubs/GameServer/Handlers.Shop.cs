@@ -33,7 +33,7 @@ public partial class Handlers
 
     msg_g2c_shop_load_goods ShopLoad(msg_c2g_shop_load_goods req)
     {
-        var rsp = new msg_g2c_shop_load_goods { charguid = world.guid, server_timestampms = NowMs() };
+        var rsp = new msg_g2c_shop_load_goods { charguid = world.guid, server_timestampms = world.NowMs };
         var goods = ShopGoods(req.shop_id);
         if (goods == null) rsp.result = (msg_g2c_shop_load_goods.status)ShopInvalid;
         else rsp.goods.AddRange(goods);
@@ -43,7 +43,7 @@ public partial class Handlers
     // Buys goods_num of the shop's goods_id-th goods: takes their price in their currency and gives them.
     msg_g2c_shop_buy_goods ShopBuy(msg_c2g_shop_buy_goods req)
     {
-        var rsp = new msg_g2c_shop_buy_goods { charguid = world.guid, server_timestampms = NowMs(), shop_id = req.shop_id };
+        var rsp = new msg_g2c_shop_buy_goods { charguid = world.guid, server_timestampms = world.NowMs, shop_id = req.shop_id };
         var list = ShopGoods(req.shop_id);
         msg_goods g = list != null && req.goods_id < list.Count ? list[(int)req.goods_id] : null;
         if (g == null || g.goods_t < 100 || g.goods_t > 102 || req.goods_num == 0 || req.goods_num > g.goods_n || !Pay((int)g.money_t, g.money_v * req.goods_num))
@@ -72,7 +72,7 @@ public partial class Handlers
     // Replaces a shop's goods by the next ones of its pool, for the table's refresh price.
     msg_g2c_shop_refresh_goods ShopRefresh(msg_c2g_shop_refresh_goods req)
     {
-        var rsp = new msg_g2c_shop_refresh_goods { charguid = world.guid, server_timestampms = NowMs() };
+        var rsp = new msg_g2c_shop_refresh_goods { charguid = world.guid, server_timestampms = world.NowMs };
         int shop = (int)req.shop_id, count = world.shopTable.Int(shop, "refreshgoodsnum");
         if (!world.shop_pool.TryGetValue(req.shop_id, out var pool) || world.shopTable.Int(shop, "refreshcosttype") < 0
             || !Pay(world.shopTable.Int(shop, "refreshcosttype"), (uint)world.shopTable.Int(shop, "refreshcostnum")))

@@ -35,8 +35,6 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_friend_fight_play] = p => FriendFight(p.GetProtoData<msg_c2g_friend_fight_play>());
     }
 
-    ulong SocialNowMs() => world.NowMs;
-
     msg_g2c_mail_load MailLoad()
     {
         msg_g2c_mail_load rsp = new msg_g2c_mail_load();
@@ -119,7 +117,7 @@ public partial class Handlers
     msg_g2c_check_other_by_guid CheckOther(msg_c2g_check_other_by_guid req)
     {
         OtherPlayer o = Other(req.check_guid);
-        msg_g2c_check_other_by_guid rsp = new msg_g2c_check_other_by_guid { server_timestamps = SocialNowMs(), result = o == null ? 1u : 0u };
+        msg_g2c_check_other_by_guid rsp = new msg_g2c_check_other_by_guid { server_timestamps = world.NowMs, result = o == null ? 1u : 0u };
         if (o == null)
             return rsp;
         rsp.check_player = new msg_PlayerInfo { guid = (uint)o.guid, level = o.level, name = o.name, photo = o.photo_id };
@@ -133,7 +131,7 @@ public partial class Handlers
     msg_g2c_friend_fight_play FriendFight(msg_c2g_friend_fight_play req)
     {
         OtherPlayer o = world.friends.Contains(req.tar_guid) ? Other(req.tar_guid) : null;
-        msg_g2c_friend_fight_play rsp = new msg_g2c_friend_fight_play { server_timestamps = SocialNowMs(), result = o == null ? 1u : 0u };
+        msg_g2c_friend_fight_play rsp = new msg_g2c_friend_fight_play { server_timestamps = world.NowMs, result = o == null ? 1u : 0u };
         if (o == null)
             return rsp;
         rsp.playerInfo = new msg_PlayerInfo { guid = (uint)o.guid, level = o.level, name = o.name, photo = o.photo_id };
@@ -156,7 +154,7 @@ public partial class Handlers
 
     msg_g2c_friend_load_info FriendLoad()
     {
-        msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = SocialNowMs(), recv_times = world.power_received };
+        msg_g2c_friend_load_info rsp = new msg_g2c_friend_load_info { server_timestampms = world.NowMs, recv_times = world.power_received };
         rsp.list.AddRange(world.friends.Select(Other).Where(o => o != null).Select(FriendEntry));
         rsp.req.AddRange(world.friend_requests.Select(Other).Where(o => o != null).Select(FriendEntry));
         if (world.friend_lines.Count > 0)   // what friends wrote while the player was away comes once the list is out
@@ -180,7 +178,7 @@ public partial class Handlers
 
     msg_g2c_load_other_info FindPlayers(Func<OtherPlayer, bool> match)
     {
-        msg_g2c_load_other_info rsp = new msg_g2c_load_other_info { server_timestamps = SocialNowMs() };
+        msg_g2c_load_other_info rsp = new msg_g2c_load_other_info { server_timestamps = world.NowMs };
         rsp.user_data.AddRange(world.others.Where(match).Select(PlayerEntry));
         rsp.result = rsp.user_data.Count == 0 ? 1u : 0u;
         return rsp;
@@ -196,7 +194,7 @@ public partial class Handlers
     msg_g2c_friend_req_add FriendReqAdd(msg_c2g_friend_req_add req)
     {
         bool ok = Other(req.tar_guid) != null && !world.friends.Contains(req.tar_guid) && world.friends.Count < 50;
-        return new msg_g2c_friend_req_add { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_req_add { server_timestampms = world.NowMs, result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_deal_req FriendDealReq(msg_c2g_friend_deal_req req)
@@ -204,18 +202,18 @@ public partial class Handlers
         bool ok = world.friend_requests.Remove(req.tar_guid);
         if (ok && req.is_agree)
             world.friends.Add(req.tar_guid);
-        return new msg_g2c_friend_deal_req { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_deal_req { server_timestampms = world.NowMs, result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_delete FriendDelete(msg_c2g_friend_delete req)
     {
         bool ok = world.friends.Remove(req.tar_guid);
-        return new msg_g2c_friend_delete { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
+        return new msg_g2c_friend_delete { server_timestampms = world.NowMs, result = ok ? 0u : 1u, tar_guid = (uint)req.tar_guid };
     }
 
     msg_g2c_friend_send_power FriendSendPower(msg_c2g_friend_send_power req)
     {
-        msg_g2c_friend_send_power rsp = new msg_g2c_friend_send_power { server_timestampms = SocialNowMs() };
+        msg_g2c_friend_send_power rsp = new msg_g2c_friend_send_power { server_timestampms = world.NowMs };
         foreach (ulong guid in req.tar_guid.Where(g => world.friends.Contains(g) && !world.power_sent.Contains(g)))
         {
             world.power_sent.Add(guid);
@@ -227,7 +225,7 @@ public partial class Handlers
     msg_g2c_friend_chat FriendChat(msg_c2g_friend_chat req)
     {
         bool ok = world.friends.Contains(req.tar_guid) && !string.IsNullOrEmpty(req.chat_msg);
-        return new msg_g2c_friend_chat { server_timestampms = SocialNowMs(), result = ok ? 0u : 1u, param = req.param };
+        return new msg_g2c_friend_chat { server_timestampms = world.NowMs, result = ok ? 0u : 1u, param = req.param };
     }
 
     // A sent line joins the world chat; the chat requests hand out what the player has not had yet.
@@ -235,7 +233,7 @@ public partial class Handlers
     {
         if (string.IsNullOrEmpty(req.msg))
             return new msg_g2c_chat_world_send { result = 1 };
-        world.world_chat.Add(new chat_msg { guid = req.guid, msg = req.msg, send_tm = SocialNowMs() / 1000 << 32 | ++chatSeq,
+        world.world_chat.Add(new chat_msg { guid = req.guid, msg = req.msg, send_tm = world.NowMs / 1000 << 32 | ++chatSeq,
             photo = (uint)req.photo, name = req.name, lv = (uint)req.lv, coc_id = req.coc_id });
         return new msg_g2c_chat_world_send();
     }
@@ -251,14 +249,14 @@ public partial class Handlers
     // A family line goes out to the family's members (the player too) as a push.
     msg_g2c_coc_chat_send FamilyChatSend(msg_c2g_coc_chat_send req)
     {
-        msg_g2c_coc_chat_send rsp = new msg_g2c_coc_chat_send { guid = world.guid, server_timestampms = SocialNowMs() };
+        msg_g2c_coc_chat_send rsp = new msg_g2c_coc_chat_send { guid = world.guid, server_timestampms = world.NowMs };
         msg_coc_member me = Me(MyFamily());
         if (me == null || string.IsNullOrEmpty(req.msg))
         {
             rsp.result = me == null ? msg_g2c_coc_chat_send.status.no_coc : msg_g2c_coc_chat_send.status.failed;
             return rsp;
         }
-        msg_coc_chat_msg line = new msg_coc_chat_msg { msg_type = 1, msg_data = req.msg, msg_tm = SocialNowMs() / 1000, user_guid = world.guid,
+        msg_coc_chat_msg line = new msg_coc_chat_msg { msg_type = 1, msg_data = req.msg, msg_tm = world.NowMs / 1000, user_guid = world.guid,
             user_lv = world.player.level, user_name = world.player.name, user_ph = world.player.photo_id, user_post = me.post };
         msg_g2c_coc_chat_sync_push push = new msg_g2c_coc_chat_sync_push { guid = world.guid, server_timestampms = rsp.server_timestampms };
         push.chat_msg_info.Add(line);

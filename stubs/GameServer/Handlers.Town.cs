@@ -35,8 +35,6 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_res_collect_once] = p => ResCollectOnce();
     }
 
-    ulong TownNowMs() => world.NowMs;
-
     // Takes the costs (money index = SourceType) if the player has all of them.
     bool TownPay(int[] types, int[] amounts)
     {
@@ -57,7 +55,7 @@ public partial class Handlers
     // at the timer's end: the change, if the world still waits for it, pushed as the given message
     void TownTimer(ulong startMs, int requireMs, Func<bool> waiting, Action finish, int pushId, Func<object> msg)
     {
-        Later(TimeSpan.FromMilliseconds(Math.Max(0, (long)(startMs + (ulong)requireMs) - (long)TownNowMs())), () =>
+        Later(TimeSpan.FromMilliseconds(Math.Max(0, (long)(startMs + (ulong)requireMs) - (long)world.NowMs)), () =>
         {
             if (!waiting()) return;
             finish();
@@ -74,7 +72,7 @@ public partial class Handlers
 
     msg_g2c_building_levelup_completed TownBuildDone(msg_Building b)
     {
-        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 0, buildId = b.id, user_level = world.player.level };
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = world.NowMs, result = 0, buildId = b.id, user_level = world.player.level };
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound);
         return rsp;
@@ -89,19 +87,19 @@ public partial class Handlers
 
     msg_g2c_building_load_info BuildingLoad()
     {
-        msg_g2c_building_load_info rsp = new msg_g2c_building_load_info { server_timestamps = TownNowMs(), next_build_id = world.next_build_id, idle_worker = TownIdleWorkers() };
+        msg_g2c_building_load_info rsp = new msg_g2c_building_load_info { server_timestamps = world.NowMs, next_build_id = world.next_build_id, idle_worker = TownIdleWorkers() };
         rsp.building_arr.AddRange(world.buildings);
         return rsp;
     }
 
     msg_g2c_create_build CreateBuild(msg_c2g_create_build req)
     {
-        msg_g2c_create_build rsp = new msg_g2c_create_build { server_timestamps = TownNowMs(), result = 1, buildId = (uint)world.next_build_id, nextBuildId = world.next_build_id };
+        msg_g2c_create_build rsp = new msg_g2c_create_build { server_timestamps = world.NowMs, result = 1, buildId = (uint)world.next_build_id, nextBuildId = world.next_build_id };
         int row = (int)req.dataid;
         if (world.buildingsTable.Has(row) && TownIdleWorkers() > 0 && !TownOccupied(req.posx, req.posy, world.buildingsTable.Int(row, "floorspace"), 0)
             && TownPay(world.buildingsTable.Ints(row, "upgradecosttype"), world.buildingsTable.Ints(row, "upgradecostnumber")))
         {
-            ulong now = TownNowMs();
+            ulong now = world.NowMs;
             msg_Building b = new msg_Building { id = (uint)world.next_build_id, data_id = req.dataid, pos_x = req.posx, pos_y = req.posy, create_tm = now, lvup_tm = now };
             world.buildings.Add(b);
             TownBuildTimer(b);
@@ -125,7 +123,7 @@ public partial class Handlers
 
     msg_g2c_destroy_build DestroyBuild(msg_c2g_destroy_build req)
     {
-        msg_g2c_destroy_build rsp = new msg_g2c_destroy_build { server_timestamps = TownNowMs(), result = (eResult)1, buildId = req.buildId };
+        msg_g2c_destroy_build rsp = new msg_g2c_destroy_build { server_timestamps = world.NowMs, result = (eResult)1, buildId = req.buildId };
         msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && world.buildingsTable.Int((int)b.data_id, "type") != 1)
         {
@@ -138,7 +136,7 @@ public partial class Handlers
 
     msg_g2c_building_levelup BuildingLevelup(msg_c2g_building_levelup req)
     {
-        msg_g2c_building_levelup rsp = new msg_g2c_building_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_building_levelup.status)1, buildId = req.buildId, is_immediately = req.is_immediately, user_level = world.player.level };
+        msg_g2c_building_levelup rsp = new msg_g2c_building_levelup { server_timestamps = world.NowMs, result = (msg_g2c_building_levelup.status)1, buildId = req.buildId, is_immediately = req.is_immediately, user_level = world.player.level };
         msg_Building b = TownFindBuilding(req.buildId);
         int next = b == null ? 0 : (int)b.data_id + 1;
         if (b != null && b.lvup_tm == 0 && world.buildingsTable.Has(next) && (req.is_immediately != 0 || TownIdleWorkers() > 0)
@@ -149,7 +147,7 @@ public partial class Handlers
             if (req.is_immediately != 0) b.data_id = (uint)next;
             else
             {
-                b.lvup_tm = TownNowMs();
+                b.lvup_tm = world.NowMs;
                 TownBuildTimer(b);
             }
             rsp.result = msg_g2c_building_levelup.status.succeed;
@@ -161,7 +159,7 @@ public partial class Handlers
 
     msg_g2c_cancel_building_levelup CancelLevelup(msg_c2g_cancel_building_levelup req)
     {
-        msg_g2c_cancel_building_levelup rsp = new msg_g2c_cancel_building_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_cancel_building_levelup.status)1, buildId = req.buildId };
+        msg_g2c_cancel_building_levelup rsp = new msg_g2c_cancel_building_levelup { server_timestamps = world.NowMs, result = (msg_g2c_cancel_building_levelup.status)1, buildId = req.buildId };
         msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && b.lvup_tm > 0 && b.lvup_tm != b.create_tm)
         {
@@ -178,7 +176,7 @@ public partial class Handlers
 
     msg_g2c_building_speed_levelup SpeedLevelup(msg_c2g_building_speed_levelup req)
     {
-        msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = TownNowMs(), result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
+        msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = world.NowMs, result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
         msg_Building b = TownFindBuilding(req.buildId);
         if (b != null && b.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.buildingsTable.Int(TownTargetRow(b), "diamondcost") }))
         {
@@ -204,18 +202,18 @@ public partial class Handlers
             b.pos_x = req.posX;
             b.pos_y = req.posY;
         }
-        return new msg_g2c_set_pos { server_timestamps = TownNowMs() };
+        return new msg_g2c_set_pos { server_timestamps = world.NowMs };
     }
 
     msg_g2c_building_levelup_completed LevelupCompleted(msg_c2g_building_levelup_completed req)
     {
         msg_Building b = TownFindBuilding(req.buildId);
-        if (b != null && b.lvup_tm > 0 && TownNowMs() >= b.lvup_tm + (ulong)world.buildingsTable.Int(TownTargetRow(b), "requiretime"))
+        if (b != null && b.lvup_tm > 0 && world.NowMs >= b.lvup_tm + (ulong)world.buildingsTable.Int(TownTargetRow(b), "requiretime"))
         {
             TownFinish(b);
             return TownBuildDone(b);
         }
-        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = TownNowMs(), result = 1, buildId = req.buildId, user_level = world.player.level };
+        msg_g2c_building_levelup_completed rsp = new msg_g2c_building_levelup_completed { server_timestamps = world.NowMs, result = 1, buildId = req.buildId, user_level = world.player.level };
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound);
         return rsp;
@@ -228,14 +226,14 @@ public partial class Handlers
 
     msg_g2c_trap_totem_load TrapTotemLoad()
     {
-        msg_g2c_trap_totem_load rsp = new msg_g2c_trap_totem_load { server_timestamps = TownNowMs() };
+        msg_g2c_trap_totem_load rsp = new msg_g2c_trap_totem_load { server_timestamps = world.NowMs };
         rsp.trap_totem_arr.AddRange(world.trap_totems);
         return rsp;
     }
 
     msg_g2c_trap_totem_set TrapTotemSet(msg_c2g_trap_totem_set req)
     {
-        msg_g2c_trap_totem_set rsp = new msg_g2c_trap_totem_set { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_g2c_trap_totem_set rsp = new msg_g2c_trap_totem_set { server_timestamps = world.NowMs, result = 1, id = req.id };
         msg_TrapTotem t = TownFindTrap(req.id);
         if (t != null)
         {
@@ -249,7 +247,7 @@ public partial class Handlers
 
     msg_g2c_trap_totem_level_up TrapTotemLevelUp(msg_c2g_trap_totem_level_up req)
     {
-        msg_g2c_trap_totem_level_up rsp = new msg_g2c_trap_totem_level_up { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_g2c_trap_totem_level_up rsp = new msg_g2c_trap_totem_level_up { server_timestamps = world.NowMs, result = 1, id = req.id };
         msg_TrapTotem t = TownFindTrap(req.id);
         int next = t == null ? 0 : TownTrapRow(t) + 100;
         if (t != null && t.lvup_tm == 0 && world.triggerTable.Has(next)
@@ -260,7 +258,7 @@ public partial class Handlers
             if (req.way == 2) t.data_id = (uint)next;
             else
             {
-                ulong start = t.lvup_tm = TownNowMs();
+                ulong start = t.lvup_tm = world.NowMs;
                 TownTimer(start, world.triggerTable.Int(next, "uptime"), () => world.trap_totems.Contains(t) && t.lvup_tm == start, () => TownTrapUp(t),
                     (int)g2c_packet_id.packet_g2c_trap_totem_lvup_com, () => TownTrapDone(t, msg_g2c_trap_totem_lvup_com.status.succeed));
             }
@@ -273,7 +271,7 @@ public partial class Handlers
     msg_g2c_trap_totem_lvup_com TrapTotemLvupCom(msg_c2g_trap_totem_lvup_com req)
     {
         msg_TrapTotem t = TownFindTrap(req.id);
-        bool due = t != null && t.lvup_tm > 0 && TownNowMs() >= t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime");
+        bool due = t != null && t.lvup_tm > 0 && world.NowMs >= t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime");
         if (due) TownTrapUp(t);
         return TownTrapDone(t ?? new msg_TrapTotem { id = req.id }, due ? msg_g2c_trap_totem_lvup_com.status.succeed : msg_g2c_trap_totem_lvup_com.status.err_time_not_arrive);
     }
@@ -286,14 +284,14 @@ public partial class Handlers
 
     msg_g2c_trap_totem_lvup_com TownTrapDone(msg_TrapTotem t, msg_g2c_trap_totem_lvup_com.status result)
     {
-        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = TownNowMs(), result = result, id = t.id, user_level = world.player.level };
+        msg_g2c_trap_totem_lvup_com rsp = new msg_g2c_trap_totem_lvup_com { server_timestamps = world.NowMs, result = result, id = t.id, user_level = world.player.level };
         rsp.money.AddRange(world.player.money);
         return rsp;
     }
 
     msg_g2c_trap_totem_speed_levelup TrapTotemSpeed(msg_c2g_trap_totem_speed_levelup req)
     {
-        msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = TownNowMs(), result = 1, id = req.id };
+        msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = world.NowMs, result = 1, id = req.id };
         msg_TrapTotem t = TownFindTrap(req.id);
         if (t != null && t.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.triggerTable.Int(TownTrapRow(t) + 100, "updiamond") }))
         {
@@ -338,7 +336,7 @@ public partial class Handlers
 
     msg_g2c_trap_totem_recover TrapTotemRecover(msg_c2g_trap_totem_recover req)
     {
-        msg_g2c_trap_totem_recover rsp = new msg_g2c_trap_totem_recover { server_timestamps = TownNowMs(), result = (eResult)1, id = req.id };
+        msg_g2c_trap_totem_recover rsp = new msg_g2c_trap_totem_recover { server_timestamps = world.NowMs, result = (eResult)1, id = req.id };
         msg_TrapTotem t = TownFindTrap(req.id);
         if (t != null && t.is_set != 0)
         {
@@ -404,7 +402,7 @@ public partial class Handlers
     msg_g2c_map_res_levelup_completed ResLevelupCompleted(msg_c2g_map_res_levelup_completed req)
     {
         msg_ResPoint r = TownFindRes(req.boss_id);
-        if (r != null && r.level_tm > 0 && TownNowMs() >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
+        if (r != null && r.level_tm > 0 && world.NowMs >= r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime"))
         {
             TownLevelRes(r, (int)r.dataid + 1);
             return TownResDone(r);
@@ -426,7 +424,7 @@ public partial class Handlers
     // a resource point gives what it holds plus "speed" an hour since it was last settled, up to its store limit
     void TownSettle(msg_ResPoint r)
     {
-        ulong now = TownNowMs(), since;
+        ulong now = world.NowMs, since;
         if (!world.res_settled_ms.TryGetValue(r.boss_id, out since)) since = world.started_ms;
         long made = r.production + (long)((now - since) / 3600000.0 * r.speed);
         r.production = (uint)Math.Min(made, world.resourceBuildingTable.Int((int)r.dataid, "storelimitation"));
@@ -441,7 +439,7 @@ public partial class Handlers
 
     msg_g2c_map_res_collect ResCollect(msg_c2g_map_res_collect req)
     {
-        msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = TownNowMs(), result = 1, boss_id = req.boss_id };
+        msg_g2c_map_res_collect rsp = new msg_g2c_map_res_collect { server_timestamps = world.NowMs, result = 1, boss_id = req.boss_id };
         msg_ResPoint r = TownFindRes(req.boss_id);
         if (r != null) TownSettle(r);
         if (r != null && r.production > 0)
@@ -456,7 +454,7 @@ public partial class Handlers
     msg_g2c_map_res_collect_once ResCollectOnce()
     {
         world.resource_points.ForEach(TownSettle);
-        msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = TownNowMs(), result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
+        msg_g2c_map_res_collect_once rsp = new msg_g2c_map_res_collect_once { server_timestamps = world.NowMs, result = world.resource_points.Any(r => r.production > 0) ? 0u : 1u };
         foreach (msg_ResPoint r in world.resource_points) TownCollect(r);
         rsp.money.AddRange(world.player.money);
         return rsp;

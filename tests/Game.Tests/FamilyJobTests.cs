@@ -246,11 +246,7 @@ public class FamilyJobTests
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
         Game.Frames(40);
         Assert.Equal(EnterMapModle.FAMILY_PVE_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
-        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
-        PlayerInput.Click(zone);
-        Click("UIFight/herosContainer/ArmyButton2", 3);
-        PlayerInput.Click(zone);
-        PlayerInput.Click(zone);
+        FightJobTests.PlaceAll();
         for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
         Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") is GameObject r && r.activeInHierarchy, 100), "no result");
@@ -370,11 +366,7 @@ public class FamilyJobTests
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
         Game.Frames(40);
         Assert.Equal(EnterMapModle.FAMILY_PVP_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
-        GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
-        PlayerInput.Click(zone);
-        Click("UIFight/herosContainer/ArmyButton2", 3);
-        PlayerInput.Click(zone);
-        PlayerInput.Click(zone);
+        FightJobTests.PlaceAll();
         for (int i = 0; i < 4000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
         Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") is GameObject r && r.activeInHierarchy, 100), "no result");

@@ -106,14 +106,7 @@ public class MapJobTests
     public void BattleFightPlay_TheDroppedSquadMarchesOnTheCampAndTheServerFollowsTheEnd()
     {
         StartInTown();
-        ToMap();
-        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
-        Game.Frames(3);
-        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
-        Game.Frames(20);
-        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
-        Game.Frames(40);
+        FightJobTests.ToFight(0);
         GameObject zone = Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);
         PlayerInput.Click(zone);
         Game.Frames(3);
