@@ -41,6 +41,7 @@ public class UIMain : MonoSceneSingleton<UIMain>
     private Dictionary<PanelName, UIPanel> mPanels = new Dictionary<PanelName, UIPanel>();
     private Dictionary<PanelName, Func<UIPanel>> mPanelLoaders;
     private Dictionary<GameObject, PanelName> mButtons = new Dictionary<GameObject, PanelName>();
+    private BanneretChangedBackground mBanneretChanged;
 
     protected override void OnSingletonAwake()
     {
@@ -106,6 +107,8 @@ public class UIMain : MonoSceneSingleton<UIMain>
         Messenger.AddListener<PanelName>("GET_UI_PANEL", OnGetUiPanel);
         Messenger.AddListener("UNFOLD_FUNCTION_PANEL", OnUnfoldFunctionPanel);
         Messenger.AddListener<UIPanel>("CLOSE_PANEL_HANDLER", OnClosePanelHandler);
+        Messenger.AddListener<int, int>(MessageEventType.CHANGE_PEERAGE, OnPeerageChange);
+        Messenger.AddListener("ON_PLAYER_DATA_CHANGE", OnPlayerDataChange);
     }
 
     void Start()
@@ -120,6 +123,17 @@ public class UIMain : MonoSceneSingleton<UIMain>
         FunctionPanel.SetActive(false);
         //进入主城时取背包道具（回复 items_sync_info 由 ProtocolReceiveManager 在主城里处理）
         NetController.Send(10402, new NetProto.msg_c2g_items_request_info { guid = Singleton<PlayerManager>.GetInstance().Guid }, true);
+        //进入主城时判断爵位变化（首次进入记下当前爵位）
+        if (PeerageManager.GetInstance().lasttitle == -1)
+        {
+            PeerageManager.GetInstance().lasttitle = PeerageManager.GetInstance().PeerageLevel;
+        }
+        PeerageManager.GetInstance().JudgePeerageChange();
+        //从排行榜查看玩家基地回来，重新打开排行榜
+        if (MonoSingleton<MapDataManager>.GetInstance().OpenTheRankPanelDataList != null)
+        {
+            OpenPanel(PanelName.Rank, new DialogData(MonoSingleton<MapDataManager>.GetInstance().OpenTheRankPanelDataList));
+        }
     }
 
     protected override void OnSingletonDestroy()
@@ -127,6 +141,8 @@ public class UIMain : MonoSceneSingleton<UIMain>
         Messenger.RemoveListener<PanelName>("GET_UI_PANEL", OnGetUiPanel);
         Messenger.RemoveListener("UNFOLD_FUNCTION_PANEL", OnUnfoldFunctionPanel);
         Messenger.RemoveListener<UIPanel>("CLOSE_PANEL_HANDLER", OnClosePanelHandler);
+        Messenger.RemoveListener<int, int>(MessageEventType.CHANGE_PEERAGE, OnPeerageChange);
+        Messenger.RemoveListener("ON_PLAYER_DATA_CHANGE", OnPlayerDataChange);
     }
 
     //子界面预制体按需加载，关闭状态放在场景里
@@ -234,5 +250,23 @@ public class UIMain : MonoSceneSingleton<UIMain>
     private void OnFunctionClick(GameObject go, PointerEventData eventData)
     {
         FunctionPanel.SetActive(!FunctionPanel.activeSelf);
+    }
+
+    //奖杯变化（推送）时判断爵位变化
+    private void OnPlayerDataChange()
+    {
+        PeerageManager.GetInstance().JudgePeerageChange();
+    }
+
+    //爵位晋升/贬谪特效，1代表降级，2代表升级
+    private void OnPeerageChange(int changeType, int targetLevel)
+    {
+        if (mBanneretChanged == null)
+        {
+            mBanneretChanged = Instantiate(Util.LoadResource<BanneretChangedBackground>(PANEL_PATH + "BanneretChangedBackground"));
+            mBanneretChanged.gameObject.name = "BanneretChangedBackground";
+        }
+        mBanneretChanged.gameObject.SetActive(true);
+        mBanneretChanged.OnPeerageChange(changeType, targetLevel);
     }
 }

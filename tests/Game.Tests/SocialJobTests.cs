@@ -85,8 +85,35 @@ public class SocialJobTests
         Assert.True(Game.Until(() => Game.Find("UIFight/RankLookPlayerInfo") is GameObject g && g.activeInHierarchy && Game.Find("b201(Clone)") != null, 400));
         RankLookPlayerInfo look = Game.Find("UIFight/RankLookPlayerInfo").GetComponent<RankLookPlayerInfo>();
         Assert.Equal(("15", "Cedric", "2100"), (look.txtLevel.text, look.txtName.text, look.txtNum.text));
-        Click(look.goClose, 0);
-        Assert.True(Game.Until(() => UIMain.GetInstance() != null, 400));
+        Click(look.goClose, 0);   // back in the town at the ranking it was left from
+        Assert.True(Game.Until(() => UIMain.GetInstance() != null && Object.FindObjectOfType<RankCanvas>() is RankCanvas back && back.IsShow
+            && MapDataManager.GetInstance().OpenTheRankPanelDataList == null, 400));
+    }
+
+    static void PushMoney()
+    {
+        msg_g2c_money_data_sync_push sync = new msg_g2c_money_data_sync_push();
+        sync.money.AddRange(W.player.money);
+        TestTown.Push((int)g2c_packet_id.packet_g2c_money_data_sync_push, sync);
+    }
+
+    // The HUD shows a change of peerage once, as the pushed cups move the player out of the title's band.
+    [Fact]
+    public void APeerageChangePlaysItsPromotionOrDemotionWithTheNewTitleOnce()
+    {
+        TestTown.Start("social-tests", w => w.player.money[(int)SourceType.Resource_Medal] = 700);
+        Assert.Null(Game.Find("BanneretChangedBackground"));   // the title the player came in with
+        foreach (var (cups, title, text) in new[] { (1200u, "Count", "UpgradeText"), (100u, "Knight", "DegradeText") })
+        {
+            W.player.money[(int)SourceType.Resource_Medal] = cups;
+            PushMoney();
+            BanneretChangedBackground shown = Game.Find("BanneretChangedBackground").GetComponent<BanneretChangedBackground>();
+            Game.Frames(30);
+            Assert.Equal((title, true), (shown.BanneretName.text, Game.Find("BanneretChangedBackground/" + text).activeSelf));
+            Assert.True(Game.Until(() => !shown.gameObject.activeSelf, 100));
+            PushMoney();
+            Assert.False(shown.gameObject.activeSelf);
+        }
     }
 
     [Fact]

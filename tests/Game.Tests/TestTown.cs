@@ -8,6 +8,9 @@ using Common.Base;
 using UnityEngine;
 using Xunit;
 
+// The Unity stand-in is one world per process (scene loads drop other tests' objects): tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // The start the job tests share: a fresh world of the server stand-in served on a loopback port of the test's own, the
 // game logged out and in again through its own login flow, the town loaded.
 static class TestTown
