@@ -145,7 +145,7 @@ public class BootTests
         BootPath.Walk();
         Assert.Equal("", BootPath.Seen["server before"]);
         Assert.Equal("Servers", BootPath.Seen["enter without server"]);
-        Assert.Equal(2, BootPath.Seen["servers"].Split('|').Length);
+        Assert.Equal("<color=#3CDC00FF>Server 1: Local Server (New)</color>|<color=#3CDC00FF>Server 2: Local Test Server (Smooth)</color>", BootPath.Seen["servers"]);
         Assert.Equal("Local Test Server", BootPath.Seen["server chosen"]);
         Assert.Equal("Notice", BootPath.Seen["notice title"]);
         Assert.Equal("Welcome back, commander! The realm awaits.", BootPath.Seen["notice"]);
