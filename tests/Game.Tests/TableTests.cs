@@ -44,4 +44,25 @@ public class TableTests
         }
         Assert.DoesNotContain(log.ToString().Split('\n'), l => l.Contains("[table]") || l.Contains("[TableInfo]") || l.Contains("表名"));
     }
+
+    // The Chinese settings read Tables/zh-cn|zh-tw and RawText/zh-cn|zh-tw (the English rows stand for them): the patch
+    // URL the restart needs and the UI texts are there.
+    [Fact]
+    public void TheChineseSettingsReadThePatchUrlAndTheUiTexts()
+    {
+        Tables();
+        try
+        {
+            foreach (var lang in new[] { ELanguage.CHINESE, ELanguage.CHINESE_TW })
+            {
+                PlayerPrefs.SetString("language", lang.ToString());
+                Assert.Equal("http://127.0.0.1:18080/version.json", new TableInfo("RawText").GetString(15001, "helpremarks"));
+                Assert.True(new TableInfo("jiemianwenzi").HasId(210035));
+            }
+        }
+        finally
+        {
+            PlayerPrefs.SetString("language", ELanguage.ENGLISH.ToString());
+        }
+    }
 }
