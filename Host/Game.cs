@@ -40,6 +40,7 @@ public static class Game
                 "SceneConfig.CameraDefaultPos=0,60,-60", "SceneConfig.LeftDistanceFromMapCenter=200", "SceneConfig.RightDistanceFromMapCenter=200",
                 "SceneConfig.UpDistanceFromMapCenter=200", "SceneConfig.DownDistanceFromMapCenter=200" }),
             ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=40,1,40" }),
+            ("Land", new[] { "plain", "Land", "BoxCollider", "scale=400,0.01,400" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "CameraController", "position=0,60,-60", "rotation=45,0,0" }),
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("CameraPath", new[] { "CameraPathController" }),
@@ -54,8 +55,13 @@ public static class Game
             ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
             ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl" }),
+            ("BuildingTipCanvas/OneButtonPub", new[] { "HandleButtonControl" }),
             ("GMCanvas", new[] { "Canvas", "CmdToggle", "hide=MButton,MInputField", "listen=MToggle.onValueChanged>CmdToggle.OnToggleClick", "listen=MButton.onClick>CmdToggle.OnSendClick" }),
             ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=60,0,60" }),
+            ("HeartTree", new[] { "HeartTreeController", "HeartTreeController.GameObjectHandle=@BuildingTipCanvas", "position=-60,0,60" }),
+            ("Businessman", new[] { "BusinessmanController", "BusinessmanController.GameObjectHandle=@BuildingTipCanvas", "BusinessmanController.WalkInterval=3000",
+                "BusinessmanController.MoveSpeed=10", "BusinessmanController.RangePoint=-20,0,0;20,0,0;20,0,20;-20,0,20" }),
+            ("Scene/model/m_b_longxue_01 (1)", new[] { "ScenePortalController", "ScenePortalController.Type=Commander", "position=-60,0,-20" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
@@ -165,7 +171,7 @@ public static class Game
             else if (type == null && reported.Add(part)) Console.Error.WriteLine("missing game class: " + part);
             return;
         }
-        Vector3 V() { var v = kv[1].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
+        Vector3 V(string s = null) { var v = (s ?? kv[1]).Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
         switch (kv[0])
         {
             case "tag": go.tag = kv[1]; return;
@@ -197,6 +203,7 @@ public static class Game
             f.SetValue(c, Find(kv[1][1..]).GetComponents<Component>().First(f.FieldType.IsInstanceOfType));
             return;
         }
+        if (f.FieldType == typeof(Vector3[])) { f.SetValue(c, kv[1].Split(';').Select(p => V(p)).ToArray()); return; }   // points "x,y,z;x,y,z"
         if (f.FieldType == typeof(GameObject[])) { f.SetValue(c, kv[1].Split(',').Select(n => go.transform.Find(n).gameObject).ToArray()); return; }   // the named children
         if (f.FieldType.IsArray)   // an array of components: the named children's (of the type named so, if there is one)
         {

@@ -60,6 +60,7 @@ public static class Prefabs
         ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "mConsumeImg", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Icon")),
         ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "TextCostNames", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Name")),
         ("Prefab/Control/FamilyWarSituation", "FamilyWarSituation", "Player", N("Player", 3, "")),
+        ("Prefab/Control/BuildingPanel", "BuildingPanel", "NeedResource", N("NeedResource", 2, "")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child

@@ -25,7 +25,7 @@ static class Program
                 continue;
             }
             var words = rest.Split(' ', 2);
-            GameObject target = Game.Find(words[0]);
+            GameObject target = Game.Find(rest) ?? Game.Find(words[0]);   // a path may hold a space (the game's "m_b_longxue_01 (1)")
             if (target == null) { Console.Error.WriteLine("not found: " + words[0]); continue; }
             switch (verb)
             {

@@ -61,7 +61,15 @@ public partial class Handlers
     msg_g2c_user_feedback_send SendFeedback(msg_c2g_user_feedback_send req)
     {
         uint id = (uint)world.feedbacks.Count + 1;
-        world.feedbacks.Add(new msg_feedback { id = id, feedback = req.feedback, respond = "" });
+        msg_feedback feedback = new msg_feedback { id = id, feedback = req.feedback, respond = "" };
+        world.feedbacks.Add(feedback);
+        Later(TimeSpan.FromSeconds(world.feedback_respond_after_s), () =>
+        {
+            feedback.respond = world.feedback_respond;
+            msg_g2c_user_feedback_push push = new msg_g2c_user_feedback_push();
+            push.msg.Add(feedback);
+            Push(NetMsgNo.msg_g2c_user_feedback_push, push);
+        });
         return new msg_g2c_user_feedback_send { result = msg_g2c_user_feedback_send.status.succeed, id = id, server_timestampms = Now() };
     }
 

@@ -46,6 +46,15 @@ public partial class Handlers
         return true;
     }
 
+    // diamonds to finish a timer now, as the game shows them: its "diamond" table on the seconds left (DiamondManeger, SourceType.Time)
+    int TownSpeedCost(ulong endMs)
+    {
+        long left = (long)Math.Ceiling(Math.Max(0, (long)endMs - (long)world.NowMs) / 1000.0);
+        int row = world.diamondTable.Ids().FirstOrDefault(id => left >= world.diamondTable.Int(id, "timemin") && left <= world.diamondTable.Int(id, "timemax"), world.diamondTable.Ids().First());
+        int cost = (int)Math.Ceiling((left - world.diamondTable.Int(row, "timemin")) / world.diamondTable.Float(row, "transtime") + world.diamondTable.Float(row, "timevalue"));
+        return Math.Max(0, cost);
+    }
+
     void TownGain(int type, int amount)
     {
         List<uint> money = world.player.money;
@@ -178,7 +187,7 @@ public partial class Handlers
     {
         msg_g2c_building_speed_levelup rsp = new msg_g2c_building_speed_levelup { server_timestamps = world.NowMs, result = (msg_g2c_building_speed_levelup.status)1, buildId = req.buildId, user_level = world.player.level };
         msg_Building b = TownFindBuilding(req.buildId);
-        if (b != null && b.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.buildingsTable.Int(TownTargetRow(b), "diamondcost") }))
+        if (b != null && b.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { TownSpeedCost(b.lvup_tm + (ulong)world.buildingsTable.Int(TownTargetRow(b), "requiretime")) }))
         {
             TownFinish(b);
             rsp.result = msg_g2c_building_speed_levelup.status.succeed;
@@ -293,11 +302,14 @@ public partial class Handlers
     {
         msg_g2c_trap_totem_speed_levelup rsp = new msg_g2c_trap_totem_speed_levelup { server_timestamps = world.NowMs, result = 1, id = req.id };
         msg_TrapTotem t = TownFindTrap(req.id);
-        if (t != null && t.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { world.triggerTable.Int(TownTrapRow(t) + 100, "updiamond") }))
+        if (t != null && t.lvup_tm > 0 && TownPay(new[] { 0 }, new[] { TownSpeedCost(t.lvup_tm + (ulong)world.triggerTable.Int(TownTrapRow(t) + 100, "uptime")) }))
         {
             t.data_id += 100;
             t.lvup_tm = 0;
             rsp.result = 0;
+            msg_g2c_money_data_sync_push sync = new msg_g2c_money_data_sync_push();
+            sync.money.AddRange(world.player.money);
+            Push(NetMsgNo.msg_g2c_money_data_sync_push, sync);
         }
         return rsp;
     }

@@ -8,6 +8,8 @@ public partial class World
     public Dictionary<string, msg_g2c_use_gift_code> gift_codes = new Dictionary<string, msg_g2c_use_gift_code>();
     public List<string> used_gift_codes = new List<string>();
     public List<msg_feedback> feedbacks = new List<msg_feedback>();
+    public string feedback_respond;                        // customer service's reply to each feedback,
+    public int feedback_respond_after_s;                   // given (and pushed) this long after it came
     public List<uint> guide_chapters = new List<uint>();   // completed guide groups (GuideGroupEnum)
     public msg_g2c_newbie_battle newbie_reward;            // what the guide's first battle gives
 }

@@ -19,7 +19,7 @@ public partial class World
     [JsonIgnore] readonly long created_ms = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
     [JsonIgnore] public ulong started_ms => (ulong)(created_ms + clock_shift_ms);
     [JsonIgnore] public readonly Table buildingsTable = new Table("buildings"), triggerTable = new Table("trigger"),
-        resourceBuildingTable = new Table("resourcebuilding");
+        resourceBuildingTable = new Table("resourcebuilding"), diamondTable = new Table("diamond");
 }
 
 // One table of the game (Resources/Tables/en/<name>.csv.txt: title, column names, types, then one row an id).
@@ -32,6 +32,8 @@ public class Table
 
     public bool Has(int id) { Load(); return rows.ContainsKey(id); }
     public int Int(int id, string column) { string v = Get(id, column); return v == "" ? 0 : int.Parse(v); }
+    public float Float(int id, string column) => float.Parse(Get(id, column), System.Globalization.CultureInfo.InvariantCulture);
+    public IEnumerable<int> Ids() { Load(); return rows.Keys; }
     public int[] Ints(int id, string column) => Get(id, column).Split('|').Where(s => s != "").Select(int.Parse).ToArray();
     string Get(int id, string column) { Load(); return rows.TryGetValue(id, out var row) && row.TryGetValue(column, out var v) ? v : ""; }
 

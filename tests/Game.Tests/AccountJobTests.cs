@@ -51,13 +51,14 @@ public class AccountJobTests
         Assert.Equal("head_3", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
     }
 
-    // The customer-service screen, opened by the help bar's ConnectButton (HandleButtonControl.OnConnect). What shows that
-    // bar (the heart tree of the town) is not in src, so the test shows it.
+    // The customer-service screen, opened from the town's heart tree by its help bar's ConnectButton (HandleButtonControl.OnConnect):
+    // the questions wait for replies; once they are read, the reply customer service pushes (20051) lights the tree's tip.
     [Fact]
-    public void Feedback_SendsTwoQuestionsRefusesAnEmptyOneAndListsThemAwaitingReplies()
+    public void Feedback_FromTheHeartTreeSendsTwoQuestionsRefusesAnEmptyOneAndTheReplyLightsTheTreesTip()
     {
         TestTown.Start("account-tests");
-        Game.Find("BuildingTipCanvas/OneButtonHelp").SetActive(true);
+        GameObject tip = Game.Find("GameObjectHandle").transform.Cast<Transform>().SelectMany(c => c.gameObject.GetComponents<ShowCanClickTip>()).Single(t => t.MType == ShowCanClickType.HEART_TREE).gameObject;
+        Click("HeartTree");
         Click("BuildingTipCanvas/OneButtonHelp/ConnectButton");
         Assert.Equal("Up to 250 letters", Shown("FeedBackCanvas/TextQuestionLetters"));
         Click("FeedBackCanvas/ButtonSummit");
@@ -73,6 +74,12 @@ public class AccountJobTests
         var items = Game.Find("FeedBackCanvas/Grids").GetComponentsInChildren<FeedBackItem>();
         Assert.Equal(new[] { "Where is my hero?|No reply yet.", "Gold vanished|No reply yet." },
             items.Select(i => i.TextPlayerQuestion.text + "|" + i.TextGMAnswer.text));
+        Click("FeedBackCanvas/ButtonClose1");
+        Click("FeedBackCanvas/ButtonClose0");
+        Click("HeartTree");
+        Assert.False(tip.activeSelf || Game.Find("BuildingTipCanvas/OneButtonHelp").activeSelf);
+        Assert.True(Game.Until(() => tip.activeSelf, 400));
+        Assert.Equal(TestTown.World.feedback_respond, FeedBackManager.GetInstance().GetFeedBackDatas()[1].respond);
     }
 
     [Fact]

@@ -250,6 +250,8 @@ public class SetCanvas : UIPanel {
     {
         ScrollbarMusicToggle.value = MonoSingleton<AudioPlayer>.GetInstance().EnableMusic ? 1 : 0;
         ScrollbarAudioToggle.value = MonoSingleton<AudioPlayer>.GetInstance().EnableAudio ? 1 : 0;
+        ScrollbarMusicVolume.value = MonoSingleton<AudioPlayer>.GetInstance().MusicVolume;
+        ScrollbarAudioVolume.value = MonoSingleton<AudioPlayer>.GetInstance().AudioVolume;
 
         if (FeedBackManager.GetInstance().GetContectByType(ContectType.wexin) == string.Empty)
         {
