@@ -1,5 +1,5 @@
 // What the screen shows: the active objects under a root, one a line, indented by depth, with what their
-// Text, InputField, Toggle, Slider and Image show.
+// Text, InputField, Toggle, Slider, Scrollbar and Image show.
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,6 +25,7 @@ public static class Dump
                 case InputField f when f.enabled: sb.Append(" [input \"").Append(Escape(f.text)).Append("\"]"); break;
                 case Toggle g when g.enabled: sb.Append(g.isOn ? " [on]" : " [off]"); break;
                 case Slider s when s.enabled: sb.Append(" [value ").Append(s.value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)).Append(']'); break;
+                case Scrollbar b when b.enabled: sb.Append(" [value ").Append(b.value.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture)).Append(']'); break;
                 case Image i when i.enabled: sb.Append(" [image ").Append(i.overrideSprite != null ? i.overrideSprite.name : "-").Append(']'); break;
             }
         }
