@@ -81,7 +81,9 @@ public static class Prefabs
     static readonly (string path, string[] children)[] Hidden =
     {
         ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
-        ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel" }),
+        ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel", "MChancelPlatformPanel/MChancelGetPanel",
+            "MChancelPlatformPanel/MChancelGetPanel/MChancelExchangePanel", "MChancelPlatformPanel/MChancelGetPanel/MChanceShowGetlView", "MChancelPlatformPanel/MChancelRefinePanel",
+            "MChancelPlatformPanel/MChancelPlatformChooseHeroPanel", "MChancelPlatformPanel/MChancelChoosePanel", "MChancelPlatformPanel/MChancelChoosePanel/MChancelGetPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
     };
@@ -104,7 +106,13 @@ public static class Prefabs
             "BuildingUpgradesPanel", "BuildingUpgradesLimitPanel" }),
         ("Prefab/Canvas/TechupgradeCanvas", "UITechupgradeCanvas", new[] { "mStrengthenPanel/mUplevelPanel", "mStrengthenPanel/mEvolutionPanel" }),
         ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", new[] { "goImageSourceIcon" }),
+        ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", new[] { "MHeroRebornPanel", "MComposePanel", "MComposePanel/MComposeSuccessPanel", "MHeroUpSkillPanel",
+            "MHeroUpSkillPanel/MHeroUpSkillSuccessPanel", "HeroInformationTopPanel", "MHeroRepatriatePanel" }),
     };
+
+    // children a prefab names otherwise than the field of its class that holds them: prefab path, class, field, name
+    static readonly (string path, string type, string field, string name)[] Names =
+        { ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "MHeroInformationTopPanel", "HeroInformationTopPanel") };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -151,6 +159,11 @@ public static class Prefabs
             f.SetValue(owner, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
         }
         foreach (var (path, child) in Texts) Resources.Load<GameObject>(path).transform.Find(child).gameObject.GetComponent<UnityEngine.UI.Text>();
+        foreach (var (path, type, field, name) in Names)
+        {
+            var owner = Get(Resources.Load<GameObject>(path), game.GetType(type));
+            ((Component)owner.GetType().GetField(field).GetValue(owner)).gameObject.name = name;
+        }
         foreach (var (path, type, children) in HiddenOf)
         {
             var canvas = Resources.Load<GameObject>(path);

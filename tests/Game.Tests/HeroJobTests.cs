@@ -509,7 +509,7 @@ public class HeroJobTests
         Game.Frames(3);
         PlayerInput.Click(Shows("Mage Orin").gameObject);
         Game.Frames(10);
-        Assert.Equal("Mage Orin Lv.10", Shown("HeroCanvas/MHeroInformationTopPanel/TextHeroName") + " " + Shown("HeroCanvas/MHeroInformationTopPanel/TextHeroLevel"));
+        Assert.Equal("Mage Orin Lv.10", Shown("HeroCanvas/HeroInformationTopPanel/TextHeroName") + " " + Shown("HeroCanvas/HeroInformationTopPanel/TextHeroLevel"));
         Assert.Equal(600u, TestTown.World.player.money[0]);
         Assert.Equal(new[] { 2u, 2u, 0u }, TestTown.World.heroes.hero_manual.Select(m => m.state));
     }
