@@ -30,6 +30,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_heroes_get_man_award] = p => ManualAward(p.GetProtoData<msg_c2g_heroes_get_man_award>());
         handlers[(int)c2g_packet_id.packet_c2g_heroes_upgrade] = p => Compose(p.GetProtoData<msg_c2g_hero_gp>());
         handlers[(int)c2g_packet_id.packet_c2g_heroes_relive] = p => Rebirth(p.GetProtoData<msg_c2g_heroes_relive>());
+        handlers[(int)c2g_packet_id.packet_c2g_heroes_skill_levelup] = p => SkillLevelUp(p.GetProtoData<msg_c2g_hero_skill_levelup>());
         handlers[(int)c2g_packet_id.packet_c2g_treasures_qt_up] = p => TreasureQualityUp(p.GetProtoData<msg_c2g_treasures_qt_up>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_plat_open_prop] = p => OpenPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_open_prop>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_seal_platform_xl] = p => WashPlatformProperty(p.GetProtoData<msg_c2g_coc_seal_plat_xl>());
@@ -40,6 +41,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_treasures_equip] = p => EquipTreasures(p.GetProtoData<msg_c2g_treasures_equip>());
         handlers[(int)c2g_packet_id.packet_c2g_captain_fight_ready] = p => CaptainReady(p.GetProtoData<msg_c2g_captain_fight_ready>());
         handlers[(int)c2g_packet_id.packet_c2g_captain_recover_speed] = p => ReviveCaptain(p.GetProtoData<msg_c2g_captain_recover_speed>());
+        handlers[(int)c2g_packet_id.packet_c2g_captain_recover_complete] = p => CaptainRecovered(p.GetProtoData<msg_c2g_captain_recover_complete>());
         handlers[(int)c2g_packet_id.packet_c2g_heroes_soldier_all] = p =>
         {
             var rsp = new msg_g2c_heroes_soldier_all { server_timestamps = NowSec() };
@@ -99,6 +101,36 @@ public partial class Handlers
                 rsp.result = msg_g2c_heroes_relive.status.success;
             }
         }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Raises a hero's talent (its skill level) one level, up to the talent's maxlv, for the talent's upgradecostnumber at
+    // that level of its upgradecost resource and the heroes offered (the player's, outside the squad and the defence),
+    // who go. It takes when the hero's suc_rate and talentup's successrate for each offered hero's grade gap reach 10000
+    // (then suc_rate starts again); else they add up in the hero's suc_rate.
+    msg_g2c_hero_skill_levelup SkillLevelUp(msg_c2g_hero_skill_levelup req)
+    {
+        msg_g2c_hero_skill_levelup rsp = new msg_g2c_hero_skill_levelup { server_timestamps = NowSec(), result = msg_g2c_hero_skill_levelup.status.lvup_failed };
+        msg_Heros hero = world.heroes.herosArray.FirstOrDefault(h => h.id == req.heroid);
+        var used = req.use_uid.Distinct().Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).ToList();
+        int talent = hero == null ? 0 : world.heroesTable.Int((int)(hero.dataid / 100 * 100 + 1), "talent");
+        int[] costs = world.talentTable.Ints(talent, "upgradecostnumber");
+        if (hero != null && hero.skilllv < world.talentTable.Int(talent, "maxlv") && hero.skilllv < costs.Length && used.Count > 0
+            && used.All(h => h != null && h != hero && h.state == 100000 && !world.heroes.fightingids.Contains((int)h.id))
+            && Pay(world.talentTable.Int(talent, "upgradecost"), (uint)costs[hero.skilllv]))
+        {
+            foreach (msg_Heros h in used) { world.heroes.herosArray.Remove(h); rsp.del_id.Add(h.id); }
+            uint rate = hero.suc_rate + (uint)used.Sum(h => world.talentupTable.Int(Grade(hero.dataid) - Grade(h.dataid), "successrate"));
+            if (rate >= 10000)
+            {
+                hero.skilllv++;
+                hero.suc_rate = 0;
+                rsp.result = msg_g2c_hero_skill_levelup.status.success;
+            }
+            else hero.suc_rate = rate;
+        }
+        rsp.hero = hero;
         rsp.money.AddRange(world.player.money);
         return rsp;
     }
@@ -164,6 +196,15 @@ public partial class Handlers
         bool ok = c != null && Dead(c) && BagCount(item) >= count;
         if (ok) { AddToBag(item, -count); c.recover_tm = 0; }
         return new msg_g2c_captain_recover_speed { result = (msg_g2c_captain_recover_speed.status)(ok ? 0 : 1), dataid = req.dataid };
+    }
+
+    // A dead captain whose recover time has passed (the game's timer asks): alive again.
+    msg_g2c_captain_recover_complete CaptainRecovered(msg_c2g_captain_recover_complete req)
+    {
+        msg_Captain c = world.captains.captain_array.FirstOrDefault(x => x.dataid == req.dataid);
+        bool ok = c != null && c.recover_tm != 0 && !Dead(c);
+        if (ok) c.recover_tm = 0;
+        return new msg_g2c_captain_recover_complete { result = ok ? 0u : 1u, dataid = req.dataid };
     }
 
     // Fills the heroes' soldiers up to what they command (commandid lvlN / the soldier's needcommander) for gold: each
@@ -388,7 +429,7 @@ public partial class Handlers
         return rsp;
     }
 
-    // Feeds EXP items to a captain: its EXP rises and each step reached moves its data id on.
+    // Feeds EXP items to a captain: its EXP rises and each step reached moves its data id on, up to the castle's level.
     msg_g2c_captain_user_exp_item CaptainExpItem(msg_c2g_captain_user_exp_item req)
     {
         msg_g2c_captain_user_exp_item rsp = new msg_g2c_captain_user_exp_item { result = 1 };
@@ -398,7 +439,7 @@ public partial class Handlers
             return rsp;
         AddToBag((int)req.itemid, -req.count);
         c.exp += rule.captain_exp * (uint)req.count;
-        for (int step = (int)(c.dataid % 100); step < world.captain_level_exp.Count && c.exp >= world.captain_level_exp[step]; step++)
+        for (int step = (int)(c.dataid % 100); step < world.captain_level_exp.Count && step < CastleLevel() && c.exp >= world.captain_level_exp[step]; step++)
             c.dataid++;
         rsp.result = 0;
         rsp.del_item.Add(new msg_item { itemid = (int)req.itemid, count = (uint)req.count });

@@ -26,7 +26,7 @@ public partial class World
     [JsonIgnore] public readonly Table heroesTable = new Table("heroes"), commandTable = new Table("commandid"), soldiersTable = new Table("soldiers"),
         captainTable = new Table("captain"), heroShareTable = new Table("shareconfig"), talentTable = new Table("talent"), heroesGainTable = new Table("heroesgain"),
         treasureTable = new Table("treasure"), jiangyintaiTable = new Table("jiangyintai"), jiangyintaiCostTable = new Table("jiangyintai_cost"),
-        itemsTable = new Table("items"), jiangyinTable = new Table("jiangyin");
+        itemsTable = new Table("items"), jiangyinTable = new Table("jiangyin"), talentupTable = new Table("talentup");
 }
 
 // What an item is worth: its sale price in gold, the hero or captain EXP it gives, the resource it adds when used.

@@ -103,9 +103,40 @@ public class HeroJobTests
     }
 
     [Fact]
+    public void SkillAndTalentRiseFromTheHeroDetailForAHeroGivenUpAndGoldAndNoneGivenUpIsRefused()
+    {
+        TestTown.Start("hero-tests", w => { for (uint id = 10; id < 12; id++) w.heroes.herosArray.Add(new msg_Heros { id = id, dataid = id == 10 ? 10030001u : 10020001u, state = 100000, skilllv = 1 }); });
+        uint gold = TestTown.World.player.money[1];
+        Click("MainCanvas/HeroButton");
+        Game.Frames(10);
+        const string up = "HeroCanvas/MHeroUpSkillPanel/";
+        foreach (var (name, button) in new[] { ("Mage Orin", "BtnSkill"), ("Lyra the Archer", "BtnTalent") })
+        {
+            PlayerInput.Click(Hero(name).gameObject);   // the hero's detail, then its skill or talent
+            Game.Frames(3);
+            Click("HeroCanvas/HeroInformationTopPanel/" + button);
+            Game.Frames(10);
+            Click(up + "ButtonOk");                     // no hero given up yet: refused
+            Game.Frames(3);
+            Assert.Equal("Choose a hero first.", Game.Find("AlertMessage").GetComponentsInChildren<Text>().Last().text);
+            PlayerInput.Click(Game.Find(up + "RightGrid").GetComponentsInChildren<HeroListItem>()[0].gameObject);
+            Game.Frames(2);
+            Click(up + "ButtonOk");
+            Game.Frames(40);
+            Assert.Equal("Lv.2/5", Shown(up + "TextSkillLevel"));
+            Click(up + "MHeroUpSkillSuccessPanel/ButtonOk");
+            Click(up + "ButtonClose");
+            Click("HeroCanvas/HeroInformationTopPanel/BtnClose");
+            Game.Frames(3);
+        }
+        Assert.Equal(new uint[] { 10020001, 10030001 }, TestTown.World.heroes.herosArray.Where(x => x.skilllv == 2).Select(x => x.dataid).OrderBy(x => x));
+        Assert.Equal((4, gold - 4000), (TestTown.World.heroes.herosArray.Count, TestTown.World.player.money[1]));   // two given up, 2000 gold each
+    }
+
+    [Fact]
     public void WarehouseSellsUsesAndComposesItemsAndAPotionIsNotAResourceToUse()
     {
-        TestTown.Start("hero-tests", w => w.bag.Add(new msg_item { itemid = 100601, count = 25 }));
+        TestTown.Start("hero-tests");
         Click("MainCanvas/WareHouseButton");
         Game.Frames(5);
         Assert.Equal("Gold Pouch", Shown("WarehouseCanvas/mWarehouseItemInformationPanel/TextItemName"));
@@ -587,12 +618,43 @@ public class HeroJobTests
         int Quality() => (int)TestTown.Ask<msg_g2c_treasures_qt_up>(h, 10503, new msg_c2g_treasures_qt_up { uniqueid = 3001 }).result;
         w.bag.First(i => i.itemid == 100101).count = 3;
         Assert.Equal(new[] { 0, 0, 1 }, new[] { Quality(), Quality(), Quality() });   // 1, 2, then 4 of the 0 left
-        w.bag.Add(new msg_item { itemid = 100601, count = 15 });   // fragments: 10 and 100 gold a hero
+        w.bag.First(i => i.itemid == 100601).count = 15;   // fragments: 10 and 100 gold a hero
         int Fragments(int n) => (int)TestTown.Ask<msg_g2c_items_compose_and_use>(h, 10401, new msg_c2g_items_compose_and_use { itemid = 100601, count = n }).result;
         Assert.Equal(new[] { 1, 0, 1 }, new[] { Fragments(2), Fragments(1), Fragments(1) });
         Assert.Equal((5u, 19600u), (w.bag.First(i => i.itemid == 100601).count, w.player.money[1]));
         int Award(uint id) => (int)TestTown.Ask<msg_g2c_heroes_get_man_award>(h, 10209, new msg_c2g_heroes_get_man_award { heroid = id }).result;
         Assert.Equal(new[] { 0, 1, 1 }, new[] { Award(10010001), Award(10010001), Award(10030001) });
         Assert.Equal(550u, w.player.money[0]);
+    }
+
+    // The server's skill rules: a hero's talent rises for its gold at that level and the heroes given up, the player's
+    // and outside the squad; a lower grade's rate adds up in the hero's suc_rate until it reaches 100%; refused short
+    // of gold or at the talent's last level. Captains: EXP books raise them no further than the castle's level; a dead
+    // one is alive again once its recover time has passed.
+    [Fact]
+    public void SkillRulesAddUpRatesAndCaptainsStopAtTheCastlesLevel()
+    {
+        var (w, h) = Server();
+        for (uint id = 10; id < 15; id++) w.heroes.herosArray.Add(new msg_Heros { id = id, dataid = id < 12 ? 10030001u : 10020001u, state = 100000, skilllv = 1 });
+        int Raise(params uint[] used) { var r = new msg_c2g_hero_skill_levelup { heroid = 10 }; r.use_uid.AddRange(used); return (int)TestTown.Ask<msg_g2c_hero_skill_levelup>(h, 10206, r).result; }
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { Raise(1), Raise(10), Raise() });   // the squad's, itself, none
+        Assert.Equal(new[] { 1, 0, 0 }, new[] { Raise(12), Raise(13), Raise(11) });   // a grade below: 50% twice; same grade: 100%
+        msg_Heros hero = w.heroes.herosArray.First(x => x.id == 10);
+        Assert.Equal((3u, 0u, 12000u, 6), (hero.skilllv, hero.suc_rate, w.player.money[1], w.heroes.herosArray.Count));
+        w.player.money[1] = 5999;   // level 3 costs 6000
+        hero.skilllv = 3;
+        Assert.Equal(1, Raise(14));
+        hero.skilllv = 5;
+        w.player.money[1] = 9000;
+        Assert.Equal((1, 5u, 6), (Raise(14), hero.skilllv, w.heroes.herosArray.Count));
+        w.buildings.First(b => b.data_id / 100 == 101).data_id = 10102;
+        msg_g2c_captain_user_exp_item fed = TestTown.Ask<msg_g2c_captain_user_exp_item>(h, 10906, new msg_c2g_captain_user_exp_item { dataid = 101, itemid = 100201, count = 3 });
+        Assert.Equal((0u, 102u, 300u), (fed.result, fed.new_captain.dataid, fed.new_captain.exp));   // 300 EXP would make it 104
+        msg_Captain captain = w.captains.captain_array[0];
+        int Recovered() => (int)TestTown.Ask<msg_g2c_captain_recover_complete>(h, 10902, new msg_c2g_captain_recover_complete { dataid = 102 }).result;
+        captain.recover_tm = w.NowMs;
+        int dead = Recovered();
+        captain.recover_tm = w.NowMs - 3600001;
+        Assert.Equal((1, 0, 0ul), (dead, Recovered(), captain.recover_tm));
     }
 }

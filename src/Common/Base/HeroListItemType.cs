@@ -5,7 +5,6 @@ namespace Common.Base
     {
         Base,
         Uplevel,
-        Upgrade,
         UpSkillUseItem,
         UpSkillLeft,
         UpSkillRight,
@@ -15,5 +14,6 @@ namespace Common.Base
         ComposeRight,
         Reborn,
         Repatriate,
+        Upgrade = Base,     // the hero list's item, tapped: the hero's detail
     }
 }

@@ -16,6 +16,8 @@ public class HeroInformationTopPanel : UIPanel
     public GameObject BtnClose;
     public GameObject BtnPrev;
     public GameObject BtnNext;
+    public GameObject BtnSkill;                                         //主动技能升级
+    public GameObject BtnTalent;                                        //天赋升级
 
     public List<ArmyHeroData> mBackList = new List<ArmyHeroData>();     //英雄列表界面的当前列表
     public List<int> mShowList = new List<int>();                       //图鉴打开时可翻看的英雄ID
@@ -29,6 +31,9 @@ public class HeroInformationTopPanel : UIPanel
         EventTriggerManager.SetClickHandler(BtnClose, ClosePanel);
         EventTriggerManager.SetClickHandler(BtnPrev, OnPrevClick);
         EventTriggerManager.SetClickHandler(BtnNext, OnNextClick);
+        EventTriggerManager.SetClickHandler(BtnSkill, OnSkillClick);
+        EventTriggerManager.SetClickHandler(BtnTalent, OnSkillClick);
+        Messenger.Broadcast<TaskGuideType, Transform>("CHECK_NEXT_TASK_GUIDE_STEP", TaskGuideType.Hero_SkillUp, BtnSkill.transform);
     }
 
     protected override void OnClosePanel()
@@ -59,15 +64,27 @@ public class HeroInformationTopPanel : UIPanel
         ShowNeighbour(1);
     }
 
+    //技能、天赋升级：只有自己的英雄（图鉴、活动里的不是）
+    private void OnSkillClick(GameObject go, PointerEventData eventData)
+    {
+        if (!ArmyHeroManager.GetInstance().GetHerosDic().ContainsKey(mHeroData.id))
+            return;
+        HeroUpSkillPanel upSkillPanel = MonoSceneSingleton<UIMain>.GetInstance().GetUiPanel(PanelName.Hero).GetComponent<HerosListBasePanel>().MHeroUpSkillPanel;
+        upSkillPanel.OpenPanel();
+        upSkillPanel.InitAllPanel(mHeroData, () => InitHeroData(ArmyHeroManager.GetInstance().GetAHeroFromList(mHeroData.id)));
+    }
+
     private void ShowNeighbour(int step)
     {
         if (mFromHandBook)
         {
-            int index = mShowList.IndexOf(mHeroData.heroID);
+            int index = mShowList.IndexOf(mHeroData.heroID / 100 * 100 + 1);
             if (mShowList.Count == 0)
                 return;
+            int heroID = mShowList[(index + step + mShowList.Count) % mShowList.Count];
             ArmyHeroData hero = new ArmyHeroData();
-            hero.InitById(0, mShowList[(index + step + mShowList.Count) % mShowList.Count]);
+            hero.InitById(0, heroID + TableDataManager.GetInstance().heroesTable.GetInt(heroID, "maxlv") - 1);
+            hero.talentCurrentLv = hero.GetUpSkillLimit();                //图鉴里是满级满天赋
             InitHeroData(hero);
         }
         else
