@@ -116,7 +116,7 @@ public partial class Handlers
         var used = req.use_uid.Distinct().Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).ToList();
         int talent = hero == null ? 0 : world.heroesTable.Int((int)(hero.dataid / 100 * 100 + 1), "talent");
         int[] costs = world.talentTable.Ints(talent, "upgradecostnumber");
-        if (hero != null && hero.skilllv < world.talentTable.Int(talent, "maxlv") && hero.skilllv < costs.Length && used.Count > 0
+        if (hero != null && hero.skilllv < world.talentTable.Int(talent, "maxlv") && used.Count > 0
             && used.All(h => h != null && h != hero && h.state == 100000 && !world.heroes.fightingids.Contains((int)h.id))
             && Pay(world.talentTable.Int(talent, "upgradecost"), (uint)costs[hero.skilllv]))
         {
