@@ -29,7 +29,9 @@ public static class Game
     // "listen=field.event>Type.Method" (a persistent listener).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
-        ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer" }), ("UISplash", new[] { "UISplash" }),
+        ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer", "GuideCanvasController",
+                "GuideCanvasController.CameraEndPosForEnterFightScene=0,60,-60", "GuideCanvasController.CameraEndPos1=0,60,-60",
+                "GuideCanvasController.MyDragonAppearPos=0,0,120" }), ("UISplash", new[] { "UISplash" }),
             ("InitSceneCanvas", new[] { "Canvas", "InitSceneCanvas" }) }),
         ("login", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Login" }),
             ("LoginCanvas", new[] { "Canvas", "UILogin" }) }),
@@ -93,6 +95,7 @@ public static class Game
             ("FightManager", new[] { "FightSceneController", "FightManager", "ArmyFactory", "FightSkillPowerManager",
                 "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager", "ActivityKingDefenseFightScriptManager" }),
             ("BuildingManager", new[] { "BuildingManager" }),
+            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController" }),
             ("UIFight", new[] { "Canvas", "UIFight", "UIFight.SkillButtons=SkillButton0,SkillButton1,SkillButton2,SkillButton3", "hide=SkillButton0,SkillButton1,SkillButton2,SkillButton3" }),
             ("UIFight/RankLookPlayerInfo", new[] { "RankLookPlayerInfo" }),
             ("UIFight/ActivityKingDefenseUI", new[] { "hide=mSettlemenPanel,mSettlemenFaildPanel" }),

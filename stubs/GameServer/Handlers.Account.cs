@@ -78,13 +78,14 @@ public partial class Handlers
         return new msg_g2c_guide_chapter_completed { result = 0, chapter = req.chapter };
     }
 
-    // the guide's first battle (GuideGroupEnum.FirstFight = 1): once only, it gives newbie_reward
+    // the guide's first battle (GuideGroupEnum.FirstFight = 1) is done: its chapter is kept; once only, it gives newbie_reward
     msg_g2c_newbie_battle NewbieBattle()
     {
         msg_g2c_newbie_battle rsp = new msg_g2c_newbie_battle { server_timestamps = Now(), result = 1 };
-        if (!world.guide_chapters.Contains(1))
+        if (!world.guide_chapters.Contains(1)) world.guide_chapters.Add(1);
+        if (!world.newbie_battle_done)
         {
-            world.guide_chapters.Add(1);
+            world.newbie_battle_done = true;
             rsp.result = 0;
             rsp.reward_res.AddRange(world.newbie_reward.reward_res);
             rsp.reward_item.AddRange(world.newbie_reward.reward_item);

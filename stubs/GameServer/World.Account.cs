@@ -10,4 +10,5 @@ public partial class World
     public List<msg_feedback> feedbacks = new List<msg_feedback>();
     public List<uint> guide_chapters = new List<uint>();   // completed guide groups (GuideGroupEnum)
     public msg_g2c_newbie_battle newbie_reward;            // what the guide's first battle gives
+    public bool newbie_battle_done;                        // the guide's first battle's reward given
 }

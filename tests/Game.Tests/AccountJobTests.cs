@@ -94,19 +94,24 @@ public class AccountJobTests
     }
 
     // A new player (no guide group done) goes from the login into the guide's first fight (guanka_guide1) with the guide's
-    // heroes: the intro text, the words of each step click by click (a click elsewhere is ignored), the enemy comes, then
-    // the guide's hero to send.
+    // heroes: the intro text, the words of each step click by click (a click elsewhere is ignored), the enemy comes, the
+    // guide's hero is sent, the dragon comes with the hand pointing at his skill, the skill dragged lets the fight run to
+    // its closing words; 10016 takes the player to the town with the chapter kept, and the next login goes to the town.
     [Fact]
-    public void Guide_ANewPlayerIsLedFromTheLoginIntoTheFirstFightWordByWord()
+    public void Guide_ANewPlayerIsLedThroughTheFirstFightWordByWordToTheTownOnce()
     {
+        void LogInAgain()
+        {
+            MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
+            Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
+            GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
+            GlobalConfig.GetInstance().LoginServerPort = TestTown.Port;
+            PlayerManager.GetInstance().Uid = "account-tests";
+            NetController.GetInstance().ConnectLoginServerForLogin();
+        }
         TestTown.Start("account-tests");
         TestTown.World.guide_chapters.Clear();
-        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = TestTown.Port;
-        PlayerManager.GetInstance().Uid = "account-tests";
-        NetController.GetInstance().ConnectLoginServerForLogin();
+        LogInAgain();
         Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "My lord! The raiders have found our camp.", 800));
         Assert.Equal("fight", Application.loadedLevelName);
         Assert.Equal("The old kingdom has fallen.\nRaiders burn the borderlands...", Shown("UIFight/GuideText"));
@@ -122,9 +127,24 @@ public class AccountJobTests
         Assert.False(Game.Find("MonoSingleton/ImagedMessagePanel").activeSelf);
         Assert.True(Game.Find("UIFight/goArmyHeroButtonAreas").activeSelf);
         Assert.Equal("hero_1", Game.Find("UIFight/herosContainer/ArmyButton0/ImageHeroIcon").GetComponent<Common.Tools.AtlasImage>().spriteName);
-        EventTriggerManager.ClearWhiteList();   // the guide's click limits are static: not for the next tests
-        UserGuideWhiteList.ClearWhiteList();
-        UserGuideWhiteList.IfCanTouchLand = true;
+        PlayerInput.Click(Game.Roots().First(r => r.name == "PlaceArmyAreaUpRight(Clone)"));   // the hero dropped: the dragon comes
+        Game.Frames(3);
+        Assert.Equal("Our dragon is here! Drag his fire onto the raiders.", Shown("MonoSingleton/WordText"));
+        GameObject hand = Game.Find("BuildingTipCanvas/guide_hand(Clone)");
+        Assert.True(hand.activeSelf);
+        Click("MonoSingleton/ImagedMessagePanel");
+        GameObject image = Game.Find("m3001(Clone)/CaptainSkillImage(Clone)");
+        PlayerInput.Drag(image, 640 - image.transform.position.x, 360 - image.transform.position.y);   // onto the castle
+        Assert.False(hand.activeSelf);
+        Assert.True(Game.Until(() => FightManager.GetInstance().IsGameOver(), 3000));
+        Assert.Equal("Victory! Now lead us home.", Shown("MonoSingleton/WordText"));
+        Click("MonoSingleton/ImagedMessagePanel");   // 10016: back to the town, the chapter done
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
+        Assert.Equal(new uint[] { 1 }, TestTown.World.guide_chapters);
+        Assert.True(UserGuideManager.GetInstance().IfNotInGuide());
+        Assert.Empty(EventTriggerManager.WhiteList);
+        LogInAgain();
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
     }
 
     // A group done goes to the server (10701) and comes back with the guide's state at the next login (10700).

@@ -145,9 +145,11 @@ public class UILogin : MonoBehaviour
         Singleton<UserGuideManager>.GetInstance().LoadGuide(OnGuideLoaded);
     }
 
-    //新玩家（首战引导未完成）用引导的假英雄进首战；否则加载英雄和领主，进入主城
+    //加载主城和地图；新玩家（首战引导未完成）用引导的假英雄进首战（战后回主城）；否则加载英雄和领主，进入主城
     void OnGuideLoaded()
     {
+        Singleton<PlayerData>.GetInstance().LoadTownFromServer();
+        MonoSingleton<MapDataManager>.GetInstance().LoadMapFromServer();
         if (!Singleton<UserGuideManager>.GetInstance().GuideGroupIsCompleted(GuideGroupEnum.FirstFight))
         {
             Singleton<ArmyHeroManager>.GetInstance().SetGuideFaleData();
@@ -161,8 +163,6 @@ public class UILogin : MonoBehaviour
         Singleton<ArmyHeroManager>.GetInstance().CleanGuideFaleData();
         Singleton<CommanderHeroManager>.GetInstance().CleanGuideFaleData();
         Singleton<TreasureManager>.GetInstance().CleanGuideFaleData();
-        Singleton<PlayerData>.GetInstance().LoadTownFromServer();
-        MonoSingleton<MapDataManager>.GetInstance().LoadMapFromServer();
         Singleton<GSceneManager>.GetInstance().LoadScene(Singleton<GlobalConfig>.GetInstance().MainSceneName);
     }
 }

@@ -15,6 +15,18 @@ public class UserGuideManager : Singleton<UserGuideManager>
     private int mWordIndex;
     private Callback mOnLoaded;
 
+    public UserGuideManager()
+    {
+        NetMsgQueue.AddHandler((int)g2c_packet_id.packet_g2c_guide_chapter_completed, OnGuideChapterCompleted);
+        Messenger.AddListener("NOTIFY_PLACE_ARMY", OnPlaceArmy);
+    }
+
+    public override void OnUninitSingleton()
+    {
+        NetMsgQueue.RemoveHandler((int)g2c_packet_id.packet_g2c_guide_chapter_completed, OnGuideChapterCompleted);
+        Messenger.RemoveListener("NOTIFY_PLACE_ARMY", OnPlaceArmy);
+    }
+
     public GuideStepInfo GetGuideStepInfo()
     {
         return mCurStep;
@@ -57,7 +69,7 @@ public class UserGuideManager : Singleton<UserGuideManager>
     }
 
     /// <summary>
-    /// 引导组完成，告诉服务器
+    /// 引导组完成，告诉服务器；当前步骤留到该步的文字说完（见 OnCloseGuideWord）
     /// </summary>
     public void CompleteGroup(GuideGroupEnum group)
     {
@@ -65,10 +77,35 @@ public class UserGuideManager : Singleton<UserGuideManager>
         {
             NetController.Send((int)c2g_packet_id.packet_c2g_guide_chapter_completed, new msg_c2g_guide_chapter_completed { guid = PlayerManager.GetInstance().Guid, chapter = (uint)group });
         }
-        if (mCurStep.Group == group)
+    }
+
+    private void OnGuideChapterCompleted(object sender, System.EventArgs e)
+    {
+        msg_g2c_guide_chapter_completed msg = ((EventArgsNetPackage)e).package.GetProtoData<msg_g2c_guide_chapter_completed>();
+        if (msg.result != 0)
         {
-            mCurStep.Clean();
+            mCompletedGroups.Remove((GuideGroupEnum)msg.chapter);
         }
+    }
+
+    /// <summary>
+    /// 首战放下英雄后龙骑士（领主）出场，引导拖动领主技能（10000步）
+    /// </summary>
+    private void OnPlaceArmy()
+    {
+        if (mCurStep.Group != GuideGroupEnum.FirstFight || mCurStep.Step != 1000)
+        {
+            return;
+        }
+        UserGuideWhiteList.IfCanTouchLand = false;
+        FightManager fightManager = MonoSceneSingleton<FightManager>.GetInstance();
+        fightManager.PlaceCommander(null, MonoSingleton<GuideCanvasController>.GetInstance().MyDragonAppearPos);
+        fightManager.PauseArmyForGuide(fightManager.GetMyArmys()[fightManager.GetArmyDatas().Count - 1]);
+        fightManager.ShowDragonAppearEffectForUserGuide();
+        SetGuideStepInfo(GuideGroupEnum.FirstFight, 10000);
+        Messenger.Broadcast<bool>("NOTIFY_COMMANDER_SKILLBTN_TOGGLE", true);
+        Messenger.Broadcast("NOTIFY_SHOW_COMMANDER_SKILL_GUIDE_ANIMATION_TO_BTN");
+        CreateGuideWordCanvas(mCurStep);
     }
 
     public bool IfNotInGuide()
@@ -108,7 +145,16 @@ public class UserGuideManager : Singleton<UserGuideManager>
         if (mWordIndex >= mWords.Count)
         {
             canvas.HideAlertIf(false);
+            EventTriggerManager.WhiteList.Remove(canvas.ImagedMessagePanel);
             Messenger.Broadcast("CLOSE_GUIDE_WORD");
+            if (mCurStep.Group == GuideGroupEnum.FirstFight && mCurStep.Step == 1000)
+            {
+                UserGuideWhiteList.IfCanTouchLand = true;   //说完后可以放英雄
+            }
+            else if (GuideGroupIsCompleted(mCurStep.Group))
+            {
+                mCurStep.Clean();   //已完成引导组的最后一句说完，离开引导
+            }
             return;
         }
         canvas.ShowAlert(mWords[mWordIndex].Words);
