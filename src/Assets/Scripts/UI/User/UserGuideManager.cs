@@ -69,7 +69,7 @@ public class UserGuideManager : Singleton<UserGuideManager>
     }
 
     /// <summary>
-    /// 引导组完成，告诉服务器；当前步骤留到该步的文字说完（见 OnCloseGuideWord）
+    /// 引导组完成，告诉服务器；当前步骤留到该步的文字说完（见 ShowCurWord）
     /// </summary>
     public void CompleteGroup(GuideGroupEnum group)
     {
