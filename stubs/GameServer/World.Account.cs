@@ -12,4 +12,5 @@ public partial class World
     public int feedback_respond_after_s;                   // given (and pushed) this long after it came
     public List<uint> guide_chapters = new List<uint>();   // completed guide groups (GuideGroupEnum)
     public msg_g2c_newbie_battle newbie_reward;            // what the guide's first battle gives
+    public bool newbie_battle_done;                        // the guide's first battle's reward given
 }
