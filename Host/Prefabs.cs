@@ -60,6 +60,9 @@ public static class Prefabs
         ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "mConsumeImg", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Icon")),
         ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "TextCostNames", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Name")),
         ("Prefab/Control/FamilyWarSituation", "FamilyWarSituation", "Player", N("Player", 3, "")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostPmtBgs", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "TextCostValues", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Num")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostIcons", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Icon")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child

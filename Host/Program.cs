@@ -24,7 +24,7 @@ static class Program
                 foreach (var root in Game.Roots()) Console.Write(Dump.Tree(root));
                 continue;
             }
-            var words = rest.Split(' ', 2);
+            var words = verb == "click" || verb == "dump" ? new[] { rest } : rest.Split(' ', 2);
             GameObject target = Game.Find(words[0]);
             if (target == null) { Console.Error.WriteLine("not found: " + words[0]); continue; }
             switch (verb)
