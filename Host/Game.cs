@@ -56,7 +56,7 @@ public static class Game
             ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl" }),
             ("GMCanvas", new[] { "Canvas", "CmdToggle", "hide=MButton,MInputField", "listen=MToggle.onValueChanged>CmdToggle.OnToggleClick", "listen=MButton.onClick>CmdToggle.OnSendClick" }),
             ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=60,0,60" }),
-            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
+            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas", "hide=MGeneralGetObjsPanel" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
             ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }),
@@ -112,7 +112,7 @@ public static class Game
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
             ("UIFamilyDomainCanvas", new[] { "UIFamilyDomainCanvas.Player=DefenseSetPanel/Player0,DefenseSetPanel/Player1,DefenseSetPanel/Player2",
                 "hide=OneButtonPanel,TwoButtonPanel,DefenseSetPanel,PlayerSelectPanel" }),
-            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas" }),
+            ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas", "hide=MGeneralGetObjsPanel" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }), ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }) ]),
     };

@@ -56,8 +56,13 @@ public static class PlayerInput
         Input.SetTouches(new Touch { position = position, phase = phase });
     }
 
+    // full-screen popups whose canvas lies above the others: while one is up, a touch reaches only its own canvas
+    static readonly string[] Popups = { "GeneralGetObjsCanvas/MGeneralGetObjsPanel" };
+
     static void Touch(GameObject go, Vector2 move, bool click)
     {
+        var cover = Popups.Select(Game.Find).FirstOrDefault(p => p != null && p.activeInHierarchy);
+        if (cover != null && !go.transform.IsChildOf(cover.transform.parent)) { global::System.Console.Error.WriteLine("blocked by " + cover.name + ": tap it first"); return; }
         var es = System;
         bool world = IsWorld(go);
         var pos = world && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;

@@ -23,6 +23,7 @@ public class FamilyJobTests
     }
     static string Names(string grid, string text) => string.Join("|", Game.Find(grid).transform.Cast<Transform>()
         .Where(t => t.gameObject.activeInHierarchy).Select(t => t.Find(text).GetComponent<Text>().text));
+    static void Gains() => Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);   // the gains shown, tapped away
     static void Function(FmlSonFucnEmum f, int frames = 20)
     {
         PlayerInput.Click(Game.Find(Info + "SonFuncGrids").transform.GetChild((int)f).gameObject);
@@ -78,8 +79,10 @@ public class FamilyJobTests
         Assert.Equal("29/30", Text(Info + "TextFamilySignNumPerNeed"));
         Click(Info + "ButtonFamilySign");
         Assert.Equal("30/30", Text(Info + "TextFamilySignNumPerNeed"));
+        Gains();
         Click(Info + "ButtonGetBox");
         Assert.True(Families.is_sign_award);
+        Gains();
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
         Assert.Equal("Contribute num: 1/1000", Text(Info + "MFamilyContributePanel/TextContributeNum"));
@@ -179,6 +182,7 @@ public class FamilyJobTests
         OpenFamily(In(2));
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
+        Gains();
         Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
         Click("FamilyCanvas/BtnScienceProduction", 30);
         Assert.Equal(2, Names(sci + "ScienceGrid", "TextFamilyScienceName").Split('|').Length);
@@ -204,6 +208,7 @@ public class FamilyJobTests
         Assert.Equal(books, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
+        Gains();
         Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
         Click(shop + "mBuyBtn");
@@ -234,6 +239,7 @@ public class FamilyJobTests
         PlayerInput.Click(boxes[0].gameObject);
         Game.Frames(20);
         Assert.Equal(new uint[] { 1 }, pve.GetRewardID);
+        Gains();
         Assert.Equal(gold + 100, TestTown.World.player.money[1]);
 
         Assert.Null(Tap(0));                                                        // taken already
@@ -259,6 +265,7 @@ public class FamilyJobTests
         PlayerInput.Click(Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>()[1].gameObject);
         Game.Frames(20);
         Assert.Equal(new uint[] { 1, 2 }, pve.GetRewardID);
+        Gains();
 
         PlayerInput.Click(Tap(1).mScoutBtn);
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no scout");
@@ -386,6 +393,7 @@ public class FamilyJobTests
         Assert.Equal(FamilyPVPStage.REWARD, UIFamilyPVPEntryCanvas.GetPVPCurStage());
         uint gold = TestTown.World.player.money[1], stones = TestTown.World.bag.FirstOrDefault(i => i.itemid == 100101)?.count ?? 0;
         Click("UIFamilyPVPEntryCanvas/ReceiveBtn");
+        Gains();
         Click("UIFamilyPVPEntryCanvas/ReceiveBtn");                                 // taken already: nothing more
         Assert.Equal((gold + 500, stones + 1), (TestTown.World.player.money[1], TestTown.World.bag.First(i => i.itemid == 100101).count));
         Assert.Equal(gold + 500, (uint)Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Gold));
