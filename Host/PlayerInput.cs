@@ -59,10 +59,12 @@ public static class PlayerInput
     // full-screen popups whose canvas lies above the others: while one is up, a touch reaches only its own canvas
     static readonly string[] Popups = { "GeneralGetObjsCanvas/MGeneralGetObjsPanel" };
 
+    // the open popup that takes a touch meant for go (null: none)
+    public static GameObject Cover(GameObject go) =>
+        Popups.Select(Game.Find).FirstOrDefault(p => p != null && p.activeInHierarchy && !go.transform.IsChildOf(p.transform.parent));
+
     static void Touch(GameObject go, Vector2 move, bool click)
     {
-        var cover = Popups.Select(Game.Find).FirstOrDefault(p => p != null && p.activeInHierarchy);
-        if (cover != null && !go.transform.IsChildOf(cover.transform.parent)) { global::System.Console.Error.WriteLine("blocked by " + cover.name + ": tap it first"); return; }
         var es = System;
         bool world = IsWorld(go);
         var pos = world && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;

@@ -27,6 +27,7 @@ static class Program
             var words = verb == "click" || verb == "dump" ? new[] { rest } : rest.Split(' ', 2);
             GameObject target = Game.Find(words[0]);
             if (target == null) { Console.Error.WriteLine("not found: " + words[0]); continue; }
+            if (verb != "dump" && PlayerInput.Cover(target) is GameObject cover) { Console.Error.WriteLine("blocked by " + cover.name + ": tap it first"); continue; }
             switch (verb)
             {
                 case "dump": Console.Write(Dump.Tree(target)); break;
