@@ -87,6 +87,7 @@ public static class Prefabs
         ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
+        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
     };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child

@@ -129,6 +129,27 @@ public class FamilyJobTests
         Assert.Equal("Wolves only. Needs approval", Text(Info + "TextFamilyNoticeOrNews") + " " + Text(Info + "TextFamilyTypeValue"));
     }
 
+    // The leader's edit opens the flag panel: a colour and an icon picked, confirmed and sent with the edit; a second
+    // edit changes the front colour (taking the other one off the back colour).
+    [Fact]
+    public void FamilyMembersAdmin_TheLeaderChangesTheFlagOnTwoEdits()
+    {
+        const string edit = Info + "MFamilyEditFamilyPartPanel/", flag = edit + "MChangeFlagColorPanel/";
+        OpenFamily(In(0));
+        uint Edit(params string[] picks)
+        {
+            Click(Info + "ButtonEditFamily", 5);
+            Click(edit + "BtnFlag", 5);
+            foreach (string pick in picks) Click(flag + pick, 2);
+            Click(flag + "ButtonConFirm", 2);
+            Click(edit + "BtnOk");
+            Assert.Equal(Families.GetFamilyData().photo_id, Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
+            return TestTown.World.families.First(f => f.base_info.coc_id == 7).base_info.photo_id;
+        }
+        Assert.Equal(20102u, Edit("ColorChooseRectBack/ColorChooseItem(Clone)[0]", "ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]"));
+        Assert.Equal(20201u, Edit("ColorChooseRectFront/ColorChooseItem(Clone)[0]"));
+    }
+
     [Fact]
     public void FamilyAssistRequests_AsksHelpForABuildingAndATreasureAndHelpsOthers()
     {

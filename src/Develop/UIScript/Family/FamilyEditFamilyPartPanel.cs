@@ -15,13 +15,17 @@ public class FamilyEditFamilyPartPanel : UIPanel
     public Toggle ToggleNeedAgree;      //加入需要审批
     public GameObject BtnOk;
     public GameObject BtnClose;
+    public GameObject BtnFlag;          //旗帜：打开换旗面板
+    public ChangeFlagColorPanel MChangeFlagColorPanel;
 
     private Callback mDoneCallback;
+    private uint mPhotoId;              //选中的旗帜
 
     protected override void OnOpenPanel()
     {
         EventTriggerManager.SetClickHandler(BtnOk, OnOkClick);
         EventTriggerManager.SetClickHandler(BtnClose, ClosePanel);
+        EventTriggerManager.SetClickHandler(BtnFlag, OnFlagClick);
     }
 
     protected override void AddEventHandlers()
@@ -41,6 +45,7 @@ public class FamilyEditFamilyPartPanel : UIPanel
         mDoneCallback = doneCallback;
         FamilyData data = Singleton<FamilyManager>.GetInstance().GetFamilyData();
         InputName.gameObject.SetActive(!data.ifInFamily);
+        mPhotoId = data.ifInFamily ? data.photo_id : 0;
         if (data.ifInFamily)
         {
             InputDeclaration.text = data.declaration;
@@ -58,7 +63,7 @@ public class FamilyEditFamilyPartPanel : UIPanel
         {
             msg_c2g_coc_change_base msg = new msg_c2g_coc_change_base();
             msg.guid = Singleton<PlayerManager>.GetInstance().Guid;
-            msg.photo_id = data.photo_id;
+            msg.photo_id = mPhotoId;
             msg.join_type = (uint)(ToggleNeedAgree.isOn ? FamilyJoinType.NeedAgree : FamilyJoinType.AllOk);
             msg.declaration = InputDeclaration.text;
             msg.join_cup = joinCup;
@@ -69,12 +74,24 @@ public class FamilyEditFamilyPartPanel : UIPanel
             msg_c2g_coc_create msg = new msg_c2g_coc_create();
             msg.guid = Singleton<PlayerManager>.GetInstance().Guid;
             msg.name = InputName.text;
+            msg.photo_id = mPhotoId;
             msg.join_type = (uint)(ToggleNeedAgree.isOn ? FamilyJoinType.NeedAgree : FamilyJoinType.AllOk);
             msg.declaration = InputDeclaration.text;
             msg.join_cup = joinCup;
             NetController.Send(12301, msg, true);
         }
         Singleton<LockCanvasManager>.GetInstance().LockScreen();
+    }
+
+    private void OnFlagClick(GameObject go, PointerEventData eventData)
+    {
+        MChangeFlagColorPanel.OpenPanel(null);
+        MChangeFlagColorPanel.InitCallBack(OnFlagChange);
+    }
+
+    private void OnFlagChange(uint photoId)
+    {
+        mPhotoId = photoId;
     }
 
     private void OnCreateResponse(object sender, System.EventArgs pk)
