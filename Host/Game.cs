@@ -106,6 +106,7 @@ public static class Game
             ("UICamera", new[] { "Camera", "UICamera" }),
             ("FamilyMapRoot", new[] { "Canvas", "UIFamilyMapRoot" }),
             ("FamilyPveCanvas", new[] { "Canvas", "FamilyPveCanvas" }),
+            ("FamilyPVPCanvas", new[] { "Canvas", "FamilyPVPCanvas" }),
             .. Squad,
             ("UIFamilyPveCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyDomainCanvas", new[] { "Canvas", "active=false" }),
             ("UIFamilyPVPEntryCanvas", new[] { "Canvas", "active=false" }), ("UIFamilyPVPCanvas", new[] { "Canvas", "active=false" }),

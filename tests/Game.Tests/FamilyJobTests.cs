@@ -419,6 +419,29 @@ public class FamilyJobTests
         Assert.Equal((gold + 500, stones + 1), (TestTown.World.player.money[1], TestTown.World.bag.First(i => i.itemid == 100101).count));
         Assert.Equal(gold + 500, (uint)Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Gold));
     }
+
+    // The war map shows the enemy's buildings as points (Eirik on the Fortress); a tapped point opens its panel, whose
+    // attack sends the squad into the fight.
+    [Fact]
+    public void FamilyPvpWar_TheWarMapShowsTheEnemysPointsAndATappedOneIsAttacked()
+    {
+        OpenDomain(w => { w.clock_shift_ms = At(DayOfWeek.Thursday, 12); w.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up = true; });
+        Click("UIFamilyDomainCanvas/PVPButton");
+        Click("UIFamilyPVPEntryCanvas/EnterBattleButton", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "no war map");
+        Game.Frames(5);
+        Map_FamilyPVPPoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPVPPoint>();
+        Assert.Equal("Fortress Watchtower", string.Join(" ", points.Select(p => p.Name.text)));
+        Assert.Equal("Lv.20", points[0].HeadIconParent.GetComponentInChildren<FamilyPVPMapHead>().Level.text);
+        PlayerInput.Click(points[0].CanClickArea);
+        Game.Frames(2);
+        FamilyPVPholdPanelShort panel = Game.Find("FamilyPVPCanvas").GetComponentInChildren<FamilyPVPholdPanelShort>();
+        Assert.Equal("Fortress", panel.mName.text);
+        Click("FamilyPVPCanvas/" + panel.name + "/mAttactBtn", 5);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
+        Assert.Equal(EnterMapModle.FAMILY_PVP_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
+    }
 }
 
 // The server stand-in's family rules, asked directly.

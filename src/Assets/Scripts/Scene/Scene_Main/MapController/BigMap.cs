@@ -46,6 +46,14 @@ public class BigMap : MonoBehaviour
                     obj.Init(b, pos);
                     Util.SetMapPointPos(obj.gameObject, -1, Util.MakeMapPointPos(pos));
                 }
+            else if (MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyMapType() == FamilyMapType.Family_PVP_Fight)
+                foreach (int id in Singleton<TableDataManager>.GetInstance().family_buildingTable.GetIDList())
+                {
+                    int[] pos = points.GetIntArray(Singleton<TableDataManager>.GetInstance().family_buildingTable.GetInt(id, "pointed"), "iocation");
+                    Map_FamilyPVPPoint obj = Instantiate(Util.LoadResource<Map_FamilyPVPPoint>("Prefab/Control/Map_FamilyPVPPoint"));
+                    obj.Init(id);
+                    Util.SetMapPointPos(obj.gameObject, -1, Util.MakeMapPointPos(pos));
+                }
         }
 
         Messenger.AddListener<int>("CLICK_MAP_CLOUD", OnCloudClick);
