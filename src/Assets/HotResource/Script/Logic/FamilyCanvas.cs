@@ -28,7 +28,7 @@ public class FamilyCanvas : UIPanel
 
     public FamilyShopPanel MFamilyShopPanel;
 
-    void Start()
+    void Awake()
     {
         EventTriggerManager.SetClickHandler(ButtonClose.gameObject, CloseFamilyPanel);
         EventTriggerManager.SetClickHandler(BtnFamilyInfo.gameObject, OnFamilyInfoOpen);
