@@ -11,7 +11,7 @@ using NetProto;
 
 public partial class Handlers
 {
-    const uint FamilyOwner = 0, AssistMax = 5;
+    const uint FamilyOwner = 0, AssistMax = 5, FamilyNewsJoined = 1001, FamilyNewsLeft = 1002;   // family_new ids
 
     partial void AddFamilyHandlers()
     {
@@ -21,6 +21,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_coc_create] = p => FamilyCreate(p.GetProtoData<msg_c2g_coc_create>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_join] = p => FamilyJoin(p.GetProtoData<msg_c2g_coc_join>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_exit] = p => FamilyExit();
+        handlers[(int)c2g_packet_id.packet_c2g_coc_chat_load] = p => FamilyChatLoad();
         handlers[(int)c2g_packet_id.packet_c2g_coc_req_agree] = p => FamilyAgree(p.GetProtoData<msg_c2g_coc_req_agree>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_req_refuse] = p => FamilyRefuse(p.GetProtoData<msg_c2g_coc_req_refuse>());
         handlers[(int)c2g_packet_id.packet_c2g_coc_search] = p => FamilySearch(p.GetProtoData<msg_c2g_coc_search>());
@@ -81,9 +82,13 @@ public partial class Handlers
     msg_coc_member NewMember(uint post) => new msg_coc_member { guid = world.guid, name = world.player.name, lv = world.player.level,
         photo_id = world.player.photo_id, cup = Cups(), post = post, join_tm = (uint)(world.NowMs / 1000) };
 
+    // A family event (a family_new template and its parameters) goes into the family's chat.
+    void FamilyEvent(Family f, uint news, string param) => f.chat.Add(new msg_coc_chat_msg { msg_type = news, msg_data = param, msg_tm = world.NowMs / 1000 });
+
     void FamilyEnter(Family f, uint post)
     {
         f.members.Add(NewMember(post));
+        FamilyEvent(f, FamilyNewsJoined, world.player.name);
         f.reqers.RemoveAll(r => r.guid == world.guid);
         world.my_coc_id = f.base_info.coc_id;
         world.join_coc_tm = (uint)(world.NowMs / 1000);
@@ -171,10 +176,20 @@ public partial class Handlers
         else
         {
             f.members.Remove(Me(f));
+            FamilyEvent(f, FamilyNewsLeft, world.player.name);
             if (f.members.Count == 0) world.families.Remove(f);
             world.my_coc_id = 0;
             rsp.result = msg_g2c_coc_exit.status.succeed;
         }
+        return rsp;
+    }
+
+    // The family chat's earlier lines and events.
+    msg_g2c_coc_chat_load FamilyChatLoad()
+    {
+        Family f = MyFamily();
+        msg_g2c_coc_chat_load rsp = new msg_g2c_coc_chat_load { result = f == null ? msg_g2c_coc_chat_load.status.no_coc : msg_g2c_coc_chat_load.status.succeed };
+        if (f != null) rsp.chat_msg_info.AddRange(f.chat);
         return rsp;
     }
 
@@ -192,6 +207,7 @@ public partial class Handlers
             msg_coc_member m = new msg_coc_member { guid = r.guid, name = r.name, lv = r.lv, photo_id = r.photo_id, cup = r.cup,
                 post = (uint)world.familyShareconfigTable.Int((int)ShareConfigID.FAMILY_JOIN_DEFAULT_POST, "value"), join_tm = (uint)(world.NowMs / 1000) };
             f.members.Add(m);
+            FamilyEvent(f, FamilyNewsJoined, m.name);
             rsp.result = msg_g2c_coc_req_agree.status.succeed;
             FamilyMemberPush(m, 0);
         }
@@ -438,7 +454,7 @@ public partial class Handlers
         else if (f.ass_build.Any(a => a.guid == world.guid && a.data_id == b.data_id)) rsp.result = msg_g2c_coc_ass_build_request.status.has_req;
         else
         {
-            rsp.build_item = new msg_coc_ass_build { guid = world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = world.NowMs };
+            rsp.build_item = new msg_coc_ass_build { guid = world.guid, assist_id = f.next_assist_id++, data_id = b.data_id, max_count = AssistMax, req_tm = world.NowMs / 1000 };
             f.ass_build.Add(rsp.build_item);
         }
         return rsp;
@@ -455,6 +471,7 @@ public partial class Handlers
         else
         {
             a.get_count++;
+            a.is_deal = 1;
             world.assisted.Add(a.assist_id);
         }
         return rsp;
@@ -483,7 +500,7 @@ public partial class Handlers
         else if (f.ass_trea.Any(a => a.guid == world.guid && a.get_count < a.max_count)) rsp.result = msg_g2c_coc_ass_trea_request.status.has_req;
         else
         {
-            rsp.trea_item = new msg_coc_ass_trea { guid = world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = world.NowMs };
+            rsp.trea_item = new msg_coc_ass_trea { guid = world.guid, assist_id = f.next_assist_id++, item_id = req.trea_id, max_count = AssistMax, req_tm = world.NowMs / 1000 };
             f.ass_trea.Add(rsp.trea_item);
         }
         return rsp;
@@ -504,6 +521,7 @@ public partial class Handlers
         {
             item.count--;
             a.get_count++;
+            a.is_deal = 1;
             world.assisted.Add(a.assist_id);
             rsp.del_item.Add(new msg_item { itemid = item.itemid, count = 1 });
             uint gain = world.donate_gain[0];

@@ -260,6 +260,7 @@ public partial class Handlers
             user_lv = world.player.level, user_name = world.player.name, user_ph = world.player.photo_id, user_post = me.post };
         msg_g2c_coc_chat_sync_push push = new msg_g2c_coc_chat_sync_push { guid = world.guid, server_timestampms = rsp.server_timestampms };
         push.chat_msg_info.Add(line);
+        MyFamily().chat.Add(line);
         Push((int)g2c_packet_id.packet_g2c_coc_chat_sync_push, push);
         return rsp;
     }

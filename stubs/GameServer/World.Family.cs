@@ -33,6 +33,7 @@ public class Family
     public List<msg_coc_member> members = new List<msg_coc_member>();
     public List<msg_coc_reqer> reqers = new List<msg_coc_reqer>();
     public List<msg_coc_news> news = new List<msg_coc_news>();
+    public List<msg_coc_chat_msg> chat = new List<msg_coc_chat_msg>();             // family chat lines and the family's events (family_new ids), oldest first
     public List<msg_coc_tech> tech = new List<msg_coc_tech>();
     public List<msg_coc_ass_build> ass_build = new List<msg_coc_ass_build>();
     public List<msg_coc_ass_trea> ass_trea = new List<msg_coc_ass_trea>();
