@@ -56,6 +56,13 @@ public static class PlayerInput
         Input.SetTouches(new Touch { position = position, phase = phase });
     }
 
+    // full-screen popups whose canvas lies above the others: while one is up, a touch reaches only its own canvas
+    static readonly string[] Popups = { "GeneralGetObjsCanvas/MGeneralGetObjsPanel" };
+
+    // the open popup that takes a touch meant for go (null: none)
+    public static GameObject Cover(GameObject go) =>
+        Popups.Select(Game.Find).FirstOrDefault(p => p != null && p.activeInHierarchy && !go.transform.IsChildOf(p.transform.parent));
+
     static void Touch(GameObject go, Vector2 move, bool click)
     {
         var es = System;

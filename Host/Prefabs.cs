@@ -61,6 +61,9 @@ public static class Prefabs
         ("Prefab/Canvas/TechupgradeCanvas", "mStrengthenPanel/mUplevelPanel/UplevelPanel", "TextCostNames", N("mStrengthenPanel/mUplevelPanel/Cost", 3, "/Name")),
         ("Prefab/Control/FamilyWarSituation", "FamilyWarSituation", "Player", N("Player", 3, "")),
         ("Prefab/Control/BuildingPanel", "BuildingPanel", "NeedResource", N("NeedResource", 2, "")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostPmtBgs", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "TextCostValues", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Num")),
+        ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostIcons", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Icon")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child
@@ -87,6 +90,7 @@ public static class Prefabs
             "MChancelPlatformPanel/MChancelPlatformChooseHeroPanel", "MChancelPlatformPanel/MChancelChoosePanel", "MChancelPlatformPanel/MChancelChoosePanel/MChancelGetPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
+        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
     };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child

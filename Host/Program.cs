@@ -24,9 +24,10 @@ static class Program
                 foreach (var root in Game.Roots()) Console.Write(Dump.Tree(root));
                 continue;
             }
-            var words = rest.Split(' ', 2);
-            GameObject target = Game.Find(rest) ?? Game.Find(words[0]);   // a path may hold a space (the game's "m_b_longxue_01 (1)")
+            var words = verb == "click" || verb == "dump" ? new[] { rest } : rest.Split(' ', 2);
+            GameObject target = Game.Find(words[0]);
             if (target == null) { Console.Error.WriteLine("not found: " + words[0]); continue; }
+            if (verb != "dump" && PlayerInput.Cover(target) is GameObject cover) { Console.Error.WriteLine("blocked by " + cover.name + ": tap it first"); continue; }
             switch (verb)
             {
                 case "dump": Console.Write(Dump.Tree(target)); break;

@@ -23,6 +23,7 @@ public class FamilyJobTests
     }
     static string Names(string grid, string text) => string.Join("|", Game.Find(grid).transform.Cast<Transform>()
         .Where(t => t.gameObject.activeInHierarchy).Select(t => t.Find(text).GetComponent<Text>().text));
+    static void Gains() => Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);   // the gains shown, tapped away
     static void Function(FmlSonFucnEmum f, int frames = 20)
     {
         PlayerInput.Click(Game.Find(Info + "SonFuncGrids").transform.GetChild((int)f).gameObject);
@@ -78,8 +79,10 @@ public class FamilyJobTests
         Assert.Equal("29/30", Text(Info + "TextFamilySignNumPerNeed"));
         Click(Info + "ButtonFamilySign");
         Assert.Equal("30/30", Text(Info + "TextFamilySignNumPerNeed"));
+        Gains();
         Click(Info + "ButtonGetBox");
         Assert.True(Families.is_sign_award);
+        Gains();
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
         Assert.Equal("Contribute num: 1/1000", Text(Info + "MFamilyContributePanel/TextContributeNum"));
@@ -124,6 +127,27 @@ public class FamilyJobTests
         Click(Info + "MFamilyEditFamilyPartPanel/ToggleNeedAgree", 1);
         Click(Info + "MFamilyEditFamilyPartPanel/BtnOk");
         Assert.Equal("Wolves only. Needs approval", Text(Info + "TextFamilyNoticeOrNews") + " " + Text(Info + "TextFamilyTypeValue"));
+    }
+
+    // The leader's edit opens the flag panel: a colour and an icon picked, confirmed and sent with the edit; a second
+    // edit changes the front colour (taking the other one off the back colour).
+    [Fact]
+    public void FamilyMembersAdmin_TheLeaderChangesTheFlagOnTwoEdits()
+    {
+        const string edit = Info + "MFamilyEditFamilyPartPanel/", flag = edit + "MChangeFlagColorPanel/";
+        OpenFamily(In(0));
+        uint Edit(params string[] picks)
+        {
+            Click(Info + "ButtonEditFamily", 5);
+            Click(edit + "BtnFlag", 5);
+            foreach (string pick in picks) Click(flag + pick, 2);
+            Click(flag + "ButtonConFirm", 2);
+            Click(edit + "BtnOk");
+            Assert.Equal(Families.GetFamilyData().photo_id, Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
+            return TestTown.World.families.First(f => f.base_info.coc_id == 7).base_info.photo_id;
+        }
+        Assert.Equal(20102u, Edit("ColorChooseRectBack/ColorChooseItem(Clone)[0]", "ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]"));
+        Assert.Equal(20201u, Edit("ColorChooseRectFront/ColorChooseItem(Clone)[0]"));
     }
 
     [Fact]
@@ -179,6 +203,7 @@ public class FamilyJobTests
         OpenFamily(In(2));
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
+        Gains();
         Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
         Click("FamilyCanvas/BtnScienceProduction", 30);
         Assert.Equal(2, Names(sci + "ScienceGrid", "TextFamilyScienceName").Split('|').Length);
@@ -204,6 +229,7 @@ public class FamilyJobTests
         Assert.Equal(books, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
+        Gains();
         Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
         Click(shop + "mBuyBtn");
@@ -234,6 +260,7 @@ public class FamilyJobTests
         PlayerInput.Click(boxes[0].gameObject);
         Game.Frames(20);
         Assert.Equal(new uint[] { 1 }, pve.GetRewardID);
+        Gains();
         Assert.Equal(gold + 100, TestTown.World.player.money[1]);
 
         Assert.Null(Tap(0));                                                        // taken already
@@ -259,6 +286,7 @@ public class FamilyJobTests
         PlayerInput.Click(Game.Find("UIFamilyPveCanvas/BoxParent").GetComponentsInChildren<FamilyRewardBox>()[1].gameObject);
         Game.Frames(20);
         Assert.Equal(new uint[] { 1, 2 }, pve.GetRewardID);
+        Gains();
 
         PlayerInput.Click(Tap(1).mScoutBtn);
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no scout");
@@ -386,9 +414,33 @@ public class FamilyJobTests
         Assert.Equal(FamilyPVPStage.REWARD, UIFamilyPVPEntryCanvas.GetPVPCurStage());
         uint gold = TestTown.World.player.money[1], stones = TestTown.World.bag.FirstOrDefault(i => i.itemid == 100101)?.count ?? 0;
         Click("UIFamilyPVPEntryCanvas/ReceiveBtn");
+        Gains();
         Click("UIFamilyPVPEntryCanvas/ReceiveBtn");                                 // taken already: nothing more
         Assert.Equal((gold + 500, stones + 1), (TestTown.World.player.money[1], TestTown.World.bag.First(i => i.itemid == 100101).count));
         Assert.Equal(gold + 500, (uint)Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Gold));
+    }
+
+    // The war map shows the enemy's buildings as points (Eirik on the Fortress); a tapped point opens its panel, whose
+    // attack sends the squad into the fight.
+    [Fact]
+    public void FamilyPvpWar_TheWarMapShowsTheEnemysPointsAndATappedOneIsAttacked()
+    {
+        OpenDomain(w => { w.clock_shift_ms = At(DayOfWeek.Thursday, 12); w.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up = true; });
+        Click("UIFamilyDomainCanvas/PVPButton");
+        Click("UIFamilyPVPEntryCanvas/EnterBattleButton", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "no war map");
+        Game.Frames(5);
+        Map_FamilyPVPPoint[] points = Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_FamilyPVPPoint>();
+        Assert.Equal("Fortress Watchtower", string.Join(" ", points.Select(p => p.Name.text)));
+        Assert.Equal("Lv.20", points[0].HeadIconParent.GetComponentInChildren<FamilyPVPMapHead>().Level.text);
+        PlayerInput.Click(points[0].CanClickArea);
+        Game.Frames(2);
+        FamilyPVPholdPanelShort panel = Game.Find("FamilyPVPCanvas").GetComponentInChildren<FamilyPVPholdPanelShort>();
+        Assert.Equal("Fortress", panel.mName.text);
+        Click("FamilyPVPCanvas/" + panel.name + "/mAttactBtn", 5);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack", 0);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300), "no fight");
+        Assert.Equal(EnterMapModle.FAMILY_PVP_ATTACK, MapDataManager.GetInstance().GetEnterMapModle());
     }
 }
 
