@@ -20,6 +20,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_map_fight_video] = p => MapFightVideo(p.GetProtoData<msg_c2g_map_fight_video>());
         handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back] = p => MapFightBack(p.GetProtoData<msg_c2g_map_log_fight_back>());
         handlers[(int)c2g_packet_id.packet_c2g_map_log_fight_back_result] = p => MapFightBackResult(p.GetProtoData<msg_c2g_map_log_fight_back_result>());
+        handlers[(int)c2g_packet_id.packet_c2g_clear_com_attack_cd_tm] = p => MapClearAttackCd();
     }
 
     msg_g2c_map_look_over MapLookOver()
@@ -86,7 +87,7 @@ public partial class Handlers
             rsp.playerInfo = new msg_PlayerInfo { guid = log.enemy_guid, level = log.enemy_lev, name = log.enemy_name, photo = log.enemy_ph };
             rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue(log.enemy_guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
-                rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+                rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
             rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
         }
         rsp.fight_back_buy_n = world.map_fight_back_bought;
@@ -106,6 +107,7 @@ public partial class Handlers
         else
         {
             MapKeepSoldiers(req.hero, rsp.hero);
+            world.map_attack_cd_end_ms = world.NowMs + req.cd_tm * 1000UL;
             if (req.battle_result == msg_c2g_map_log_fight_back_result.battle_status.battle_success)
                 for (int i = 1; i < log.lost_money.Count; i++)
                     if (log.lost_money[i] > 0)
@@ -128,7 +130,7 @@ public partial class Handlers
             msg_Heros h = world.heroes.herosArray.FirstOrDefault(x => x.id == f.hero_id);
             if (h == null) continue;
             h.soldiercount = f.soldier_num;
-            kept.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+            kept.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
         }
     }
 
@@ -177,7 +179,7 @@ public partial class Handlers
         else
         {
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
-                rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+                rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
             rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
             if (pvp != null)
             {
@@ -190,8 +192,9 @@ public partial class Handlers
     }
 
     // The end of a boss point or castle fight, as the client's fight decided it: the heroes keep the soldiers they have
-    // left; a won boss point gives the map's gains (mapid gaintype/gainamount resources, gainitems one each) and leaves
-    // the map; a won castle gives the loot its point offers.
+    // left and the attack cools down for the fight's cd_tm; a won boss point gives the map's gains (mapid
+    // gaintype/gainamount resources, gainitems one each); a won castle gives the loot its point offers; either changes
+    // on the map (MapPointWon).
     msg_g2c_map_fight_result MapFightResult(msg_c2g_map_fight_result req)
     {
         msg_g2c_map_fight_result rsp = new msg_g2c_map_fight_result { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id,
@@ -204,6 +207,7 @@ public partial class Handlers
         else
         {
             MapKeepSoldiers(req.hero, rsp.hero);
+            world.map_attack_cd_end_ms = world.NowMs + req.cd_tm * 1000UL;
             if (won && castle != null)
                 foreach (msg_RewardRes loot in castle.reward)
                 {
@@ -221,12 +225,34 @@ public partial class Handlers
                 }
                 foreach (int item in world.mapidTable.Ints(map, "gainitems").Where(i => i > 0))
                     rsp.reward_item.Add(new msg_item { itemid = item, count = 1, isnew = true });
-                world.map_boss_points.Remove(point);
             }
+            if (won) MapPointWon(castle, point, req.boss_id);
         }
         rsp.money.AddRange(world.player.money);
         rsp.money_bound.AddRange(world.player.money_bound.Select(b => (int)b));
         return rsp;
+    }
+
+    // A won point's new state, pushed (20650): a castle takes the next opponent of the pool; a boss point, or a castle
+    // with no opponent left, becomes the player's own point.
+    void MapPointWon(msg_PvpPoint castle, msg_BossPoint point, uint id)
+    {
+        msg_g2c_map_point_push push = new msg_g2c_map_point_push { guid = world.guid, server_timestamps = world.NowMs };
+        if (castle != null && world.map_pvp_pool.Count > 0)
+        {
+            castle.enemy_info = world.map_pvp_pool[0];
+            world.map_pvp_pool.RemoveAt(0);
+            castle.last_refresh_time = (uint)(world.NowMs / 1000);
+            push.PvpPoint = castle;
+        }
+        else
+        {
+            world.map_boss_points.Remove(point);
+            world.map_pvp_points.Remove(castle);
+            push.MyPoint = new msg_MyPoint { boss_id = id };
+            world.map_my_points.Add(push.MyPoint);
+        }
+        Push((int)g2c_packet_id.packet_g2c_map_point_push, push);
     }
 
     List<msg_PlayerBuildingInfo> MapPvpBase(msg_PvpPoint point) =>
@@ -282,6 +308,24 @@ public partial class Handlers
         }
         rsp.fight_back_buy_n = world.map_fight_back_bought;
         rsp.fight_back_remain_n = world.map_fight_back_left;
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // Clearing the attack cooldown for the diamonds of the seconds left (diamond table: the row whose timemin..timemax
+    // holds them, else the first; (left - timemin) / transtime + timevalue, rounded up); none left is a failure.
+    msg_g2c_clear_com_attack_cd_tm MapClearAttackCd()
+    {
+        msg_g2c_clear_com_attack_cd_tm rsp = new msg_g2c_clear_com_attack_cd_tm { server_timestampms = (uint)(world.NowMs / 1000) };
+        long left = ((long)world.map_attack_cd_end_ms - (long)world.NowMs + 999) / 1000;
+        int row = 1;
+        for (int id = 1; world.diamondTable.Has(id); id++)
+            if (left >= world.diamondTable.Int(id, "timemin") && left <= world.diamondTable.Int(id, "timemax")) { row = id; break; }
+        int cost = (int)Math.Ceiling((left - world.diamondTable.Int(row, "timemin")) / world.diamondTable.Float(row, "transtime") + world.diamondTable.Float(row, "timevalue"));
+        if (left <= 0 || !TownPay(new[] { 0 }, new[] { cost }))
+            rsp.result = 1;
+        else
+            world.map_attack_cd_end_ms = 0;
         rsp.money.AddRange(world.player.money);
         return rsp;
     }

@@ -113,10 +113,12 @@ public partial class Handlers
         return rsp;
     }
 
-    // Another player's base to look at: who he is (level, name, cups) and his buildings.
+    // Another player's base to look at (one of the server's players or a raider of the map's logs): who he is (level,
+    // name, cups) and his buildings.
     msg_g2c_check_other_by_guid CheckOther(msg_c2g_check_other_by_guid req)
     {
-        OtherPlayer o = Other(req.check_guid);
+        OtherPlayer o = Other(req.check_guid) ?? world.map_logs.Where(l => l.enemy_guid == req.check_guid).Select(l => new OtherPlayer { guid = l.enemy_guid,
+            name = l.enemy_name, level = l.enemy_lev, photo_id = l.enemy_ph, cups = l.enemy_cups }).FirstOrDefault();
         msg_g2c_check_other_by_guid rsp = new msg_g2c_check_other_by_guid { server_timestamps = world.NowMs, result = o == null ? 1u : 0u };
         if (o == null)
             return rsp;

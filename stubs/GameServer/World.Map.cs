@@ -14,6 +14,7 @@ public partial class World
     public Dictionary<uint, List<msg_PlayerBuildingInfo>> map_pvp_bases = new Dictionary<uint, List<msg_PlayerBuildingInfo>>(); // by player guid
     public int map_pvp_changes;                                             // re-rolls made
     public uint map_fight_back_bought, map_fight_back_left;                 // revenge attempts bought, left
+    public ulong map_attack_cd_end_ms;                                      // when the attack cooldown of the last fight ends
     public List<msg_LogInfos> map_logs = new List<msg_LogInfos>();          // fights about the player's home
     public Dictionary<uint, msg_FightVideoInfo> map_videos = new Dictionary<uint, msg_FightVideoInfo>();   // fight commands by video id
     public List<MapRaid> map_raids = new List<MapRaid>();                   // raids on the player's home to come, after the map is looked over
@@ -22,7 +23,7 @@ public partial class World
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 
     [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"), mapShareconfigTable = new Table("shareconfig"),
-        characterTable = new Table("character");
+        characterTable = new Table("character"), diamondTable = new Table("diamond");
 }
 
 public class MapRaid

@@ -32,6 +32,7 @@ public class Table
 
     public bool Has(int id) { Load(); return rows.ContainsKey(id); }
     public int Int(int id, string column) { string v = Get(id, column); return v == "" ? 0 : int.Parse(v); }
+    public float Float(int id, string column) { string v = Get(id, column); return v == "" ? 0 : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
     public int[] Ints(int id, string column) => Get(id, column).Split('|').Where(s => s != "").Select(int.Parse).ToArray();
     string Get(int id, string column) { Load(); return rows.TryGetValue(id, out var row) && row.TryGetValue(column, out var v) ? v : ""; }
 

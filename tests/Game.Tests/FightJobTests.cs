@@ -78,6 +78,27 @@ public class FightJobTests
         Assert.DoesNotContain(TestTown.World.map_boss_points.ToArray(), b => b.boss_id == 2001);
     }
 
+    // A won point changes on the map through the server's push (20650): back from the win screen Goblin Camp 1 is the
+    // player's own point, and a second attack on it is refused; the squad's heroes keep their levels (1) after the fight.
+    [Fact]
+    public void BattleFightPlay_TheWonPointTurnsThePlayersAndTheHeroesKeepTheirLevels()
+    {
+        TestTown.Start("fight-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        ToFight(0);
+        PlaceAll();
+        for (int i = 0; i < 3000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));
+        Assert.Equal(new[] { 1, 1 }, new[] { 1, 2 }.Select(id => ArmyHeroManager.GetInstance().GetAHeroFromList(id).level));
+        Click("UIFight/SuccessCanves/ReturnBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Game.Frames(20);
+        Assert.NotNull(Game.Find("MapRoot/MapPlane/Map/Map_MyPoint(Clone)"));
+        Assert.Single(Game.Find("MapRoot/MapPlane/Map").transform.Cast<Transform>(), t => t.name == "Map_BossPoint(Clone)");
+        var again = TestTown.Ask<NetProto.msg_g2c_map_attack>(TestTown.Server, 10604, new NetProto.msg_c2g_map_attack { boss_id = 2001 });
+        Assert.Equal(NetProto.msg_g2c_map_attack.status.err_not_find, again.result);
+    }
+
     // The Storm Queen leads: her Thunder (a circle skill) dragged onto the left tower sends her there, the bolt strikes
     // it (100 of its 1000); at once a second drag is refused (cool-down), after it her bolt strikes the right tower.
     [Fact]

@@ -143,6 +143,21 @@ public class MapJobTests
         Assert.Equal(2, world.map_pvp_changes);
     }
 
+    // A won castle (10605) takes the next opponent of the pool, pushed to the game (20650) and shown on the map; with
+    // no opponent left the won castle becomes the player's own point.
+    [Fact]
+    public void MapPvpWin_TheWonCastleTakesTheNextOpponentUntilNoneIsLeft()
+    {
+        StartInTown();
+        void Win() => TestTown.Ask<msg_g2c_map_fight_result>(TestTown.Server, 10605, new msg_c2g_map_fight_result { boss_id = 2004 });
+        Win();
+        ToMap();
+        Assert.Equal("Countess Ilse", Game.Find("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/PlayerName").GetComponent<Text>().text);
+        for (int i = 0; i < 2; i++) { Win(); Game.Frames(5); }
+        Assert.Null(Game.Find("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)"));
+        Assert.NotNull(Game.Find("MapRoot/MapPlane/Map/Map_MyPoint(Clone)"));
+    }
+
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
     // that layout (Baron Hugo: a castle and a tower).
     [Fact]
