@@ -26,7 +26,8 @@ public static class Game
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
     // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
-    // "listen=field.event>Type.Method" (a persistent listener).
+    // "listen=field.event>Type.Method" (a persistent listener; field: one of the target's, or a component of the object itself;
+    // target: the object's component of that type, else the one in the scene or kept across scenes).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer" }), ("UISplash", new[] { "UISplash" }),
@@ -98,6 +99,9 @@ public static class Game
             ("UIFight/ActivityKingDefenseUI", new[] { "hide=mSettlemenPanel,mSettlemenFaildPanel" }),
             ("UIFight/ActivityKingDefenseUI/mMagicAdditionPanel", new[] { "MagicAdditionPanel", "MagicAdditionPanel.mAddNum=Add0,Add1,Add2,Add3,Add4,Add5" }),
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
+            ("VideoReplay/BackButton", new[] { "Button", "listen=Button.onClick>VideoReplay.OnBack" }),
+            ("UIFight/ScoutBack", new[] { "Button", "listen=Button.onClick>UIFight.Restart" }),
+            ("UIFight/ScoutAttack", new[] { "Button", "listen=Button.onClick>MapDataManager.NetDoAttack" }),
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
         ("family_map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
@@ -177,9 +181,10 @@ public static class Game
             case "listen":   // "listen=field.event>Type.Method": a call the scene sets on the event of a component's field (a persistent listener)
             {
                 var (from, to) = (kv[1].Split('>')[0].Split('.'), kv[1].Split('>')[1].Split('.'));
-                var target = go.GetComponents<Component>().First(x => x.GetType().Name == to[0]);
+                var target = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == to[0]) ?? (Component)typeof(UnityEngine.Object).GetMethod("FindObjectOfType")
+                    .MakeGenericMethod(game.GetTypes().First(t => t.Name == to[0])).Invoke(null, null);
                 object Member(object o, string n) => o.GetType().GetField(n)?.GetValue(o) ?? o.GetType().GetProperty(n).GetValue(o);
-                var ev = Member(Member(target, from[0]), from[1]);
+                var ev = Member(go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == from[0]) ?? Member(target, from[0]), from[1]);
                 var add = ev.GetType().GetMethod("AddListener");
                 var type = add.GetParameters()[0].ParameterType;   // UnityAction or UnityAction<T>; the method takes no argument
                 var args = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType));

@@ -68,7 +68,6 @@ public partial class Handlers
         if (!world.map_videos.TryGetValue(req.video_id, out var video)) { rsp.result = 1; return rsp; }
         rsp.video = video;
         rsp.buildingInfo.AddRange(world.buildings.Where(b => b.data_id / 10000 != 3 && b.data_id / 10000 != 4).Select(b => new msg_PlayerBuildingInfo { dataId = b.data_id, buildingId = (int)b.id, posX = b.pos_x, posY = b.pos_y }));
-        rsp.buildingInfo.AddRange(world.map_home_areas);
         return rsp;
     }
 

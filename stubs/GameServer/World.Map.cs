@@ -18,7 +18,6 @@ public partial class World
     public List<msg_LogInfos> map_logs = new List<msg_LogInfos>();          // fights about the player's home
     public Dictionary<uint, msg_FightVideoInfo> map_videos = new Dictionary<uint, msg_FightVideoInfo>();   // fight commands by video id
     public List<MapRaid> map_raids = new List<MapRaid>();                   // raids on the player's home to come, after the map is looked over
-    public List<msg_PlayerBuildingInfo> map_home_areas = new List<msg_PlayerBuildingInfo>();   // the home's deploy zones for its attackers
     public List<msg_MyPoint> map_my_points = new List<msg_MyPoint>();
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 

@@ -78,8 +78,9 @@ public class FightJobTests
         Assert.DoesNotContain(TestTown.World.map_boss_points.ToArray(), b => b.boss_id == 2001);
     }
 
-    // A won point changes on the map through the server's push (20650): back from the win screen Goblin Camp 1 is the
-    // player's own point, and a second attack on it is refused; the squad's heroes keep their levels (1) after the fight.
+    // The win screen lists the point's rewards; the squad's heroes keep their levels (1) after the fight; a won point
+    // changes on the map through the server's push (20650): back from the win screen Goblin Camp 1 is the player's own
+    // point, and a second attack on it is refused.
     [Fact]
     public void BattleFightPlay_TheWonPointTurnsThePlayersAndTheHeroesKeepTheirLevels()
     {
@@ -89,6 +90,7 @@ public class FightJobTests
         for (int i = 0; i < 3000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
         Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));
+        Assert.Equal("Gold 100\nHero EXP Potion 1\n", Game.Find("UIFight/SuccessCanves/RewardText").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(new[] { 1, 1 }, new[] { 1, 2 }.Select(id => ArmyHeroManager.GetInstance().GetAHeroFromList(id).level));
         Click("UIFight/SuccessCanves/ReturnBtn");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));

@@ -60,7 +60,8 @@ public class MapJobTests
     }
 
     // Scouting a boss point: the server answers 10603, the fight scene opens in scout mode and FightManager builds the
-    // enemy camp from the point's map file (mapid 1000000 -> guanka_1: a castle b101, two towers b201 and a trap).
+    // enemy camp from the point's map file (mapid 1000000 -> guanka_1: a castle b101, two towers b201 and a trap); the
+    // scout's attack button attacks the point from there.
     [Fact]
     public void MapPveScout_BuildsTheEnemyCampFromThePointsMapFile()
     {
@@ -73,6 +74,8 @@ public class MapJobTests
         Game.Frames(40);
         Assert.Equal(EnterMapModle.DETECT_PVE, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)", "b201(Clone)", "trap(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Click("UIFight/ScoutAttack");
+        Assert.True(Game.Until(() => MapDataManager.GetInstance().GetEnterMapModle() == EnterMapModle.ATTACK_PVE && Game.Find("UIFight/herosContainer/ArmyButton1") != null, 300));
     }
 
     // Attacking a boss point: the squad screen opens, its attack button sends 10604; the server takes the level's
@@ -159,7 +162,7 @@ public class MapJobTests
     }
 
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
-    // that layout (Baron Hugo: a castle and a tower).
+    // that layout (Baron Hugo: a castle and a tower); the scout's back button leaves it for the town.
     [Fact]
     public void MapPvpScout_ShowsTheOwnersBuildings()
     {
@@ -171,6 +174,8 @@ public class MapJobTests
         Game.Frames(40);
         Assert.Equal(EnterMapModle.DETECT_PVP, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Click("UIFight/ScoutBack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "main", 300));
     }
 
     // The map's log button lists the logs the server pushed (two raids on the home, the later one first).
@@ -184,7 +189,7 @@ public class MapJobTests
 
     // A raid on the player's home (pushed by the server after the map is looked over) takes a tenth of each resource;
     // its log shows the raider and the losses, and its replay (10631) rebuilds the home and plays
-    // the raider's recorded commands: his hero lands on the home's deploy zone.
+    // the raider's recorded commands: his hero lands on the home's deploy zone; Back returns to the map.
     [Fact]
     public void MapLogReplay_TheRaidOnTheHomeIsLoggedAndReplayed()
     {
@@ -201,28 +206,37 @@ public class MapJobTests
         Assert.Equal(EnterMapModle.FIGHT_VIDEO_REPLAY, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)");
         Assert.Equal(10010001, FightManager.GetInstance().GetArmyDatas()[0].hero.heroID);
+        Click("VideoReplay/BackButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 300));
     }
 
-    // Revenge from the raid's log (10634): the fight scene opens on the raider's castle with the squad the server sends;
-    // the log's one revenge is spent, and asking again is refused (have_fight).
+    // Revenge from the raid's log (10634): none left, one is bought for diamonds (10636); the fight scene opens on the
+    // raider's castle with the squad the server sends; the revenge is spent, the count shown follows the server's, and
+    // asking again is refused (have_fight).
     [Fact]
     public void MapLogRevenge_AttacksTheRaidersCastleOnce()
     {
         StartInTown();
         PlayerInput.Click(OpenLogs()[1].gameObject);
         Game.Frames(3);
+        Assert.Equal("Revenges left: 0", Game.Find("UIMapCanvas/LogPanel/mVengeanceNum").GetComponent<Text>().text);
+        Click("UIMapCanvas/LogPanel/mAddNum");
+        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+        Game.Frames(10);
+        Assert.Equal("Revenges left: 1", Game.Find("UIMapCanvas/LogPanel/mVengeanceNum").GetComponent<Text>().text);
         Click("UIMapCanvas/LogPanel/mPvpPointFaildPanel/mFCBtn");
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
         Game.Frames(40);
         Assert.Equal(EnterMapModle.FIGHT_BACK_PVP, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
         Assert.Equal(0u, world.map_fight_back_left);
+        Assert.Equal(0, MapDataManager.GetInstance().GetFightBackNum());
         var again = TestTown.Ask<msg_g2c_map_log_fight_back>(TestTown.Server, 10634, new msg_c2g_map_log_fight_back { log_id = 1 });
         Assert.Equal(msg_g2c_map_log_fight_back.status.have_fight, again.result);
     }
 
     // The castle's test attack (home-defense): its button opens the squad, whose attack opens the fight scene in
-    // ATTACK_SELF on the player's own buildings, at no cost.
+    // ATTACK_SELF on the player's own buildings with their deploy zone, at no cost.
     [Fact]
     public void HomeTestAttack_FightsOnThePlayersOwnBuildings()
     {
@@ -237,6 +251,7 @@ public class MapJobTests
         Game.Frames(40);
         Assert.Equal(EnterMapModle.ATTACK_SELF, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)" && r.GetComponents<Building>().Length > 0);
+        Assert.Contains(Game.Roots(), r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);   // the home's barracks
         Assert.Equal(gold, world.player.money[1]);
     }
 

@@ -2027,6 +2027,7 @@ public partial class MapDataManager : MonoSingleton<MapDataManager>
         NetMsgQueue.RemoveHandler((int)Message.msg_g2c_map_log_fight_back, OnFightBackResponse);
 
         msg_g2c_map_log_fight_back msgFightBackInfo = ((EventArgsNetPackage)Pack).package.GetProtoData<msg_g2c_map_log_fight_back>();
+        SetFightBackNum((int)msgFightBackInfo.fight_back_remain_n);
 
         if ((int)msgFightBackInfo.result == 0)
         {

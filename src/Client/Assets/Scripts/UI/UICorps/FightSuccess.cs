@@ -7,11 +7,12 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
 /// <summary>
-/// 战斗胜利界面：参战英雄的结果，返回
+/// 战斗胜利界面：参战英雄的结果，获得的资源和物品，返回
 /// </summary>
 public class FightSuccess : MonoBehaviour
 {
     public Text HeroResultText;     //参战英雄：剩余兵力/出战兵力
+    public Text RewardText;         //奖励：资源 数量，物品 数量
     public Button ReturnBtn;
 
     void Start()
@@ -28,6 +29,13 @@ public class FightSuccess : MonoBehaviour
             sb.AppendLine(string.Format("{0} {1}/{2}", hero.name, fightHeroList[i].soldier_num - fightHeroList[i].die_soldier_num, fightHeroList[i].soldier_num));
         }
         HeroResultText.text = sb.ToString();
+
+        StringBuilder rewards = new StringBuilder();
+        foreach (msg_RewardRes res in MonoSingleton<MapDataManager>.GetInstance().GetRewardResource())
+            rewards.AppendLine(string.Format("{0} {1}", Singleton<TableDataManager>.GetInstance().resource.GetString((int)res.res_type, "name"), res.res_num));
+        foreach (msg_item item in MonoSingleton<MapDataManager>.GetInstance().GetRewardItemList())
+            rewards.AppendLine(string.Format("{0} {1}", Singleton<TableDataManager>.GetInstance().itemsTable.GetString(item.itemid, "name"), item.count));
+        RewardText.text = rewards.ToString();
     }
 
     void ReturnMain(GameObject go, PointerEventData eventData)
