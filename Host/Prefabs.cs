@@ -32,6 +32,11 @@ public static class Prefabs
         ("Prefab/Control/PromotionItem", "PromotionItem", "mFreams", N("Reward", 5, "")),
         ("Prefab/Control/PromotionItem", "PromotionItem", "mIcons", N("Reward", 5, "/Icon")),
         ("Prefab/Control/PromotionItem", "PromotionItem", "mNums", N("Reward", 5, "/Num")),
+        ("Prefab/Canvas/FirstPunchPanel", "FirstPunchPanel", "mFreams", N("Reward", 5, "")),
+        ("Prefab/Canvas/FirstPunchPanel", "FirstPunchPanel", "mItemIcons", N("Reward", 5, "/Icon")),
+        ("Prefab/Canvas/FirstPunchPanel", "FirstPunchPanel", "mNums", N("Reward", 5, "/Num")),
+        ("Prefab/Canvas/FirstPunchPanel", "FirstPunchPanel", "mLevels", N("Reward", 5, "/Level")),
+        ("Prefab/Canvas/FirstPunchPanel", "FirstPunchPanel", "MStarsItems", N("Reward", 5, "/Stars")),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togs", new[] { "togZS", "togLB" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togBgs", new[] { "togZS/bg", "togLB/bg" }),
         ("Prefab/Control/RechargeCanvas", "RechargeCanvas", "togMarks", new[] { "togZS/mark", "togLB/mark" }),
@@ -80,7 +85,7 @@ public static class Prefabs
     // children a prefab holds inactive (sub-views its code shows when asked): prefab path, children
     static readonly (string path, string[] children)[] Hidden =
     {
-        ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView" }),
+        ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView", "kingdefenceView/kingdefenceBuyTimes" }),
         ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),

@@ -4,7 +4,7 @@ namespace NetProto
   public partial class msg_act_charge_ex : global::ProtoBuf.IExtensible
   {
     [global::ProtoBuf.ProtoMember(1, IsRequired = true, Name=@"pay_award", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-    public uint pay_award { get; set; }
+    public ulong pay_award { get; set; }
     [global::ProtoBuf.ProtoMember(2, IsRequired = true, Name=@"is_award", DataFormat = global::ProtoBuf.DataFormat.Default)]
     public bool is_award { get; set; }
     [global::ProtoBuf.ProtoMember(3, IsRequired = true, Name=@"max_pay_day", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]

@@ -267,6 +267,7 @@ public partial class Handlers
         rsp.base_info.AddRange(world.acts.Where(a => a.act_type == req.act_type));
         rsp.base_task.AddRange(world.act_tasks.Where(t => t.task_id / 1000 == req.act_type));
         rsp.shop_tm.AddRange(world.limit_shop_tm);
+        rsp.charge_ex.AddRange(world.act_charge_ex);
         return rsp;
     }
 

@@ -25,6 +25,7 @@ public partial class World
     public List<uint> open_acts = new List<uint>();          // the events open now (100: the online chest)
     public List<msg_act_base_info> acts = new List<msg_act_base_info>();
     public List<msg_act_base_task> act_tasks = new List<msg_act_base_task>();
+    public List<msg_act_charge_ex> act_charge_ex = new List<msg_act_charge_ex>();   // the recharge event's days and sum paid
     public List<uint> limit_shop_tm = new List<uint>();      // the limited shop (shop 250) opens, closes (s)
     public List<uint> pve_stages = new List<uint>();         // the bounty hunt's stages (pve rows) a refresh deals from, in turn
     public List<uint> pve_level_ids = new List<uint>();      // the stages dealt now

@@ -211,7 +211,7 @@ public class ActivityJobTests
         TestTown.Start("activity-tests", w => w.limit_shop_tm[1] = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7230);
         Click("MainCanvas/PromotionButton");
         Wait(40);
-        Assert.Equal(new[] { "Events", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
+        Assert.Equal(new[] { "Events", "Recharge Rebate", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
             .Select(t => t.transform.Find("txtName").GetComponent<Text>().text));
         Click("PromotionCanvas/tabsTogGrid/panel_300/tog");
         Wait(40);

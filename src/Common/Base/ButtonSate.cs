@@ -3,7 +3,7 @@ namespace Common.Base
     /// <summary>A promotion reward button's state.</summary>
     public enum ButtonSate
     {
-        completed,
+        completed = 2,
         finished,
         overdue,
     }

@@ -43,12 +43,23 @@ public class KingdefenceBuyTimes : MonoBehaviour
     private void OnKingdefenceBuyResponse(object sender, EventArgs pk)
     {
         LockCanvasManager.GetInstance().UnlockScreen();
+        NetMsgQueue.RemoveHandler((ushort)NetProto.MSG_G2C.MSG_G2C_KINGDEFENCE_BUY_TIMES, OnKingdefenceBuyResponse);
+        msg_g2c_kingdefence_buy_times message = (pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_kingdefence_buy_times>();
+        if (message.result == EC.SUCCESS)
+        {
+            PlayerManager.GetInstance().SetMoney(message.money, FirebaseAnalytics.Param.buyDefenceTimes, 0);
+            Messenger.Broadcast<uint, uint>("King_defence_BuyTimes_Success", message.remain_times, message.buy_times);
+        }
         this.Close();
     }
 
     private void OnOk(GameObject obj, PointerEventData eventData)
     {
+        msg_c2g_kingdefence_buy_times message = new msg_c2g_kingdefence_buy_times();
+        message.charguid = PlayerManager.GetInstance().Guid;
+        NetMsgQueue.AddHandler((ushort)NetProto.MSG_G2C.MSG_G2C_KINGDEFENCE_BUY_TIMES, OnKingdefenceBuyResponse);
         LockCanvasManager.GetInstance().LockScreen();
+        NetController.Send((ushort)NetProto.MSG_C2G.MSG_C2G_KINGDEFENCE_BUY_TIMES, message, true);
     }
     
     private void OnCancel(GameObject obj, PointerEventData eventData)
