@@ -35,6 +35,8 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_result] = p => KingResult(p.GetProtoData<msg_c2g_kingdefence_result>());
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_times] = p => KingBuyTimes();
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_fight] = p => KingFight();
+        handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_magic] = p => new msg_g2c_kingdefence_buy_magic { charguid = world.guid, server_timestampms = world.NowMs,
+            result = world.king_defenc_id != 0 ? msg_g2c_kingdefence_buy_magic.status.succeed : msg_g2c_kingdefence_buy_magic.status.no_existed };   // a wave's start (999) or a boost bought with its tokens
         handlers[(int)c2g_packet_id.packet_c2g_defence_load_status] = p => DefenceLoadStatus();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_refresh] = p => PveRefresh();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_buy_times] = p => PveBuyTimes();

@@ -375,6 +375,26 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void AKingsDefenseWaveEndsByItselfWhenItsEnemiesTakeTheCastleAndShowsTheLostSettlement()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("Flag");
+        Wait(5);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
+        Wait(10);
+        Click("KingDefensePanel/mDefenseBtn_1");
+        const string ui = "UIFight/ActivityKingDefenseUI/";
+        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Game.Find("b101(Clone)").GetComponent<Attackable>().SetHp(1);   // a worn castle: the enemies' first blow takes it
+        Assert.True(Game.Until(() => TestTown.World.king_defenc_id == 0, 6000));   // no one touches the fight: the attackers march, fight the towers and strike
+        Assert.True(Game.Until(() => Game.Find(ui + "mSettlemenPanel/mDefNum") is GameObject n && n.GetComponent<Text>().text != "", 200));
+        Assert.Equal("0", Shown(ui + "mSettlemenPanel/mDefNum"));   // the first wave lost: none held
+        Assert.Equal((EFightResult.Fail, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.king_remain_times));
+    }
+
+    [Fact]
     public void AKingsDefenseDifficultyOpensWithItsCastleLevelTakesAnAttemptAndOnlyAWinGivesItsReward()
     {
         Handlers h = Server(out World w);
