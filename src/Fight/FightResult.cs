@@ -1,7 +1,7 @@
 /// <summary>
-/// 战斗进行状态：与 EFightResult 同一编号，Fight_Playing 即尚无结果
+/// 战斗结果的编号（首项为 0，与 EFightResult.Succese 同号：活动 PVE 胜利后才发 pveact_result）
 /// </summary>
 public enum FightResult
 {
-    Fight_Playing = EFightResult.NONE,
+    Fight_Playing,
 }

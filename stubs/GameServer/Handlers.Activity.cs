@@ -38,8 +38,11 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_kingdefence_buy_magic] = p => new msg_g2c_kingdefence_buy_magic { charguid = world.guid, server_timestampms = world.NowMs,
             result = world.king_defenc_id != 0 ? msg_g2c_kingdefence_buy_magic.status.succeed : msg_g2c_kingdefence_buy_magic.status.no_existed };   // a wave's start (999) or a boost bought with its tokens
         handlers[(int)c2g_packet_id.packet_c2g_defence_load_status] = p => DefenceLoadStatus();
+        handlers[(int)c2g_packet_id.packet_c2g_attack_load_status] = p => AttackLoadStatus();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_refresh] = p => PveRefresh();
         handlers[(int)c2g_packet_id.packet_c2g_pveact_buy_times] = p => PveBuyTimes();
+        handlers[(int)c2g_packet_id.packet_c2g_pveact_fight] = p => PveFight(p.GetProtoData<msg_c2g_pveact_fight>());
+        handlers[(int)c2g_packet_id.packet_c2g_pveact_result] = p => PveResult();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_task] = p => ActLoadTask();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_base] = p => ActLoadBase(p.GetProtoData<msg_c2g_act_load_base>());
         handlers[(int)c2g_packet_id.packet_c2g_activity_get_award] = p => ActGetAward(p.GetProtoData<msg_c2g_act_get_award>());
@@ -351,6 +354,47 @@ public partial class Handlers
         return rsp;
     }
 
+    // a dealt stage's fight takes an attempt; its end pays the stage map's resources and items and the stage's rare item (pve
+    // rarerewardtype 102)
+    msg_g2c_pveact_fight PveFight(msg_c2g_pveact_fight req)
+    {
+        msg_g2c_pveact_fight rsp = new msg_g2c_pveact_fight { guid = world.guid, server_timestampms = world.NowMs };
+        if (!world.pve_level_ids.Contains(req.level_id)) rsp.result = msg_g2c_pveact_fight.status.no_exsit;
+        else if (world.pve_remain_times == 0) rsp.result = msg_g2c_pveact_fight.status.no_times;
+        else
+        {
+            world.pve_remain_times--;
+            world.pve_fighting = req.level_id;
+        }
+        return rsp;
+    }
+
+    msg_g2c_pveact_result PveResult()
+    {
+        msg_g2c_pveact_result rsp = new msg_g2c_pveact_result { guid = world.guid, server_timestampms = world.NowMs, remain_times = world.pve_remain_times, level_id = world.pve_fighting };
+        if (world.pve_fighting == 0)
+        {
+            rsp.result = msg_g2c_pveact_result.status.no_start;
+            return rsp;
+        }
+        int level = (int)world.pve_fighting, map = world.pveTable.Int(level, "mapid");
+        world.pve_fighting = 0;
+        ActGive(world.mapidTable, map, "gaintype", "gainamount", "-", "-", rsp.reward_res, null);   // the map's items come one each, below
+        foreach (int item in world.mapidTable.Ints(map, "gainitems").Where(i => i > 0))
+        {
+            AddToBag(item, 1);
+            rsp.item.Add(new msg_item { itemid = item, count = 1, isnew = true });
+        }
+        if (world.pveTable.Int(level, "rarerewardtype") == 102)
+        {
+            int item = world.pveTable.Int(level, "rarerewarditemid"), count = world.pveTable.Int(level, "rarerewarditemnumber");
+            AddToBag(item, count);
+            rsp.item.Add(new msg_item { itemid = item, count = (uint)count, isnew = true });
+        }
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
     // ---- king's defense from the hub: the guard takes an attempt
     // ---- king's defense from the flag: a difficulty (guard rows by grade, open from their castle level) takes an attempt; each
     // wave after the first is asked for by 11407; the end gives the difficulty's defensereward row on a win
@@ -390,6 +434,16 @@ public partial class Handlers
         if (world.king_remain_times == 0) return new msg_g2c_kingdefence_fight { result = 1 };
         world.king_remain_times--;
         return new msg_g2c_kingdefence_fight();
+    }
+
+    // an activity attack's squad: its heroes with their soldiers and the captain in charge
+    msg_g2c_attack_load_status AttackLoadStatus()
+    {
+        msg_g2c_attack_load_status rsp = new msg_g2c_attack_load_status { server_timestampms = (uint)(world.NowMs / 1000) };
+        rsp.fight_heroes.AddRange(DefenceLoadStatus().hero);
+        rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
     }
 
     // the squad's heroes with their soldiers and the captain in charge

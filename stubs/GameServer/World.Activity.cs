@@ -31,6 +31,7 @@ public partial class World
     public List<uint> pve_level_ids = new List<uint>();      // the stages dealt now
     public int pve_next;                                     // where the next refresh deals from
     public uint pve_remain_times, pve_buy_times;             // bounty hunt attempts left today, bought today
+    public uint pve_fighting;                                // the stage being fought (0: none)
     [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),

@@ -439,6 +439,35 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void ABountyHuntStageIsFoughtOnItsMapForAnAttemptAndItsEndPaysTheMapsGoldAndItem()
+    {
+        TestTown.Start("activity-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.pve_remain_times = 1; });
+        int books = ItemManager.GetInstance().GetSpecialItemNumber(100101), gold = Gold();
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Wait(20);
+        Click("MapRoot/MapPlane/Map/Map_ActPoint(Clone)");
+        Wait(5);
+        const string pve = "UIMapCanvas/PveActivityPanel/";
+        Click(pve + "mRefreshBtn");
+        Click(pve + "mOkRefreshBtn");
+        Wait(20);
+        Click(pve + "mListGrid/ActivityItem(Clone)[1]");   // stage 2: Goblin Camp 3
+        Click(pve + "mStartFughtBtn");
+        Wait(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 400));
+        Game.Frames(40);
+        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVE, 1000002, 0u), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetEnterMapID(), TestTown.World.pve_remain_times));
+        FightJobTests.PlaceAll();
+        Game.Frames(20);
+        Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 400));
+        Assert.Equal((EFightResult.Succese, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.pve_fighting));
+        Assert.Equal((gold + 100, books + 1), (Gold(), ItemManager.GetInstance().GetSpecialItemNumber(100101)));   // the map's gold and item
+    }
+
+    [Fact]
     public void AGroupStageRaidOnTheThroneShowsInTheMapsLogWithTheRaiderAndTheScoreLost()
     {
         TestTown.Start("activity-tests", w =>
