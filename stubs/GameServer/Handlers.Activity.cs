@@ -44,6 +44,9 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_pveact_fight] = p => PveFight(p.GetProtoData<msg_c2g_pveact_fight>());
         handlers[(int)c2g_packet_id.packet_c2g_pveact_result] = p => PveResult();
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_task] = p => ActLoadTask();
+        handlers[(int)c2g_packet_id.packet_c2g_throne_load_base] = p => ThroneLoad();
+        handlers[(int)c2g_packet_id.packet_c2g_throne_fight] = p => ThroneFight();
+        handlers[(int)c2g_packet_id.packet_c2g_throne_result] = p => ThroneResult(p.GetProtoData<msg_c2g_throne_result>());
         handlers[(int)c2g_packet_id.packet_c2g_activity_load_base] = p => ActLoadBase(p.GetProtoData<msg_c2g_act_load_base>());
         handlers[(int)c2g_packet_id.packet_c2g_activity_get_award] = p => ActGetAward(p.GetProtoData<msg_c2g_act_get_award>());
     }
@@ -392,6 +395,50 @@ public partial class Handlers
             rsp.item.Add(new msg_item { itemid = item, count = (uint)count, isnew = true });
         }
         rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    // ---- group stage: the player's group with its scores; a fight (one power) is against the member ranked just above the
+    // player (the top one fights the one below) on that member's base; a win adds throne_win_score to the player's score
+    List<msg_throne_user> Group() => world.group_users.Append(new msg_throne_user { guid = (uint)world.guid, lv = world.player.level, name = world.player.name,
+        photo = world.player.photo_id, score = world.throne_score, scoretm = world.throne_scoretm }).ToList();
+
+    msg_g2c_throne_load_base ThroneLoad()
+    {
+        msg_g2c_throne_load_base rsp = new msg_g2c_throne_load_base { server_timestampms = (uint)(world.NowMs / 1000), power = world.throne_power, score = world.throne_score };
+        rsp.user_data.AddRange(Group());
+        return rsp;
+    }
+
+    msg_g2c_throne_fight ThroneFight()
+    {
+        msg_g2c_throne_fight rsp = new msg_g2c_throne_fight { guid = world.guid, server_timestampms = world.NowMs, result = msg_g2c_throne_fight.status.failed };
+        List<msg_throne_user> ranked = Group().OrderByDescending(u => u.score).ThenBy(u => u.scoretm).ToList();
+        int at = ranked.FindIndex(u => u.guid == (uint)world.guid);
+        if (world.throne_power == 0 || ranked.Count < 2) return rsp;
+        msg_throne_user target = ranked[at > 0 ? at - 1 : 1];
+        world.throne_power--;
+        world.throne_target = target.guid;
+        rsp.result = msg_g2c_throne_fight.status.succeed;
+        rsp.userinfo = new msg_PlayerInfo { guid = target.guid, level = target.lv, name = target.name, photo = target.photo };
+        rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue(target.guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
+        rsp.fight_heroes.AddRange(DefenceLoadStatus().hero);
+        rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.money.AddRange(world.player.money);
+        return rsp;
+    }
+
+    msg_g2c_throne_result ThroneResult(msg_c2g_throne_result req)
+    {
+        msg_g2c_throne_result rsp = new msg_g2c_throne_result { server_timestampms = (uint)(world.NowMs / 1000), result = world.throne_target == 0 ? 1u : 0u };
+        if (world.throne_target != 0 && req.is_suc)
+        {
+            world.throne_score += world.throne_win_score;
+            world.throne_scoretm = (uint)(world.NowMs / 1000);
+            rsp.add_score = world.throne_win_score;
+        }
+        world.throne_target = 0;
+        rsp.user_data.AddRange(Group());
         return rsp;
     }
 

@@ -32,6 +32,11 @@ public partial class World
     public int pve_next;                                     // where the next refresh deals from
     public uint pve_remain_times, pve_buy_times;             // bounty hunt attempts left today, bought today
     public uint pve_fighting;                                // the stage being fought (0: none)
+    public List<msg_throne_user> group_users = new List<msg_throne_user>();   // the group stage's group beside the player
+    public uint throne_score, throne_scoretm;                // the player's group stage score, when it was last raised (s)
+    public uint throne_power;                                // group fights left
+    public uint throne_win_score;                            // the score a won group fight adds
+    public uint throne_target;                               // the group member being fought (0: none)
     [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),

@@ -468,6 +468,30 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void TheGroupStageListsTheGroupByScoreAndAWonFightOnTheMemberAboveAddsItsScore()
+    {
+        TestTown.Start("activity-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Wait(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_ActPoint>().Single(p => p.type == ActPointTypt.FEN_ZU_SAI).gameObject);
+        Wait(10);
+        const string panel = "UIMapCanvas/PvpGroupPanel/";
+        Assert.Equal(new[] { "Countess Ilse", TestTown.World.player.name, "Sir Oswin" }, Game.Find(panel + "mListGrid").GetComponentsInChildren<PvpGroupInfoItem>().Select(i => i.mNameText.text));
+        Assert.Equal(2, Game.Find(panel + "mRewardGrid").GetComponentsInChildren<GroupRewarItem>().Length);
+        Click(panel + "mStartBtn");
+        Wait(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainBaseDefenseFigntSceneName && FightManager.GetInstance() != null, 400));
+        Wait(40);
+        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVP, 20002u, 1u), (MapDataManager.GetInstance().GetEnterMapModle(), TestTown.World.throne_target, TestTown.World.throne_power));
+        Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => TestTown.World.throne_target == 0, 400));
+        Wait(10);
+        Assert.Equal(new[] { 160, 150, 80 }, PvpGroupManager.GetInstance().GetSortList().Select(u => u.integralnum));   // the player's 100 and the win's 60
+    }
+
+    [Fact]
     public void AGroupStageRaidOnTheThroneShowsInTheMapsLogWithTheRaiderAndTheScoreLost()
     {
         TestTown.Start("activity-tests", w =>

@@ -26,6 +26,7 @@ public class UIMap : MonoSceneSingleton<UIMap>
     public ClanForcesPanel ClanForcesPanel;
     public PveActivityPanel PveActivityPanel;
     public KingDefensePanel KingDefensePanel;
+    public PvpGroupPanel PvpGroupPanel;
 
     private HashSet<int> mCanOpenClouds = new HashSet<int>();
 
@@ -41,6 +42,7 @@ public class UIMap : MonoSceneSingleton<UIMap>
         ClanForcesPanel.gameObject.SetActive(false);
         PveActivityPanel.gameObject.SetActive(false);
         KingDefensePanel.gameObject.SetActive(false);
+        PvpGroupPanel.gameObject.SetActive(false);
         CloudTip.SetActive(mCanOpenClouds.Count > 0);
 
         EventTriggerManager.SetClickHandler(mPvpBtn, OnActivityBtnClick);
@@ -100,6 +102,9 @@ public class UIMap : MonoSceneSingleton<UIMap>
                 break;
             case ActPointTypt.FANG_SHOU_ZHAN:
                 KingDefensePanel.OpenPanel();
+                break;
+            case ActPointTypt.FEN_ZU_SAI:
+                PvpGroupPanel.OpenPanel();
                 break;
             default:
                 GLogger.LogErrInfo("UIMap", "no panel for activity point " + type);
