@@ -25,11 +25,18 @@ public partial class World
     public List<uint> open_acts = new List<uint>();          // the events open now (100: the online chest)
     public List<msg_act_base_info> acts = new List<msg_act_base_info>();
     public List<msg_act_base_task> act_tasks = new List<msg_act_base_task>();
+    public List<msg_act_charge_ex> act_charge_ex = new List<msg_act_charge_ex>();   // the recharge event's days and sum paid
     public List<uint> limit_shop_tm = new List<uint>();      // the limited shop (shop 250) opens, closes (s)
     public List<uint> pve_stages = new List<uint>();         // the bounty hunt's stages (pve rows) a refresh deals from, in turn
     public List<uint> pve_level_ids = new List<uint>();      // the stages dealt now
     public int pve_next;                                     // where the next refresh deals from
     public uint pve_remain_times, pve_buy_times;             // bounty hunt attempts left today, bought today
+    public uint pve_fighting;                                // the stage being fought (0: none)
+    public List<msg_throne_user> group_users = new List<msg_throne_user>();   // the group stage's group beside the player
+    public uint throne_score, throne_scoretm;                // the player's group stage score, when it was last raised (s)
+    public uint throne_power;                                // group fights left
+    public uint throne_win_score;                            // the score a won group fight adds
+    public uint throne_target;                               // the group member being fought (0: none)
     [JsonIgnore] public ulong ol_since;                    // when its time began counting (ms)
 
     [JsonIgnore] public readonly Table signTable = new Table("sign"), newSignTable = new Table("newsign"), taskTable = new Table("task"),

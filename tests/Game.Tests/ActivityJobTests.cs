@@ -211,7 +211,7 @@ public class ActivityJobTests
         TestTown.Start("activity-tests", w => w.limit_shop_tm[1] = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7230);
         Click("MainCanvas/PromotionButton");
         Wait(40);
-        Assert.Equal(new[] { "Events", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
+        Assert.Equal(new[] { "Events", "Recharge Rebate", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
             .Select(t => t.transform.Find("txtName").GetComponent<Text>().text));
         Click("PromotionCanvas/tabsTogGrid/panel_300/tog");
         Wait(40);
@@ -375,6 +375,26 @@ public class ActivityJobTests
     }
 
     [Fact]
+    public void AKingsDefenseWaveEndsByItselfWhenItsEnemiesTakeTheCastleAndShowsTheLostSettlement()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("Flag");
+        Wait(5);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
+        Wait(10);
+        Click("KingDefensePanel/mDefenseBtn_1");
+        const string ui = "UIFight/ActivityKingDefenseUI/";
+        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Game.Find("b101(Clone)").GetComponent<Attackable>().SetHp(1);   // a worn castle: the enemies' first blow takes it
+        Assert.True(Game.Until(() => TestTown.World.king_defenc_id == 0, 6000));   // no one touches the fight: the attackers march, fight the towers and strike
+        Assert.True(Game.Until(() => Game.Find(ui + "mSettlemenPanel/mDefNum") is GameObject n && n.GetComponent<Text>().text != "", 200));
+        Assert.Equal("0", Shown(ui + "mSettlemenPanel/mDefNum"));   // the first wave lost: none held
+        Assert.Equal((EFightResult.Fail, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.king_remain_times));
+    }
+
+    [Fact]
     public void AKingsDefenseDifficultyOpensWithItsCastleLevelTakesAnAttemptAndOnlyAWinGivesItsReward()
     {
         Handlers h = Server(out World w);
@@ -416,6 +436,59 @@ public class ActivityJobTests
         Assert.Equal(new[] { "Goblin Camp 2", "Goblin Camp 3" }, Game.Find(pve + "mListGrid").GetComponentsInChildren<ActivityItem>().Select(i => i.mName.text));
         Assert.Equal("Attacks num: 2", Shown(pve + "mAttacksNumText"));
         Assert.Equal((0, 2u), (PlayerManager.GetInstance().GetMoney(SourceType.Diamond), TestTown.World.pve_remain_times));
+    }
+
+    [Fact]
+    public void ABountyHuntStageIsFoughtOnItsMapForAnAttemptAndItsEndPaysTheMapsGoldAndItem()
+    {
+        TestTown.Start("activity-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.pve_remain_times = 1; });
+        int books = ItemManager.GetInstance().GetSpecialItemNumber(100101), gold = Gold();
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Wait(20);
+        Click("MapRoot/MapPlane/Map/Map_ActPoint(Clone)");
+        Wait(5);
+        const string pve = "UIMapCanvas/PveActivityPanel/";
+        Click(pve + "mRefreshBtn");
+        Click(pve + "mOkRefreshBtn");
+        Wait(20);
+        Click(pve + "mListGrid/ActivityItem(Clone)[1]");   // stage 2: Goblin Camp 3
+        Click(pve + "mStartFughtBtn");
+        Wait(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 400));
+        Game.Frames(40);
+        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVE, 1000002, 0u), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetEnterMapID(), TestTown.World.pve_remain_times));
+        FightJobTests.PlaceAll();
+        Game.Frames(20);
+        Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 400));
+        Assert.Equal((EFightResult.Succese, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.pve_fighting));
+        Assert.Equal((gold + 100, books + 1), (Gold(), ItemManager.GetInstance().GetSpecialItemNumber(100101)));   // the map's gold and item
+    }
+
+    [Fact]
+    public void TheGroupStageListsTheGroupByScoreAndAWonFightOnTheMemberAboveAddsItsScore()
+    {
+        TestTown.Start("activity-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Wait(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map").GetComponentsInChildren<Map_ActPoint>().Single(p => p.type == ActPointTypt.FEN_ZU_SAI).gameObject);
+        Wait(10);
+        const string panel = "UIMapCanvas/PvpGroupPanel/";
+        Assert.Equal(new[] { "Countess Ilse", TestTown.World.player.name, "Sir Oswin" }, Game.Find(panel + "mListGrid").GetComponentsInChildren<PvpGroupInfoItem>().Select(i => i.mNameText.text));
+        Assert.Equal(2, Game.Find(panel + "mRewardGrid").GetComponentsInChildren<GroupRewarItem>().Length);
+        Click(panel + "mStartBtn");
+        Wait(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainBaseDefenseFigntSceneName && FightManager.GetInstance() != null, 400));
+        Wait(40);
+        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVP, 20002u, 1u), (MapDataManager.GetInstance().GetEnterMapModle(), TestTown.World.throne_target, TestTown.World.throne_power));
+        Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => TestTown.World.throne_target == 0, 400));
+        Wait(10);
+        Assert.Equal(new[] { 160, 150, 80 }, PvpGroupManager.GetInstance().GetSortList().Select(u => u.integralnum));   // the player's 100 and the win's 60
     }
 
     [Fact]
