@@ -311,17 +311,12 @@ public partial class Handlers
         return rsp;
     }
 
-    // Clearing the attack cooldown for the diamonds of the seconds left (diamond table: the row whose timemin..timemax
-    // holds them, else the first; (left - timemin) / transtime + timevalue, rounded up); none left is a failure.
+    // Clearing the attack cooldown for the diamonds of the seconds left (TownSpeedCost); none left is a failure.
     msg_g2c_clear_com_attack_cd_tm MapClearAttackCd()
     {
         msg_g2c_clear_com_attack_cd_tm rsp = new msg_g2c_clear_com_attack_cd_tm { server_timestampms = (uint)(world.NowMs / 1000) };
         long left = ((long)world.map_attack_cd_end_ms - (long)world.NowMs + 999) / 1000;
-        int row = 1;
-        for (int id = 1; world.diamondTable.Has(id); id++)
-            if (left >= world.diamondTable.Int(id, "timemin") && left <= world.diamondTable.Int(id, "timemax")) { row = id; break; }
-        int cost = (int)Math.Ceiling((left - world.diamondTable.Int(row, "timemin")) / world.diamondTable.Float(row, "transtime") + world.diamondTable.Float(row, "timevalue"));
-        if (left <= 0 || !TownPay(new[] { 0 }, new[] { cost }))
+        if (left <= 0 || !TownPay(new[] { 0 }, new[] { TownSpeedCost(world.map_attack_cd_end_ms) }))
             rsp.result = 1;
         else
             world.map_attack_cd_end_ms = 0;

@@ -22,7 +22,7 @@ public partial class World
     public List<msg_ActPoint> map_act_points = new List<msg_ActPoint>();
 
     [JsonIgnore] public readonly Table exploreTable = new Table("explore"), mapidTable = new Table("mapid"), mapShareconfigTable = new Table("shareconfig"),
-        characterTable = new Table("character"), diamondTable = new Table("diamond");
+        characterTable = new Table("character");
 }
 
 public class MapRaid
