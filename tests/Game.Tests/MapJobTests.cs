@@ -161,6 +161,20 @@ public class MapJobTests
         Assert.NotNull(Game.Find("MapRoot/MapPlane/Map/Map_MyPoint(Clone)"));
     }
 
+    // The attack cooldown a map fight leaves (cd_tm of 10605) is cleared for the diamonds of its seconds left (11503;
+    // the diamond table asks 100 a second); with none left the clearing is refused.
+    [Fact]
+    public void MapAttackCooldown_IsClearedForTheDiamondsOfItsSecondsLeft()
+    {
+        World w = World.Load(System.IO.Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
+        var server = new Handlers(w, "127.0.0.1", 0);
+        w.player.money[0] = 20000;
+        TestTown.Ask<msg_g2c_map_fight_result>(server, 10605, new msg_c2g_map_fight_result { boss_id = 2001, battle_result = msg_c2g_map_fight_result.battle_status.battle_fail, cd_tm = 120 });
+        Assert.Equal(0u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
+        Assert.InRange(w.player.money[0], 20000u - 12001, 20000u - 11901);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
+    }
+
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
     // that layout (Baron Hugo: a castle and a tower); the scout's back button leaves it for the town.
     [Fact]
