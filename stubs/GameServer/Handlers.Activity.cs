@@ -498,7 +498,7 @@ public partial class Handlers
     {
         msg_g2c_defence_load_status rsp = new msg_g2c_defence_load_status { server_timestampms = world.NowMs };
         foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
-            rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
+            rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
         rsp.captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
         return rsp;
     }
