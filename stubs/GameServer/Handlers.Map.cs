@@ -128,7 +128,7 @@ public partial class Handlers
         {
             msg_Heros h = world.heroes.herosArray.FirstOrDefault(x => x.id == f.hero_id);
             if (h == null) continue;
-            h.soldiercount = f.soldier_num;
+            h.soldiercount = f.soldier_num - f.die_soldier_num;
             kept.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
         }
     }
