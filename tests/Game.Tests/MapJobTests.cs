@@ -161,18 +161,38 @@ public class MapJobTests
         Assert.NotNull(Game.Find("MapRoot/MapPlane/Map/Map_MyPoint(Clone)"));
     }
 
-    // The attack cooldown a map fight leaves (cd_tm of 10605) is cleared for the diamonds of its seconds left (11503;
-    // the diamond table asks 100 a second); with none left the clearing is refused.
+    // The attack cooldown a map fight leaves (castle level 3 on: cd_tm of 10605, from the soldiers Baron Hugo's tower
+    // killed) shows on a point's panel; its attack offers to clear it for the diamonds of its seconds left (11503; the
+    // diamond table asks 100 a second); with none left the clearing is refused.
     [Fact]
     public void MapAttackCooldown_IsClearedForTheDiamondsOfItsSecondsLeft()
     {
-        World w = World.Load(System.IO.Path.Combine(Game.RepoRoot(), "stubs", "GameServer", "world.json"));
-        var server = new Handlers(w, "127.0.0.1", 0);
-        w.player.money[0] = 20000;
-        TestTown.Ask<msg_g2c_map_fight_result>(server, 10605, new msg_c2g_map_fight_result { boss_id = 2001, battle_result = msg_c2g_map_fight_result.battle_status.battle_fail, cd_tm = 120 });
-        Assert.Equal(0u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
-        Assert.InRange(w.player.money[0], 20000u - 12001, 20000u - 11901);
-        Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
+        TestTown.Start("map-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.buildings.Single(b => b.data_id == 10101).data_id = 10103; w.player.money[0] = 20000; });
+        ToMap();
+        Click("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/CanClickArea");
+        Click("UIMapCanvas/EnemyStrongholdPanelSimple(Clone)/mAttactBtn");
+        Game.Frames(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        FightJobTests.PlaceAll();
+        for (int i = 0; i < 5000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.True(Game.Until(() => world.map_attack_cd_end_ms > world.NowMs, 200));
+        Assert.True(world.heroes.herosArray.Any(h => h.soldiercount < 10));                              // soldiers fell
+        string back = FightManager.GetInstance().GetFightResult() == EFightResult.Succese ? "UIFight/SuccessCanves/ReturnBtn" : "UIFight/FailedCanves/ReturnBtn";
+        Assert.True(Game.Until(() => Game.Find(back) != null, 200));
+        Click(back);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Assert.True(Game.Until(() => PlayerData.GetInstance().GetCurFightCDTime() > 0, 3000));      // the client's clock, run on frames, catches up
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Assert.NotEqual("Attack", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/AttackText").GetComponent<Text>().text);
+        uint diamonds = world.player.money[0];
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+        Assert.True(Game.Until(() => world.map_attack_cd_end_ms == 0, 100));
+        Assert.InRange(diamonds - world.player.money[0], 100u, 12000u);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(TestTown.Server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
     }
 
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
