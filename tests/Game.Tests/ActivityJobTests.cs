@@ -506,8 +506,10 @@ public class ActivityJobTests
         Assert.True(Game.Until(() => Application.loadedLevelName == "map" && MapDataManager.GetInstance().GetMapLogs().Count > 0, 400));
         Wait(5);
         Click("UIMapCanvas/BtLog");
-        Wait(5);
-        PlayerInput.Click(Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>().First(l => l.Find("LogName").GetComponent<Text>().text == "Defense log").gameObject);
+        Transform defenseLog = null;
+        Assert.True(Game.Until(() => (defenseLog = Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>()
+            .FirstOrDefault(l => l.Find("LogName").GetComponent<Text>().text == "Defense log")) != null, 200));
+        PlayerInput.Click(defenseLog.gameObject);
         Wait(3);
         const string panel = "UIMapCanvas/LogPanel/mPvpGroudFaildOrWinPanel/";
         Assert.Equal(("Raided", "Lady Maren", "Lv.7", "1250", "30", "3"), (Shown(panel + "mTitle"), Shown(panel + "mNameText"), Shown(panel + "mLevelText"),
