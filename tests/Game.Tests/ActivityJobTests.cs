@@ -412,19 +412,25 @@ public class ActivityJobTests
         Assert.Equal((EC)1, Start(1).result);   // no attempt left
     }
 
-    [Fact]
-    public void TheBountyHuntPointOnTheMapDealsStagesForDiamondsAndSellsAttemptsUntilTheDiamondsRunShort()
+    // From the town to the map's bounty hunt point, its stages dealt anew for diamonds.
+    static void DealBountyHuntStages()
     {
-        TestTown.Start("activity-tests", w => w.player.money[0] = 35);
         Click("MainCanvas/MapButton");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
         Wait(20);
         Click("MapRoot/MapPlane/Map/Map_ActPoint(Clone)");
         Wait(5);
-        const string pve = "UIMapCanvas/PveActivityPanel/";
-        Click(pve + "mRefreshBtn");
-        Click(pve + "mOkRefreshBtn");
+        Click("UIMapCanvas/PveActivityPanel/mRefreshBtn");
+        Click("UIMapCanvas/PveActivityPanel/mOkRefreshBtn");
         Wait(20);
+    }
+
+    [Fact]
+    public void TheBountyHuntPointOnTheMapDealsStagesForDiamondsAndSellsAttemptsUntilTheDiamondsRunShort()
+    {
+        TestTown.Start("activity-tests", w => w.player.money[0] = 35);
+        const string pve = "UIMapCanvas/PveActivityPanel/";
+        DealBountyHuntStages();
         Click(pve + "mListGrid/ActivityItem(Clone)[1]");
         Assert.Equal(("Goblin Camp 3", "Stage 2"), (Shown(pve + "mShowNameText"), Shown(pve + "mShowInfoText")));
         for (int i = 0; i < 3; i++)   // 10, 20, then 40 of the 0 left: refused
@@ -443,15 +449,8 @@ public class ActivityJobTests
     {
         TestTown.Start("activity-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.pve_remain_times = 1; });
         int books = ItemManager.GetInstance().GetSpecialItemNumber(100101), gold = Gold();
-        Click("MainCanvas/MapButton");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
-        Wait(20);
-        Click("MapRoot/MapPlane/Map/Map_ActPoint(Clone)");
-        Wait(5);
         const string pve = "UIMapCanvas/PveActivityPanel/";
-        Click(pve + "mRefreshBtn");
-        Click(pve + "mOkRefreshBtn");
-        Wait(20);
+        DealBountyHuntStages();
         Click(pve + "mListGrid/ActivityItem(Clone)[1]");   // stage 2: Goblin Camp 3
         Click(pve + "mStartFughtBtn");
         Wait(20);
@@ -503,13 +502,11 @@ public class ActivityJobTests
             w.map_logs.Add(log);
         });
         Click("MainCanvas/MapButton");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "map" && MapDataManager.GetInstance().GetMapLogs().Count > 0, 400));
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map" && MapDataManager.GetInstance().GetMapLogs().Exists(l => l.MapLogInfo?.log_id == 9), 400));
         Wait(5);
         Click("UIMapCanvas/BtLog");
-        Transform defenseLog = null;
-        Assert.True(Game.Until(() => (defenseLog = Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>()
-            .FirstOrDefault(l => l.Find("LogName").GetComponent<Text>().text == "Defense log")) != null, 200));
-        PlayerInput.Click(defenseLog.gameObject);
+        Wait(5);
+        PlayerInput.Click(Game.Find("UIMapCanvas/LogPanel/MapLogContainer").transform.Cast<Transform>().First(l => l.Find("LogName").GetComponent<Text>().text == "Defense log").gameObject);
         Wait(3);
         const string panel = "UIMapCanvas/LogPanel/mPvpGroudFaildOrWinPanel/";
         Assert.Equal(("Raided", "Lady Maren", "Lv.7", "1250", "30", "3"), (Shown(panel + "mTitle"), Shown(panel + "mNameText"), Shown(panel + "mLevelText"),
