@@ -129,8 +129,8 @@ public class FamilyJobTests
         Assert.Equal("Wolves only. Needs approval", Text(Info + "TextFamilyNoticeOrNews") + " " + Text(Info + "TextFamilyTypeValue"));
     }
 
-    // The leader's edit opens the flag panel: a colour and an icon picked, confirmed and sent with the edit; a second
-    // edit changes the front colour (taking the other one off the back colour).
+    // The leader's edit opens the flag panel: an icon picked (the seeded flag's colours kept), confirmed and sent with
+    // the edit; a second edit changes the front colour (taking the other one off the back colour).
     [Fact]
     public void FamilyMembersAdmin_TheLeaderChangesTheFlagOnTwoEdits()
     {
@@ -146,8 +146,8 @@ public class FamilyJobTests
             Assert.Equal(Families.GetFamilyData().photo_id, Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
             return TestTown.World.families.First(f => f.base_info.coc_id == 7).base_info.photo_id;
         }
-        Assert.Equal(20102u, Edit("ColorChooseRectBack/ColorChooseItem(Clone)[0]", "ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]"));
-        Assert.Equal(20201u, Edit("ColorChooseRectFront/ColorChooseItem(Clone)[0]"));
+        Assert.Equal(20201u, Edit("ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]"));
+        Assert.Equal(20102u, Edit("ColorChooseRectFront/ColorChooseItem(Clone)[1]"));
     }
 
     [Fact]
