@@ -12,7 +12,7 @@ public static class Prefabs
     static readonly (string path, string type, string field, string[] children)[] Arrays =
     {
         ("Prefab/Canvas/FamilyCanvas", "FamilyCanvas", "sonUiPanels", new[] { "FamilyInfoPartPanel", "FamilyMemberPartPanel",
-            "FamilyScienceResearchPartPanel", "FamilySearchPartPanel", "FamilySearchResultPartPanel", "FamilyCreateFamilyPartPanel",
+            "FamilyScienceResearchPartPanel", "FamilySearchPartPanel", "FamilySearchResultPartPanel", "FamilyEditFamilyPartPanel",
             "FamilyJoinPanel", "FamilyDonatePartPanel" }),
         ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "goRedPoints", new[] { "BtnAchievement/RedPoint", "BtnTask/RedPoint" }),
         ("Prefab/Canvas/TasksCanvas", "TasksCanvas", "txtPointNums", new[] { "BtnAchievement/RedPoint/txtNum", "BtnTask/RedPoint/txtNum" }),
@@ -98,7 +98,7 @@ public static class Prefabs
             "MChancelPlatformPanel/MChancelPlatformChooseHeroPanel", "MChancelPlatformPanel/MChancelChoosePanel", "MChancelPlatformPanel/MChancelChoosePanel/MChancelGetPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
-        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
+        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel", "FamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
     };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child

@@ -72,6 +72,24 @@ public class FamilyJobTests
         Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Count);
     }
 
+    // A player in no family creates one: no name is refused; a name and a flag make the family, led by him, shown.
+    [Fact]
+    public void FamilyFindJoinLeave_CreatesAFamilyWithANameAndAFlag()
+    {
+        const string create = "FamilyCanvas/FamilyEditFamilyPartPanel/";
+        OpenFamily();
+        Click("FamilyCanvas/BtnCreateFamily", 2);
+        Click(create + "BtnOk");
+        Assert.False(Families.GetFamilyData().ifInFamily);
+        PlayerInput.Type(Game.Find(create + "InputName"), "Silver Hawks");
+        Click(create + "BtnFlag", 5);
+        Click(create + "MChangeFlagColorPanel/ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]", 2);
+        Click(create + "MChangeFlagColorPanel/ButtonConFirm", 2);
+        Click(create + "BtnOk", 30);
+        Assert.Equal("Silver Hawks 1/25 20201", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue") + " " + Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
+        Assert.Equal(0u, TestTown.World.families.Single(f => f.base_info.name == "Silver Hawks").members.Single(m => m.guid == TestTown.World.guid).post);
+    }
+
     [Fact]
     public void FamilySigninDonate_SignsInOpensTheBoxAndDonates()
     {

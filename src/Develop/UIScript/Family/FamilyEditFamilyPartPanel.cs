@@ -102,6 +102,8 @@ public class FamilyEditFamilyPartPanel : UIPanel
         if (msg.result == msg_g2c_coc_create.status.succeed)
         {
             Done();
+            FamilyCanvas.SetShowFamily(0, Singleton<FamilyManager>.GetInstance().GetFamilyData());
+            Messenger.Broadcast(EventName.UpdateFmlBasePanel);
         }
     }
 
