@@ -356,14 +356,14 @@ public class ActivityJobTests
         Click("KingDefensePanel/mDefenseBtn_1");
         Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
         const string ui = "UIFight/ActivityKingDefenseUI/";
-        Assert.Equal(("Wave 2", "Activity king defense attack level: 1 15"), (Shown(ui + "mAttackingSideInfoPanel/mName"), Shown(ui + "ActivityKingDefenseAttackLevel")));
+        Assert.Equal(("Wave 2", "Wave 1/15"), (Shown(ui + "mAttackingSideInfoPanel/mName"), Shown(ui + "ActivityKingDefenseAttackLevel")));
         Wait(5);
         Click(ui + "mStarDefBtn");
         Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));
         foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())   // the towers' work, at once
             pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
         Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn").activeInHierarchy, 400));   // wave 2, asked of the server
-        Assert.Equal("Activity king defense attack level: 2 15", Shown(ui + "ActivityKingDefenseAttackLevel"));
+        Assert.Equal("Wave 2/15", Shown(ui + "ActivityKingDefenseAttackLevel"));
         Wait(5);
         Click(ui + "mStarDefBtn");
         Wait(20);

@@ -85,7 +85,7 @@ public class FamilyJobTests
         Gains();
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
-        Assert.Equal("Contribute num: 1/1000", Text(Info + "MFamilyContributePanel/TextContributeNum"));
+        Assert.Equal("Donations: 1/1000", Text(Info + "MFamilyContributePanel/TextContributeNum"));
         Assert.Equal(10, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
     }
 
@@ -313,7 +313,7 @@ public class FamilyJobTests
         Assert.Equal(new uint[] { 1, 2 }, MonoSingleton<FamilyMapDataManager>.GetInstance().GetFamilyDomainBuildingInfo().Keys.OrderBy(k => k));
         Assert.Contains(10002ul, MonoSingleton<FamilyMapDataManager>.GetInstance().GetDefensePlayers().Keys);
         Click(domain + "ScoreButton");
-        Assert.Equal(new[] { "Win fight num: 1", "Lose fight num: 1" }, new[] { Text(domain + "WinFightNumText"), Text(domain + "LoseFightNumText") });
+        Assert.Equal(new[] { "Wins: 1", "Losses: 1" }, new[] { Text(domain + "WinFightNumText"), Text(domain + "LoseFightNumText") });
         Assert.Equal(2, Game.Find(domain + "ScoreItemParent").transform.childCount);
     }
 
@@ -330,7 +330,7 @@ public class FamilyJobTests
         PlayerInput.Click(points[1].CanClickArea);
         Game.Frames(2);
         Click(domain + "OneButtonPanel/DefenseSetButton", 2);
-        Assert.Equal("Building name: Watchtower ", Text(domain + "BuildingName"));
+        Assert.Equal("Watchtower ", Text(domain + "BuildingName"));
         DomainPlayerSelect Choice(string name) => Game.Find(domain + "PlayerSelectItemParent").GetComponentsInChildren<DomainPlayerSelect>().First(c => c.PlayerName.text == name);
         Click(set + "Player0/AddImage", 10);
         Assert.Equal(new[] { me, "Cedric" }, Game.Find(domain + "PlayerSelectItemParent").GetComponentsInChildren<DomainPlayerSelect>().Select(c => c.PlayerName.text));   // by level; Aldric defends the Fortress

@@ -356,7 +356,7 @@ public class HeroJobTests
             Game.Frames(3);
             levels[lv] = Shown(r + "TextChancelPlatformLv") + " " + Shown(r + "TextAfterValue");
         }
-        Assert.Equal(new[] { "Chancel platform lv: 2 After: 22", "Chancel platform lv: 3 After: 39.3", "1 Gold 100" }, levels);
+        Assert.Equal(new[] { "Platform Lv.2 After: 22", "Platform Lv.3 After: 39.3", "1 Gold 100" }, levels);
         Assert.Equal((2u, 12, 17800u), (TestTown.World.platforms[0].lv, TestTown.World.platforms[0].property.Count, TestTown.World.player.money[1]));
     }
 
@@ -393,7 +393,7 @@ public class HeroJobTests
         shown[2] = Shown(bag + "ChanceDesposeGetGridRoot/ChanceDesposeGetItem(Clone)/TextDesposeGetNum");
         Click(bag + "ButtonOneFenjie");
         shown[3] = Got();
-        Assert.Equal(new[] { "Seal of Might", "", "Despose get num: 2", "2" }, shown);
+        Assert.Equal(new[] { "Seal of Might", "", "x2", "2" }, shown);
         Assert.Equal(potions + 3, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Empty(ChancelManager.GetInstance().GetChancelDatas());
         Assert.Equal((0, 23u), (TestTown.World.seals.Count, TestTown.World.bag.First(i => i.itemid == 100101).count));

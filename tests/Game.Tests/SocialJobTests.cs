@@ -166,7 +166,7 @@ public class SocialJobTests
         Assert.Empty(W.friend_lines);
         Click(canvas.FrdContainerGrid.GetComponentInChildren<FriendListItem>().ButtonChat.gameObject);
         FriendChatsPanel chat = canvas.mFriendChatsPanel;
-        Assert.Equal("Frd chat title: Aldric", chat.TextFrdChatTitle.text);
+        Assert.Equal("Chat with Aldric", chat.TextFrdChatTitle.text);
         Assert.Contains("The walls held. Thanks for the help!", chat.ChatsContainer.GetComponentsInChildren<ChatFrdListItem>().Select(c => c.TextChatContent.text));
         int mine = chat.ChatsContainer.GetComponentsInChildren<ChatSeltListItem>().Length;   // the game keeps the lines of earlier runs
         Click(chat.ButtonSendChat.gameObject);
