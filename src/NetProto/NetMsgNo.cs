@@ -43,6 +43,7 @@ namespace NetProto
     public const int msg_g2c_idel_tm_out_sync_push = (int)g2c_packet_id.packet_g2c_idel_tm_out_sync_push;
     public const int msg_g2c_in_app_purchases = (int)g2c_packet_id.packet_g2c_in_app_purchases;
     public const int msg_g2c_items_sync_info = (int)g2c_packet_id.packet_g2c_items_sync_info;
+    public const int msg_g2c_load_custom_service = (int)g2c_packet_id.packet_g2c_load_custom_service;
     public const int msg_g2c_load_module_flag = (int)g2c_packet_id.packet_g2c_load_module_flag;
     public const int msg_g2c_mail_unread_num = (int)g2c_packet_id.packet_g2c_mail_load_unread_num;
     public const int msg_g2c_map_res_levelup_completed = (int)g2c_packet_id.packet_g2c_map_res_levelup_completed;

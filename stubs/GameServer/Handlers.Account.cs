@@ -13,6 +13,7 @@ public partial class Handlers
         handlers[(int)c2g_packet_id.packet_c2g_change_photo] = p => ChangePhoto(p.GetProtoData<msg_c2g_change_photo>());
         handlers[(int)c2g_packet_id.packet_c2g_use_gift_code] = p => UseGiftCode(p.GetProtoData<msg_c2g_use_gift_code>());
         handlers[(int)c2g_packet_id.packet_c2g_user_feedback_send] = p => SendFeedback(p.GetProtoData<msg_c2g_user_feedback_send>());
+        handlers[(int)c2g_packet_id.packet_c2g_load_custom_service] = p => world.custom_service;
         handlers[(int)c2g_packet_id.packet_c2g_guide_load] = p => GuideLoad();
         handlers[(int)c2g_packet_id.packet_c2g_guide_chapter_completed] = p => GuideChapterCompleted(p.GetProtoData<msg_c2g_guide_chapter_completed>());
         handlers[(int)c2g_packet_id.packet_c2g_newbie_battle] = p => NewbieBattle();

@@ -10,6 +10,7 @@ public partial class World
     public List<msg_feedback> feedbacks = new List<msg_feedback>();
     public string feedback_respond;                        // customer service's reply to each feedback,
     public int feedback_respond_after_s;                   // given (and pushed) this long after it came
+    public msg_g2c_load_custom_service custom_service;     // customer service's contacts (WeChat, service line, VIP line)
     public List<uint> guide_chapters = new List<uint>();   // completed guide groups (GuideGroupEnum)
     public msg_g2c_newbie_battle newbie_reward;            // what the guide's first battle gives
     public bool newbie_battle_done;                        // the guide's first battle's reward given

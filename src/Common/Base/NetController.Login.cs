@@ -60,6 +60,7 @@ namespace Common.Base
             req.guid = Singleton<PlayerManager>.GetInstance().Guid;
             NetMsgQueue.AddHandler((int)g2c_packet_id.packet_g2c_load_info, OnLoadInfo);
             Send((int)c2g_packet_id.packet_c2g_load_info, req);
+            Send((int)c2g_packet_id.packet_c2g_load_custom_service, new msg_c2g_load_custom_service { guid = req.guid });
         }
 
         private void OnLoadInfo(object sender, EventArgs e)

@@ -96,6 +96,7 @@ public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
         //钱数据同步推送
         //建议反馈
         NetMsgQueue.AddHandler((int)NetMsgNo.msg_g2c_user_feedback_push, new EventHandler(this.On_user_feedback_push));
+        NetMsgQueue.AddHandler((int)NetMsgNo.msg_g2c_load_custom_service, new EventHandler(this.On_load_custom_service));
         //建议反馈被看过了
         //得到世界消息
         NetMsgQueue.AddHandler((int)NetMsgNo.msg_g2c_chat_world_request, new EventHandler(this.OnLoadingChatsResponse));
@@ -154,6 +155,7 @@ public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_items_sync_info, new EventHandler(this.Onitems_sync_info));
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_money_data_sync_push, new EventHandler(this.Onmoney_data_sync_push));
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_user_feedback_push, new EventHandler(this.On_user_feedback_push));
+        NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_load_custom_service, new EventHandler(this.On_load_custom_service));
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_chat_world_request, new EventHandler(this.OnLoadingChatsResponse));
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_act_limit_push, new EventHandler(this.OnAct_limit_push));
         NetMsgQueue.RemoveHandler((int)NetMsgNo.msg_g2c_load_module_flag, new EventHandler(this.Onload_module_flag));
@@ -1334,6 +1336,11 @@ public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
             FeedBackManager.GetInstance().On_user_feedback_push(msgRet);
             Messenger.Broadcast<ShowCanClickType>("ShowTipChange", ShowCanClickType.HEART_TREE);
         }
+    }
+
+    private void On_load_custom_service(object sender, EventArgs pk)
+    {
+        FeedBackManager.GetInstance().Load_custom_service((pk as EventArgsNetPackage).package.GetProtoData<msg_g2c_load_custom_service>());
     }
 
     /// <summary>
