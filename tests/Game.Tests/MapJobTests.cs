@@ -80,7 +80,7 @@ public class MapJobTests
 
     // Attacking a boss point: the squad screen opens, its attack button sends 10604; the server takes the level's
     // gold (character table) and sends the squad; the fight scene opens in ATTACK_PVE with a button per squad hero and
-    // FightManager waiting for the troops to be placed.
+    // FightManager waiting for the troops to be placed (the scout's Back and Attack not there).
     [Fact]
     public void MapPveAttack_PaysTheGoldAndOpensTheFightWithTheSquadsHeroes()
     {
@@ -100,6 +100,7 @@ public class MapJobTests
         Assert.Equal(new[] { "hero_1", "hero_2" }, new[] { "ArmyButton1", "ArmyButton2" }
             .Select(b => Game.Find("UIFight/herosContainer/" + b + "/ImageHeroIcon").GetComponent<Image>().overrideSprite.name));
         Assert.Equal(FightManagerState.PLACE_ARMY, FightManager.GetInstance().GetFightManagerState());
+        Assert.False(Game.Find("UIFight/ScoutBack").activeSelf || Game.Find("UIFight/ScoutAttack").activeSelf);
     }
 
     // The fight itself: both squad heroes are dropped on the deploy zone (a tap there, as the game traces it); the
@@ -196,7 +197,7 @@ public class MapJobTests
     }
 
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on
-    // that layout (Baron Hugo: a castle and a tower); the scout's back button leaves it for the town.
+    // that layout (Baron Hugo: a castle and a tower); the scout's back button returns to the map.
     [Fact]
     public void MapPvpScout_ShowsTheOwnersBuildings()
     {
@@ -209,7 +210,7 @@ public class MapJobTests
         Assert.Equal(EnterMapModle.DETECT_PVP, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Equal(new[] { "b101(Clone)", "b201(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
         Click("UIFight/ScoutBack");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "main", 300));
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 300));
     }
 
     // The map's log button lists the logs the server pushed (two raids on the home, the later one first).

@@ -129,6 +129,11 @@ public class UIFight : MonoBehaviour
             || MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.ACTIVITY_EXPEDITION_DETECT)
         {
             uiPanel.SetActive(false);
+            // the scout's Back and Attack: a map point's scout, whose attack NetDoAttack sends
+            bool mapPointScout = MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.DETECT_PVE
+                || MonoSingleton<MapDataManager>.GetInstance().GetEnterMapModle() == EnterMapModle.DETECT_PVP;
+            this.gameObject.transform.FindChild("ScoutBack").gameObject.SetActive(mapPointScout);
+            this.gameObject.transform.FindChild("ScoutAttack").gameObject.SetActive(mapPointScout);
 
             if (ActivityKingDefenseUI != null)
             {
@@ -768,9 +773,9 @@ public class UIFight : MonoBehaviour
         Timer.GetComponent<Text>().text = Util.FormatTimeMMSS(time);
     }
 
-    public void Restart()
+    public void Restart()   // back to the scene the fight was started from, as VideoReplay.OnBack
     {
-        GSceneManager.GetInstance().LoadScene(GlobalConfig.GetInstance().MainSceneName);
+        GSceneManager.GetInstance().LoadScene(MonoSingleton<MapDataManager>.GetInstance().PreviousSceneIsMain() ? GlobalConfig.GetInstance().MainSceneName : "map");
     }
 
     public void ShowSuccessCanves(List<msg_MapFightHeroes> fightHeroList)
