@@ -33,8 +33,10 @@ public partial class Handlers
         rsp.ResPointArr.AddRange(world.resource_points);
         rsp.MyPointArr.AddRange(world.map_my_points);
         rsp.ActPointArr.AddRange(world.map_act_points);
-        // the kept logs reach the game as pushes (its log list request 10630 has no caller); raids start their timers
-        foreach (msg_LogInfos log in world.map_logs) Push((int)g2c_packet_id.packet_g2c_map_log_push, new msg_g2c_map_log_push { guid = world.guid, log = log });
+        // the kept logs reach the game as pushes (its log list request 10630 has no caller), a second after the reply: the
+        // MapDataManager a log-in makes with this request listens from its first frame on (Start); raids start their timers
+        List<msg_LogInfos> kept = world.map_logs.ToList();
+        Later(TimeSpan.FromSeconds(1), () => { foreach (msg_LogInfos log in kept) Push((int)g2c_packet_id.packet_g2c_map_log_push, new msg_g2c_map_log_push { guid = world.guid, log = log }); });
         foreach (MapRaid raid in world.map_raids.Where(r => !r.done)) { raid.done = true; Later(TimeSpan.FromSeconds(raid.after_s), () => MapRaidHome(raid)); }
         return rsp;
     }

@@ -225,6 +225,7 @@ public class MapJobTests
     // A raid on the player's home (pushed by the server after the map is looked over) takes a tenth of each resource;
     // its log shows the raider and the losses, and its replay (10631) rebuilds the home and plays
     // the raider's recorded commands: his hero lands on the home's deploy zone; Back returns to the map.
+    // After a new login the server's kept logs reach the new MapDataManager: the log lists them again.
     [Fact]
     public void MapLogReplay_TheRaidOnTheHomeIsLoggedAndReplayed()
     {
@@ -243,6 +244,9 @@ public class MapJobTests
         Assert.Equal(10010001, FightManager.GetInstance().GetArmyDatas()[0].hero.heroID);
         Click("VideoReplay/BackButton");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 300));
+        var kept = world.map_logs;
+        TestTown.Start("map-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.map_raids.Clear(); w.map_logs.AddRange(kept); });
+        Assert.Equal(new[] { "Defended", "Raided" }, OpenLogs().Select(l => l.Find("LogName").GetComponent<Text>().text));
     }
 
     // Revenge from the raid's log (10634): none left, one is bought for diamonds (10636); the fight scene opens on the
