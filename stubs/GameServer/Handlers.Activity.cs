@@ -357,18 +357,15 @@ public partial class Handlers
         return rsp;
     }
 
-    // a dealt stage's fight takes an attempt; its end pays the stage map's resources and items and the stage's rare item (pve
-    // rarerewardtype 102)
+    // a dealt stage's fight needs an attempt, which its won end takes (11416, sent only for a win; its reply carries the
+    // attempts left, the fight's start reply none, so a lost fight leaves them); the won end pays the stage map's resources
+    // and items and the stage's rare item (pve rarerewardtype 102)
     msg_g2c_pveact_fight PveFight(msg_c2g_pveact_fight req)
     {
         msg_g2c_pveact_fight rsp = new msg_g2c_pveact_fight { guid = world.guid, server_timestampms = world.NowMs };
         if (!world.pve_level_ids.Contains(req.level_id)) rsp.result = msg_g2c_pveact_fight.status.no_exsit;
         else if (world.pve_remain_times == 0) rsp.result = msg_g2c_pveact_fight.status.no_times;
-        else
-        {
-            world.pve_remain_times--;
-            world.pve_fighting = req.level_id;
-        }
+        else world.pve_fighting = req.level_id;
         return rsp;
     }
 
@@ -382,6 +379,7 @@ public partial class Handlers
         }
         int level = (int)world.pve_fighting, map = world.pveTable.Int(level, "mapid");
         world.pve_fighting = 0;
+        rsp.remain_times = --world.pve_remain_times;
         ActGive(world.mapidTable, map, "gaintype", "gainamount", "-", "-", rsp.reward_res, null);   // the map's items come one each, below
         foreach (int item in world.mapidTable.Ints(map, "gainitems").Where(i => i > 0))
         {

@@ -447,7 +447,7 @@ public class ActivityJobTests
     [Fact]
     public void ABountyHuntStageIsFoughtOnItsMapForAnAttemptAndItsEndPaysTheMapsGoldAndItem()
     {
-        TestTown.Start("activity-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.pve_remain_times = 1; });
+        TestTown.Start("activity-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.pve_remain_times = 2; });
         int books = ItemManager.GetInstance().GetSpecialItemNumber(100101), gold = Gold();
         const string pve = "UIMapCanvas/PveActivityPanel/";
         DealBountyHuntStages();
@@ -457,13 +457,14 @@ public class ActivityJobTests
         Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 400));
         Game.Frames(40);
-        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVE, 1000002, 0u), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetEnterMapID(), TestTown.World.pve_remain_times));
+        Assert.Equal((EnterMapModle.ACTIVITY_ATTACK_PVE, 1000002), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetEnterMapID()));
         FightJobTests.PlaceAll();
         Game.Frames(20);
         Game.Find("b101(Clone)").GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 400));
         Assert.Equal((EFightResult.Succese, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.pve_fighting));
         Assert.Equal((gold + 100, books + 1), (Gold(), ItemManager.GetInstance().GetSpecialItemNumber(100101)));   // the map's gold and item
+        Assert.Equal((1u, 1), (TestTown.World.pve_remain_times, PveActivityManager.GetInstance().GetAttNum()));   // the win took an attempt
     }
 
     [Fact]

@@ -1380,6 +1380,7 @@ public partial class MapDataManager : MonoSingleton<MapDataManager>
         if ((int)msgResult.result == 0)
         {
             Singleton<PlayerManager>.GetInstance().SetMoney(msgResult.money, FirebaseAnalytics.Param.attack_calc_result);
+            Singleton<PveActivityManager>.GetInstance().SetAttNum((int)msgResult.remain_times);
 
             Singleton<ArmyHeroManager>.GetInstance().AddHero(msgResult.hero, FirebaseAnalytics.Param.attack_calc_result);
             for (int i = 0; i < msgResult.hero.Count; i++)
