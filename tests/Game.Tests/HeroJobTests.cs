@@ -23,7 +23,7 @@ public class HeroJobTests
     [Fact]
     public void TavernSummonsRevealTheDrawnHeroesAndTheTenPullWithoutAdvicesAsksForDiamonds()
     {
-        TestTown.Start("hero-tests");
+        TestTown.Start("hero-tests", w => w.player.money[0] = 40);
         var flags = new msg_g2c_load_module_flag();
         flags.flag_array.AddRange(new uint[] { 1, 0, 0, 0, 1 });   // flag 4: sharing on
         TestTown.Push((int)g2c_packet_id.packet_g2c_load_module_flag, flags);
@@ -51,12 +51,12 @@ public class HeroJobTests
         Click("PubCanvas/pubHomePage/pubSummons_1/goExploreTen");
         Game.Frames(10);
         var ask = UnityEngine.Object.FindObjectOfType<MessageBoxSelectAddIconCanvas>();
-        Assert.Equal("<color=#DC0A0AFF>90001</color>", ask.OkText.text);
+        Assert.Equal("<color=#DC0A0AFF>50</color>", ask.OkText.text);          // 900 advices: 5 + 900 / 20 diamonds
         ask.OnSubmit(true);
         Game.Frames(5);
         Assert.NotNull(Game.Find("MessageBoxSelectCanvas(Clone)"));
         Assert.Equal(6, ArmyHeroManager.GetInstance().CurHerosCount);
-        Assert.Equal(500u, TestTown.World.player.money[0]);
+        Assert.Equal(40u, TestTown.World.player.money[0]);
     }
 
     [Fact]

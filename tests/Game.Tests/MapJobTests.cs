@@ -163,7 +163,7 @@ public class MapJobTests
 
     // The attack cooldown a map fight leaves (castle level 3 on: cd_tm of 10605, from the soldiers Baron Hugo's tower
     // killed) shows on a point's panel; its attack offers to clear it for the diamonds of its seconds left (11503; the
-    // diamond table asks 100 a second); with none left the clearing is refused.
+    // diamond table asks one for up to three minutes); with none left the clearing is refused.
     [Fact]
     public void MapAttackCooldown_IsClearedForTheDiamondsOfItsSecondsLeft()
     {
@@ -191,7 +191,7 @@ public class MapJobTests
         Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
         Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
         Assert.True(Game.Until(() => world.map_attack_cd_end_ms == 0, 100));
-        Assert.InRange(diamonds - world.player.money[0], 100u, 12000u);
+        Assert.Equal(1u, diamonds - world.player.money[0]);
         Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(TestTown.Server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
     }
 
