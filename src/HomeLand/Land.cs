@@ -31,7 +31,8 @@ public class Land : MonoBehaviour
         {
             mMouseDownPosition = Input.mousePosition;
         }
-        else if (Input.GetMouseButton(0) && (Input.mousePosition - mMouseDownPosition).magnitude > DragThreshold)
+        else if (Input.GetMouseButton(0) && (Input.mousePosition - mMouseDownPosition).magnitude > DragThreshold
+            && Common.Base.Singleton<BuildingEditor>.GetInstance().GetCurHoldBuilding() == null)   // a held building is dragged, not the land
         {
             sLandDraged = true;
         }
