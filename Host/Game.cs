@@ -27,7 +27,8 @@ public static class Game
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
     // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
     // "listen=field.event>Type.Method" (a persistent listener; field: one of the target's, or a component of the object itself;
-    // target: the object's component of that type, else the one in the scene or kept across scenes).
+    // target: the object's component of that type, else the one in the scene or kept across scenes), "fields=Type:a,b" (the
+    // component's fields that hold an object; the others hold none).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer", "GuideCanvasController",
@@ -58,8 +59,11 @@ public static class Game
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
             ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
-            ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl" }),
-            ("BuildingTipCanvas/OneButtonPub", new[] { "HandleButtonControl" }),
+            ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl", "fields=HandleButtonControl:ConnectButton" }),
+            ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage", new[] { "AtlasImage" }),
+            ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", new[] { "Text" }),
+            ("BuildingTipCanvas/OneButtonPub", new[] { "HandleButtonControl", "HandleButtonControl.EnterButtonImage=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage",
+                "HandleButtonControl.EnterButtonText=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", "fields=HandleButtonControl:InfoButton,EnterButtonImage,EnterButtonText" }),
             ("GMCanvas", new[] { "Canvas", "CmdToggle", "hide=MButton,MInputField", "listen=MToggle.onValueChanged>CmdToggle.OnToggleClick", "listen=MButton.onClick>CmdToggle.OnSendClick" }),
             ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=60,0,60" }),
             ("HeartTree", new[] { "HeartTreeController", "HeartTreeController.GameObjectHandle=@BuildingTipCanvas", "position=-60,0,60" }),
@@ -189,6 +193,18 @@ public static class Game
             case "rotation": go.transform.eulerAngles = V(); return;
             case "scale": go.transform.localScale = V(); return;
             case "active": go.SetActive(bool.Parse(kv[1])); return;
+            case "fields":   // "fields=Type:a,b": the prefab holds only these fields' objects; the component's other fields hold none
+            {
+                var owner = go.GetComponents<Component>().First(x => x.GetType().Name == kv[1].Split(':')[0]);
+                foreach (var field in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!kv[1].Split(':')[1].Split(',').Contains(field.Name) && (field.GetValue(owner) as GameObject ?? (field.GetValue(owner) as Component)?.gameObject) is GameObject blank
+                        && blank.transform.parent == go.transform)
+                    {
+                        UnityEngine.Object.DestroyImmediate(blank);
+                        field.SetValue(owner, null);
+                    }
+                return;
+            }
             case "listen":   // "listen=field.event>Type.Method": a call the scene sets on the event of a component's field (a persistent listener)
             {
                 var (from, to) = (kv[1].Split('>')[0].Split('.'), kv[1].Split('>')[1].Split('.'));
