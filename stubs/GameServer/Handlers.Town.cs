@@ -400,7 +400,7 @@ public partial class Handlers
     {
         msg_g2c_map_res_speed_levelup rsp = new msg_g2c_map_res_speed_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
         msg_ResPoint r = TownFindRes(req.boss_id);
-        if (r != null && r.level_tm > 0 && TownPay(new[] { 0 }, new[] { world.resourceBuildingTable.Int((int)r.dataid + 1, "diamondcost") }))
+        if (r != null && r.level_tm > 0 && TownPay(new[] { 0 }, new[] { TownSpeedCost(r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime")) }))
         {
             TownLevelRes(r, (int)r.dataid + 1);
             rsp.result = 0;
