@@ -175,7 +175,7 @@ public partial class Handlers
             int next = (int)b.data_id + 1;
             int[] types = world.buildingsTable.Ints(next, "upgradecosttype"), amounts = world.buildingsTable.Ints(next, "upgradecostnumber");
             for (int i = 0; i < types.Length && i < amounts.Length; i++)
-                if (types[i] >= 0) TownGain(types[i], amounts[i]);
+                if (types[i] >= 0) TownGain(types[i], (int)(amounts[i] * world.restore_rate));
             b.lvup_tm = 0;
             rsp.result = msg_g2c_cancel_building_levelup.status.succeed;
         }

@@ -12,6 +12,7 @@ public partial class World
     public List<msg_Building> buildings = new List<msg_Building>();
     public int next_build_id;
     public uint workers;                                   // builders; one is busy per building being built or upgraded
+    public float restore_rate;                             // the share of an upgrade's cost a cancel gives back (the game's RestoreRate)
     public List<msg_TrapTotem> trap_totems = new List<msg_TrapTotem>();
     public List<msg_ResPoint> resource_points = new List<msg_ResPoint>();   // the player's resource points on the map
 
