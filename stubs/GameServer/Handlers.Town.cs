@@ -175,7 +175,7 @@ public partial class Handlers
             int next = (int)b.data_id + 1;
             int[] types = world.buildingsTable.Ints(next, "upgradecosttype"), amounts = world.buildingsTable.Ints(next, "upgradecostnumber");
             for (int i = 0; i < types.Length && i < amounts.Length; i++)
-                if (types[i] >= 0) TownGain(types[i], amounts[i]);
+                if (types[i] >= 0) TownGain(types[i], (int)(amounts[i] * world.restore_rate));
             b.lvup_tm = 0;
             rsp.result = msg_g2c_cancel_building_levelup.status.succeed;
         }
@@ -400,7 +400,7 @@ public partial class Handlers
     {
         msg_g2c_map_res_speed_levelup rsp = new msg_g2c_map_res_speed_levelup { result = (ErrorCode)1, boss_id = req.boss_id, user_level = world.player.level };
         msg_ResPoint r = TownFindRes(req.boss_id);
-        if (r != null && r.level_tm > 0 && TownPay(new[] { 0 }, new[] { world.resourceBuildingTable.Int((int)r.dataid + 1, "diamondcost") }))
+        if (r != null && r.level_tm > 0 && TownPay(new[] { 0 }, new[] { TownSpeedCost(r.level_tm * 1000ul + (ulong)world.resourceBuildingTable.Int((int)r.dataid + 1, "requiretime")) }))
         {
             TownLevelRes(r, (int)r.dataid + 1);
             rsp.result = 0;
