@@ -39,6 +39,9 @@ public class HeroInformationTopPanel : UIPanel
     protected override void OnClosePanel()
     {
         mFromHandBook = false;
+        HerosListBasePanel heroes = MonoSceneSingleton<UIMain>.GetInstance().GetUiPanel(PanelName.Hero).GetComponent<HerosListBasePanel>();
+        if (heroes.mFrontPanel == 1)                                    //从图鉴打开：关闭时回到图鉴
+            heroes.ClosePanel();
     }
 
     public void SetOpenType(HeroInformationTopPanelOpenType type)
@@ -71,7 +74,11 @@ public class HeroInformationTopPanel : UIPanel
             return;
         HeroUpSkillPanel upSkillPanel = MonoSceneSingleton<UIMain>.GetInstance().GetUiPanel(PanelName.Hero).GetComponent<HerosListBasePanel>().MHeroUpSkillPanel;
         upSkillPanel.OpenPanel();
-        upSkillPanel.InitAllPanel(mHeroData, () => InitHeroData(ArmyHeroManager.GetInstance().GetAHeroFromList(mHeroData.id)));
+        upSkillPanel.InitAllPanel(mHeroData, () =>
+        {
+            InitHeroData(ArmyHeroManager.GetInstance().GetAHeroFromList(mHeroData.id));
+            Messenger.Broadcast(MessageEventType.HERO_UPGRADE_DONE);        //英雄列表刷新（被消耗的英雄、数量）
+        });
     }
 
     private void ShowNeighbour(int step)
