@@ -101,6 +101,11 @@ public static class Prefabs
         ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
     };
 
+    // children that are UI Buttons in the prefab (the button takes the press, which would reach a panel's backdrop that
+    // closes on a press otherwise, and so gets the release): prefab path, child
+    static readonly (string path, string child)[] Buttons =
+        { ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonReduce") };
+
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
     static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "", "Scrollbar") };
 
@@ -223,6 +228,7 @@ public static class Prefabs
             Get(canvas, game.GetType(path.Substring(path.LastIndexOf('/') + 1)));
             foreach (var child in children) canvas.transform.Find(child).gameObject.SetActive(false);
         }
+        foreach (var (path, child) in Buttons) Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<UnityEngine.UI.Button>();
     }
 
     static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
