@@ -127,8 +127,9 @@ public class HeroJobTests
             Click(up + "MHeroUpSkillSuccessPanel/ButtonOk");
             Click(up + "ButtonClose");
             Click("HeroCanvas/HeroInformationTopPanel/BtnClose");
-            Game.Frames(3);
+            Game.Frames(12);
         }
+        Assert.Equal("4/10 4", Shown("HeroCanvas/CurOwnAndTotalHerosCount") + " " + Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Count(x => x.TextHeroName.text != ""));   // the list without the heroes given up
         Assert.Equal(new uint[] { 10020001, 10030001 }, TestTown.World.heroes.herosArray.Where(x => x.skilllv == 2).Select(x => x.dataid).OrderBy(x => x));
         Assert.Equal((4, gold - 4000), (TestTown.World.heroes.herosArray.Count, TestTown.World.player.money[1]));   // two given up, 2000 gold each
     }
@@ -450,6 +451,7 @@ public class HeroJobTests
             foreach (var h in w.heroes.herosArray) h.soldiercount = 1;
             w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103;   // captains join the squad from base level 3
             w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+            w.captains.captain_array[0].recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3600000 + 25000;   // its hour is up in 25 s
         });
         Click("MainCanvas/MapButton");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
@@ -511,10 +513,12 @@ public class HeroJobTests
         Game.Frames(10);
         PlayerInput.Click(Captain("Storm Queen").gameObject);
         Game.Frames(3);
+        for (int i = 0; i < 2000; i++) PlayerLoop.Frame();   // frames faster than the clock (as the fights run) leave the game's time on the server's
+        Assert.True(Game.Until(() => !Captain("Dragon Rider").ImageReliveBg.activeSelf, 700));   // alive again once its time is up (10902)
         Click(sq + "UIBattleCommandersListPanel/BtnSure");
         Game.Frames(10);
         Assert.Equal("Storm Queen", Shown(sq + "ShowNowSettingPnl/TextComanderName"));
-        Assert.Equal(new[] { 0u, 1u }, TestTown.World.captains.captain_array.Select(c => c.state));
+        Assert.Equal(new[] { (0u, 0ul), (1u, 0ul) }, TestTown.World.captains.captain_array.Select(c => (c.state, c.recover_tm)));
         Assert.Equal(9u, TestTown.World.bag.First(i => i.itemid == 100201).count);
     }
 
