@@ -32,8 +32,9 @@ public class FrameworkTests
         var timer = new ServerTimer();
         timer.UpdateTime(5000);
         Assert.Equal(5000ul, timer.GetServerTime());
-        for (int i = 0; i < 20; i++) PlayerLoop.Frame();
-        Assert.Equal(5000ul + 20 * 50, timer.GetServerTime());
+        for (int i = 0; i < 20; i++) PlayerLoop.Frame();   // frames run fast: the time since is the clock's, not theirs
+        System.Threading.Thread.Sleep(500);
+        Assert.InRange(timer.GetServerTime(), 5500ul, 5900ul);
     }
 
     class Row : TableViewCell

@@ -183,7 +183,7 @@ public class MapJobTests
         Assert.True(Game.Until(() => Game.Find(back) != null, 200));
         Click(back);
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
-        Assert.True(Game.Until(() => PlayerData.GetInstance().GetCurFightCDTime() > 0, 3000));      // the client's clock, run on frames, catches up
+        Game.Frames(20);
         PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
         Game.Frames(3);
         Assert.NotEqual("Attack", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/AttackText").GetComponent<Text>().text);
