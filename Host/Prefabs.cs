@@ -104,7 +104,9 @@ public static class Prefabs
     // children that are UI Buttons in the prefab (the button takes the press, which would reach a panel's backdrop that
     // closes on a press otherwise, and so gets the release): prefab path, child
     static readonly (string path, string child)[] Buttons =
-        { ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonReduce") };
+        { ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "MWareHouseUseItemPanel/ButtonReduce"),
+          ("Prefab/Canvas/WarehouseCanvas", "mUISailingItemsPanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "mUISailingItemsPanel/ButtonReduce"),
+          ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonReduce") };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
     static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "", "Scrollbar") };
