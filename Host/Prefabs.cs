@@ -134,6 +134,11 @@ public static class Prefabs
     static readonly (string path, string type, string field, string name)[] Names =
         { ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "MHeroInformationTopPanel", "HeroInformationTopPanel") };
 
+    // children of a prefab's class that the prefab holds inside another of its children: prefab path, class, parent, children
+    static readonly (string path, string type, string parent, string[] children)[] Inside =
+        { ("Prefab/Canvas/BuildingScienceCanvas", "UIBuildingScience", "UpLevelLineContainer", new[] { "ImageUpLevelLineIconBg", "ImageUpLevelLineIcon",
+            "SliderUpLevelLineUpLevel", "TextUpLevelLineLeftTime", "ButtonUpLevelLineSpeedUp" }) };
+
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
 
@@ -183,6 +188,12 @@ public static class Prefabs
         {
             var owner = Get(Resources.Load<GameObject>(path), game.GetType(type));
             ((Component)owner.GetType().GetField(field).GetValue(owner)).gameObject.name = name;
+        }
+        foreach (var (path, type, parent, children) in Inside)
+        {
+            var go = Resources.Load<GameObject>(path);
+            Get(go, game.GetType(type));
+            foreach (var child in children) go.transform.Find(child).SetParent(go.transform.Find(parent), false);
         }
         foreach (var (path, type, children) in HiddenOf)
         {
