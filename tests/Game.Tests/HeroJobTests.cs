@@ -279,7 +279,7 @@ public class HeroJobTests
         TestTown.Start("hero-tests", w => w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103);   // captains level up to the castle's level
         PlayerInput.Click(Game.Find("b101(Clone)"));
         Game.Frames(3);
-        Click("BuildingTipCanvas/ThreeButtonNormal/EnterButton");
+        Click("BuildingTipCanvas/TwoButtonNormal/EnterButton");
         Game.Frames(5);
         Click("CaptainCanvas/BtnSkill");
         Game.Frames(10);
