@@ -72,9 +72,10 @@ public class FamilyJobTests
         Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Count);
     }
 
-    // A player in no family creates one: no name is refused; a name and a flag make the family, led by him, shown.
+    // A player in no family creates one: no name is refused; a name alone makes the family, led by him, shown at once
+    // with the flag the flag panel starts at (the flag is picked as in the leader's edit).
     [Fact]
-    public void FamilyFindJoinLeave_CreatesAFamilyWithANameAndAFlag()
+    public void FamilyFindJoinLeave_CreatesAFamilyWithANameOnly()
     {
         const string create = "FamilyCanvas/FamilyEditFamilyPartPanel/";
         OpenFamily();
@@ -82,11 +83,8 @@ public class FamilyJobTests
         Click(create + "BtnOk");
         Assert.False(Families.GetFamilyData().ifInFamily);
         PlayerInput.Type(Game.Find(create + "InputName"), "Silver Hawks");
-        Click(create + "BtnFlag", 5);
-        Click(create + "MChangeFlagColorPanel/ColorChooseIconGrid/FmlIconChooseItem(Clone)[1]", 2);
-        Click(create + "MChangeFlagColorPanel/ButtonConFirm", 2);
         Click(create + "BtnOk", 30);
-        Assert.Equal("Silver Hawks 1/25 20201", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue") + " " + Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
+        Assert.Equal("Silver Hawks 1/25 10201", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue") + " " + Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
         Assert.Equal(0u, TestTown.World.families.Single(f => f.base_info.name == "Silver Hawks").members.Single(m => m.guid == TestTown.World.guid).post);
     }
 

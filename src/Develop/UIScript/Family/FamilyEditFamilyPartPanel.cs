@@ -19,7 +19,7 @@ public class FamilyEditFamilyPartPanel : UIPanel
     public ChangeFlagColorPanel MChangeFlagColorPanel;
 
     private Callback mDoneCallback;
-    private uint mPhotoId;              //选中的旗帜
+    private uint mPhotoId = 10201;      //选中的旗帜（换旗面板的初始旗帜）
 
     protected override void OnOpenPanel()
     {
