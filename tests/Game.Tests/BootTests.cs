@@ -87,7 +87,7 @@ static class BootPath
         Seen["server before"] = Text("LoginCanvas/StartPanel/ServerNameText");
         PlayerInput.Click(Game.Find("LoginCanvas/StartPanel/EnterGameBtn"));
         Seen["enter without server"] = Text("LoginCanvas/NoticePanel/mNoticeTitleText");
-        var items = Game.Find("LoginCanvas/NoticePanel/mSerVerListGird").transform;
+        var items = Game.Find("LoginCanvas/NoticePanel/mServerList/mSerVerListGird").transform;
         Seen["servers"] = string.Join("|", items.Cast<Transform>().Select(t => t.Find("mInfoText").GetComponent<Text>().text));
         PlayerInput.Click(items.GetChild(1).gameObject);
         Seen["server chosen"] = Text("LoginCanvas/StartPanel/ServerNameText");

@@ -101,6 +101,7 @@ public class NoticePanel : MonoBehaviour {
 		if(type == ENoticePanelShowType.ANNOUNCEMENT)
 		{
 			mNoticeTitleText.text = Lang.GetUIString (210011);
+			mNoticeInfo.gameObject.SetActive(true);
 			mServerList.SetActive(false);
 			mCloseBtn.SetActive(false);
 			mSelctItem.gameObject.SetActive(false);
