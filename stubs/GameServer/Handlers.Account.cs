@@ -105,7 +105,7 @@ public partial class Handlers
         return rsp;
     }
 
-    // GM commands: "money INDEX AMOUNT" sets a currency (pushed to the game), "level N" the player's level; anything else does nothing
+    // GM commands: "money INDEX AMOUNT" sets a currency (pushed to the game); anything else does nothing
     msg_g2c_execute_gm_cmd ExecuteGmCmd(msg_c2g_execute_gm_cmd req)
     {
         string[] words = (req.cmd ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -117,8 +117,6 @@ public partial class Handlers
             sync.money.AddRange(world.player.money);
             Push(NetMsgNo.msg_g2c_money_data_sync_push, sync);
         }
-        else if (words.Length == 2 && words[0] == "level" && uint.TryParse(words[1], out a))
-            world.player.level = a;
         return new msg_g2c_execute_gm_cmd { server_timestamps = Now() };
     }
 }

@@ -177,14 +177,13 @@ public class AccountJobTests
         Assert.False(Game.Find("GMCanvas/MInputField").activeSelf);
         Click("GMCanvas/MToggle");
         Assert.True(Game.Find("GMCanvas/MInputField").activeSelf && Game.Find("GMCanvas/MButton").activeSelf);
-        foreach (string line in new[] { "money 0 999", "level 7", "money 99 1" })
+        foreach (string line in new[] { "money 0 999", "money 99 1" })
         {
             Type("GMCanvas/MInputField", line);
             Click("GMCanvas/MButton");
             Settle();
         }
         Assert.Equal("999", Shown("MainCanvas/ResourceBar/TextDiamond"));
-        Assert.Equal(7u, TestTown.World.player.level);
         Click("GMCanvas/MToggle");
         Assert.False(Game.Find("GMCanvas/MInputField").activeSelf || Game.Find("GMCanvas/MButton").activeSelf);
     }
