@@ -73,7 +73,7 @@ public class SocialJobTests
         Assert.Equal(("Baron", "700/1000"), (canvas.mPeeragePanel.mPeerageName.text, canvas.mPeeragePanel.mJiangbeiNum.text));
         Click("RankCanvas/togSingle");
         Assert.Equal(new[] { "Cedric", "Aldric", "Player10001", "Brenna", "Dagny" }, Texts(canvas.tfGrid, "txtUserName"));
-        Assert.Equal("My rank3", canvas.txtMyRank.text);
+        Assert.Equal("My rank: 3", canvas.txtMyRank.text);
         Click("RankCanvas/goLeft");   // there is no page before the first
         Assert.Equal("1/10", canvas.mPageNum.text);
         Assert.Equal(5, Texts(canvas.tfGrid, "txtUserName").Length);
