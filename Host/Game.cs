@@ -17,7 +17,8 @@ public static class Game
         ("SquadBridge", new[] { "SquadUIBridge" }),
         ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
             "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel" }),
-        ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel" }),
+        ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel",
+            "under=CommanderDeathLabel:SpeedBtn,siliderTime,txtDeathDesc" }),
         ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
         ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
         ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" })
@@ -28,7 +29,7 @@ public static class Game
     // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
     // "listen=field.event>Type.Method" (a persistent listener; field: one of the target's, or a component of the object itself;
     // target: the object's component of that type, else the one in the scene or kept across scenes), "fields=Type:a,b" (the
-    // component's fields that hold an object; the others hold none).
+    // component's fields that hold an object; the others hold none), "under=p:a,b" (children the child p holds).
     static readonly (string scene, (string path, string[] parts)[] objects)[] Scenes =
     {
         ("init", new[] { ("MonoSingleton", new[] { "VersionManager", "TimerRunner", "FightCommandPlayer", "GuideCanvasController",
@@ -189,6 +190,7 @@ public static class Game
         {
             case "tag": go.tag = kv[1]; return;
             case "hide": foreach (var name in kv[1].Split(',')) go.transform.Find(name).gameObject.SetActive(false); return;
+            case "under": foreach (var name in kv[1].Split(':')[1].Split(',')) go.transform.Find(name).SetParent(go.transform.Find(kv[1].Split(':')[0]), false); return;
             case "position": go.transform.position = V(); return;
             case "rotation": go.transform.eulerAngles = V(); return;
             case "scale": go.transform.localScale = V(); return;

@@ -260,7 +260,8 @@ public partial class Handlers
     }
 
     // A summon: the single ones are free once their cooldown has passed (the prestige one while free times remain),
-    // else they cost prestige or advices; each draw takes the next entry of the pool.
+    // else they cost prestige or advices (the advices lacking paid in diamonds at the diamond table's price); each draw
+    // takes the next entry of the pool.
     T Explore<T>(int draws, int type, bool single) where T : new()
     {
         HeroTavern t = world.tavern;
@@ -276,7 +277,8 @@ public partial class Handlers
             if (prestige) { t.free_times--; t.free_tm = now; }
             else t.one_tm = now;
         }
-        else if (!Pay(type, cost)) result = 1;
+        else if (prestige || world.player.money[type] >= cost) { if (!Pay(type, cost)) result = 1; }
+        else if (!TownPay(new[] { type, 0 }, new[] { (int)world.player.money[type], TownDiamonds(cost - world.player.money[type], "rouleau") })) result = 1;
         for (int i = 0; result == 0 && i < draws; i++)
         {
             int drawn = t.pool[t.next++ % t.pool.Count];

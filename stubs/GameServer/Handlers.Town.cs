@@ -47,11 +47,14 @@ public partial class Handlers
     }
 
     // diamonds to finish a timer now, as the game shows them: its "diamond" table on the seconds left (DiamondManeger, SourceType.Time)
-    int TownSpeedCost(ulong endMs)
+    int TownSpeedCost(ulong endMs) => TownDiamonds((long)Math.Ceiling(Math.Max(0, (long)endMs - (long)world.NowMs) / 1000.0), "time");
+
+    // diamonds for `left` of a resource as the game prices it (DiamondManeger.GetNeedDiamondOneSource): the table's columns of
+    // that name ("time", "rouleau" for advices)
+    int TownDiamonds(long left, string res)
     {
-        long left = (long)Math.Ceiling(Math.Max(0, (long)endMs - (long)world.NowMs) / 1000.0);
-        int row = world.diamondTable.Ids().FirstOrDefault(id => left >= world.diamondTable.Int(id, "timemin") && left <= world.diamondTable.Int(id, "timemax"), world.diamondTable.Ids().First());
-        int cost = (int)Math.Ceiling((left - world.diamondTable.Int(row, "timemin")) / world.diamondTable.Float(row, "transtime") + world.diamondTable.Float(row, "timevalue"));
+        int row = world.diamondTable.Ids().FirstOrDefault(id => left >= world.diamondTable.Int(id, res + "min") && left <= world.diamondTable.Int(id, res + "max"), world.diamondTable.Ids().First());
+        int cost = (int)Math.Ceiling((left - world.diamondTable.Int(row, res + "min")) / world.diamondTable.Float(row, "trans" + res) + world.diamondTable.Float(row, res + "value"));
         return Math.Max(0, cost);
     }
 

@@ -59,6 +59,24 @@ public class HeroJobTests
         Assert.Equal(40u, TestTown.World.player.money[0]);
     }
 
+    // Short of advices (0 of 900), the ten-pull's box asks 5 + 900 / 20 diamonds; OK takes them and gives ten heroes.
+    [Fact]
+    public void TenPullShortOfAdvicesIsPaidWithTheDiamondsTheBoxAsked()
+    {
+        TestTown.Start("hero-tests");
+        Click("MainCanvas/HeroButton");
+        Game.Frames(5);
+        Click("HeroCanvas/ButtonGoPub");
+        Game.Frames(10);
+        Click("PubCanvas/pubHomePage/pubSummons_1/goExploreTen");
+        Game.Frames(10);
+        Assert.Equal("Spend 50 diamonds?", Shown("MessageBoxSelectAddIconCanvas(Clone)/ContextText"));
+        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+        Assert.True(Game.Until(() => Game.Find("PubCanvas/pubShowGetHeroView").GetComponentsInChildren<PubShowGetHeroViewItem>().Length == 10, 100));
+        Assert.Equal("450", Shown("MainCanvas/ResourceBar/TextDiamond"));
+        Assert.Equal(14, ArmyHeroManager.GetInstance().CurHerosCount);
+    }
+
     [Fact]
     public void TwoFullSquiresComposeIntoAKnightAndFeedingExpItemsRaisesTheChosenHeroesExp()
     {
