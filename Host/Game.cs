@@ -26,7 +26,7 @@ public static class Game
 
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
-    // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start), "parent=x" (moved under its sibling x),
+    // for a value the scene gives a component, "tag=..", "position=x,y,z", "rotation=x,y,z", "scale=x,y,z", "hide=a,b" (children inactive at start),
     // "listen=field.event>Type.Method" (a persistent listener; field: one of the target's, or a component of the object itself;
     // target: the object's component of that type, else the one in the scene or kept across scenes), "fields=Type:a,b" (the
     // component's fields that hold an object; the others hold none), "under=p:a,b" (children the child p holds).
@@ -37,7 +37,7 @@ public static class Game
                 "GuideCanvasController.MyDragonAppearPos=0,0,120" }), ("UISplash", new[] { "UISplash" }),
             ("InitSceneCanvas", new[] { "Canvas", "InitSceneCanvas" }) }),
         ("login", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Login" }),
-            ("LoginCanvas", new[] { "Canvas", "UILogin" }), ("LoginCanvas/NoticePanel/mSerVerListGird", new[] { "parent=mServerList" }) }),
+            ("LoginCanvas", new[] { "Canvas", "UILogin" }), ("LoginCanvas/NoticePanel", new[] { "under=mServerList:mSerVerListGird" }) }),
         ("loading", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=LODING" }),
             ("LoadingCanvas", new[] { "Canvas", "UILoading" }),
             ("LoadingCanvas/MPvPLoadingCanvas", new[] { "PvPLoadingCanvas", "PvPLoadingCanvas.imgFlags=imgFlagMy,imgFlagEnemy" }) }),
@@ -195,7 +195,6 @@ public static class Game
             case "rotation": go.transform.eulerAngles = V(); return;
             case "scale": go.transform.localScale = V(); return;
             case "active": go.SetActive(bool.Parse(kv[1])); return;
-            case "parent": go.transform.SetParent(go.transform.parent.Find(kv[1]), false); return;
             case "fields":   // "fields=Type:a,b": the prefab holds only these fields' objects; the component's other fields hold none
             {
                 var owner = go.GetComponents<Component>().First(x => x.GetType().Name == kv[1].Split(':')[0]);
