@@ -115,7 +115,7 @@ public static class Game
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("VideoReplay/BackButton", new[] { "Button", "listen=Button.onClick>VideoReplay.OnBack" }),
             ("UIFight/ScoutBack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.Restart" }),
-            ("UIFight/ScoutAttack", new[] { "Button", "active=false", "listen=Button.onClick>MapDataManager.NetDoAttack" }),
+            ("UIFight/ScoutAttack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.ScoutAttack" }),
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
         ("family_map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),

@@ -166,8 +166,9 @@ public partial class Handlers
             result = seen ? msg_g2c_map_detect_pve.status.success : msg_g2c_map_detect_pve.status.fail };
     }
 
-    // Attacking a boss point or another player's castle: costs the gold of the player's level (character table); the
-    // squad (the fighting heroes with their soldiers, the commander in battle) and a castle's buildings go with the reply.
+    // Attacking a boss point or another player's castle: refused while the attack cooldown runs; costs the gold of the
+    // player's level (character table); the squad (the fighting heroes with their soldiers, the commander in battle)
+    // and a castle's buildings go with the reply.
     msg_g2c_map_attack MapAttack(msg_c2g_map_attack req)
     {
         msg_g2c_map_attack rsp = new msg_g2c_map_attack { guid = world.guid, server_timestamps = world.NowMs, boss_id = req.boss_id };
@@ -175,6 +176,8 @@ public partial class Handlers
         msg_PvpPoint pvp = world.map_pvp_points.FirstOrDefault(b => b.boss_id == req.boss_id);
         if (pvp == null && !world.map_boss_points.Any(b => b.boss_id == req.boss_id))
             rsp.result = msg_g2c_map_attack.status.err_not_find;
+        else if (world.map_attack_cd_end_ms > world.NowMs)
+            rsp.result = msg_g2c_map_attack.status.err_in_cd_tm;
         else if (!TownPay(new[] { 1 }, new[] { cost }))
             rsp.result = msg_g2c_map_attack.status.err_cost_res;
         else

@@ -168,6 +168,42 @@ public class MapJobTests
     [Fact]
     public void MapAttackCooldown_IsClearedForTheDiamondsOfItsSecondsLeft()
     {
+        FightACastleForTheCooldown();
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Assert.NotEqual("Attack", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/AttackText").GetComponent<Text>().text);
+        uint diamonds = world.player.money[0];
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+        Assert.True(Game.Until(() => world.map_attack_cd_end_ms == 0, 100));
+        Assert.Equal(1u, diamonds - world.player.money[0]);
+        Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(TestTown.Server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
+    }
+
+    // The scout's attack in that cooldown offers its clearing as the point's Attack does and starts no fight (the
+    // server refuses 10604 then); once cleared it attacks.
+    [Fact]
+    public void MapScoutAttack_InTheCooldownOffersItsClearingFirst()
+    {
+        FightACastleForTheCooldown();
+        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mScoutBtn");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+        Click("UIFight/ScoutAttack");
+        Game.Frames(20);
+        Assert.Equal(EnterMapModle.DETECT_PVE, MapDataManager.GetInstance().GetEnterMapModle());
+        Assert.Equal(msg_g2c_map_attack.status.err_in_cd_tm, TestTown.Ask<msg_g2c_map_attack>(TestTown.Server, 10604, new msg_c2g_map_attack { boss_id = 2001 }).result);
+        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
+        Assert.True(Game.Until(() => world.map_attack_cd_end_ms == 0, 100));
+        Click("UIFight/ScoutAttack");
+        Assert.True(Game.Until(() => MapDataManager.GetInstance().GetEnterMapModle() == EnterMapModle.ATTACK_PVE && Game.Find("UIFight/herosContainer/ArmyButton1") != null, 300));
+    }
+
+    // A fight on Baron Hugo's castle with the castle at level 3, fought to its end, then back on the map.
+    static void FightACastleForTheCooldown()
+    {
         TestTown.Start("map-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.buildings.Single(b => b.data_id == 10101).data_id = 10103; w.player.money[0] = 20000; });
         ToMap();
         Click("MapRoot/MapPlane/Map/Map_PVPPoint(Clone)/CanClickArea");
@@ -185,15 +221,6 @@ public class MapJobTests
         Click(back);
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
         Game.Frames(20);
-        PlayerInput.Click(BossPoints()[0].transform.Find("CanClickArea").gameObject);
-        Game.Frames(3);
-        Assert.NotEqual("Attack", Game.Find("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/AttackText").GetComponent<Text>().text);
-        uint diamonds = world.player.money[0];
-        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
-        Click("MessageBoxSelectAddIconCanvas(Clone)/OkBtn");
-        Assert.True(Game.Until(() => world.map_attack_cd_end_ms == 0, 100));
-        Assert.Equal(1u, diamonds - world.player.money[0]);
-        Assert.Equal(1u, TestTown.Ask<msg_g2c_clear_com_attack_cd_tm>(TestTown.Server, 11503, new msg_c2g_clear_com_attack_cd_tm()).result);
     }
 
     // Scouting another player's castle: 10602 brings its owner's buildings and the fight scene opens in scout mode on

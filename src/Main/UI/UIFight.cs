@@ -778,6 +778,18 @@ public class UIFight : MonoBehaviour
         GSceneManager.GetInstance().LoadScene(MonoSingleton<MapDataManager>.GetInstance().PreviousSceneIsMain() ? GlobalConfig.GetInstance().MainSceneName : "map");
     }
 
+    public void ScoutAttack()   // the scout's attack: in the attack cooldown it offers the clearing, as the map point's Attack
+    {
+        if (PlayerData.GetInstance().GetCurFightCDTime() > 0)
+        {
+            PlayerData.GetInstance().OnClearFightCDClick();
+        }
+        else
+        {
+            MonoSingleton<MapDataManager>.GetInstance().NetDoAttack();
+        }
+    }
+
     public void ShowSuccessCanves(List<msg_MapFightHeroes> fightHeroList)
     {
         SuccessCanves.GetComponent<FightSuccess>().InitPanel(fightHeroList);
