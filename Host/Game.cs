@@ -52,6 +52,7 @@ public static class Game
             ("BuildingManager", new[] { "BuildingManager" }),
             ("MainCanvas", new[] { "Canvas", "UIMain" }),
             ("MainCanvas/ResourceBar", new[] { "UIMainUpdateDatas" }),
+            ("MainCanvas/TaskShortcut", new[] { "TaskShortcut" }),
             ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
                 + "OneButtonPub,OneButtonKingDef,TwoButtonNormalLU,TwoButtonNormalZM,ThreeButtonNormal,TwoButtonNormal,ThreeButtonLevelUP,"
                 + "FourButtonLevelUP,TrapTotemPanelTwoButton,TrapTotemPanelThreeButton,TwoButtonNormalBase,ThreeButtonNormalBase,"

@@ -14,7 +14,7 @@ public partial class Handlers
         world.ol_since = now - world.ol_counted * 1000ul;
         if (world.dragon_began == 0) world.dragon_began = now / 1000;
         Func<NetPackage, object> items = handlers[(int)c2g_packet_id.packet_c2g_items_request_info];
-        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => { object r = items(p); DeadlinePush(); return r; };
+        handlers[(int)c2g_packet_id.packet_c2g_items_request_info] = p => { object r = items(p); DeadlinePush(); QuestPush(); return r; };
         handlers[(int)c2g_packet_id.packet_c2g_sign_load] = p => SignLoad();
         handlers[(int)c2g_packet_id.packet_c2g_sign_result] = p => SignResult();
         handlers[(int)c2g_packet_id.packet_c2g_new_signin_load] = p => NewSignLoad();
@@ -119,6 +119,14 @@ public partial class Handlers
     }
 
     // ---- quests (TaskState: 1 in progress, 2 done, 3 rewarded) and liveness boxes (activitybox: liveness needed, item)
+    // the quests reach the town as pushes (21850, a quest's state; their load 11800 is sent only by the task screen), so
+    // the HUD's task (TaskShortcut) shows the main line's
+    void QuestPush()
+    {
+        foreach (msg_Quest quest in world.quests)
+            Push(NetMsgNo.msg_g2c_quest_completed, new msg_g2c_quest_completed { guid = world.guid, server_timestamps = world.NowMs, completed = quest });
+    }
+
     msg_g2c_quest_load QuestLoad()
     {
         msg_g2c_quest_load rsp = new msg_g2c_quest_load { guid = world.guid, server_timestamps = world.NowMs };

@@ -90,6 +90,22 @@ public class ActivityJobTests
         Assert.Equal(new uint[] { 1 }, TestTown.World.quest_boxes);
     }
 
+    // The HUD's task (TaskShortcut) shows the main line's (group 1001: Upgrade the Castle, done); a tap claims it (11801)
+    // and, with no post task, the HUD's task goes.
+    [Fact]
+    public void HudTaskShowsTheMainLinesDoneTaskAndClaimsIt()
+    {
+        TestTown.Start("activity-tests");
+        int gold = Gold();
+        Assert.Equal("Do it once.", Shown("MainCanvas/TaskShortcut/txtDesc"));
+        Assert.Equal("image_duihao01", Game.Find("MainCanvas/TaskShortcut/imgMark").GetComponent<Common.Tools.AtlasImage>().spriteName);
+        Click("MainCanvas/TaskShortcut");
+        Wait();
+        Assert.Equal(3u, TestTown.World.quests.Single(q => q.data_id == 1).state);
+        Assert.Equal(gold + 100, Gold());
+        Assert.False(Game.Find("MainCanvas/TaskShortcut").activeSelf);
+    }
+
     [Fact]
     public void QuestRewardNeedsADoneQuestOnceAndItsPostQuestFollows()
     {
