@@ -53,12 +53,12 @@ public static class Game
             ("MainCanvas", new[] { "Canvas", "UIMain" }),
             ("MainCanvas/ResourceBar", new[] { "UIMainUpdateDatas" }),
             ("MainCanvas/TaskShortcut", new[] { "TaskShortcut" }),
-            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
+            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "tag=Main_GameObjectHandle", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
                 + "OneButtonPub,OneButtonKingDef,TwoButtonNormalLU,TwoButtonNormalZM,ThreeButtonNormal,TwoButtonNormal,ThreeButtonLevelUP,"
                 + "FourButtonLevelUP,TrapTotemPanelTwoButton,TrapTotemPanelThreeButton,TwoButtonNormalBase,ThreeButtonNormalBase,"
                 + "FourButtonLevelUPBase,NamePanel,OneButtonKingDefBarracks,BarracksCanvas" }),
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
-            ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
+            ("GameObjectHandle", new[] { "Canvas" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
             ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl", "fields=HandleButtonControl:ConnectButton" }),
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage", new[] { "AtlasImage" }),

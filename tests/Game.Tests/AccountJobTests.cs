@@ -58,7 +58,7 @@ public class AccountJobTests
     public void Feedback_FromTheHeartTreeSendsTwoQuestionsRefusesAnEmptyOneAndTheReplyLightsTheTreesTip()
     {
         TestTown.Start("account-tests");
-        GameObject tip = Game.Find("GameObjectHandle").transform.Cast<Transform>().SelectMany(c => c.gameObject.GetComponents<ShowCanClickTip>()).Single(t => t.MType == ShowCanClickType.HEART_TREE).gameObject;
+        GameObject tip = Game.Find("BuildingTipCanvas").transform.Cast<Transform>().SelectMany(c => c.gameObject.GetComponents<ShowCanClickTip>()).Single(t => t.MType == ShowCanClickType.HEART_TREE).gameObject;
         Click("HeartTree");
         Click("BuildingTipCanvas/OneButtonHelp/ConnectButton");
         Assert.Equal("Up to 250 letters", Shown("FeedBackCanvas/TextQuestionLetters"));
