@@ -53,12 +53,13 @@ public static class Game
             ("BuildingManager", new[] { "BuildingManager" }),
             ("MainCanvas", new[] { "Canvas", "UIMain" }),
             ("MainCanvas/ResourceBar", new[] { "UIMainUpdateDatas" }),
-            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
+            ("MainCanvas/TaskShortcut", new[] { "TaskShortcut" }),
+            ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController", "tag=Main_GameObjectHandle", "hide=OneButtonHelp,TwoButtonBind,OneButtonInfo,OneButtonDel,"
                 + "OneButtonPub,OneButtonKingDef,TwoButtonNormalLU,TwoButtonNormalZM,ThreeButtonNormal,TwoButtonNormal,ThreeButtonLevelUP,"
                 + "FourButtonLevelUP,TrapTotemPanelTwoButton,TrapTotemPanelThreeButton,TwoButtonNormalBase,ThreeButtonNormalBase,"
                 + "FourButtonLevelUPBase,NamePanel,OneButtonKingDefBarracks,BarracksCanvas" }),
             ("CreateBuildingConfirmCanvas", new[] { "Canvas", "CreateBuildingConfirm" }),
-            ("GameObjectHandle", new[] { "Canvas", "tag=Main_GameObjectHandle" }),
+            ("GameObjectHandle", new[] { "Canvas" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
             ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl", "fields=HandleButtonControl:ConnectButton" }),
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage", new[] { "AtlasImage" }),
@@ -116,7 +117,7 @@ public static class Game
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("VideoReplay/BackButton", new[] { "Button", "listen=Button.onClick>VideoReplay.OnBack" }),
             ("UIFight/ScoutBack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.Restart" }),
-            ("UIFight/ScoutAttack", new[] { "Button", "active=false", "listen=Button.onClick>MapDataManager.NetDoAttack" }),
+            ("UIFight/ScoutAttack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.ScoutAttack" }),
             ("GameObjectHandle", new string[0]),
             ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
         ("family_map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
