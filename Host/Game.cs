@@ -62,6 +62,8 @@ public static class Game
             ("GameObjectHandle", new[] { "Canvas" }),
             ("BuildingTipCanvas/OneButtonKingDef", new[] { "HandleButtonControl" }),
             ("BuildingTipCanvas/OneButtonHelp", new[] { "HandleButtonControl", "fields=HandleButtonControl:ConnectButton" }),
+            ("BuildingTipCanvas/TwoButtonNormal", new[] { "HandleButtonControl", "fields=HandleButtonControl:InfoButton,EnterButton,EnterButtonImage,EnterButtonText" }),
+            ("BuildingTipCanvas/OneButtonInfo", new[] { "HandleButtonControl", "fields=HandleButtonControl:InfoButton" }),
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage", new[] { "AtlasImage" }),
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", new[] { "Text" }),
             ("BuildingTipCanvas/OneButtonPub", new[] { "HandleButtonControl", "HandleButtonControl.EnterButtonImage=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage",
