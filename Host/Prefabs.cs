@@ -119,6 +119,9 @@ public static class Prefabs
     static readonly (string path, string child, string state, float time, string function)[] ClipEvents =
         { ("Prefab/Buildings/Model/b201", "Head", "attack", 0.3f, "AnimaAttackHit") };
 
+    // values a prefab's component holds: prefab path, class, field, value (the tower's arrow crosses its reach, 2800, in 0.4 s)
+    static readonly (string path, string type, string field, object value)[] Values = { ("Prefab/Bullets/Effect/arrow", "ArrowBulletController", "MoveSpeed", 7000) };
+
     // the same for prefabs loaded by a class not named as the prefab: prefab path, class, children
     static readonly (string path, string type, string[] children)[] HiddenOf =
     {
@@ -220,6 +223,11 @@ public static class Prefabs
         foreach (var (path, child, state, time, function) in ClipEvents)
             ((Animator)Get(Resources.Load<GameObject>(path).transform.Find(child).gameObject, typeof(Animator))).events =
                 new System.Collections.Generic.Dictionary<string, (float, string)> { [state] = (time, function) };
+        foreach (var (path, type, field, value) in Values)
+        {
+            var c = Get(Resources.Load<GameObject>(path), game.GetType(type));
+            c.GetType().GetField(field).SetValue(c, value);
+        }
         foreach (var (path, child) in Rects)
             Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();
         foreach (var path in RectRoots) Resources.Load<GameObject>(path).AddComponent<RectTransform>();

@@ -142,7 +142,7 @@ public class BattleRulesTests
         FightJobTests.PlaceAll();
         GameObject near = FightManager.GetInstance().GetMyArmys()[0].GetHero(), far = FightManager.GetInstance().GetMyArmys()[1].GetHero();
         GameObject tower = Game.Find("b201(Clone)");
-        near.transform.position = tower.transform.position + new Vector3(4, 0, 0);
+        near.transform.position = tower.transform.position + new Vector3(280, 0, 0);
         for (int i = 0; i < 40; i++) PlayerLoop.Frame();
         Assert.True(near.GetComponent<Attackable>().GetHp() < near.GetComponent<Attackable>().GetHpMax());
         Assert.Equal(far.GetComponent<Attackable>().GetHpMax(), far.GetComponent<Attackable>().GetHp());
@@ -202,8 +202,8 @@ public class BattleRulesTests
         Assert.Equal("20", Game.Find("UIFight/SkillButton0/NeedPowerPoint").GetComponent<UnityEngine.UI.Text>().text);
     }
 
-    // The commander's skill must land past her reach and its radius (Thunder: 0 + 20): dropped 15 from her it is refused
-    // (no rush) and stays ready, 40 from her she rushes; a spot past the field's edge is pulled back onto the
+    // The commander's skill must land past her reach and its radius (Thunder: 0 + 1400): dropped 1050 from her it is refused
+    // (no rush) and stays ready, 2800 from her she rushes; a spot past the field's edge is pulled back onto the
     // edge, on her line to it.
     [Fact]
     public void ACommanderSkillTooNearIsRefusedAndOneOffTheFieldComesToItsEdge()
@@ -221,12 +221,12 @@ public class BattleRulesTests
             PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
             return army.GetTargetPositionLock();
         }
-        Assert.Equal(Vector3.zero, Drop(-15));                                  // no rush ordered
+        Assert.Equal(Vector3.zero, Drop(-1050));                                // no rush ordered
         Assert.True(CommanderSkillManager.GetInstance().CurrentSkillEnable());
-        Assert.NotEqual(Vector3.zero, Drop(-40));
+        Assert.NotEqual(Vector3.zero, Drop(-2800));
 
         Vector3 at = queen.transform.position, edge = SceneConfig.GetInstance().GetSceneGridPlane().GetPathPlaneOriginCoordinate();
-        Vector3 far = at + new Vector3(-3000, 0, -6000), limited = FightManager.GetInstance().LimitCommanderSkillPos(at, far);
+        Vector3 far = at + new Vector3(-210000, 0, -420000), limited = FightManager.GetInstance().LimitCommanderSkillPos(at, far);
         Assert.True(limited.x >= edge.x - 0.01f && limited.z >= edge.z - 0.01f && (limited.x - edge.x < 0.01f || limited.z - edge.z < 0.01f));
         Assert.Equal(0, Vector3.Cross(limited - at, far - at).y / (far - at).magnitude, 2);
     }
