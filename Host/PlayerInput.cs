@@ -67,7 +67,10 @@ public static class PlayerInput
     {
         var es = System;
         bool world = IsWorld(go);
-        var pos = world && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+        var top = go.transform;
+        while (top.parent != null) top = top.parent;
+        bool hung = !world && go.GetComponentInParent<Canvas>() == null && !(top is RectTransform);   // UI hung on a world object (the commander's skill image)
+        var pos = (world || hung) && Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
         es.SetPointer(pos, world ? null : go);
         Finger(pos, TouchPhase.Began);
         Input.SetMouseButton(0, true);

@@ -217,7 +217,7 @@ public class BattleRulesTests
         Vector3 Drop(float dz)
         {
             GameObject image = queen.transform.Find("CaptainSkillImage(Clone)").gameObject;
-            Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(queen.transform.position + new Vector3(0, 0, dz));
+            Vector2 from = Camera.main.WorldToScreenPoint(image.transform.position), to = Camera.main.WorldToScreenPoint(queen.transform.position + new Vector3(0, 0, dz));
             PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
             return army.GetTargetPositionLock();
         }

@@ -64,7 +64,7 @@ public class FightJobTests
         GameObject commander = fm.GetMyArmys()[2].GetHero();
         GameObject castle = Game.Find("b101(Clone)");
         GameObject image = commander.transform.Find("CaptainSkillImage(Clone)").gameObject;
-        Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(castle.transform.position);
+        Vector2 from = Camera.main.WorldToScreenPoint(image.transform.position), to = Camera.main.WorldToScreenPoint(castle.transform.position);
         PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
         for (int i = 0; i < 15; i++) PlayerLoop.Frame();
         Assert.True(Vector3.Distance(commander.transform.position, castle.transform.position) < 1050);  // his rush (840 a frame) burnt it
@@ -102,7 +102,7 @@ public class FightJobTests
     }
 
     // The Storm Queen leads: her Thunder (a circle skill) dragged onto the left tower sends her there, the bolt strikes
-    // it (100 of its 1000); the skill then cools down, after it her bolt strikes the right tower.
+    // it (100 of its 1000); at once a second drag is refused (cool-down), after it her bolt strikes the right tower.
     [Fact]
     public void BattleFightPlay_TheCommandersThunderStrikesWhereItIsDropped()
     {
@@ -115,14 +115,17 @@ public class FightJobTests
         void Cast(GameObject at)
         {
             GameObject image = queen.transform.Find("CaptainSkillImage(Clone)").gameObject;
-            Vector2 from = image.transform.position, to = Camera.main.WorldToScreenPoint(at.transform.position);
+            Vector2 from = Camera.main.WorldToScreenPoint(image.transform.position), to = Camera.main.WorldToScreenPoint(at.transform.position);
             PlayerInput.Drag(image, to.x - from.x, to.y - from.y);
             for (int i = 0; i < 20; i++) PlayerLoop.Frame();
         }
         Cast(towers[0]);
         Assert.True(Vector3.Distance(queen.transform.position, towers[0].transform.position) < 1400);
         Assert.Equal(900, towers[0].GetComponent<Attackable>().GetHp());
-        Assert.False(CommanderSkillManager.GetInstance().CurrentSkillEnable());     // cooling down
+        Assert.False(CommanderSkillManager.GetInstance().CurrentSkillEnable());
+        Vector3 stays = queen.transform.position;
+        Cast(towers[1]);                                                        // cooling down: refused
+        Assert.True(Vector3.Distance(queen.transform.position, stays) < 1400);
         Assert.Equal(1000, towers[1].GetComponent<Attackable>().GetHp());
         Assert.True(Game.Until(() => CommanderSkillManager.GetInstance().CurrentSkillEnable(), 250));  // 10 s
         Cast(towers[1]);
