@@ -142,7 +142,8 @@ public class AccountJobTests
         Assert.True(hand.activeSelf);
         Click("MonoSingleton/ImagedMessagePanel");
         GameObject image = Game.Find("m3001(Clone)/CaptainSkillImage(Clone)");
-        PlayerInput.Drag(image, 640 - image.transform.position.x, 360 - image.transform.position.y);   // onto the castle
+        Vector2 from = Camera.main.WorldToScreenPoint(image.transform.position);
+        PlayerInput.Drag(image, 640 - from.x, 360 - from.y);   // onto the castle
         Assert.False(hand.activeSelf);
         Assert.True(Game.Until(() => FightManager.GetInstance().IsGameOver(), 3000));
         Assert.Equal("Victory! Now lead us home.", Shown("MonoSingleton/WordText"));
