@@ -98,6 +98,7 @@ public static class Prefabs
             "MChancelPlatformPanel/MChancelPlatformChooseHeroPanel", "MChancelPlatformPanel/MChancelChoosePanel", "MChancelPlatformPanel/MChancelChoosePanel/MChancelGetPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
+        ("Prefab/Control/FamilyMemberItem", new[] { "ImageArrow" }),
         ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel", "FamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
     };
 

@@ -220,6 +220,7 @@ public partial class Handlers
         Family f = MyFamily();
         if (!MayManage(f, "manage_join")) rsp.result = msg_g2c_coc_req_refuse.status.no_permission;
         else if (f.reqers.RemoveAll(x => x.guid == req.tar_guid) == 0) rsp.result = msg_g2c_coc_req_refuse.status.failed;
+        else Push((int)g2c_packet_id.packet_g2c_coc_reqer_sync_push, new msg_g2c_coc_reqer_sync_push { guid = world.guid, server_timestampms = world.NowMs, del_reqer = { req.tar_guid } });
         return rsp;
     }
 

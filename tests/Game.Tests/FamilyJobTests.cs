@@ -232,6 +232,20 @@ public class FamilyJobTests
         Assert.Equal("0,1", Studied());
     }
 
+    // The leader of a Lv.5 family raises Thick Armor from Lv.2 past Lv.3 (the family's exp pays); the detail shows the next level.
+    [Fact]
+    public void FamilyScience_RaisesATechnologyPastLevel3()
+    {
+        const string sci = "FamilyCanvas/FamilyScienceResearchPartPanel/";
+        OpenFamily(w => { In(0, 5)(w); w.families.First(x => x.base_info.coc_id == 7).tech[1].coc_tech_id = 202; });
+        Click("FamilyCanvas/BtnScienceResearch", 30);
+        Click(sci + "ScienceGrid/FamilyScienceItem(Clone)[0]", 2);
+        Click(sci + "ButtonUpLevelLimit");
+        Click(sci + "ButtonUpLevelLimit");
+        Assert.Equal(204u, TestTown.World.families.First(f => f.base_info.coc_id == 7).tech[1].coc_tech_id);
+        Assert.Equal("Thick Armor Lv.4 +4% Lv.5 +5%", string.Join(" ", new[] { "TextFamilySelectScienceName", "TextBeforeLevel", "TextNowDes", "TextAfterLevel", "TextAfterDes" }.Select(t => Text(sci + t))));
+    }
+
     [Fact]
     public void FamilyShop_ListsTheFamilyGoodsAndBuysWithContribution()
     {
