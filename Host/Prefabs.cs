@@ -72,6 +72,10 @@ public static class Prefabs
         ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostPmtBgs", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "")),
         ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "TextCostValues", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Num")),
         ("Prefab/Canvas/FamilyCanvas", "FamilyScienceResearchPartPanel/FamilyScienceResearchPartPanel", "ImageCostIcons", N("FamilyScienceResearchPartPanel/ImageUpLevelCostPmtBg/Cost", 2, "/Icon")),
+        ("Prefab/Canvas/BuildingUpgradesCanvas", "BuildingNamePanel/BuildingNamePanel", "Attributes", N("BuildingNamePanel/Attr", 6, "")),
+        ("Prefab/Canvas/BuildingUpgradesCanvas", "BuildingNamePanel/BuildingNamePanel", "AttributeNames", N("BuildingNamePanel/Attr", 6, "/Name")),
+        ("Prefab/Canvas/BuildingUpgradesCanvas", "BuildingNamePanel/BuildingNamePanel", "AttributeValues", N("BuildingNamePanel/Attr", 6, "/Value")),
+        ("Prefab/Canvas/BuildingUpgradesCanvas", "BuildingNamePanel/BuildingNamePanel", "AttributeIcons", N("BuildingNamePanel/Attr", 6, "/Icon")),
     };
 
     // UI children that are RectTransforms in the prefab (the game casts their transform): prefab path, child

@@ -97,7 +97,8 @@ public class ActivityJobTests
     {
         TestTown.Start("activity-tests");
         int gold = Gold();
-        Assert.Equal("Do it once.", Shown("MainCanvas/TaskShortcut/txtDesc"));
+        Assert.Equal("Upgrade the Castle to Lv.2.", Shown("MainCanvas/TaskShortcut/txtDesc"));
+        Assert.Equal("Task done: tap to claim your reward.", Shown("MainCanvas/TaskShortcut/txtTips"));
         Assert.Equal("image_duihao01", Game.Find("MainCanvas/TaskShortcut/imgMark").GetComponent<Common.Tools.AtlasImage>().spriteName);
         Click("MainCanvas/TaskShortcut");
         Wait();
