@@ -207,8 +207,8 @@ public partial class Handlers
         return new msg_g2c_captain_recover_complete { result = ok ? 0u : 1u, dataid = req.dataid };
     }
 
-    // Fills the heroes' soldiers up to what they command (commandid lvlN / the soldier's needcommander) for gold: each
-    // missing soldier costs its (level-one) creatcost + costgrowth * (hero level - 1). Lists the heroes filled.
+    // Fills the heroes' soldiers up to what they command (commandid lvlN / the soldier's needcommander) for gold (what
+    // is lacking in diamonds): each missing soldier costs its (level-one) creatcost + costgrowth * (hero level - 1). Lists the heroes filled.
     bool Refill(IEnumerable<uint> ids, List<uint> filled)
     {
         var heroes = ids.Select(id => world.heroes.herosArray.FirstOrDefault(h => h.id == id)).Where(h => h != null).ToList();
@@ -220,7 +220,7 @@ public partial class Handlers
             totals[h] = (uint)(world.commandTable.Int(world.heroesTable.Int(first, "commandid"), "lvl" + level) / Math.Max(1, world.soldiersTable.Int(soldier, "needcommander")));
             gold += (world.soldiersTable.Int(soldier, "creatcost") + world.soldiersTable.Int(soldier, "costgrowth") * (level - 1)) * Math.Max(0L, totals[h] - (long)h.soldiercount);
         }
-        if (!Pay(1, (uint)gold)) return false;
+        if (!PayOrDiamonds(1, (uint)gold, "gold")) return false;
         foreach (msg_Heros h in heroes) { h.soldiercount = Math.Max(h.soldiercount, totals[h]); filled.Add(h.id); }
         return true;
     }
@@ -234,6 +234,10 @@ public partial class Handlers
         world.player.money[type] -= cost;
         return true;
     }
+
+    // Takes `cost` of money type `type`, what the player lacks of it paid in diamonds at the diamond table's price (its `res` columns).
+    bool PayOrDiamonds(int type, uint cost, string res) => world.player.money[type] >= cost ? Pay(type, cost)
+        : TownPay(new[] { type, 0 }, new[] { (int)world.player.money[type], TownDiamonds(cost - world.player.money[type], res) });
 
     void AddToBag(int itemid, int count)
     {
@@ -277,8 +281,7 @@ public partial class Handlers
             if (prestige) { t.free_times--; t.free_tm = now; }
             else t.one_tm = now;
         }
-        else if (prestige || world.player.money[type] >= cost) { if (!Pay(type, cost)) result = 1; }
-        else if (!TownPay(new[] { type, 0 }, new[] { (int)world.player.money[type], TownDiamonds(cost - world.player.money[type], "rouleau") })) result = 1;
+        else if (!(prestige ? Pay(type, cost) : PayOrDiamonds(type, cost, "rouleau"))) result = 1;
         for (int i = 0; result == 0 && i < draws; i++)
         {
             int drawn = t.pool[t.next++ % t.pool.Count];

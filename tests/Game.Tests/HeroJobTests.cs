@@ -468,6 +468,7 @@ public class HeroJobTests
             w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight);
             foreach (var h in w.heroes.herosArray) h.soldiercount = 1;
             w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103;   // captains join the squad from base level 3
+            w.bag.Add(new msg_item { itemid = 100004, count = 10 });   // relive stones
             w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
             w.captains.captain_array[0].recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3600000 + 25000;   // its hour is up in 25 s
         });
@@ -537,7 +538,30 @@ public class HeroJobTests
         Game.Frames(10);
         Assert.Equal("Storm Queen", Shown(sq + "ShowNowSettingPnl/TextComanderName"));
         Assert.Equal(new[] { (0u, 0ul), (1u, 0ul) }, TestTown.World.captains.captain_array.Select(c => (c.state, c.recover_tm)));
-        Assert.Equal(9u, TestTown.World.bag.First(i => i.itemid == 100201).count);
+        Assert.Equal(9u, TestTown.World.bag.First(i => i.itemid == 100004).count);
+    }
+
+    // Short of gold (20 of 40), the refill's box asks 1 diamond for the 20 lacking; OK sends 10201, which takes both and fills the squad.
+    [Fact]
+    public void RefillShortOfGoldIsPaidWithTheDiamondsTheBoxAsked()
+    {
+        TestTown.Start("hero-tests", w => { foreach (var h in w.heroes.herosArray) h.soldiercount = 1; w.player.money[1] = 20; });
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Game.Frames(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea"));
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
+        int diamonds = PlayerManager.GetInstance().GetMoney(SourceType.Diamond);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtOneKeySupplySoldier");
+        Game.Frames(5);
+        Assert.Equal("1", Shown("MessageBoxResourcesCanvas(Clone)/TextSurePromtWithSourceNumber"));
+        Click("MessageBoxResourcesCanvas(Clone)/OkBtn");
+        Game.Frames(10);
+        Assert.Equal("0", Shown("SquadBridge/SquadCanvas/ShowNowSettingPnl/SupplySoldierNeedGoldCount"));
+        Assert.Equal((0, diamonds - 1), (PlayerManager.GetInstance().GetMoney(SourceType.Gold), PlayerManager.GetInstance().GetMoney(SourceType.Diamond)));
+        Assert.Equal(new uint[] { 3, 3 }, TestTown.World.heroes.fightingids.Select(i => TestTown.World.heroes.herosArray.First(h => h.id == i).soldiercount));
     }
 
     [Fact]
@@ -574,8 +598,8 @@ public class HeroJobTests
     }
 
     // The server's squad rules: no more heroes than the knights' hall's slots (3 at level 1), one of a kind, only the
-    // player's; treasures up to the scholar tower's one slot; soldiers refilled for gold only when it suffices; a
-    // captain revived only while dead, for its items, and sent only alive.
+    // player's; treasures up to the scholar tower's one slot; soldiers refilled for gold (and diamonds) only when they
+    // suffice; a captain revived only while dead, for its items, and sent only alive.
     [Fact]
     public void SquadRulesKeepSlotsKindsGoldAndLivingCaptains()
     {
@@ -587,16 +611,18 @@ public class HeroJobTests
         Assert.Equal(new[] { 1, 0 }, new[] { Equip(3001, 3002), Equip(3002) });
         foreach (var hero in w.heroes.herosArray) hero.soldiercount = 1;
         w.player.money[1] = 39;   // two heroes short of 2 soldiers at 10 gold: 40
+        w.player.money[0] = 0;
         Assert.Equal(1, (int)TestTown.Ask<msg_g2c_heroes_soldier_all>(h, 10201, new msg_c2g_heroes_soldier_all()).result);
         w.player.money[1] = 45;
         var filled = TestTown.Ask<msg_g2c_heroes_soldier_all>(h, 10201, new msg_c2g_heroes_soldier_all());
         Assert.Equal(new uint[] { 2, 5, 3 }, new[] { (uint)filled.heroid.Count, filled.money[1], w.heroes.herosArray.First(x => x.id == 3).soldiercount });
         w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
+        w.bag.Add(new msg_item { itemid = 100004, count = 10 });
         int Captain(int id, uint dataid) => id == 10901 ? (int)TestTown.Ask<msg_g2c_captain_fight_ready>(h, id, new msg_c2g_captain_fight_ready { dataid = dataid }).result
             : (int)TestTown.Ask<msg_g2c_captain_recover_speed>(h, id, new msg_c2g_captain_recover_speed { dataid = dataid }).result;
         Assert.Equal(new[] { 1, 1, 0, 1, 0 }, new[] { Captain(10901, 201), Captain(10903, 101), Captain(10903, 201), Captain(10903, 201), Captain(10901, 201) });
         Assert.Equal(new[] { 0u, 1u }, w.captains.captain_array.Select(c => c.state));
-        Assert.Equal(9u, w.bag.First(i => i.itemid == 100201).count);
+        Assert.Equal(9u, w.bag.First(i => i.itemid == 100004).count);
     }
 
     // The server's seal rules: only the player's seals on no platform decompose, each once; a decomposed seal's uid is
