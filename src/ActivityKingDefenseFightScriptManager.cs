@@ -269,6 +269,7 @@ public class ActivityKingDefenseFightScriptManager : MonoSceneSingleton<Activity
         Messenger.Broadcast<bool>("KINGDEF_NWXT_WAVE", nextLevel);
 
         //之前，所有建筑需要满血。管理器还是存着的。把状态修改了，上一波已经死亡的建筑，重生之后能够被看到
+        MonoSceneSingleton<SceneConfig>.GetInstance().GetSceneGridPlane().InitGridPlane();
         MonoSceneSingleton<FightManager>.GetInstance().CreateBuildingFormPlayerDataForFight();
         MonoSceneSingleton<BuildingManager>.GetInstance().SetAllBuildingFullHpByKingDefsen();
     }

@@ -410,6 +410,34 @@ public class ActivityJobTests
         Assert.Equal((EFightResult.Fail, 0u), (FightManager.GetInstance().GetFightResult(), TestTown.World.king_remain_times));
     }
 
+    // No one touches wave 1: it is held. Wave 2 starts on the path grid wave 1 started on: the commander, placed at the
+    // castle's centre, walks out and the attackers reach him; the towers' work takes the rest and wave 3 is next.
+    [Fact]
+    public void KingsDefensesSecondWaveEnds()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("Flag");
+        Wait(5);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
+        Wait(10);
+        Click("KingDefensePanel/mDefenseBtn_1");
+        const string ui = "UIFight/ActivityKingDefenseUI/";
+        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn").activeInHierarchy, 4000));
+        Assert.Equal("Wave 2/15", Shown(ui + "ActivityKingDefenseAttackLevel"));
+        Wait(5);
+        Click(ui + "mStarDefBtn");
+        Wait(5);
+        GameObject commander = FightManager.GetInstance().GetDefendArmys().Values.First(a => a.GetHero() != null).GetHero();
+        Assert.True(Game.Until(() => commander.GetComponent<Attackable>().GetHp() < commander.GetComponent<Attackable>().GetHpMax(), 3000));
+        Assert.True(Vector3.Distance(commander.transform.position, Game.Find("b101(Clone)").transform.position) > 1050);
+        foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())
+            pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        Assert.True(Game.Until(() => Shown(ui + "ActivityKingDefenseAttackLevel") == "Wave 3/15", 400));
+    }
+
     [Fact]
     public void AKingsDefenseDifficultyOpensWithItsCastleLevelTakesAnAttemptAndOnlyAWinGivesItsReward()
     {

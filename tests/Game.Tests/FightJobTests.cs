@@ -101,6 +101,20 @@ public class FightJobTests
         Assert.Equal(NetProto.msg_g2c_map_attack.status.err_not_find, again.result);
     }
 
+    // Goblin Camp 2: Sir Aldric's squad alone (melee) walks to the Spike Trap before the castle, strikes it from where
+    // its path ends (the trap's reach), then pulls down the castle and wins.
+    [Fact]
+    public void BattleFightPlay_AMeleeSquadDestroysATrap()
+    {
+        TestTown.Start("fight-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        ToFight(1);
+        GameObject trap = BuildingManager.GetInstance().GetPitfallAndTotem().Values.Single();
+        PlayerInput.Click(Game.Roots().First(r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0));
+        for (int i = 0; i < 6000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
+        Assert.False(trap);
+        Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
+    }
+
     // The Storm Queen leads: her Thunder (a circle skill) dragged onto the left tower sends her there, the bolt strikes
     // it (100 of its 1000); at once a second drag is refused (cool-down), after it her bolt strikes the right tower.
     [Fact]
