@@ -142,6 +142,9 @@ public class AccountJobTests
         Assert.True(hand.activeSelf);
         Click("MonoSingleton/ImagedMessagePanel");
         GameObject image = Game.Find("m3001(Clone)/CaptainSkillImage(Clone)");
+        Vector3 raider = Game.Roots().First(r => r.name == "m2001(Clone)").transform.position;
+        Game.Frames(300);   // the guide's pause: nothing moves before the fire
+        Assert.Equal(raider, Game.Roots().First(r => r.name == "m2001(Clone)").transform.position);
         Vector2 from = Camera.main.WorldToScreenPoint(image.transform.position);
         PlayerInput.Drag(image, 640 - from.x, 360 - from.y);   // onto the castle
         Assert.False(hand.activeSelf);

@@ -269,6 +269,7 @@ public class MapJobTests
         Assert.Equal(EnterMapModle.FIGHT_VIDEO_REPLAY, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)");
         Assert.Equal(10010001, FightManager.GetInstance().GetArmyDatas()[0].hero.heroID);
+        Assert.True(Game.Until(() => !Game.Roots().Any(r => r.name == "b602(Clone)"), 800));   // the building the raid destroyed falls
         Click("VideoReplay/BackButton");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 300));
         var kept = world.map_logs;
