@@ -377,8 +377,7 @@ public class ActivityJobTests
         Wait(5);
         Click(ui + "mStarDefBtn");
         Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));
-        foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())   // the towers' work, at once
-            pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        KillAttackers();   // the towers' work, at once
         Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn").activeInHierarchy, 400));   // wave 2, asked of the server
         Assert.Equal("Wave 2/15", Shown(ui + "ActivityKingDefenseAttackLevel"));
         Wait(5);
@@ -394,16 +393,8 @@ public class ActivityJobTests
     [Fact]
     public void AKingsDefenseWaveEndsByItselfWhenItsEnemiesTakeTheCastleAndShowsTheLostSettlement()
     {
-        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
-        Click("Flag");
-        Wait(5);
-        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
-        Wait(10);
-        Click("KingDefensePanel/mDefenseBtn_1");
+        StartKingsDefense();
         const string ui = "UIFight/ActivityKingDefenseUI/";
-        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
-        Wait(5);
-        Click(ui + "mStarDefBtn");
         Game.Find("b101(Clone)").GetComponent<Attackable>().SetHp(1);   // a worn castle: the enemies' first blow takes it
         Assert.True(Game.Until(() => TestTown.World.king_defenc_id == 0, 6000));   // no one touches the fight: the attackers march, fight the towers and strike
         Assert.True(Game.Until(() => Game.Find(ui + "mSettlemenPanel/mDefNum") is GameObject n && n.GetComponent<Text>().text != "", 200));
@@ -416,16 +407,8 @@ public class ActivityJobTests
     [Fact]
     public void KingsDefensesSecondWaveEnds()
     {
-        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
-        Click("Flag");
-        Wait(5);
-        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
-        Wait(10);
-        Click("KingDefensePanel/mDefenseBtn_1");
+        StartKingsDefense();
         const string ui = "UIFight/ActivityKingDefenseUI/";
-        Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
-        Wait(5);
-        Click(ui + "mStarDefBtn");
         Assert.True(Game.Until(() => Game.Find(ui + "mStarDefBtn").activeInHierarchy, 4000));
         Assert.Equal("Wave 2/15", Shown(ui + "ActivityKingDefenseAttackLevel"));
         Wait(5);
@@ -434,8 +417,7 @@ public class ActivityJobTests
         GameObject commander = FightManager.GetInstance().GetDefendArmys().Values.First(a => a.GetHero() != null).GetHero();
         Assert.True(Game.Until(() => commander.GetComponent<Attackable>().GetHp() < commander.GetComponent<Attackable>().GetHpMax(), 3000));
         Assert.True(Vector3.Distance(commander.transform.position, Game.Find("b101(Clone)").transform.position) > 1050);
-        foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())
-            pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
+        KillAttackers();
         Assert.True(Game.Until(() => Shown(ui + "ActivityKingDefenseAttackLevel") == "Wave 3/15", 400));
     }
 
@@ -455,6 +437,26 @@ public class ActivityJobTests
         Start(1);
         Assert.Equal((gold + 100, 0u), (End(true).money[1], w.king_remain_times));
         Assert.Equal((EC)1, Start(1).result);   // no attempt left
+    }
+
+    // King's Defence's first difficulty from the flag (castle Lv.3, one attempt), its first wave started.
+    static void StartKingsDefense()
+    {
+        TestTown.Start("activity-tests", w => { w.buildings.First(b => b.data_id == 10101).data_id = 10103; w.king_remain_times = 1; });
+        Click("Flag");
+        Wait(5);
+        Click("BuildingTipCanvas/OneButtonKingDef/InfoButton");
+        Wait(10);
+        Click("KingDefensePanel/mDefenseBtn_1");
+        Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
+        Wait(5);
+        Click("UIFight/ActivityKingDefenseUI/mStarDefBtn");
+    }
+
+    static void KillAttackers()
+    {
+        foreach (GameObject pawn in FightManager.GetInstance().GetAttackArmys().Values.SelectMany(a => a.GetSoldiers().Append(a.GetHero())).Where(p => p != null).ToList())
+            pawn.GetComponent<Attackable>().Attack(new DamageData { baseDamage = 100000, Type = DamageType.Magic, DamageDetailType = DamageDetailType.TREASURE_SKILL });
     }
 
     // From the town to the map's bounty hunt point, its stages dealt anew for diamonds.

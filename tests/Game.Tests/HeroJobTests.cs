@@ -472,13 +472,7 @@ public class HeroJobTests
             w.captains.captain_array.Add(new msg_Captain { dataid = 201, skill_step = 1, recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() });
             w.captains.captain_array[0].recover_tm = (ulong)DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 3600000 + 25000;   // its hour is up in 25 s
         });
-        Click("MainCanvas/MapButton");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
-        Game.Frames(20);
-        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea"));
-        Game.Frames(3);
-        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
-        Game.Frames(20);
+        OpenSquadFromTheBossPoint();
         const string sq = "SquadBridge/SquadCanvas/";
         Assert.Equal("40", Shown(sq + "ShowNowSettingPnl/SupplySoldierNeedGoldCount"));   // 2 heroes x 2 missing soldiers x 10 gold
         int gold = PlayerManager.GetInstance().GetMoney(SourceType.Gold);
@@ -546,13 +540,7 @@ public class HeroJobTests
     public void RefillShortOfGoldIsPaidWithTheDiamondsTheBoxAsked()
     {
         TestTown.Start("hero-tests", w => { foreach (var h in w.heroes.herosArray) h.soldiercount = 1; w.player.money[1] = 20; });
-        Click("MainCanvas/MapButton");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
-        Game.Frames(20);
-        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea"));
-        Game.Frames(3);
-        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
-        Game.Frames(20);
+        OpenSquadFromTheBossPoint();
         int diamonds = PlayerManager.GetInstance().GetMoney(SourceType.Diamond);
         Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtOneKeySupplySoldier");
         Game.Frames(5);
@@ -589,6 +577,18 @@ public class HeroJobTests
         Assert.Equal("Mage Orin Lv.10", Shown("HeroCanvas/HeroInformationTopPanel/TextHeroName") + " " + Shown("HeroCanvas/HeroInformationTopPanel/TextHeroLevel"));
         Assert.Equal(600u, TestTown.World.player.money[0]);
         Assert.Equal(new[] { 2u, 2u, 0u }, TestTown.World.heroes.hero_manual.Select(m => m.state));
+    }
+
+    // The squad screen as the map's boss point opens it (Attack).
+    static void OpenSquadFromTheBossPoint()
+    {
+        Click("MainCanvas/MapButton");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
+        Game.Frames(20);
+        PlayerInput.Click(Game.Find("MapRoot/MapPlane/Map/Map_BossPoint(Clone)/CanClickArea"));
+        Game.Frames(3);
+        Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
+        Game.Frames(20);
     }
 
     static (World, Handlers) Server()
