@@ -120,6 +120,10 @@ public static class Prefabs
     static readonly (string folder, string table, string kind)[] Kinds = { ("Prefab/Buildings/", "buildings", "Building"),
         ("Prefab/Buildings/", "trigger", "Building"), ("Prefab/Pawn/", "modelid", "Pawn") };
 
+    // the fight controllers a building's prefab doesn't hold (GetComponent answers null, as in Unity): a pawn's, a barrack's
+    // (BuildingFactory adds it), a tower's but on a tower (buildings' type 2)
+    static readonly string[] Lacks = { "AttackController", "MoveController", "SearchEnemyController", "BarrackController", "TowerController" };
+
     // animation events of a prefab's clips: prefab path, child holding the Animator, state, time (s), function
     static readonly (string path, string child, string state, float time, string function)[] ClipEvents =
         { ("Prefab/Buildings/Model/b201", "Head", "attack", 0.3f, "AnimaAttackHit") };
@@ -218,11 +222,13 @@ public static class Prefabs
         foreach (var (folder, table, kind) in Kinds)
         {
             var lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(PlayerLoop.DataFolder, "Tables", "en", table + ".csv.txt"));
-            int column = Array.IndexOf(lines[1].Split(','), "model");
+            int column = Array.IndexOf(lines[1].Split(','), "model"), type = Array.IndexOf(lines[1].Split(','), "type");
             foreach (var line in lines.Skip(3).Where(l => l.Length > 0))
             {
                 var wo = Get(Resources.Load<GameObject>(folder + line.Split(',')[column]), game.GetType("WorldObject"));
                 wo.GetType().GetField("WOType").SetValue(wo, Enum.Parse(game.GetType("WorldObjectType"), kind));
+                if (kind == "Building")
+                    wo.gameObject.lacks = Lacks.Where(t => t != "TowerController" || type < 0 || line.Split(',')[type] != "2").Select(game.GetType).ToArray();
             }
         }
         foreach (var (path, child, state, time, function) in ClipEvents)

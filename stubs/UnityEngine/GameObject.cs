@@ -11,6 +11,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfRaw = true, placeholder, dontDestroy, isAsset;
         internal int fillDepth;
+        public Type[] lacks = Type.EmptyTypes;   // prefab content: components its prefab doesn't hold (a placeholder doesn't add them)
         Transform tr;
 
         public GameObject() : this("New Game Object") { }
@@ -136,7 +137,7 @@ namespace UnityEngine
         internal Component GetComponent(Type type)
         {
             var c = FindComponent(type);
-            if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) c = AddComponent(type);
+            if (c == null && placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && Array.IndexOf(lacks, type) < 0) c = AddComponent(type);
             return c;
         }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, src.transform.GetType(), src.placeholder, false);
             map[src] = go;
-            go.activeSelfRaw = src.activeSelf; go.layer = src.layer; go.tag = src.tag; go.fillDepth = src.fillDepth;
+            go.activeSelfRaw = src.activeSelf; go.layer = src.layer; go.tag = src.tag; go.fillDepth = src.fillDepth; go.lacks = src.lacks;
             Transform t = go.transform, st = src.transform;
             map[st] = t;
             t.CopyPose(st);

@@ -104,7 +104,8 @@ public class AccountJobTests
     // A new player (no guide group done) goes from the login into the guide's first fight (guanka_guide1) with the guide's
     // heroes: the intro text, the words of each step click by click (a click elsewhere is ignored), the enemy comes, the
     // guide's hero is sent, the dragon comes with the hand pointing at his skill, the skill dragged lets the fight run to
-    // its closing words; 10016 takes the player to the town with the chapter kept, and the next login goes to the town.
+    // its closing words, no exception logged; 10016 takes the player to the town with the chapter kept, and the next
+    // login goes to the town.
     [Fact]
     public void Guide_ANewPlayerIsLedThroughTheFirstFightWordByWordToTheTownOnce()
     {
@@ -119,6 +120,8 @@ public class AccountJobTests
         }
         TestTown.Start("account-tests");
         TestTown.World.guide_chapters.Clear();
+        System.IO.TextWriter stderr = System.Console.Error, log = new System.IO.StringWriter();
+        System.Console.SetError(log);   // the game's log in the fight
         LogInAgain();
         Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "My lord! The raiders have found our camp.", 800));
         Assert.Equal("fight", Application.loadedLevelName);
@@ -149,6 +152,8 @@ public class AccountJobTests
         PlayerInput.Drag(image, 640 - from.x, 360 - from.y);   // onto the castle
         Assert.False(hand.activeSelf);
         Assert.True(Game.Until(() => FightManager.GetInstance().IsGameOver(), 3000));
+        System.Console.SetError(stderr);
+        Assert.DoesNotContain("Exception", log.ToString());
         Assert.Equal("Victory! Now lead us home.", Shown("MonoSingleton/WordText"));
         Click("MonoSingleton/ImagedMessagePanel");   // 10016: back to the town, the chapter done
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
