@@ -66,7 +66,7 @@ public static class Game
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage", new[] { "AtlasImage" }),
             ("BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", new[] { "Text" }),
             ("BuildingTipCanvas/OneButtonPub", new[] { "HandleButtonControl", "HandleButtonControl.EnterButtonImage=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonImage",
-                "HandleButtonControl.EnterButtonText=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", "fields=HandleButtonControl:InfoButton,EnterButtonImage,EnterButtonText" }),
+                "HandleButtonControl.EnterButtonText=@BuildingTipCanvas/OneButtonPub/InfoButton/EnterButtonText", "fields=HandleButtonControl:InfoButton,EnterButtonImage,EnterButtonText", "plain" }),
             ("GMCanvas", new[] { "Canvas", "CmdToggle", "hide=MButton,MInputField", "listen=MToggle.onValueChanged>CmdToggle.OnToggleClick", "listen=MButton.onClick>CmdToggle.OnSendClick" }),
             ("Flag", new[] { "tag=Main_WangGuoFangShou", "FlagController", "FlagController.GameObjectHandle=@BuildingTipCanvas", "position=4200,0,4200" }),
             ("HeartTree", new[] { "HeartTreeController", "HeartTreeController.GameObjectHandle=@BuildingTipCanvas", "position=-4200,0,4200" }),
@@ -178,7 +178,7 @@ public static class Game
     static void Apply(Assembly game, GameObject go, string part)
     {
         var kv = part.Split('=', 2);
-        if (part == "plain") return;
+        if (part == "plain") { PlayerLoop.Plain(go); return; }   // on a child: after the parts before it, it holds no made-up content
         if (kv.Length == 1)
         {
             var type = game.GetType(part) ?? game.GetTypes().FirstOrDefault(t => t.Name == part)

@@ -114,7 +114,7 @@ public static class Prefabs
           ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonReduce") };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
-    static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "", "Scrollbar") };
+    static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "ListContainerPanel", "ListContainerPanel/Scrollbar") };
 
     // the WorldObject kind the fight's prefabs are set to: folder, table (its model column names the prefabs), kind
     static readonly (string folder, string table, string kind)[] Kinds = { ("Prefab/Buildings/", "buildings", "Building"),
@@ -145,7 +145,13 @@ public static class Prefabs
     // children of a prefab's class that the prefab holds inside another of its children: prefab path, class, parent, children
     static readonly (string path, string type, string parent, string[] children)[] Inside =
         { ("Prefab/Canvas/BuildingScienceCanvas", "UIBuildingScience", "UpLevelLineContainer", new[] { "ImageUpLevelLineIconBg", "ImageUpLevelLineIcon",
-            "SliderUpLevelLineUpLevel", "TextUpLevelLineLeftTime", "ButtonUpLevelLineSpeedUp" }) };
+            "SliderUpLevelLineUpLevel", "TextUpLevelLineLeftTime", "ButtonUpLevelLineSpeedUp" }),
+          ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "BtRoot", new[] { "DefenseBuildingBtn", "FunctionBuildingBtn", "PitfallBuildingBtn",
+            "TotemBuildingBtn", "ImageDefenseRedBg", "ImageFunctionRedBg", "ImagePitfallRedBg", "ImageTotemRedBg", "TextDefenseRedNum", "TextFunctionRedNum",
+            "TextPitfallRedNum", "TextTotemRedNum" }),
+          ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "ListContainerPanel", new[] { "ListContainer", "Scrollbar" }),
+          ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "TrapTotemContainerPanel", new[] { "TrapTotemContainer", "EmptyImage", "EmptyText",
+            "PitfallAndTotemLimitText" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };

@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void AddScene(string name, Action build) => scenes.Add((name, build));
         public static string SceneName(int index) => index >= 0 && index < scenes.Count ? scenes[index].name : "";
         public static GameObject Placeholder(string name) => GameObject.Blank(name, null, 0);
+        public static void Plain(GameObject go) => go.placeholder = false;   // the object holds what it holds now, no more made-up content
         public static GameObject[] Roots() => GameObject.all.Where(g => g.transform.parentT == null && !g.isAsset && !g.destroyed).ToArray();
         internal static string DataPath(string file) => Path.Combine(DataFolder, file);
 
