@@ -429,7 +429,7 @@ public partial class Handlers
         rsp.userinfo = new msg_PlayerInfo { guid = target.guid, level = target.lv, name = target.name, photo = target.photo };
         rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue(target.guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
         rsp.fight_heroes.AddRange(DefenceLoadStatus().hero);
-        rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.fight_captain = FightCaptain();
         rsp.money.AddRange(world.player.money);
         return rsp;
     }
@@ -494,7 +494,7 @@ public partial class Handlers
     {
         msg_g2c_attack_load_status rsp = new msg_g2c_attack_load_status { server_timestampms = (uint)(world.NowMs / 1000) };
         rsp.fight_heroes.AddRange(DefenceLoadStatus().hero);
-        rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.fight_captain = FightCaptain();
         rsp.money.AddRange(world.player.money);
         return rsp;
     }
@@ -505,7 +505,7 @@ public partial class Handlers
         msg_g2c_defence_load_status rsp = new msg_g2c_defence_load_status { server_timestampms = world.NowMs };
         foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
             rsp.hero.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
-        rsp.captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.captain = FightCaptain();
         return rsp;
     }
 }

@@ -563,7 +563,7 @@ public partial class Handlers
             world.pve_fight_gk = gk.guanka_id;
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.fight_heroes.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
-            rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+            rsp.fight_captain = FightCaptain();
         }
         rsp.my_battle_num = f?.pve.my_battle_num ?? 0;
         return rsp;
@@ -749,7 +749,7 @@ public partial class Handlers
             rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue((uint)u.user_guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.fight_heroes.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
-            rsp.fight_captain = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+            rsp.fight_captain = FightCaptain();
         }
         rsp.my_battle_num = (uint)Math.Max(0, world.familyShareconfigTable.Int(100201, "value") - (int)world.kgvg_attacks);
         return rsp;

@@ -188,6 +188,9 @@ public partial class Handlers
         return new msg_g2c_captain_fight_ready { result = (msg_g2c_captain_fight_ready.status)(ok ? 0 : 1), dataid = req.dataid };
     }
 
+    // The captain a fight takes: the one picked (state 1), alive, once the castle has the level that opens its slot (shareconfig 100072).
+    msg_Captain FightCaptain() => CastleLevel() < world.heroShareTable.Int(100072, "value") ? null : world.captains.captain_array.FirstOrDefault(c => c.state == 1 && !Dead(c));
+
     // Reviving a dead captain at once for its reborn items (captain table).
     msg_g2c_captain_recover_speed ReviveCaptain(msg_c2g_captain_recover_speed req)
     {

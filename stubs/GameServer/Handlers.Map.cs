@@ -89,7 +89,7 @@ public partial class Handlers
             rsp.buildingInfo.AddRange(world.map_pvp_bases.TryGetValue(log.enemy_guid, out var b) ? b : new List<msg_PlayerBuildingInfo>());
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
-            rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+            rsp.CaptainInfo = FightCaptain();
         }
         rsp.fight_back_buy_n = world.map_fight_back_bought;
         rsp.fight_back_remain_n = world.map_fight_back_left;
@@ -184,7 +184,7 @@ public partial class Handlers
         {
             foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
                 rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_lv = h.dataid % 100, hero_exp = h.hero_exp });
-            rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+            rsp.CaptainInfo = FightCaptain();
             if (pvp != null)
             {
                 rsp.playerInfo = pvp.enemy_info;

@@ -141,7 +141,7 @@ public partial class Handlers
             rsp.buildingInfo.AddRange(b);
         foreach (msg_Heros h in world.heroes.herosArray.Where(h => world.heroes.fightingids.Contains((int)h.id)))
             rsp.HeroInfo.Add(new msg_FightHeroes { hero_id = h.id, soldier_num = h.soldiercount, hero_exp = h.hero_exp });
-        rsp.CaptainInfo = world.captains.captain_array.FirstOrDefault(c => c.state == 1);
+        rsp.CaptainInfo = FightCaptain();
         return rsp;
     }
 

@@ -208,7 +208,7 @@ public class BattleRulesTests
     [Fact]
     public void ACommanderSkillTooNearIsRefusedAndOneOffTheFieldComesToItsEdge()
     {
-        TestTown.Start("battle-rules", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; });
+        TestTown.Start("battle-rules", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103; });
         FightJobTests.ToFight(0);
         FightJobTests.PlaceAll();
         for (int i = 0; i < 80; i++) PlayerLoop.Frame();

@@ -29,6 +29,7 @@ public class FightJobTests
         Click("UIMapCanvas/EnemyStrongholdPanelShort(Clone)/mAttactBtn");
         Game.Frames(20);
         Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        if (Game.Find("MessageBoxCanvas(Clone)") != null) Click("MessageBoxCanvas(Clone)/btnOK");   // a dead captain: attack anyway (211205)
         Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
         Game.Frames(40);
     }
@@ -54,7 +55,7 @@ public class FightJobTests
     [Fact]
     public void BattleFightPlay_TheSquadPullsDownTheCastleAndWins()
     {
-        TestTown.Start("fight-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        TestTown.Start("fight-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103; });   // the captain's slot opens at castle Lv.3
         ToFight(0);
         uint gold = TestTown.World.player.money[1];
         PlaceAll();
@@ -80,13 +81,15 @@ public class FightJobTests
 
     // The win screen lists the point's rewards; the squad's heroes keep their levels (1) after the fight; a won point
     // changes on the map through the server's push (20650): back from the win screen Goblin Camp 1 is the player's own
-    // point, and a second attack on it is refused.
+    // point, and a second attack on it is refused. The captain, dead (no relive stone), stays out of the fight and dead.
     [Fact]
     public void BattleFightPlay_TheWonPointTurnsThePlayersAndTheHeroesKeepTheirLevels()
     {
-        TestTown.Start("fight-tests", w => w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight));
+        TestTown.Start("fight-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103; w.captains.captain_array[0].recover_tm = w.NowMs; });
         ToFight(0);
         PlaceAll();
+        Assert.Equal(2, FightManager.GetInstance().GetArmyDatas().Count(a => a.isHavePlaced));
+        Assert.DoesNotContain(Game.Roots(), r => r.name == "m3001(Clone)");
         for (int i = 0; i < 3000 && !FightManager.GetInstance().IsGameOver(); i++) PlayerLoop.Frame();
         Assert.Equal(EFightResult.Succese, FightManager.GetInstance().GetFightResult());
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));
@@ -99,6 +102,7 @@ public class FightJobTests
         Assert.Single(Game.Find("MapRoot/MapPlane/Map").transform.Cast<Transform>(), t => t.name == "Map_BossPoint(Clone)");
         var again = TestTown.Ask<NetProto.msg_g2c_map_attack>(TestTown.Server, 10604, new NetProto.msg_c2g_map_attack { boss_id = 2001 });
         Assert.Equal(NetProto.msg_g2c_map_attack.status.err_not_find, again.result);
+        Assert.NotEqual(0ul, TestTown.World.captains.captain_array[0].recover_tm);
     }
 
     // Goblin Camp 2: Sir Aldric's squad alone (melee) walks to the Spike Trap before the castle, strikes it from where
@@ -120,7 +124,7 @@ public class FightJobTests
     [Fact]
     public void BattleFightPlay_TheCommandersThunderStrikesWhereItIsDropped()
     {
-        TestTown.Start("fight-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; });
+        TestTown.Start("fight-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.captains.captain_array[0].dataid = 201; w.buildings.First(b => b.data_id / 100 == 101).data_id = 10103; });
         ToFight(0);
         PlaceAll();
         for (int i = 0; i < 80; i++) PlayerLoop.Frame();
