@@ -228,13 +228,14 @@ public static class Prefabs
         foreach (var (folder, table, kind) in Kinds)
         {
             var lines = System.IO.File.ReadAllLines(System.IO.Path.Combine(PlayerLoop.DataFolder, "Tables", "en", table + ".csv.txt"));
-            int column = Array.IndexOf(lines[1].Split(','), "model"), type = Array.IndexOf(lines[1].Split(','), "type");
-            foreach (var line in lines.Skip(3).Where(l => l.Length > 0))
+            string[] head = lines[1].Split(',');
+            int column = Array.IndexOf(head, "model"), type = Array.IndexOf(head, "type");
+            foreach (var cells in lines.Skip(3).Where(l => l.Length > 0).Select(l => l.Split(',')))
             {
-                var wo = Get(Resources.Load<GameObject>(folder + line.Split(',')[column]), game.GetType("WorldObject"));
+                var wo = Get(Resources.Load<GameObject>(folder + cells[column]), game.GetType("WorldObject"));
                 wo.GetType().GetField("WOType").SetValue(wo, Enum.Parse(game.GetType("WorldObjectType"), kind));
                 if (kind == "Building")
-                    wo.gameObject.lacks = Lacks.Where(t => t != "TowerController" || type < 0 || line.Split(',')[type] != "2").Select(game.GetType).ToArray();
+                    PlayerLoop.Lacks(wo.gameObject, Lacks.Where(t => t != "TowerController" || type < 0 || cells[type] != "2").Select(game.GetType).ToArray());
             }
         }
         foreach (var (path, child, state, time, function) in ClipEvents)

@@ -11,7 +11,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfRaw = true, placeholder, dontDestroy, isAsset;
         internal int fillDepth;
-        public Type[] lacks = Type.EmptyTypes;   // prefab content: components its prefab doesn't hold (a placeholder doesn't add them)
+        internal Type[] lacks = Type.EmptyTypes;   // prefab content: components its prefab doesn't hold (a placeholder doesn't add them)
         Transform tr;
 
         public GameObject() : this("New Game Object") { }

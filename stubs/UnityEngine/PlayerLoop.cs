@@ -33,6 +33,7 @@ namespace UnityEngine
         public static string SceneName(int index) => index >= 0 && index < scenes.Count ? scenes[index].name : "";
         public static GameObject Placeholder(string name) => GameObject.Blank(name, null, 0);
         public static void Plain(GameObject go) => go.placeholder = false;   // the object holds what it holds now, no more made-up content
+        public static void Lacks(GameObject go, Type[] types) => go.lacks = types;   // components its prefab doesn't hold
         public static GameObject[] Roots() => GameObject.all.Where(g => g.transform.parentT == null && !g.isAsset && !g.destroyed).ToArray();
         internal static string DataPath(string file) => Path.Combine(DataFolder, file);
 
