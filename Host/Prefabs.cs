@@ -96,14 +96,19 @@ public static class Prefabs
     // children a prefab holds inactive (sub-views its code shows when asked): prefab path, children
     static readonly (string path, string[] children)[] Hidden =
     {
-        ("Prefab/Canvas/ActivityCanvas", new[] { "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView", "kingdefenceView/kingdefenceBuyTimes" }),
+        ("Prefab/Canvas/ActivityCanvas", new[] { "goMainView", "expeditionView", "kingdefenceView", "adventureView", "combatOverView", "activityHelpView", "kingdefenceView/kingdefenceBuyTimes" }),
         ("Prefab/Canvas/ChancelCanvas", new[] { "MChancelPlatformPanel/MChancelRefinePanel/MChancelXiLianPanel", "MChancelPlatformPanel/MChancelGetPanel",
             "MChancelPlatformPanel/MChancelGetPanel/MChancelExchangePanel", "MChancelPlatformPanel/MChancelGetPanel/MChanceShowGetlView", "MChancelPlatformPanel/MChancelRefinePanel",
             "MChancelPlatformPanel/MChancelPlatformChooseHeroPanel", "MChancelPlatformPanel/MChancelChoosePanel", "MChancelPlatformPanel/MChancelChoosePanel/MChancelGetPanel" }),
         ("Prefab/Canvas/WarehouseCanvas", new[] { "mDebrisComposePanel", "mUISailingItemsPanel", "MWareHouseUseItemPanel" }),
         ("Prefab/Canvas/FriendCanvas", new[] { "mFriendChatsPanel" }),
         ("Prefab/Control/FamilyMemberItem", new[] { "ImageArrow" }),
-        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel", "FamilyEditFamilyPartPanel/MChangeFlagColorPanel" }),
+        ("Prefab/Canvas/FamilyCanvas", new[] { "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel/MChangeFlagColorPanel", "FamilyEditFamilyPartPanel/MChangeFlagColorPanel",
+            "FamilyInfoPartPanel/MFamilyEditFamilyPartPanel", "FamilyInfoPartPanel/MFamilyContributePanel", "MFamilyShopPanel", "MFamilyShopPanel/mBuyPanel" }),
+        ("Prefab/Canvas/ShopCanvas", new[] { "mBuyPanel" }),
+        ("Prefab/Control/PromotionView_6", new[] { "mBuyPanel" }),
+        ("Prefab/Canvas/SetCanvas", new[] { "MGiftBagForPanel", "MChangNamePanel", "MSetHelpView", "MChangePhotoPanel", "LanguageSelectPanel" }),
+        ("Prefab/Canvas/TreasureCanvas", new[] { "mTreasureUpgradePanel", "mTreasureUpgradePanel/mEvolusuccessPanel", "mTreasureUpgradePanel/mwenhaoTopTip" }),
     };
 
     // children that are UI Buttons in the prefab (the button takes the press, which would reach a panel's backdrop that
@@ -140,13 +145,14 @@ public static class Prefabs
         ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", new[] { "goImageSourceIcon" }),
         ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", new[] { "MHeroRebornPanel", "MComposePanel", "MComposePanel/MComposeSuccessPanel", "MHeroUpSkillPanel",
             "MHeroUpSkillPanel/MHeroUpSkillSuccessPanel", "HeroInformationTopPanel", "MHeroRepatriatePanel" }),
+        ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", new[] { "mCaptianUpLevelSuccess" }),
     };
 
     // children a prefab names otherwise than the field of its class that holds them: prefab path, class, field, name
     static readonly (string path, string type, string field, string name)[] Names =
         { ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "MHeroInformationTopPanel", "HeroInformationTopPanel") };
 
-    // children of a prefab's class that the prefab holds inside another of its children: prefab path, class, parent, children
+    // children of a prefab's class that the prefab holds inside another of its children ("": its root): prefab path, class, parent, children
     static readonly (string path, string type, string parent, string[] children)[] Inside =
         { ("Prefab/Canvas/BuildingScienceCanvas", "UIBuildingScience", "UpLevelLineContainer", new[] { "ImageUpLevelLineIconBg", "ImageUpLevelLineIcon",
             "SliderUpLevelLineUpLevel", "TextUpLevelLineLeftTime", "ButtonUpLevelLineSpeedUp" }),
@@ -155,7 +161,8 @@ public static class Prefabs
             "TextPitfallRedNum", "TextTotemRedNum" }),
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "ListContainerPanel", new[] { "ListContainer", "Scrollbar" }),
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "TrapTotemContainerPanel", new[] { "TrapTotemContainer", "EmptyImage", "EmptyText",
-            "PitfallAndTotemLimitText" }) };
+            "PitfallAndTotemLimitText" }),
+          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "", new[] { "CaptianUpLevelPanel/mCaptianUpLevelSuccess" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -211,7 +218,7 @@ public static class Prefabs
         {
             var go = Resources.Load<GameObject>(path);
             Get(go, game.GetType(type));
-            foreach (var child in children) go.transform.Find(child).SetParent(go.transform.Find(parent), false);
+            foreach (var child in children) go.transform.Find(child).SetParent(parent == "" ? go.transform : go.transform.Find(parent), false);
         }
         foreach (var (path, type, children) in HiddenOf)
         {

@@ -31,6 +31,7 @@ public class AccountJobTests
         TestTown.Start("account-tests");
         Click("MainCanvas/SetButton");
         Assert.Equal(TestTown.World.player.name, Shown("SetCanvas/TextName"));
+        Assert.False(Game.Find("SetCanvas/MChangNamePanel").activeSelf || Game.Find("SetCanvas/MGiftBagForPanel").activeSelf);   // until their buttons
         Assert.Equal("Customer service: " + TestTown.World.custom_service.n_kefu, Shown("SetCanvas/TextNPhone"));   // the contacts of 20018
         Click("SetCanvas/ButtonNameChange");
         Click("SetCanvas/MChangNamePanel/BtChangeName");

@@ -407,6 +407,11 @@ public class FamilyJobTests
         OpenDomain(w => { w.clock_shift_ms = At(DayOfWeek.Thursday, 12); w.families.First(f => f.base_info.coc_id == 7).kgvg_sign_up = true; });
         Click("UIFamilyDomainCanvas/PVPButton");
         Assert.Equal(FamilyPVPStage.FIGHT, UIFamilyPVPEntryCanvas.GetPVPCurStage());
+        Assert.False(Game.Find("UIFamilyPVPEntryCanvas/BattleReportPanel").activeSelf);   // the report, till its button
+        Click("UIFamilyPVPEntryCanvas/BattleReportButton", 2);
+        Assert.Equal("Red Banners Lv.3", Text("UIFamilyPVPEntryCanvas/EnemyFamilyName") + " " + Text("UIFamilyPVPEntryCanvas/EnemyLevelText"));
+        Click("UIFamilyPVPEntryCanvas/BattleReportCloseBtn", 2);
+        Assert.False(Game.Find("UIFamilyPVPEntryCanvas/BattleReportPanel").activeSelf);
         Click("UIFamilyPVPEntryCanvas/EnterBattleButton", 0);
         Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "no war map");
         Game.Frames(20);

@@ -29,6 +29,7 @@ public class HeroJobTests
         TestTown.Push((int)g2c_packet_id.packet_g2c_load_module_flag, flags);
         AndroidPhone.Shared.Clear();
         UIPubShowHeroPanel pub = (UIPubShowHeroPanel)UIMain.GetInstance().GetUiPanel(PanelName.Pub);
+        Assert.False(Game.Find("GeneralGetObjsCanvas/MGeneralGetHeroPanel").activeSelf);   // until a pull of its quality (shareconfig 100235)
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
         Click("HeroCanvas/ButtonGoPub");
@@ -244,6 +245,7 @@ public class HeroJobTests
             quality[i] = Shown("TreasureCanvas/mTreasureUpgradePanel/mCasualNum");
         }
         Assert.Equal(new[] { "17/1", "16/2", "14/4" }, quality);
+        Assert.True(Game.Find("TreasureCanvas/mTreasureUpgradePanel/mEvolusuccessPanel").activeSelf);   // shown by the evolve's reply
         Assert.Equal(2, TestTown.World.treasures.treasures[0].qt);
         Assert.Equal(14u, TestTown.World.bag.First(i => i.itemid == 100101).count);
     }
@@ -322,6 +324,10 @@ public class HeroJobTests
             Click(up + "mOkBtn");
             Game.Frames(10);
         }
+        const string success = "CaptainCanvas/mCaptianUpLevelSuccess/";   // over the level-up panel, which closes
+        Assert.Equal("2 3", Shown(success + "mBeforLevel") + " " + Shown(success + "mAfterLevel"));
+        Click(success + "OkBtn");
+        Assert.False(Game.Find("CaptainCanvas/mCaptianUpLevelSuccess").activeSelf);
         Click("CaptainCanvas/BtnUpLevel");
         Game.Frames(3);
         Assert.Equal(new[] { "Lv.1 0/7", "Lv.1 0/7", "Lv.2 0/6", "Lv.3 0/5" }, levels.Append(Shown(up + "mBeforLevel") + " " + Shown(up + "mExpItemUsedNum")));
