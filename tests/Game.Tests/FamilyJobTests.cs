@@ -63,12 +63,14 @@ public class FamilyJobTests
         Assert.Equal("Iron Wolves", Names("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid", "TextFamilyName"));
         Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
         Assert.Equal("Iron Wolves 2/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
-        Click(Info + "ButtonJoinFamilyDown", 30);
+        Click(Info + "ButtonJoinFamilyDown", 5);
+        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily, 200), "not joined");
+        Game.Frames(5);
         Assert.Equal("Iron Wolves 3/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
         Assert.True(Game.Until(() => Families.GetFamilyMemberDatas().Count == 3, 100));   // the server's "family data valid" push: the game loads the members
         Click(Info + "ButtonExitFamily", 2);
-        Click("MessageBoxCanvas(Clone)/btnOK", 30);
-        Assert.False(Families.GetFamilyData().ifInFamily);
+        Click("MessageBoxCanvas(Clone)/btnOK", 5);
+        Assert.True(Game.Until(() => !Families.GetFamilyData().ifInFamily, 200), "still in the family");
         Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Count);
     }
 
@@ -83,7 +85,9 @@ public class FamilyJobTests
         Click(create + "BtnOk");
         Assert.False(Families.GetFamilyData().ifInFamily);
         PlayerInput.Type(Game.Find(create + "InputName"), "Silver Hawks");
-        Click(create + "BtnOk", 30);
+        Click(create + "BtnOk", 5);
+        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily, 200), "no family made");   // the server's reply, late under load
+        Game.Frames(5);
         Assert.Equal("Silver Hawks 1/25 10201", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue") + " " + Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
         Assert.Equal(0u, TestTown.World.families.Single(f => f.base_info.name == "Silver Hawks").members.Single(m => m.guid == TestTown.World.guid).post);
     }
