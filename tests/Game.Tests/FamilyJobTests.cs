@@ -23,6 +23,13 @@ public class FamilyJobTests
     }
     static string Names(string grid, string text) => string.Join("|", Game.Find(grid).transform.Cast<Transform>()
         .Where(t => t.gameObject.activeInHierarchy).Select(t => t.Find(text).GetComponent<Text>().text));
+    // A join, leave or create: waits for the server's reply (late under load), then lets the screen show it.
+    static void ClickUntilIn(string path, bool inFamily)
+    {
+        Click(path, 5);
+        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily == inFamily, 200), "no reply to " + path);
+        Game.Frames(5);
+    }
     static void Gains() => Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);   // the gains shown, tapped away
     static void Function(FmlSonFucnEmum f, int frames = 20)
     {
@@ -63,14 +70,11 @@ public class FamilyJobTests
         Assert.Equal("Iron Wolves", Names("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid", "TextFamilyName"));
         Click("FamilyCanvas/FamilySearchResultPartPanel/MemberGrid/FamilySearchItem(Clone)");
         Assert.Equal("Iron Wolves 2/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
-        Click(Info + "ButtonJoinFamilyDown", 5);
-        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily, 200), "not joined");
-        Game.Frames(5);
+        ClickUntilIn(Info + "ButtonJoinFamilyDown", true);
         Assert.Equal("Iron Wolves 3/35", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue"));
         Assert.True(Game.Until(() => Families.GetFamilyMemberDatas().Count == 3, 100));   // the server's "family data valid" push: the game loads the members
         Click(Info + "ButtonExitFamily", 2);
-        Click("MessageBoxCanvas(Clone)/btnOK", 5);
-        Assert.True(Game.Until(() => !Families.GetFamilyData().ifInFamily, 200), "still in the family");
+        ClickUntilIn("MessageBoxCanvas(Clone)/btnOK", false);
         Assert.Equal(2, TestTown.World.families.First(f => f.base_info.coc_id == 7).members.Count);
     }
 
@@ -85,9 +89,7 @@ public class FamilyJobTests
         Click(create + "BtnOk");
         Assert.False(Families.GetFamilyData().ifInFamily);
         PlayerInput.Type(Game.Find(create + "InputName"), "Silver Hawks");
-        Click(create + "BtnOk", 5);
-        Assert.True(Game.Until(() => Families.GetFamilyData().ifInFamily, 200), "no family made");   // the server's reply, late under load
-        Game.Frames(5);
+        ClickUntilIn(create + "BtnOk", true);
         Assert.Equal("Silver Hawks 1/25 10201", Text(Info + "TextFamilyName") + " " + Text(Info + "TextMemberNumValue") + " " + Game.Find(Info + "MFmlFlagItem").GetComponent<FmlFlagItem>().mFlagID);
         Assert.Equal(0u, TestTown.World.families.Single(f => f.base_info.name == "Silver Hawks").members.Single(m => m.guid == TestTown.World.guid).post);
     }
