@@ -11,18 +11,23 @@ using UnityEngine.SceneManagement;
 
 public static class Game
 {
-    // The squad screen (SquadUIBridge): in each scene whose panels send a squad to a fight.
-    static readonly (string path, string[] parts)[] Squad =
-    {
-        ("SquadBridge", new[] { "SquadUIBridge" }),
-        ("SquadBridge/SquadCanvas", new[] { "Canvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
+    // The squad screen (UISquadCanvas) at a path: under SquadUIBridge in each scene whose panels send a squad to a fight,
+    // and in King's Defence's fight for its battle settings.
+    static (string path, string[] parts)[] SquadCanvas(string at) =>
+    [
+        (at, new[] { "Canvas", "UISquadCanvas", "UISquadCanvas.FourSonPanels=ShowNowSettingPnl,UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel",
             "hide=UIBattleCommandersListPanel,UIBattleHerosListPanel,UIBattbleTreasureListPanel,ShowNowSettingPnl" }),
-        ("SquadBridge/SquadCanvas/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel,ImageCommanderDeathBg,CommanderDeathLabel",
+        (at + "/ShowNowSettingPnl", new[] { "ShowNowSettingPnl.bateleTreasures=Treasure_0,Treasure_1,Treasure_2,Treasure_3", "hide=mResurrectionCommandPanel,ImageCommanderDeathBg,CommanderDeathLabel",
             "under=CommanderDeathLabel:SpeedBtn,siliderTime,txtDeathDesc" }),
-        ("SquadBridge/SquadCanvas/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-        ("SquadBridge/SquadCanvas/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" }),
-        ("SquadBridge/SquadCanvas/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@SquadBridge/SquadCanvas/ShowNowSettingPnl" })
-    };
+        (at + "/UIBattleCommandersListPanel", new[] { "UIBattleCommandersListPanel.ShowNowSettingPanel=@" + at + "/ShowNowSettingPnl" }),
+        (at + "/UIBattleHerosListPanel", new[] { "UIBattleHerosListPanel.ShowNowSettingPanel=@" + at + "/ShowNowSettingPnl" }),
+        (at + "/UIBattbleTreasureListPanel", new[] { "UIBattbleTreasureListPanel.ShowNowSettingPanel=@" + at + "/ShowNowSettingPnl" })
+    ];
+
+    static readonly (string path, string[] parts)[] Squad = [("SquadBridge", new[] { "SquadUIBridge" }), .. SquadCanvas("SquadBridge/SquadCanvas")];
+
+    // The alerts (each scene): the alert that each message copies and the dialogue panel with its parts; the code shows them.
+    static readonly string[] Alert = { "Canvas", "AlertMessage", "hide=MessageAlert,ImagedMessagePanel", "under=ImagedMessagePanel:CharacterImage,WordBack,WordText,WordPanel" };
 
     // Scene name -> its objects (a root, or "Root/child" below one) and what each holds, in the scene's order
     // (build index = place in the table, init = 0): a component type name (the game's, else Unity's), "Type.member=value"
@@ -75,8 +80,7 @@ public static class Game
             ("Scene/model/m_b_longxue_01 (1)", new[] { "ScenePortalController", "ScenePortalController.Type=Commander", "position=-4200,0,-1400" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas", "hide=MGeneralGetObjsPanel,MGeneralGetHeroPanel,MGeneralGetCaptainPanel" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }),
-            ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }),
+            ("AlertMessage", Alert),
             ("SocialSync", new[] { "SocialSync" }),
             .. Squad ]),
         ("map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Map" }),
@@ -99,8 +103,8 @@ public static class Game
                 "PvpGroudFaildOrWin.mTroopsNum=Hero0/Num,Hero1/Num,Hero2/Num,Hero3/Num,Hero4/Num,Hero5/Num,Hero6/Num,Hero7/Num", "PvpGroudFaildOrWin.MStarsItems=Hero0/Stars,Hero1/Stars,Hero2/Stars,Hero3/Stars,Hero4/Stars,Hero5/Stars,Hero6/Stars,Hero7/Stars" }),
             ("EffectCanvas", new[] { "Canvas", "EffectCanvasController" }),
             .. Squad,
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) ]),
-        ("fight", new[] { ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight", "SceneConfig.CameraMaxY=6300", "SceneConfig.CameraMinY=2100", "SceneConfig.CameraDefaultPos=-2970,4200,-2970",
+            ("AlertMessage", Alert) ]),
+        ("fight", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=Fight", "SceneConfig.CameraMaxY=6300", "SceneConfig.CameraMinY=2100", "SceneConfig.CameraDefaultPos=-2970,4200,-2970",
                 "SceneConfig.LeftDistanceFromMapCenter=19800", "SceneConfig.RightDistanceFromMapCenter=19800", "SceneConfig.UpDistanceFromMapCenter=19800",
                 "SceneConfig.DownDistanceFromMapCenter=19800" }),
             ("SceneConfig/SceneGridPlane", new[] { "GridPlane", "scale=2800,1,2800" }),
@@ -111,16 +115,17 @@ public static class Game
                 "CommanderSkillManager", "FightPitfallManager", "ResourcePreCacheManager", "ActivityKingDefenseFightScriptManager" }),
             ("BuildingManager", new[] { "BuildingManager" }),
             ("BuildingTipCanvas", new[] { "Canvas", "BuildingTipUIController" }),
-            ("UIFight", new[] { "Canvas", "UIFight", "UIFight.SkillButtons=SkillButton0,SkillButton1,SkillButton2,SkillButton3", "hide=SkillButton0,SkillButton1,SkillButton2,SkillButton3,FightSkillDetailTip" }),
+            ("UIFight", new[] { "Canvas", "UIFight", "UIFight.SkillButtons=SkillButton0,SkillButton1,SkillButton2,SkillButton3", "hide=SkillButton0,SkillButton1,SkillButton2,SkillButton3,FightSkillDetailTip,SuccessCanves,FailedCanves" }),
             ("UIFight/RankLookPlayerInfo", new[] { "RankLookPlayerInfo" }),
-            ("UIFight/ActivityKingDefenseUI", new[] { "hide=mSettlemenPanel,mSettlemenFaildPanel" }),
+            ("UIFight/ActivityKingDefenseUI", new[] { "hide=mSettlemenPanel,mSettlemenFaildPanel,mMagicAdditionPanel" }),
             ("UIFight/ActivityKingDefenseUI/mMagicAdditionPanel", new[] { "MagicAdditionPanel", "MagicAdditionPanel.mAddNum=Add0,Add1,Add2,Add3,Add4,Add5" }),
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("VideoReplay/BackButton", new[] { "Button", "listen=Button.onClick>VideoReplay.OnBack" }),
             ("UIFight/ScoutBack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.Restart" }),
             ("UIFight/ScoutAttack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.ScoutAttack" }),
             ("GameObjectHandle", new string[0]),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }) }),
+            ("AlertMessage", Alert),
+            .. SquadCanvas("UIFight/ActivityKingDefenseUI/SquadCanvas") ]),
         ("family_map", [ ("SceneConfig", new[] { "SceneConfig", "SceneConfig.type=FamilyMap" }),
             ("MainCamera", new[] { "tag=MainCamera", "Camera", "MainCamera", "FamilyPVEMapCameraController", "position=0,60,-60" }),
             ("MapRoot", new[] { "BigMap", "BigMap.mMapType=FamilMap" }),
@@ -134,10 +139,12 @@ public static class Game
             ("FamilyMapRoot", new[] { "UIFamilyMapRoot.uiPanels=@UIFamilyPveCanvas,@UIFamilyDomainCanvas,@UIFamilyPVPEntryCanvas,@UIFamilyPVPCanvas" }),
             ("UIFamilyDomainCanvas", new[] { "UIFamilyDomainCanvas.Player=DefenseSetPanel/Player0,DefenseSetPanel/Player1,DefenseSetPanel/Player2",
                 "hide=OneButtonPanel,TwoButtonPanel,DefenseSetPanel,PlayerSelectPanel" }),
-            ("UIFamilyPVPEntryCanvas", new[] { "hide=BattleReportPanel,RewardPanel" }),
+            ("UIFamilyPVPEntryCanvas", new[] { "hide=BattleReportPanel,RewardPanel", "under=BattleReportPanel:BattleReportCloseBtn,MyFamilyName,MyLevelText,MyCupNum,MyFlag,"
+                + "EnemyFamilyName,EnemyLevelText,EnemyCupNum,EnemyFlag,TimeText,MyTotalAttackNum,EnemyTotalAttackNum,MyWinNum,EnemyWinNum,MyOccupyNum,EnemyOccupyNum,MyRemainNum,EnemyRemainNum",
+                "under=RewardPanel:CloseBtnForRewardPanel,WinRewardItemParent,DrawRewardItemParent,LoseRewardItemParent" }),
             ("GeneralGetObjsCanvas", new[] { "Canvas", "GeneralGetObjsCanvas", "hide=MGeneralGetObjsPanel,MGeneralGetHeroPanel,MGeneralGetCaptainPanel" }),
             ("GeneralGetObjsCanvas/PosStart", new[] { "GetObjPos" }),
-            ("AlertMessage", new[] { "Canvas", "AlertMessage" }), ("AlertMessage/ImagedMessagePanel", new[] { "active=false" }) ]),
+            ("AlertMessage", Alert) ]),
     };
 
     static readonly HashSet<string> reported = new HashSet<string>();

@@ -448,7 +448,7 @@ public partial class Handlers
         return rsp;
     }
 
-    // ---- king's defense from the hub: the guard takes an attempt
+    // ---- king's defense from the hub: the guard takes an attempt and starts a run
     // ---- king's defense from the flag: a difficulty (guard rows by grade, open from their castle level) takes an attempt; each
     // wave after the first is asked for by 11407; the end gives the difficulty's defensereward row on a win
     IEnumerable<int> KingDiffs() => Enumerable.Range(1, 99).Where(world.guardTable.Has);
@@ -478,15 +478,15 @@ public partial class Handlers
 
     msg_g2c_kingdefence_fight KingFight()
     {
-        if (world.king_defenc_id != 0)
+        if (world.king_defenc_id == 0)
         {
-            msg_g2c_kingdefence_fight next = new msg_g2c_kingdefence_fight { defenc_id = world.king_defenc_id };
-            next.magic_ids.AddRange(KingMagics().Select(i => new msg_magicr { magic_id = i }));
-            return next;
+            if (world.king_remain_times == 0) return new msg_g2c_kingdefence_fight { result = 1 };
+            world.king_remain_times--;
+            world.king_defenc_id = (uint)KingDiffs().First();   // the hub's guard names no row: the run stands on the hub's first (its own first pick)
         }
-        if (world.king_remain_times == 0) return new msg_g2c_kingdefence_fight { result = 1 };
-        world.king_remain_times--;
-        return new msg_g2c_kingdefence_fight();
+        msg_g2c_kingdefence_fight next = new msg_g2c_kingdefence_fight { defenc_id = world.king_defenc_id };
+        next.magic_ids.AddRange(KingMagics().Select(i => new msg_magicr { magic_id = i }));
+        return next;
     }
 
     // an activity attack's squad: its heroes with their soldiers and the captain in charge

@@ -327,6 +327,17 @@ public class ActivityJobTests
         Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
         Assert.Equal((EnterMapModle.ACTIVITY_KING_DEFENSE, 2), (MapDataManager.GetInstance().GetEnterMapModle(), MapDataManager.GetInstance().GetDefenseFightID()));
         Assert.Equal(0u, TestTown.World.king_remain_times);
+        const string ui = "UIFight/ActivityKingDefenseUI/";
+        Assert.Equal("Wave 1/15", Shown(ui + "ActivityKingDefenseAttackLevel"));
+        Wait(5);
+        Click(ui + "mBattleSettingsBtn");   // the battle settings: the squad's commander and treasures, confirmed
+        Wait(10);
+        Assert.Equal("Confirm", Shown(ui + "SquadCanvas/ShowNowSettingPnl/TextAttackName"));
+        Click(ui + "SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Wait(5);
+        Assert.False(Game.Find(ui + "SquadCanvas/ShowNowSettingPnl").activeInHierarchy);
+        Click(ui + "mStarDefBtn");
+        Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));   // the wave's attackers came
     }
 
     [Fact]
@@ -335,6 +346,9 @@ public class ActivityJobTests
         Handlers h = Server(out World w);
         w.king_remain_times = 1;
         Assert.Equal(0u, TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight()).result);
+        var next = TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight());   // the run's next wave
+        Assert.Equal((0u, 3), (next.result, next.magic_ids.Count));
+        TestTown.Ask<msg_g2c_kingdefence_result>(h, 11408, new msg_c2g_kingdefence_result());
         Assert.Equal(1u, TestTown.Ask<msg_g2c_kingdefence_fight>(h, 11407, new msg_c2g_kingdefence_fight()).result);
         Assert.Equal(0u, w.king_remain_times);
     }

@@ -415,8 +415,8 @@ public class FamilyJobTests
         Assert.Equal(FamilyPVPStage.FIGHT, UIFamilyPVPEntryCanvas.GetPVPCurStage());
         Assert.False(Game.Find("UIFamilyPVPEntryCanvas/BattleReportPanel").activeSelf);   // the report, till its button
         Click("UIFamilyPVPEntryCanvas/BattleReportButton", 2);
-        Assert.Equal("Red Banners Lv.3", Text("UIFamilyPVPEntryCanvas/EnemyFamilyName") + " " + Text("UIFamilyPVPEntryCanvas/EnemyLevelText"));
-        Click("UIFamilyPVPEntryCanvas/BattleReportCloseBtn", 2);
+        Assert.Equal("Red Banners Lv.3", Text("UIFamilyPVPEntryCanvas/BattleReportPanel/EnemyFamilyName") + " " + Text("UIFamilyPVPEntryCanvas/BattleReportPanel/EnemyLevelText"));
+        Click("UIFamilyPVPEntryCanvas/BattleReportPanel/BattleReportCloseBtn", 2);
         Assert.False(Game.Find("UIFamilyPVPEntryCanvas/BattleReportPanel").activeSelf);
         Click("UIFamilyPVPEntryCanvas/EnterBattleButton", 0);
         Assert.True(Game.Until(() => Application.loadedLevelName == "family_map" && Game.Find("UIFamilyPVPCanvas") is GameObject g && g.activeSelf, 300), "no war map");

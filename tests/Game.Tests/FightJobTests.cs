@@ -75,6 +75,7 @@ public class FightJobTests
         Assert.Equal(EFightResult.Succese, fm.GetFightResult());
         Assert.Equal(2, Game.Roots().Count(r => r.name == "b201(Clone)"));    // the towers still stand
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));   // the win screen's panel
+        Assert.Equal((true, false), (Game.Find("UIFight/SuccessCanves").activeSelf, Game.Find("UIFight/FailedCanves").activeSelf));   // and no lost one
         Assert.True(Game.Until(() => TestTown.World.player.money[1] == gold + 100, 100));
         Assert.DoesNotContain(TestTown.World.map_boss_points.ToArray(), b => b.boss_id == 2001);
     }

@@ -92,6 +92,8 @@ public class KingdefenceView : MonoBehaviour
         if(data.result ==0)
         {
             MapDataManager.GetInstance().CurWaveCanSkip = data.can_skip;
+            MapDataManager.GetInstance().isfristwava = true;
+            MapDataManager.GetInstance().magic_uint_info = data.magic_ids.ConvertAll(m => m.magic_id);
             MapDataManager.GetInstance().ActivityViewType = ActivityCanvas.ActivityView.DEFENCE_OVER;
             LockCanvasManager.GetInstance().LockScreen();
             NetDefenseLoad();
