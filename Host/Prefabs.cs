@@ -144,7 +144,7 @@ public static class Prefabs
         ("Prefab/Canvas/TechupgradeCanvas", "UITechupgradeCanvas", new[] { "mStrengthenPanel/mUplevelPanel", "mStrengthenPanel/mEvolutionPanel" }),
         ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", new[] { "goImageSourceIcon" }),
         ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", new[] { "MHeroRebornPanel", "MComposePanel", "MComposePanel/MComposeSuccessPanel", "MHeroUpSkillPanel",
-            "MHeroUpSkillPanel/MHeroUpSkillSuccessPanel", "HeroInformationTopPanel", "MHeroRepatriatePanel" }),
+            "MHeroUpSkillPanel/MHeroUpSkillSuccessPanel", "HeroInformationTopPanel", "MHeroRepatriatePanel", "goUplevelPart", "goRebornPart", "goRepatriatePart", "goComposePart" }),
         ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", new[] { "mCaptianUpLevelSuccess" }),
     };
 
@@ -162,7 +162,16 @@ public static class Prefabs
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "ListContainerPanel", new[] { "ListContainer", "Scrollbar" }),
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "TrapTotemContainerPanel", new[] { "TrapTotemContainer", "EmptyImage", "EmptyText",
             "PitfallAndTotemLimitText" }),
-          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "", new[] { "CaptianUpLevelPanel/mCaptianUpLevelSuccess" }) };
+          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "", new[] { "CaptianUpLevelPanel/mCaptianUpLevelSuccess" }),
+          ("Prefab/Canvas/FriendCanvas", "FriendCanvas", "MoreContainer", new[] { "ButtonFightFriend", "ImageMoreBg", "ButtonDeleteFriend" }),
+          ("Prefab/Canvas/WorldChatCanvas", "WorldChatCanvas", "MoreContainer", new[] { "ButtonCheckBase", "ButtonCheckFamily", "ButtonAddFriend" }),
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goHeroPart", new[] { "ImageUpLevelRedPoint", "ButtonUpLevel", "ButtonReborn", "ButtonRepatrite",
+            "ButtonCompose", "ButtonGoPub" }),
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goUplevelPart", new[] { "ImageUplevelCostBg", "ImageUpLevelCostIcon", "TextUplevelCostNum",
+            "ButtonGoBackUpLevel", "ButtonUplevelReduce", "ButtonUplevelAdd", "TextUseCount" }),
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goRebornPart", new[] { "ButtonRebornGoBack" }),
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goRepatriatePart", new[] { "ButtonSureRepatrite", "ButtonSureCancel", "TextRepatriatePartPmt" }),
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goComposePart", new[] { "ButtonComposeGoBack" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };

@@ -32,7 +32,7 @@ public class HeroJobTests
         Assert.False(Game.Find("GeneralGetObjsCanvas/MGeneralGetHeroPanel").activeSelf);   // until a pull of its quality (shareconfig 100235)
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonGoPub");
+        Click("HeroCanvas/goHeroPart/ButtonGoPub");
         Game.Frames(10);
         Assert.Equal("Free now", Shown("PubCanvas/pubHomePage/pubSummons_1/TextLeftTime"));
         string[] drawn = new string[2];
@@ -67,7 +67,7 @@ public class HeroJobTests
         TestTown.Start("hero-tests");
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonGoPub");
+        Click("HeroCanvas/goHeroPart/ButtonGoPub");
         Game.Frames(10);
         Click("PubCanvas/pubHomePage/pubSummons_1/goExploreTen");
         Game.Frames(10);
@@ -84,7 +84,7 @@ public class HeroJobTests
         TestTown.Start("hero-tests", w => { for (uint id = 10; id < 13; id++) w.heroes.herosArray.Add(new msg_Heros { id = id, dataid = 10040010, state = 100000, skilllv = 5 }); });
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonCompose");   // heroes at their last level and skill level
+        Click("HeroCanvas/goHeroPart/ButtonCompose");   // heroes at their last level and skill level
         Game.Frames(10);
         PlayerInput.Click(Hero("Squire Tam").gameObject);
         Game.Frames(10);
@@ -97,9 +97,9 @@ public class HeroJobTests
         Game.Frames(10);
         Assert.Equal("Sir Aldric", Game.Find("HeroCanvas/MComposePanel/MComposeSuccessPanel/HeroListItemNew").GetComponent<HeroListItem>().TextHeroName.text);
         Assert.Equal(new[] { "Sir Aldric", "Squire Tam" }, TestTown.World.heroes.herosArray.Skip(4).Select(h => h.dataid == 10040010 ? "Squire Tam" : "Sir Aldric").OrderBy(n => n));
-        Click("HeroCanvas/ButtonComposeGoBack");
+        Click("HeroCanvas/goComposePart/ButtonComposeGoBack");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonUpLevel");
+        Click("HeroCanvas/goHeroPart/ButtonUpLevel");
         Game.Frames(5);
         foreach (string name in new[] { "Lyra the Archer", "Mage Orin" })
         {
@@ -111,8 +111,8 @@ public class HeroJobTests
         }
         Assert.Equal(new[] { "100/200", "100/200" }, new[] { Hero("Lyra the Archer").TextExpValue.text, Hero("Mage Orin").TextExpValue.text });
         HeroListItem[] items = { Hero("Lyra the Archer") };
-        Assert.Equal("<color=white>18</color>", Shown("HeroCanvas/TextUplevelCostNum"));
-        Click("HeroCanvas/ButtonUplevelAdd");
+        Assert.Equal("<color=white>18</color>", Shown("HeroCanvas/goUplevelPart/TextUplevelCostNum"));
+        Click("HeroCanvas/goUplevelPart/ButtonUplevelAdd");
         PlayerInput.Click(items[0].gameObject);
         Game.Frames(2);
         PlayerInput.Click(items[0].gameObject);
@@ -256,7 +256,7 @@ public class HeroJobTests
         TestTown.Start("hero-tests", w => w.heroes.herosArray.First(h => h.id == 3).dataid = 10030005);
         Click("MainCanvas/HeroButton");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonReborn");
+        Click("HeroCanvas/goHeroPart/ButtonReborn");
         Game.Frames(10);
         PlayerInput.Click(Hero("Sir Aldric").gameObject);   // in the squad: refused
         Game.Frames(3);
@@ -275,9 +275,9 @@ public class HeroJobTests
         }
         Assert.Equal(new[] { "Mage Orin Lv.1/10", "Lyra the Archer Lv.1/10" }, reborn);
         Assert.Equal(15, ItemManager.GetInstance().GetSpecialItemNumber(100101));   // 3 + 2 potions
-        Click("HeroCanvas/ButtonRebornGoBack");
+        Click("HeroCanvas/goRebornPart/ButtonRebornGoBack");
         Game.Frames(5);
-        Click("HeroCanvas/ButtonRepatrite");
+        Click("HeroCanvas/goHeroPart/ButtonRepatrite");
         Game.Frames(5);
         Assert.DoesNotContain("Sir Aldric", Game.Find("HeroCanvas/ListContainer").GetComponentsInChildren<HeroListItem>().Select(x => x.TextHeroName.text));   // the squad's are not offered
         foreach (string name in new[] { "Mage Orin", "Lyra the Archer" })
