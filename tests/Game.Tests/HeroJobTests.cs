@@ -332,6 +332,15 @@ public class HeroJobTests
         Game.Frames(3);
         Assert.Equal(new[] { "Lv.1 0/7", "Lv.1 0/7", "Lv.2 0/6", "Lv.3 0/5" }, levels.Append(Shown(up + "mBeforLevel") + " " + Shown(up + "mExpItemUsedNum")));
         Assert.Equal(103u, TestTown.World.captains.captain_array[0].dataid);
+        for (int i = 0; i < 3; i++) Click(up + "mAddBtn");   // the second book passes the castle's level: red, "+" greyed, a third is not taken
+        Assert.Equal(("<color=#ff0000>200</color>/400", "2/5", "Lv.3"), (Shown(up + "mExpNum"), Shown(up + "mExpItemUsedNum"), Shown(up + "mAfterLevel")));
+        Assert.NotNull(Game.Find(up + "mAddBtn").GetComponent<Image>().material);
+        Click(up + "mOkBtn");
+        Game.Frames(3);
+        Assert.Equal("Experience past the level cap will be lost. Go on?", Game.Find("MessageBoxSelectCanvas(Clone)").GetComponent<MessageBoxCanvasController>().ContextText.text);
+        Click("MessageBoxSelectCanvas(Clone)/btnOK");
+        Game.Frames(10);
+        Assert.Equal((103u, 3), (TestTown.World.captains.captain_array[0].dataid, ItemManager.GetInstance().GetSpecialItemNumber(100201)));
     }
 
     [Fact]

@@ -311,7 +311,7 @@ public class CaptianUpLevelPanel : MonoBehaviour
         for (int i = 0; i < 21; i++)
         {
             //达到了最高等级就不加了
-            if (mData.heroID + level == 20)
+            if (num + level == 20)
             {
                 return level;
             }
