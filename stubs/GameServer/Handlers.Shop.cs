@@ -46,7 +46,7 @@ public partial class Handlers
         var rsp = new msg_g2c_shop_buy_goods { charguid = world.guid, server_timestampms = world.NowMs, shop_id = req.shop_id };
         var list = ShopGoods(req.shop_id);
         msg_goods g = list != null && req.goods_id < list.Count ? list[(int)req.goods_id] : null;
-        if (g == null || g.goods_t < 100 || g.goods_t > 102 || req.goods_num == 0 || req.goods_num > g.goods_n || !Pay((int)g.money_t, g.money_v * req.goods_num))
+        if (g == null || g.goods_t < 100 || g.goods_t > 103 || req.goods_num == 0 || req.goods_num > g.goods_n || !Pay((int)g.money_t, g.money_v * req.goods_num))
         {
             rsp.result = (msg_g2c_shop_buy_goods.status)ShopFailed;
             return rsp;
@@ -58,6 +58,12 @@ public partial class Handlers
             var t = new msg_treasure { uniqueid = (int)++world.next_treasure_uid, treasureid = (int)(g.goods_v / 100 * 100), qt = (int)(g.goods_v % 100) };
             world.treasures.treasures.Add(t);
             rsp.trea.Add(t);
+        }
+        for (int i = 0; g.goods_t == 103 && i < req.goods_num; i++)
+        {
+            var t = new msg_TrapTotem { id = world.trap_totems.Select(x => x.id).DefaultIfEmpty().Max() + 1, data_id = g.goods_v / 100 * 100, quality = g.goods_v % 100 };
+            world.trap_totems.Add(t);
+            rsp.trap.Add(t);
         }
         if (g.goods_t == 102)
         {

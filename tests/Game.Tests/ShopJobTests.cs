@@ -144,4 +144,24 @@ public class ShopJobTests
         Assert.Equal((900u, 30u), (card.money[0], card.remain_mon_card_day));
         Assert.Equal(600u + 300, w.player.money[0]);
     }
+
+    // The smithy's Traps screen opens the Trap Shop (UITechupgradeCanvas.OnGoShopClick): a Spike Trap bought there for
+    // 10 gold comes first in the build list's traps, green (its goods id's quality), before the two the player had.
+    [Fact]
+    public void TheSmithysTrapShopSellsASpikeTrapForGoldThatJoinsTheBuildListsTraps()
+    {
+        TestTown.Start("shop-tests");
+        Click("b401(Clone)", 3);
+        Click("BuildingTipCanvas/TwoButtonNormal/EnterButton", 10);
+        Click("TechupgradeCanvas/GoShopBtn", 30);
+        Assert.Equal("Spike Trap", Shown(Goods + "[0]/mName"));
+        int gold = PlayerManager.GetInstance().GetMoney(SourceType.Gold);
+        Buy(0, 0);
+        Assert.Equal(gold - 10, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
+        Click("ShopCanvas/mCloseBtn", 5);
+        Click("MainCanvas/BuildButton", 10);
+        const string trap = "BuildingUpgradesCanvas/TrapTotemContainerPanel/TrapTotemContainer/TriggerListItem(Clone)";
+        Assert.Equal(new[] { "Spike Trap Green", "Spike Trap White", "Spike Trap White" },
+            Enumerable.Range(0, 3).Select(i => Shown(trap + "[" + i + "]/BuildingName") + " " + Shown(trap + "[" + i + "]/LevelNum")));
+    }
 }
