@@ -162,7 +162,11 @@ public static class Prefabs
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "ListContainerPanel", new[] { "ListContainer", "Scrollbar" }),
           ("Prefab/Canvas/BuildingUpgradesCanvas", "UIBuildingUpgradesList", "TrapTotemContainerPanel", new[] { "TrapTotemContainer", "EmptyImage", "EmptyText",
             "PitfallAndTotemLimitText" }),
-          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "", new[] { "CaptianUpLevelPanel/mCaptianUpLevelSuccess" }) };
+          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "", new[] { "CaptianUpLevelPanel/mCaptianUpLevelSuccess" }),
+          ("Prefab/Canvas/ShopCanvas", "ShopCanvas", "mBuyPanel", BuyBox("", "mBuyFrontBg", "HaveResText")),
+          ("Prefab/Control/PromotionView_6", "PromotionView_6", "mBuyPanel", BuyBox("")),
+          ("Prefab/Canvas/FamilyCanvas", "FamilyCanvas", "MFamilyShopPanel/mBuyPanel", BuyBox("MFamilyShopPanel/")),
+          ("Prefab/Canvas/SetCanvas", "SetCanvas", "LanguageSelectPanel", new[] { "SimplifiedChinese", "TraditionalChineseBtn", "EnglishBtn" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -186,6 +190,10 @@ public static class Prefabs
           ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", "CancelBtn", "OnSubmit", false) };
 
     static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
+
+    // the parts of a shop's buy box (under `at`), and the box's own extra parts
+    static string[] BuyBox(string at, params string[] more) => new[] { "ItemName", "mTotalText", "mItemBuyNumText", "mItemInfo", "mItemHaveNumText", "mItemImg",
+        "mItemFreamImg", "mTotalCostTypeImg", "mBuyBtn", "mAddBtn", "mDelBtn", "mMaxBtn", "mCloseBuyBtn" }.Concat(more).Select(c => at + c).ToArray();
 
     public static void Build(Assembly game)
     {

@@ -239,8 +239,8 @@ public class ActivityJobTests
         {
             Click(shop + "mGrid/XSGMItem(Clone)[" + goods + "]/mOkBtn");
             Wait(5);
-            if (count != 1) Click(shop + (count == 2 ? "mAddBtn" : "mDelBtn"));
-            Click(shop + "mBuyBtn");
+            if (count != 1) Click(shop + (count == 2 ? "mBuyPanel/mAddBtn" : "mBuyPanel/mDelBtn"));
+            Click(shop + "mBuyPanel/mBuyBtn");
             Wait(40);
             Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel");
             Wait(5);

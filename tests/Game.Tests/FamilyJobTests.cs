@@ -261,14 +261,14 @@ public class FamilyJobTests
         Assert.Equal("Captain EXP Book", string.Join("|", Game.Find(shop + "mListGrid").GetComponentsInChildren<ShoppingMalItem>().Select(i => i.mName.text)));
         int books = Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
-        Click(shop + "mBuyBtn");                                                    // no contribution yet: refused
+        Click(shop + "mBuyPanel/mBuyBtn");                                          // no contribution yet: refused
         Assert.Equal(books, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
         Click(Info + "ButtonNormalDonate", 2);
         Click(Info + "MFamilyContributePanel/ButtonSure");
         Gains();
         Click(Info + "MFamilyContributePanel/ButtonCancel", 2);
         Click(shop + "mListGrid/ShoppingMalItem(Clone)/mBuyBtn", 2);
-        Click(shop + "mBuyBtn");
+        Click(shop + "mBuyPanel/mBuyBtn");
         Assert.Equal(books + 1, Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(100201));
         Assert.Equal(0, Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Coc_Donate));
     }

@@ -31,8 +31,8 @@ public class ShopJobTests
     static void Buy(int n, int add)
     {
         Click(Goods + "[" + n + "]/mBuyBtn", 2);
-        for (int i = 0; i < add; i++) Click("ShopCanvas/mAddBtn", 2);
-        Click("ShopCanvas/mBuyBtn", 60);
+        for (int i = 0; i < add; i++) Click("ShopCanvas/mBuyPanel/mAddBtn", 2);
+        Click("ShopCanvas/mBuyPanel/mBuyBtn", 60);
         Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);
     }
 
@@ -43,12 +43,13 @@ public class ShopJobTests
         OpenShop();
         Assert.Equal("Hero EXP Potion", Shown(Goods + "[0]/mName"));
         Assert.Equal("<color=#DC0A0AFF>600</color>", Shown(Goods + "[2]/mCostNumText"));
+        Assert.False(Game.Find("ShopCanvas/mBuyPanel/mBuyBtn").activeInHierarchy);   // no Buy till a goods is chosen
         int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101);
         Click(Goods + "[0]/mBuyBtn", 2);
-        Click("ShopCanvas/mAddBtn", 2);
-        Assert.Equal("2/5", Shown("ShopCanvas/mItemBuyNumText"));
-        Assert.Equal("20", Shown("ShopCanvas/mTotalText"));
-        Click("ShopCanvas/mBuyBtn", 60);
+        Click("ShopCanvas/mBuyPanel/mAddBtn", 2);
+        Assert.Equal("2/5", Shown("ShopCanvas/mBuyPanel/mItemBuyNumText"));
+        Assert.Equal("20", Shown("ShopCanvas/mBuyPanel/mTotalText"));
+        Click("ShopCanvas/mBuyPanel/mBuyBtn", 60);
         Assert.Equal("2", Shown("GeneralGetObjsCanvas/Container/Pos0/test0/TextObjNum"));
         Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);
         Buy(1, 0);
