@@ -171,7 +171,11 @@ public static class Prefabs
             "ButtonGoBackUpLevel", "ButtonUplevelReduce", "ButtonUplevelAdd", "TextUseCount" }),
           ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goRebornPart", new[] { "ButtonRebornGoBack" }),
           ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goRepatriatePart", new[] { "ButtonSureRepatrite", "ButtonSureCancel", "TextRepatriatePartPmt" }),
-          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goComposePart", new[] { "ButtonComposeGoBack" }) };
+          ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", "goComposePart", new[] { "ButtonComposeGoBack" }),
+          ("Prefab/Canvas/ShopCanvas", "ShopCanvas", "mBuyPanel", BuyBox("", "mBuyFrontBg", "HaveResText")),
+          ("Prefab/Control/PromotionView_6", "PromotionView_6", "mBuyPanel", BuyBox("")),
+          ("Prefab/Canvas/FamilyCanvas", "FamilyCanvas", "MFamilyShopPanel/mBuyPanel", BuyBox("MFamilyShopPanel/")),
+          ("Prefab/Canvas/SetCanvas", "SetCanvas", "LanguageSelectPanel", new[] { "SimplifiedChinese", "TraditionalChineseBtn", "EnglishBtn" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -195,6 +199,10 @@ public static class Prefabs
           ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", "CancelBtn", "OnSubmit", false) };
 
     static string[] N(string name, int n, string below) => Enumerable.Range(0, n).Select(i => name + "_" + i + below).ToArray();
+
+    // the parts of a shop's buy box (under `at`), and the box's own extra parts
+    static string[] BuyBox(string at, params string[] more) => new[] { "ItemName", "mTotalText", "mItemBuyNumText", "mItemInfo", "mItemHaveNumText", "mItemImg",
+        "mItemFreamImg", "mTotalCostTypeImg", "mBuyBtn", "mAddBtn", "mDelBtn", "mMaxBtn", "mCloseBuyBtn" }.Concat(more).Select(c => at + c).ToArray();
 
     public static void Build(Assembly game)
     {
