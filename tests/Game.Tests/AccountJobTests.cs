@@ -124,15 +124,15 @@ public class AccountJobTests
         System.IO.TextWriter stderr = System.Console.Error, log = new System.IO.StringWriter();
         System.Console.SetError(log);   // the game's log in the fight
         LogInAgain();
-        Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "My lord! The raiders have found our camp.", 800));
+        Assert.True(Game.Until(() => Shown("MonoSingleton/ImagedMessagePanel/WordText") == "My lord! The raiders have found our camp.", 800));
         Assert.Equal("fight", Application.loadedLevelName);
         Assert.Equal("The old kingdom has fallen.\nRaiders burn the borderlands...", Shown("UIFight/GuideText"));
         Click("UIFight/FightSpeedUpButton");
-        Assert.Equal("My lord! The raiders have found our camp.", Shown("MonoSingleton/WordText"));
+        Assert.Equal("My lord! The raiders have found our camp.", Shown("MonoSingleton/ImagedMessagePanel/WordText"));
         Click("MonoSingleton/ImagedMessagePanel");
-        Assert.Equal("Hold the walls until our heroes arrive!", Shown("MonoSingleton/WordText"));
+        Assert.Equal("Hold the walls until our heroes arrive!", Shown("MonoSingleton/ImagedMessagePanel/WordText"));
         Click("MonoSingleton/ImagedMessagePanel");
-        Assert.True(Game.Until(() => Shown("MonoSingleton/WordText") == "Commander! The enemy is at our gates!", 200));
+        Assert.True(Game.Until(() => Shown("MonoSingleton/ImagedMessagePanel/WordText") == "Commander! The enemy is at our gates!", 200));
         Assert.NotEmpty(Game.Roots().Where(r => r.name == "m2001(Clone)"));
         Click("MonoSingleton/ImagedMessagePanel");
         Click("MonoSingleton/ImagedMessagePanel");
@@ -141,7 +141,7 @@ public class AccountJobTests
         Assert.Equal("hero_1", Game.Find("UIFight/herosContainer/ArmyButton0/ImageHeroIcon").GetComponent<Common.Tools.AtlasImage>().spriteName);
         PlayerInput.Click(Game.Roots().First(r => r.name == "PlaceArmyAreaUpRight(Clone)"));   // the hero dropped: the dragon comes
         Game.Frames(3);
-        Assert.Equal("Our dragon is here! Drag his fire onto the raiders.", Shown("MonoSingleton/WordText"));
+        Assert.Equal("Our dragon is here! Drag his fire onto the raiders.", Shown("MonoSingleton/ImagedMessagePanel/WordText"));
         GameObject hand = Game.Find("BuildingTipCanvas/guide_hand(Clone)");
         Assert.True(hand.activeSelf);
         Click("MonoSingleton/ImagedMessagePanel");
@@ -155,7 +155,7 @@ public class AccountJobTests
         Assert.True(Game.Until(() => FightManager.GetInstance().IsGameOver(), 3000));
         System.Console.SetError(stderr);
         Assert.DoesNotContain("Exception", log.ToString());
-        Assert.Equal("Victory! Now lead us home.", Shown("MonoSingleton/WordText"));
+        Assert.Equal("Victory! Now lead us home.", Shown("MonoSingleton/ImagedMessagePanel/WordText"));
         Click("MonoSingleton/ImagedMessagePanel");   // 10016: back to the town, the chapter done
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
         Assert.Equal(new uint[] { 1 }, TestTown.World.guide_chapters);

@@ -338,6 +338,8 @@ public class ActivityJobTests
         Assert.False(Game.Find(ui + "SquadCanvas/ShowNowSettingPnl").activeInHierarchy);
         Click(ui + "mStarDefBtn");
         Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));   // the wave's attackers came
+        Click("UIFight/BtnExit");   // the fight's exit: back to the town
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
     }
 
     [Fact]
@@ -402,6 +404,9 @@ public class ActivityJobTests
         Assert.Equal((true, false, "1"), (Game.Find(ui + "mSettlemenPanel").activeSelf, Game.Find(ui + "mSettlemenFaildPanel").activeSelf,
             Shown(ui + "mSettlemenPanel/mDefNum")));   // the castle fell in wave 2: one wave held
         Assert.Equal(0u, TestTown.World.king_remain_times);
+        Wait(5);
+        Click(ui + "mSettlemenPanel/mOkBtn");   // the settlement's OK: back to the town
+        Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
     }
 
     [Fact]

@@ -149,7 +149,7 @@ public class BootTests
         Assert.Equal("Local Test Server", BootPath.Seen["server chosen"]);
         Assert.Equal("Notice", BootPath.Seen["notice title"]);
         Assert.Equal("Welcome back, commander! The realm awaits.", BootPath.Seen["notice"]);
-        Assert.Equal(new[] { "login", "loading", "main" }, BootPath.Scenes.Skip(1).Take(3));
+        Assert.Equal(new[] { "login", "loading", "fight_base_grassland_new" }, BootPath.Scenes.Skip(1).Take(3));
         Assert.NotEqual("0", BootPath.Seen["guid"]);
     }
 
