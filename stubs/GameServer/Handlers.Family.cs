@@ -539,6 +539,7 @@ public partial class Handlers
         if (f == null) return new msg_g2c_coc_combat_pve_load { guid = world.guid, server_timestampms = world.NowMs, result = msg_g2c_coc_combat_pve_load.status.no_coc };
         f.pve.guid = world.guid;
         f.pve.server_timestampms = world.NowMs;
+        if (f.pve.group_end_tm == 0) f.pve.group_end_tm = (uint)(world.NowMs / 1000) + 3 * 86400;   // the campaign ends three days after it is first asked for
         return f.pve;
     }
 
