@@ -118,6 +118,14 @@ public static class Prefabs
           ("Prefab/Canvas/WarehouseCanvas", "mUISailingItemsPanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "mUISailingItemsPanel/ButtonReduce"),
           ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonPlus"), ("Prefab/Canvas/WarehouseCanvas", "mDebrisComposePanel/ButtonReduce") };
 
+    // objects the code gives a click of their own over parts that have theirs (a box's backdrop, a canvas's empty spot, a
+    // list item): no Button in the prefab, as one would take the press of each part below it that holds none: prefab
+    // path, child ("": its root)
+    static readonly (string path, string child)[] NoButtons =
+        { ("Prefab/Canvas/ShopCanvas", "mBuyPanel"), ("Prefab/Canvas/FriendCanvas", ""), ("Prefab/Canvas/WorldChatCanvas", ""),
+          ("Prefab/Canvas/CaptainCanvas", "CaptianUpLevelPanel"), ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel"),
+          ("Prefab/Control/ActivityItem", ""), ("Prefab/Control/RechargeCanvasItem", "") };
+
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
     static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "ListContainerPanel", "ListContainerPanel/Scrollbar") };
 
@@ -292,6 +300,8 @@ public static class Prefabs
             foreach (var child in children) canvas.transform.Find(child).gameObject.SetActive(false);
         }
         foreach (var (path, child) in Buttons) Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<UnityEngine.UI.Button>();
+        foreach (var (path, child) in NoButtons)
+            PlayerLoop.Lacks(child == "" ? Resources.Load<GameObject>(path) : Resources.Load<GameObject>(path).transform.Find(child).gameObject, new[] { typeof(UnityEngine.UI.Button) });
     }
 
     static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);

@@ -46,6 +46,8 @@ public class ShopJobTests
         Assert.False(Game.Find("ShopCanvas/mBuyPanel/mBuyBtn").activeInHierarchy);   // no Buy till a goods is chosen
         int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101);
         Click(Goods + "[0]/mBuyBtn", 2);
+        Click("ShopCanvas/mBuyPanel", 2);   // a tap on the box's backdrop closes it; its parts still work when it opens again
+        Click(Goods + "[0]/mBuyBtn", 2);
         Click("ShopCanvas/mBuyPanel/mAddBtn", 2);
         Assert.Equal("2/5", Shown("ShopCanvas/mBuyPanel/mItemBuyNumText"));
         Assert.Equal("20", Shown("ShopCanvas/mBuyPanel/mTotalText"));

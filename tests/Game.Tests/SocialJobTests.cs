@@ -139,6 +139,7 @@ public class SocialJobTests
         Assert.Equal(new ulong[] { 10002, 10003 }, W.friends);
         Click(canvas.ButtonFriendAll.gameObject);
         Assert.Equal(new[] { "Aldric", "Brenna" }, Texts(canvas.FrdContainerGrid, "TextFrdName").OrderBy(n => n));
+        Click(canvas.gameObject, 3);   // a tap on an empty spot; a friend's box still opens after it
         Click(Friend(canvas, 10003).gameObject, 3);
         Click(canvas.ButtonDeleteFriend.gameObject);
         Assert.Equal(new ulong[] { 10002 }, W.friends);
