@@ -571,8 +571,9 @@ public partial class Handlers
     }
 
     // The end of a checkpoint fight, as the client's fight decided it: a win counts towards the checkpoint
-    // (familypveguanka_victorynum wins take it), adds to the campaign's score and gives its gains (gainresource_type/num,
-    // gainid/gainquantity); the family's games are told the checkpoint and the score.
+    // (familypveguanka_victorynum wins take it), sets the player's attacks back to none as the client does, adds to the
+    // campaign's score and gives its gains (gainresource_type/num, gainid/gainquantity); the family's games are told the
+    // checkpoint and the score.
     msg_g2c_coc_combat_pve_end PveEnd(msg_c2g_coc_combat_pve_end req)
     {
         Family f = MyFamily();
@@ -587,6 +588,7 @@ public partial class Handlers
             if (req.battle_result == msg_c2g_coc_combat_pve_end.battle_status.battle_success)
             {
                 if (++gk.win_n >= world.familyPveGuankaTable.Int(id, "familypveguanka_victorynum")) gk.is_pass = 1;
+                f.pve.my_battle_num = 0;
                 f.pve.now_score += world.pve_win_score;
                 int[] types = world.familyPveGuankaTable.Ints(id, "gainresource_type"), nums = world.familyPveGuankaTable.Ints(id, "gainresource_num");
                 for (int i = 0; i < types.Length && i < nums.Length; i++)

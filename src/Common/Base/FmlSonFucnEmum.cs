@@ -8,6 +8,5 @@ namespace Common.Base
         Donate,
         Land,
         Shop,
-        MemberContribute,
     }
 }

@@ -35,7 +35,7 @@ public class FmlSonFuncItem : MonoBehaviour
         TextOpenLevel.text = string.Format(Lang.GetUIString(17811), Singleton<FamilyManager>.GetInstance().GetSonFuncOpenLv(mType));
         TextItemName.text = Singleton<FamilyManager>.GetInstance().GetSonFuncName(mType);
         TextItemDes.text = string.Empty;
-        if (mType == FmlSonFucnEmum.MemberContribute && Singleton<TaskGuideHandler>.GetInstance().CurGuidetype == TaskGuideType.Family_Assistance)
+        if (mType == FmlSonFucnEmum.Donate && Singleton<TaskGuideHandler>.GetInstance().CurGuidetype == TaskGuideType.Family_Assistance)
         {
             Invoke("OnTaskGuide", 0.1f);
         }
