@@ -109,6 +109,7 @@ public static class Prefabs
         ("Prefab/Control/PromotionView_6", new[] { "mBuyPanel" }),
         ("Prefab/Canvas/SetCanvas", new[] { "MGiftBagForPanel", "MChangNamePanel", "MSetHelpView", "MChangePhotoPanel", "LanguageSelectPanel" }),
         ("Prefab/Canvas/TreasureCanvas", new[] { "mTreasureUpgradePanel", "mTreasureUpgradePanel/mEvolusuccessPanel", "mTreasureUpgradePanel/mwenhaoTopTip" }),
+        ("Prefab/Control/RechargeCanvas", new[] { "rechargeDetailsView" }),
     };
 
     // children that are UI Buttons in the prefab (the button takes the press, which would reach a panel's backdrop that
@@ -124,7 +125,7 @@ public static class Prefabs
     static readonly (string path, string child)[] NoButtons =
         { ("Prefab/Canvas/ShopCanvas", "mBuyPanel"), ("Prefab/Canvas/FriendCanvas", ""), ("Prefab/Canvas/WorldChatCanvas", ""),
           ("Prefab/Canvas/CaptainCanvas", "CaptianUpLevelPanel"), ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel"),
-          ("Prefab/Control/ActivityItem", ""), ("Prefab/Control/RechargeCanvasItem", "") };
+          ("Prefab/Control/ActivityItem", ""), ("Prefab/Control/RechargeCanvasItem", ""), ("Prefab/Canvas/SetCanvas", "MChangePhotoPanel") };
 
     // ScrollRects whose prefab holds a horizontal scrollbar: prefab path, the ScrollRect's object, the scrollbar child
     static readonly (string path, string owner, string bar)[] Scrollbars = { ("Prefab/Canvas/BuildingUpgradesCanvas", "ListContainerPanel", "ListContainerPanel/Scrollbar") };
@@ -141,8 +142,13 @@ public static class Prefabs
     static readonly (string path, string child, string state, float time, string function)[] ClipEvents =
         { ("Prefab/Buildings/Model/b201", "Head", "attack", 0.3f, "AnimaAttackHit") };
 
-    // values a prefab's component holds: prefab path, class, field, value (the tower's arrow crosses its reach, 2800, in 0.4 s)
-    static readonly (string path, string type, string field, object value)[] Values = { ("Prefab/Bullets/Effect/arrow", "ArrowBulletController", "MoveSpeed", 7000) };
+    // values a prefab's component holds: prefab path, class ("child/class": on a child), field, value (the tower's arrow crosses its
+    // reach, 2800, in 0.4 s; the captain skill panel's book icons show the skills' cost item, captainskills' upcostitemtype, and
+    // leave a tap to the panel's own tip)
+    static readonly (string path, string type, string field, object value)[] Values = { ("Prefab/Bullets/Effect/arrow", "ArrowBulletController", "MoveSpeed", 7000),
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon1/ItemSlot", "ItemId", 100201), ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon2/ItemSlot", "ItemId", 100201),
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon1/ItemSlot", "AddMouseEvent", false),
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon2/ItemSlot", "AddMouseEvent", false) };
 
     // the same for prefabs loaded by a class not named as the prefab: prefab path, class, children
     static readonly (string path, string type, string[] children)[] HiddenOf =
@@ -153,7 +159,8 @@ public static class Prefabs
         ("Prefab/Common/MessageBoxResourcesCanvas", "UIGeneralTipsCanvasWithSources", new[] { "goImageSourceIcon" }),
         ("Prefab/Canvas/HeroCanvas", "HerosListBasePanel", new[] { "MHeroRebornPanel", "MComposePanel", "MComposePanel/MComposeSuccessPanel", "MHeroUpSkillPanel",
             "MHeroUpSkillPanel/MHeroUpSkillSuccessPanel", "HeroInformationTopPanel", "MHeroRepatriatePanel", "goUplevelPart", "goRebornPart", "goRepatriatePart", "goComposePart" }),
-        ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", new[] { "mCaptianUpLevelSuccess" }),
+        ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", new[] { "mCaptianUpLevelSuccess", "CaptianSkillPanel/StrengthenTip" }),
+        ("Prefab/Control/TriggerListItem", "PitfallTotemBuildingPanel", new[] { "BackGameObject" }),
     };
 
     // children a prefab names otherwise than the field of its class that holds them: prefab path, class, field, name
@@ -183,7 +190,10 @@ public static class Prefabs
           ("Prefab/Canvas/ShopCanvas", "ShopCanvas", "mBuyPanel", BuyBox("", "mBuyFrontBg", "HaveResText")),
           ("Prefab/Control/PromotionView_6", "PromotionView_6", "mBuyPanel", BuyBox("")),
           ("Prefab/Canvas/FamilyCanvas", "FamilyCanvas", "MFamilyShopPanel/mBuyPanel", BuyBox("MFamilyShopPanel/")),
-          ("Prefab/Canvas/SetCanvas", "SetCanvas", "LanguageSelectPanel", new[] { "SimplifiedChinese", "TraditionalChineseBtn", "EnglishBtn" }) };
+          ("Prefab/Canvas/SetCanvas", "SetCanvas", "LanguageSelectPanel", new[] { "SimplifiedChinese", "TraditionalChineseBtn", "EnglishBtn" }),
+          ("Prefab/Control/TriggerListItem", "PitfallTotemBuildingPanel", "FrontGameObject", new[] { "GoBack", "BuildingIcon", "LevelNum", "BuildingName" }),
+          ("Prefab/Control/TriggerListItem", "PitfallTotemBuildingPanel", "BackGameObject", new[] { "BackBuildingName", "BackBuildingLevel", "Backdescribe",
+            "BackGoFront" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -275,7 +285,9 @@ public static class Prefabs
                 new System.Collections.Generic.Dictionary<string, (float, string)> { [state] = (time, function) };
         foreach (var (path, type, field, value) in Values)
         {
-            var c = Get(Resources.Load<GameObject>(path), game.GetType(type));
+            var go = Resources.Load<GameObject>(path);
+            var at = type.Split('/');
+            var c = Get(at.Length > 1 ? go.transform.Find(string.Join("/", at[..^1])).gameObject : go, game.GetType(at[^1]));
             c.GetType().GetField(field).SetValue(c, value);
         }
         foreach (var (path, child) in Rects)

@@ -47,10 +47,13 @@ public class AccountJobTests
         }
         Assert.Equal("300 300", TestTown.World.player.money[0] + " " + PlayerManager.GetInstance().GetMoney(SourceType.Diamond));
         Click("SetCanvas/ButtonChangePhoto");
-        PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(0).gameObject);
+        Click("SetCanvas/MChangePhotoPanel");   // a tap on the box's backdrop closes it; its heads still work when it opens again
+        Click("SetCanvas/ButtonChangePhoto");
+        PlayerInput.Click(Game.Find("SetCanvas/MChangePhotoPanel/Container").transform.GetChild(2).gameObject);
         Settle();
-        Assert.Equal(3u, TestTown.World.player.photo_id);
-        Assert.Equal("head_3", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
+        Assert.Equal(2u, TestTown.World.player.photo_id);
+        Assert.Equal("head_2", Game.Find("SetCanvas/ImagePlayerPhoto").GetComponent<Common.Tools.AtlasImage>().spriteName);
+        Assert.False(Game.Find("SetCanvas/MChangePhotoPanel").activeSelf);
     }
 
     // The customer-service screen, opened from the town's heart tree by its help bar's ConnectButton (HandleButtonControl.OnConnect):

@@ -165,6 +165,6 @@ public class ShopJobTests
         Click("MainCanvas/BuildButton", 10);
         const string trap = "BuildingUpgradesCanvas/TrapTotemContainerPanel/TrapTotemContainer/TriggerListItem(Clone)";
         Assert.Equal(new[] { "Spike Trap Green", "Spike Trap White", "Spike Trap White" },
-            Enumerable.Range(0, 3).Select(i => Shown(trap + "[" + i + "]/BuildingName") + " " + Shown(trap + "[" + i + "]/LevelNum")));
+            Enumerable.Range(0, 3).Select(i => Shown(trap + "[" + i + "]/FrontGameObject/BuildingName") + " " + Shown(trap + "[" + i + "]/FrontGameObject/LevelNum")));
     }
 }
