@@ -113,15 +113,7 @@ public class AccountJobTests
     [Fact]
     public void Guide_ANewPlayerIsLedThroughTheFirstFightWordByWordToTheTownOnce()
     {
-        void LogInAgain()
-        {
-            MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-            Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
-            GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-            GlobalConfig.GetInstance().LoginServerPort = TestTown.Port;
-            PlayerManager.GetInstance().Uid = "account-tests";
-            NetController.GetInstance().ConnectLoginServerForLogin();
-        }
+        void LogInAgain() => TestTown.LogInAgain("account-tests");
         TestTown.Start("account-tests");
         TestTown.World.guide_chapters.Clear();
         System.IO.TextWriter stderr = System.Console.Error, log = new System.IO.StringWriter();

@@ -248,12 +248,7 @@ public class HeroJobTests
         Assert.True(Game.Find("TreasureCanvas/mTreasureUpgradePanel/mEvolusuccessPanel").activeSelf);   // shown by the evolve's reply
         Assert.Equal(2, TestTown.World.treasures.treasures[0].qt);
         Assert.Equal(14u, TestTown.World.bag.First(i => i.itemid == 100101).count);
-        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // a new login rebuilds the fight's skills: the Blue sword's is Flame Strike Lv.3
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
-        GlobalConfig.GetInstance().LoginServerPort = TestTown.Port;
-        PlayerManager.GetInstance().Uid = "hero-tests";
-        NetController.GetInstance().ConnectLoginServerForLogin();
+        TestTown.LogInAgain("hero-tests");   // a new login rebuilds the fight's skills: the Blue sword's is Flame Strike Lv.3
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600));
         SkillTreasureData skill = SkillManager.GetInstance().GetSkills().Single();
         Assert.Equal(("Flame Strike", 3, 2), (skill.Name, skill.SkillLevel, skill.SkillQuality));

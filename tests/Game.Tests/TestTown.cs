@@ -57,6 +57,17 @@ static class TestTown
         Game.Frames(5);
     }
 
+    // Logs out and in again as uid through the game's own log-in (the next scene is the game's to choose).
+    public static void LogInAgain(string uid)
+    {
+        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
+        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
+        GlobalConfig.GetInstance().LoginServerPort = Port;
+        PlayerManager.GetInstance().Uid = uid;
+        NetController.GetInstance().ConnectLoginServerForLogin();
+    }
+
     // A push of the server stand-in (no request) to the game.
     public static void Push(int id, object msg)
     {
