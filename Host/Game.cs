@@ -121,6 +121,8 @@ public static class Game
             ("UIFight/ActivityKingDefenseUI", new[] { "active=false", "hide=mSettlemenPanel,mSettlemenFaildPanel,mMagicAdditionPanel,SquadCanvas,DefenseRewardPanel",
                 "KingDefenseCanvas", "under=mSettlemenFaildPanel:FaildOkBtn" }),
             ("UIFight/ActivityKingDefenseUI/mMagicAdditionPanel", new[] { "MagicAdditionPanel", "MagicAdditionPanel.mAddNum=Add0,Add1,Add2,Add3,Add4,Add5" }),
+            ("UIFight/ActivityKingDefenseUI/DefenseRewardPanel/Scrollbar", new[] { "Scrollbar" }),
+            ("UIFight/ActivityKingDefenseUI/DefenseRewardPanel", new[] { "ScrollRect", "ScrollRect.m_VerticalScrollbar=@UIFight/ActivityKingDefenseUI/DefenseRewardPanel/Scrollbar" }),
             ("VideoReplay", new[] { "Canvas", "VideoReplay" }),
             ("VideoReplay/BackButton", new[] { "Button", "listen=Button.onClick>VideoReplay.OnBack" }),
             ("UIFight/ScoutBack", new[] { "Button", "active=false", "listen=Button.onClick>UIFight.Restart" }),

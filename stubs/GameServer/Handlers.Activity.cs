@@ -450,7 +450,7 @@ public partial class Handlers
 
     // ---- king's defense from the hub: the guard takes an attempt and starts a run
     // ---- king's defense from the flag: a difficulty (guard rows by grade, open from their castle level) takes an attempt; each
-    // wave after the first is asked for by 11407; the end gives the difficulty's defensereward row on a win
+    // wave after the first is asked for by 11407; the end gives the defensereward row of the difficulty's last wave (15th) on a win
     IEnumerable<int> KingDiffs() => Enumerable.Range(1, 99).Where(world.guardTable.Has);
     int CastleLevel() => (int)(world.buildings.First(b => b.data_id / 100 == 101).data_id % 100);
     IEnumerable<uint> KingMagics() => Enumerable.Range(1, 99).Where(world.guardItemTable.Has).Take(3).Select(i => (uint)i);
@@ -470,7 +470,7 @@ public partial class Handlers
     {
         msg_g2c_kingdefence_result rsp = new msg_g2c_kingdefence_result { charguid = world.guid, server_timestampms = world.NowMs };
         if (world.king_defenc_id == 0) { rsp.result = msg_g2c_kingdefence_result.status.no_challenge; return rsp; }
-        if (req.is_win) ActGive(world.defenseRewardTable, world.guardTable.Int((int)world.king_defenc_id, "grade"), "gaintype", "gainamount", "itemtype", "itemamount", rsp.reward_res, rsp.item);
+        if (req.is_win) ActGive(world.defenseRewardTable, world.guardTable.Int((int)world.king_defenc_id, "grade") * 100 + 15, "gaintype", "gainamount", "itemtype", "itemamount", rsp.reward_res, rsp.item);
         world.king_defenc_id = 0;
         rsp.money.AddRange(world.player.money);
         return rsp;

@@ -390,6 +390,13 @@ public class ActivityJobTests
         Assert.True(Game.Until(() => Game.Find("UIFight/ActivityKingDefenseUI/mStarDefBtn") is GameObject b && b.activeInHierarchy, 400));
         const string ui = "UIFight/ActivityKingDefenseUI/";
         Assert.Equal(("Wave 2", "Wave 1/15"), (Shown(ui + "mAttackingSideInfoPanel/mName"), Shown(ui + "ActivityKingDefenseAttackLevel")));
+        Click(ui + "RewardBtn");   // the difficulty's reward list: each wave and its gains
+        Wait(10);
+        var waves = Game.Find(ui + "DefenseRewardPanel/mGrid").GetComponentsInChildren<DefenseRewardItem>();
+        Assert.Equal(Enumerable.Range(1, 15).Select(i => ("Wave " + i, "100", "1")), waves.Select(i => (i.Title.text, i.mNum[0].text, i.mNum[1].text)));
+        Assert.Equal(1f, Game.Find(ui + "DefenseRewardPanel").GetComponent<ScrollRect>().verticalScrollbar.value);   // scrolled to wave 1
+        Click(ui + "DefenseRewardPanel/mCloseBtn");
+        Assert.False(Game.Find(ui + "DefenseRewardPanel").activeSelf);
         Wait(5);
         Click(ui + "mStarDefBtn");
         Assert.True(Game.Until(() => ActivityKingDefenseFightScriptManager.GetInstance().IsCurLevelGenerateArmyEnd(), 400));
