@@ -234,8 +234,7 @@ public static class Prefabs
         foreach (var (path, typeName, field, children) in Arrays.Concat(UpgradeRows))
         {
             var asset = Resources.Load<GameObject>(path);
-            var at = typeName.Split('/');   // "child/Type": the array's owner is a child of the prefab
-            var owner = Get(at.Length > 1 ? asset.transform.Find(string.Join("/", at[..^1])).gameObject : asset, game.GetType(at[^1]));
+            var owner = Owner(asset, typeName, game);
             var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             var element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];   // an array or a List
             var items = Array.CreateInstance(element, children.Length);
@@ -267,8 +266,7 @@ public static class Prefabs
         foreach (var (path, owner, bar) in Scrollbars)
         {
             var go = Resources.Load<GameObject>(path);
-            var at = owner == "" ? go : go.transform.Find(owner).gameObject;
-            at.GetComponent<UnityEngine.UI.ScrollRect>().horizontalScrollbar = go.transform.Find(bar).gameObject.GetComponent<UnityEngine.UI.Scrollbar>();
+            At(go, owner).GetComponent<UnityEngine.UI.ScrollRect>().horizontalScrollbar = go.transform.Find(bar).gameObject.GetComponent<UnityEngine.UI.Scrollbar>();
         }
         foreach (var (folder, table, kind) in Kinds)
         {
@@ -288,9 +286,7 @@ public static class Prefabs
                 new System.Collections.Generic.Dictionary<string, (float, string)> { [state] = (time, function) };
         foreach (var (path, type, field, value) in Values)
         {
-            var go = Resources.Load<GameObject>(path);
-            var at = type.Split('/');
-            var c = Get(at.Length > 1 ? go.transform.Find(string.Join("/", at[..^1])).gameObject : go, game.GetType(at[^1]));
+            var c = Owner(Resources.Load<GameObject>(path), type, game);
             c.GetType().GetField(field).SetValue(c, value);
         }
         foreach (var (path, child) in Rects)
@@ -316,7 +312,16 @@ public static class Prefabs
         }
         foreach (var (path, child) in Buttons) Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<UnityEngine.UI.Button>();
         foreach (var (path, child) in NoButtons)
-            PlayerLoop.Lacks(child == "" ? Resources.Load<GameObject>(path) : Resources.Load<GameObject>(path).transform.Find(child).gameObject, new[] { typeof(UnityEngine.UI.Button) });
+            PlayerLoop.Lacks(At(Resources.Load<GameObject>(path), child), new[] { typeof(UnityEngine.UI.Button) });
+    }
+
+    static GameObject At(GameObject go, string child) => child == "" ? go : go.transform.Find(child).gameObject;   // "": the root
+
+    // a prefab's component named "Class" (on its root) or "child/Class" (on that child)
+    static Component Owner(GameObject asset, string typeName, Assembly game)
+    {
+        var at = typeName.Split('/');
+        return Get(at.Length > 1 ? asset.transform.Find(string.Join("/", at[..^1])).gameObject : asset, game.GetType(at[^1]));
     }
 
     static Component Get(GameObject go, Type type) => go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
