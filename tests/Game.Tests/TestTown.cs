@@ -41,31 +41,27 @@ static class TestTown
             }
         }) { IsBackground = true }.Start();
         Assert.True(Game.Until(() => Application.loadedLevelName != "init" && Application.loadedLevelName != "loading", 600));
-        if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400),
-            "not at login: " + Application.loadedLevelName + " " + string.Join(",", Game.Roots().Select(r => r.name)));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";   // after the log-out, which reads the settings again
-        GlobalConfig.GetInstance().LoginServerPort = port;
-        PlayerManager.GetInstance().Uid = uid;
-        bool inGame = false;
-        Callback onIn = () => inGame = true;
-        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
-        NetController.GetInstance().ConnectLoginServerForLogin();
-        Assert.True(Game.Until(() => inGame, 400), "no login reply");
-        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
+        LogInAgain(uid);
         Assert.True(Game.Until(() => Application.loadedLevelName == GlobalConfig.GetInstance().MainSceneName && UIMain.GetInstance() != null, 600), "not in town");
         Game.Frames(5);
     }
 
-    // Logs out and in again as uid through the game's own log-in (the next scene is the game's to choose).
+    // Logs out (when not at the login) and in again as uid through the game's own log-in, up to the server's reply (the
+    // next scene is the game's to choose).
     public static void LogInAgain(string uid)
     {
-        MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);
-        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400));
-        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";
+        if (Application.loadedLevelName != "login") MonoSingleton<VersionManager>.GetInstance().ZhuXiaoHandler(false);   // log out
+        Assert.True(Game.Until(() => Application.loadedLevelName == "login" && Game.Find("LoginCanvas") != null, 400),
+            "not at login: " + Application.loadedLevelName + " " + string.Join(",", Game.Roots().Select(r => r.name)));
+        GlobalConfig.GetInstance().LoginServerIpv4 = "127.0.0.1";   // after the log-out, which reads the settings again
         GlobalConfig.GetInstance().LoginServerPort = Port;
         PlayerManager.GetInstance().Uid = uid;
+        bool inGame = false;
+        Callback onIn = () => inGame = true;   // added after the log-out, which clears the game's listeners
+        Messenger.AddListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
         NetController.GetInstance().ConnectLoginServerForLogin();
+        Assert.True(Game.Until(() => inGame, 400), "no login reply");
+        Messenger.RemoveListener(MessageEventType.G2CLOGIN_CHECK_OK, onIn);
     }
 
     // A push of the server stand-in (no request) to the game.
