@@ -113,6 +113,7 @@ public static class Prefabs
         ("Prefab/Canvas/SetCanvas", new[] { "MGiftBagForPanel", "MChangNamePanel", "MSetHelpView", "MChangePhotoPanel", "LanguageSelectPanel" }),
         ("Prefab/Canvas/TreasureCanvas", new[] { "mTreasureUpgradePanel", "mTreasureUpgradePanel/mEvolusuccessPanel", "mTreasureUpgradePanel/mwenhaoTopTip" }),
         ("Prefab/Control/RechargeCanvas", new[] { "rechargeDetailsView" }),
+        ("Prefab/Control/RechargeCanvasItem", new[] { "goMark", "goBanner" }),
     };
 
     // children that are UI Buttons in the prefab (the button takes the press, which would reach a panel's backdrop that
@@ -138,8 +139,8 @@ public static class Prefabs
         ("Prefab/Buildings/", "trigger", "Building"), ("Prefab/Pawn/", "modelid", "Pawn") };
 
     // the fight controllers a building's prefab doesn't hold (GetComponent answers null, as in Unity): a pawn's, a barrack's
-    // (BuildingFactory adds it), a tower's but on a tower (buildings' type 2)
-    static readonly string[] Lacks = { "AttackController", "MoveController", "SearchEnemyController", "BarrackController", "TowerController" };
+    // (BuildingFactory adds it), a tower's but on a tower (buildings' type 2), a trap's and a totem's but on their own models
+    static readonly string[] Lacks = { "AttackController", "MoveController", "SearchEnemyController", "BarrackController", "TowerController", "Pitfall", "Totem" };
 
     // animation events of a prefab's clips: prefab path, child holding the Animator, state, time (s), function
     static readonly (string path, string child, string state, float time, string function)[] ClipEvents =
@@ -147,11 +148,12 @@ public static class Prefabs
 
     // values a prefab's component holds: prefab path, class ("child/class": on a child), field, value (the tower's arrow crosses its
     // reach, 2800, in 0.4 s; the captain skill panel's book icons show the skills' cost item, captainskills' upcostitemtype, and
-    // leave a tap to the panel's own tip)
+    // leave a tap to the panel's own tip; the trigger table's model, a trap's or a totem's, holds no building level-up flag)
     static readonly (string path, string type, string field, object value)[] Values = { ("Prefab/Bullets/Effect/arrow", "ArrowBulletController", "MoveSpeed", 7000),
         ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon1/ItemSlot", "ItemId", 100201), ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon2/ItemSlot", "ItemId", 100201),
         ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon1/ItemSlot", "AddMouseEvent", false),
-        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon2/ItemSlot", "AddMouseEvent", false) };
+        ("Prefab/Canvas/CaptainCanvas", "CaptianSkillPanel/StrengthenIcon2/ItemSlot", "AddMouseEvent", false),
+        ("Prefab/Buildings/Model/trap", "Building", "LevelUpFlag", null), ("Prefab/Buildings/Model/totem", "Building", "LevelUpFlag", null) };
 
     // the same for prefabs loaded by a class not named as the prefab: prefab path, class, children
     static readonly (string path, string type, string[] children)[] HiddenOf =
@@ -196,7 +198,12 @@ public static class Prefabs
           ("Prefab/Canvas/SetCanvas", "SetCanvas", "LanguageSelectPanel", new[] { "SimplifiedChinese", "TraditionalChineseBtn", "EnglishBtn" }),
           ("Prefab/Control/TriggerListItem", "PitfallTotemBuildingPanel", "FrontGameObject", new[] { "GoBack", "BuildingIcon", "LevelNum", "BuildingName" }),
           ("Prefab/Control/TriggerListItem", "PitfallTotemBuildingPanel", "BackGameObject", new[] { "BackBuildingName", "BackBuildingLevel", "Backdescribe",
-            "BackGoFront" }) };
+            "BackGoFront" }),
+          ("Prefab/Canvas/CaptainCanvas", "CaptainInformationPanelLive", "CaptianSkillPanel/StrengthenTip", new[] { "CaptianSkillPanel/StrengthenTipText" }),
+          ("Prefab/Control/RechargeCanvasItem", "RechargeCanvasItem", "goNomal", new[] { "txtName", "imgIcon", "txtDiamod" }),
+          ("Prefab/Control/RechargeCanvasItem", "RechargeCanvasItem", "goMonBg", new[] { "txtMonName", "txtMonCardDesc" }),
+          ("Prefab/Control/RechargeCanvasItem", "RechargeCanvasItem", "goMark", new[] { "txtMark" }),
+          ("Prefab/Control/RechargeCanvasItem", "RechargeCanvasItem", "goBanner", new[] { "txtBannerDesc" }) };
 
     // Texts a prefab's child holds (a template's label): prefab path, child
     static readonly (string path, string child)[] Texts = { ("Prefab/Common/MessageBoxResourcesCanvas", "goImageSourceIcon/Num") };
@@ -277,8 +284,9 @@ public static class Prefabs
             {
                 var wo = Get(Resources.Load<GameObject>(folder + cells[column]), game.GetType("WorldObject"));
                 wo.GetType().GetField("WOType").SetValue(wo, Enum.Parse(game.GetType("WorldObjectType"), kind));
+                string holds = table != "trigger" ? "" : cells[0].StartsWith("1") ? "Pitfall" : "Totem";   // trigger ids: 1… traps, 2… totems
                 if (kind == "Building")
-                    PlayerLoop.Lacks(wo.gameObject, Lacks.Where(t => t != "TowerController" || type < 0 || cells[type] != "2").Select(game.GetType).ToArray());
+                    PlayerLoop.Lacks(wo.gameObject, Lacks.Where(t => t != holds && (t != "TowerController" || type < 0 || cells[type] != "2")).Select(game.GetType).ToArray());
             }
         }
         foreach (var (path, child, state, time, function) in ClipEvents)
@@ -287,7 +295,9 @@ public static class Prefabs
         foreach (var (path, type, field, value) in Values)
         {
             var c = Owner(Resources.Load<GameObject>(path), type, game);
-            c.GetType().GetField(field).SetValue(c, value);
+            var f = c.GetType().GetField(field);
+            if (value == null) UnityEngine.Object.DestroyImmediate((UnityEngine.Object)f.GetValue(c));   // a part the prefab doesn't hold: nor its blank child
+            f.SetValue(c, value);
         }
         foreach (var (path, child) in Rects)
             Resources.Load<GameObject>(path).transform.Find(child).gameObject.AddComponent<RectTransform>();

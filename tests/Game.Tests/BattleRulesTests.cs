@@ -166,9 +166,9 @@ public class BattleRulesTests
         Assert.True(Game.Until(() => Game.Find("UIFight/SuccessCanves/ReturnBtn") != null, 100));
         FightJobTests.Click("UIFight/SuccessCanves/ReturnBtn");
         Assert.True(Game.Until(() => Application.loadedLevelName == "map", 400));
-        FightJobTests.ToFight(0);                       // the won point is the player's now: Goblin Camp 2, a castle, a tower, a trap
+        FightJobTests.ToFight(0);                       // the won point is the player's now: Goblin Camp 2, a castle, a tower, a totem (t20010101)
         Assert.Equal(FightManagerState.PLACE_ARMY, FightManager.GetInstance().GetFightManagerState());
-        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)", "trap(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
+        Assert.Equal(new[] { "b101(Clone)", "b201(Clone)", "totem(Clone)" }, Game.Roots().Where(r => r.GetComponents<Building>().Length > 0).Select(r => r.name).OrderBy(n => n));
         Assert.Equal(2000, Game.Find("b101(Clone)").GetComponent<Attackable>().GetHp());
         Assert.DoesNotContain(FightManager.GetInstance().GetArmyDatas(), a => a.isHavePlaced);
         Assert.Empty(FightCommandRecorder.GetInstance().GetCommands());

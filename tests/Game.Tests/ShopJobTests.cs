@@ -95,7 +95,7 @@ public class ShopJobTests
         TestTown.Start("shop-tests");
         Click("MainCanvas/RechargeButton", 200);
         const string item = "RechargeCanvas(Clone)/mGridTf/RechargeCanvasItem(Clone)";
-        Assert.Equal("First purchase: double diamonds!", Shown(item + "[1]/txtBannerDesc"));
+        Assert.Equal("First purchase: double diamonds!", Shown(item + "[1]/goBanner/txtBannerDesc"));
         Click(item + "[0]/btnRecharge");
         Assert.Equal(500u, TestTown.World.player.money[0]);
         Assert.Equal("500", Shown("RechargeCanvas(Clone)/txtCurNum"));
