@@ -231,6 +231,35 @@ public class BattleRulesTests
         Assert.Equal(0, Vector3.Cross(limited - at, far - at).y / (far - at).magnitude, 2);
     }
 
+    // The castle's test attack with the player's trap on the troops' way and his totem beside the arrow tower: the totem
+    // raises the attack of its own side's buildings within its range (War Totem, impacts 1002: +10 each), not of those out
+    // of it; the first troop to come to the trap sets it off: it is gone and a troop within its reach loses 50 less its
+    // guard (100 -> 52).
+    [Fact]
+    public void ATrapHurtsTheTroopsThatComeToItAndATotemRaisesTheAttackOfTheBuildingsBesideIt()
+    {
+        TestTown.Start("battle-rules", w =>
+        {
+            w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight);
+            w.map_raids.Clear();
+            (w.trap_totems[0].is_set, w.trap_totems[0].pos_x, w.trap_totems[0].pos_y) = (1, 16, 32);
+            (w.trap_totems[2].is_set, w.trap_totems[2].pos_x, w.trap_totems[2].pos_y) = (1, 12, 10);
+        });
+        FightJobTests.ToHomeFight();
+        GameObject tower = Game.Find("b201(Clone)"), castle = Game.Find("b101(Clone)");
+        Assert.NotEmpty(tower.GetComponents<ImpactController>());
+        Assert.All(tower.GetComponents<ImpactController>(), c => Assert.Equal(1002, c.GetData().id));
+        Assert.Equal(10 * tower.GetComponents<ImpactController>().Length, tower.GetComponent<Attackable>().GetDamageData().physicalDamageAddition);
+        Assert.Empty(castle.GetComponents<ImpactController>());
+        Assert.Equal(0, castle.GetComponent<Attackable>().GetDamageData().physicalDamageAddition);
+
+        PitfallBuilding trap = Game.Find("trap(Clone)").GetComponent<Pitfall>().GetPitfallBuilding();
+        FightJobTests.PlaceAll();
+        Assert.True(Game.Until(() => Game.Find("trap(Clone)") == null, 1000));
+        Assert.True(trap.IsTriggered);
+        Assert.Contains(52, FightManager.GetInstance().GetMyArmys().Values.SelectMany(a => a.GetSoldiers()).Where(s => s != null).Select(s => s.GetComponent<Attackable>().GetHp()));
+    }
+
     static int[] UseGridSizes(int building, int path, int role)
     {
         GlobalConfig config = GlobalConfig.GetInstance();

@@ -34,6 +34,20 @@ public class FightJobTests
         Game.Frames(40);
     }
 
+    // The castle's test attack: its button opens the squad, whose attack opens the fight on the player's own buildings.
+    // The castle is tapped once the town camera's opening move is over (its end clears a drag left from a last fight).
+    internal static void ToHomeFight()
+    {
+        Game.Frames(60);
+        PlayerInput.Click(Game.Find("b101(Clone)"));
+        Game.Frames(3);
+        Click("BuildingTipCanvas/ThreeButtonNormal/AttackSelf");
+        Game.Frames(20);
+        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
+        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
+        Game.Frames(40);
+    }
+
     // Taps on the deploy zone drop the first hero, then (its button picked) the second, then the commander.
     internal static GameObject PlaceAll()
     {

@@ -309,13 +309,7 @@ public class MapJobTests
     {
         TestTown.Start("map-tests", w => { w.guide_chapters.Add((uint)GuideGroupEnum.FirstFight); w.map_raids.Clear(); });
         uint gold = world.player.money[1];
-        PlayerInput.Click(Game.Find("b101(Clone)"));
-        Game.Frames(3);
-        Click("BuildingTipCanvas/ThreeButtonNormal/AttackSelf");
-        Game.Frames(20);
-        Click("SquadBridge/SquadCanvas/ShowNowSettingPnl/BtAttack");
-        Assert.True(Game.Until(() => Application.loadedLevelName == "fight", 300));
-        Game.Frames(40);
+        FightJobTests.ToHomeFight();
         Assert.Equal(EnterMapModle.ATTACK_SELF, MapDataManager.GetInstance().GetEnterMapModle());
         Assert.Contains(Game.Roots(), r => r.name == "b101(Clone)" && r.GetComponents<Building>().Length > 0);
         Assert.Contains(Game.Roots(), r => r.activeInHierarchy && r.GetComponents<PlaceArmyArea>().Length > 0);   // the home's barracks
