@@ -247,9 +247,10 @@ public class BattleRulesTests
         });
         FightJobTests.ToHomeFight();
         GameObject tower = Game.Find("b201(Clone)"), castle = Game.Find("b101(Clone)");
-        Assert.NotEmpty(tower.GetComponents<ImpactController>());
-        Assert.All(tower.GetComponents<ImpactController>(), c => Assert.Equal(1002, c.GetData().id));
-        Assert.Equal(10 * tower.GetComponents<ImpactController>().Length, tower.GetComponent<Attackable>().GetDamageData().physicalDamageAddition);
+        ImpactController[] raised = tower.GetComponents<ImpactController>();
+        Assert.NotEmpty(raised);
+        Assert.All(raised, c => Assert.Equal(1002, c.GetData().id));
+        Assert.Equal(10 * raised.Length, tower.GetComponent<Attackable>().GetDamageData().physicalDamageAddition);
         Assert.Empty(castle.GetComponents<ImpactController>());
         Assert.Equal(0, castle.GetComponent<Attackable>().GetDamageData().physicalDamageAddition);
 
