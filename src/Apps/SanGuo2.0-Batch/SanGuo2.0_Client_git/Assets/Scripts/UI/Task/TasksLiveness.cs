@@ -139,7 +139,7 @@ public class TasksLiveness : MonoBehaviour
         {
             Vector2 temp = mList[i].anchoredPosition;
             float a = temp.x + 3;
-            mList[i].DOMoveX(a, 0.08f).SetLoops(4, LoopType.Yoyo).ChangeStartValue(mList[i].anchoredPosition.x, -1);
+            mList[i].DOAnchorPosX(a, 0.08f).SetLoops(4, LoopType.Yoyo).ChangeStartValue(mList[i].anchoredPosition, -1);
         }
     }
 
