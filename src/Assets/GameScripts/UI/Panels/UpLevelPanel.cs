@@ -459,8 +459,11 @@ public class UplevelPanel : UIPanel {
                 mConsumeText[j].text = "0";
             }
             mConsumeObj[j].SetActive(true);
-            mConsumeImg[j].spriteName = resourceTable.GetString(mData.UpCostresourceType[j], "icon_bg");
-            TextCostNames[j].text= resourceTable.GetString(mData.UpCostresourceType[j], "name");
+            if (j < mData.UpCostresourceType.Length)
+            {
+                mConsumeImg[j].spriteName = resourceTable.GetString(mData.UpCostresourceType[j], "icon_bg");
+                TextCostNames[j].text= resourceTable.GetString(mData.UpCostresourceType[j], "name");
+            }
         }
     }
 
