@@ -110,9 +110,10 @@ public class PromotionCanvas : UIPanel {
         }
         mPreTabId = mCurTabId;
         mCurTabId = data.ID;
-        if (mPreTabId != -1)
+        PromotionViewBse preView = null;
+        if (mPreTabId != -1 && mPromotionViewDic.TryGetValue(mPreTabId, out preView))
         {
-            mPromotionViewDic[mPreTabId].gameObject.SetActive(false);
+            preView.gameObject.SetActive(false);
         }
        
         //发协议获取运营活动基本信息
@@ -130,9 +131,10 @@ public class PromotionCanvas : UIPanel {
         }
         viewBase.Data = data;
         viewBase.gameObject.SetActive(true);
-        if (mPreTabId!=-1)
+        PromotionViewBse preView = null;
+        if (mPreTabId!=-1 && mPromotionViewDic.TryGetValue(mPreTabId, out preView))
         {
-            mPromotionViewDic[mPreTabId].gameObject.SetActive(false);
+            preView.gameObject.SetActive(false);
         }
         mCurTabId = data.ID;
         Messenger.Broadcast("UPDATA_PROMOINTION_TIP");
