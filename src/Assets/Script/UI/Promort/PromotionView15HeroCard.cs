@@ -44,6 +44,7 @@ public class PromotionView15HeroCard : MonoBehaviour
             go.transform.SetParent(goStar.transform.parent, false);
             mCacheList.Add(go);
         }
+        goStar.SetActive(false);
         EventTriggerManager.SetClickHandler(gameObject, OnClickThis);
     }
 
