@@ -49,9 +49,9 @@ public class PromotionView_17 : PromotionViewBse
         {
             SetListData(data.TaskDic);
         }
-        int deletTime = (int)data.CloseTime[0];
-        int curTime = (int)ServerTimer.GetInstance().GetServerTime();
-        int time = Mathf.Max((deletTime * 1000 - curTime), 0);
+        long deletTime = (long)data.CloseTime[0];
+        long curTime = (long)ServerTimer.GetInstance().GetServerTime();
+        long time = System.Math.Max((deletTime * 1000 - curTime), 0L);
         txtTime.text = Util.GetNeedTimeStr((ulong)time);
         txtNumber.text = Lang.GetUIString(219083) + data.Process;
         ShowList();
