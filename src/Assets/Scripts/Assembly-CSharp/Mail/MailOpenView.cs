@@ -356,7 +356,7 @@ public class MailOpenView : MonoBehaviour
         }
         else
         {
-            sContent = ctxs[1];
+            sContent = ctxs.Length > 1 ? ctxs[1] : ctxs[0];
             sSender = mData.Msg.sender;
             sTitle = mData.Msg.title;
         }
