@@ -45,5 +45,6 @@ public class StoneBulletController : MonoBehaviour
     public void Init()
     {
         DistanceToTarget = Vector3.Distance(transform.position, mBullet.GetCurrentTargetPosition());
+        mLastOffset = Vector3.zero;
     }
 }
