@@ -237,18 +237,20 @@ public class Building :
 
     void ActivityKingDefenseLevelSwitch()
     {
-        Destroy(BaseBuildingSubHPEffect);
-        Destroy(mExplodeEffectGameObject);
-        Destroy(mDestroyedModelGameObject);
-
-        for( int i = 0; i < mSkillPowerEffects.Count; ++i )
-        {
-            Destroy(mSkillPowerEffects[i]);
-        }
-
-        mSkillPowerEffects.Clear();
-
         Attackable attackable = gameObject.GetComponent<Attackable>();
+        if (attackable == null || attackable.GetHp() <= 0)
+        {
+            Destroy(BaseBuildingSubHPEffect);
+            Destroy(mExplodeEffectGameObject);
+            Destroy(mDestroyedModelGameObject);
+
+            for( int i = 0; i < mSkillPowerEffects.Count; ++i )
+            {
+                Destroy(mSkillPowerEffects[i]);
+            }
+
+            mSkillPowerEffects.Clear();
+        }
         if (attackable == null)
         {
             return;
