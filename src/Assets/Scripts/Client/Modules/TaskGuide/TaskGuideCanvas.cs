@@ -45,7 +45,7 @@ public class TaskGuideCanvas : MonoBehaviour
                         {
                             if (mData == null)
                                 return;
-                            Transform tfchild = gameObjectHandle1.transform.GetChild(0);
+                            Transform tfchild = (gameObjectHandle1 != null && gameObjectHandle1.transform.childCount > 0) ? gameObjectHandle1.transform.GetChild(0) : null;
                             if (tfchild == null)
                             {
                                 OnDispose();
@@ -188,6 +188,8 @@ public class TaskGuideCanvas : MonoBehaviour
             mData.CurGo = Common.Base.MonoSceneSingleton<UIMap>.GetInstance().mKingDefBtn;
         else if (type == TaskGuideType2.Big_Map_Journal)
             mData.CurGo = Common.Base.MonoSceneSingleton<UIMap>.GetInstance().BtLog.gameObject;
+        else if (type == TaskGuideType2.Game_of_Thrones)
+            mData.CurGo = Common.Base.MonoSceneSingleton<UIMap>.GetInstance().BtForces;
         Vector3 srceenPos = Common.Base.MonoSceneSingleton<UICamera>.GetInstance().GetCamera().WorldToScreenPoint(mData.CurGo.transform.position);
         Vector2 localPosition;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(tf, srceenPos, canvas.worldCamera, out localPosition);
