@@ -17,6 +17,7 @@ public class MessageBoxCanvasController : MonoBehaviour
     {
         if (string.IsNullOrEmpty(context))
         {//防止 空了
+            mHandler = handler;
             OnSubmit(true);
             return;
         }
