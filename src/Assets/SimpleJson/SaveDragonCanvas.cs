@@ -185,7 +185,7 @@ public class SaveDragonCanvas : UIPanel
 
             if (msg_from_server.add_item != null)
             {
-                ItemManager.GetInstance().GetSpecialItem(msg_from_server.add_item.itemid).AddItemCount(1);
+                ItemManager.GetInstance().GetSpecialItem(msg_from_server.add_item.itemid).AddItemCount((int)msg_from_server.add_item.count);
                 ItemManager.GetInstance().GetSpecialItem(msg_from_server.add_item.itemid).isNesItem = msg_from_server.add_item.isnew;
             }
             PlayerManager.GetInstance().SaveDragonBeginTime = 0;

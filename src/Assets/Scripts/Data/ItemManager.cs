@@ -61,7 +61,7 @@ public class ItemManager: Singleton<ItemManager>
         bool bIsPlayAudio = false;
         ItemData data = GetSpecialItem(items.itemid);
         data.isNesItem = isNew;
-        data.AddItemCount(1);
+        data.AddItemCount((int)items.count);
 
         if (bIsPlayAudio == true)
         {
