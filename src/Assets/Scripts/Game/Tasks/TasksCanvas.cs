@@ -103,7 +103,7 @@ public class TasksCanvas : UIPanel
         int count = Singleton<TaskManager>.GetInstance().GetComplteteNum(TasksCanvasTab.ACHIEVEMENT);
         mTaskOpenLevelLimit = int.Parse(Singleton<TableDataManager>.GetInstance().shareconfigTable.GetString(100081, "value"));
         mCurTab = TasksCanvasTab.NONE;
-        if (count == 0)
+        if (count == 0 && mTaskOpenLevelLimit <= Singleton<PlayerData>.GetInstance().GetBaseBuildingLevel())
         {
             BtnAchievement.GetComponent<UIButtonSignal>().OnSelectThisOne();
             this.OnBtnTaskClick(null, null);
