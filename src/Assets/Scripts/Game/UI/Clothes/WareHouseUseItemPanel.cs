@@ -421,7 +421,7 @@ public class WareHouseUseItemPanel : UIPanel
         for (int i = 0; i < mItemData.necessarypropsid.Length; i++)
         {
             if (mItemData.necessarypropnum[i] != -1 &&
-                Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(mItemData.itemID) < mItemData.necessarypropnum[i])
+                Singleton<ItemManager>.GetInstance().GetSpecialItemNumber(mItemData.necessarypropsid[i]) < mItemData.necessarypropnum[i])
             {
                 return false;
             }
