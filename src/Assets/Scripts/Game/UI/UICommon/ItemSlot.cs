@@ -88,6 +88,8 @@ public class ItemSlot : MonoBehaviour
 
     string mDesc;
 
+    int mNum;
+
     /// <summary>
     /// 初始化道具单元格
     /// </summary>
@@ -245,7 +247,7 @@ public class ItemSlot : MonoBehaviour
         {
             if (txtNum != null)
             {
-                return int.Parse(txtNum.text);
+                return mNum;
             }
             return 0;
         }
@@ -259,6 +261,7 @@ public class ItemSlot : MonoBehaviour
                 }
                 
                 txtNum.text = value <= 0 ? string.Empty : UIHellper.ConvertInt(value);
+                mNum = value;
             }
         }
     }
