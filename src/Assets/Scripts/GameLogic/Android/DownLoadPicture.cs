@@ -95,7 +95,6 @@ public class DownLoadPicture : MonoSingleton<DownLoadPicture>
     public void ShareToNet(int id)
     {
         LoadImgByID(id, string.Empty, ShareWhenLoadOver);
-        LoadImgByID(id, string.Empty, ShareWhenLoadOver);
     }
 
     void ShareWhenLoadOver()
