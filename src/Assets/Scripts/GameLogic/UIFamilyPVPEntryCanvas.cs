@@ -1046,14 +1046,16 @@ public class UIFamilyPVPEntryCanvas : UIPanel
 
 	string GetLocalTimeStr(int utcStartDay, int utcStartHour, int utcEndDay, int utcEndHour)
 	{
-		TimeSpan tzOffset = TimeZone.CurrentTimeZone.GetUtcOffset(new System.DateTime(1970, 1, 1));
+		TimeSpan tzOffset = TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now);
+		int offsetHours = (int)Math.Floor(tzOffset.TotalHours);
+		int offsetMinutes = (int)Math.Round(tzOffset.TotalMinutes) - offsetHours * 60;
 
 		string formatStr = Lang.GetUIString(217945);
 
 		string day1Str = null;
 		string day2Str = null;
 
-		utcStartHour += tzOffset.Hours;
+		utcStartHour += offsetHours;
 		if (utcStartHour >= 24)
 		{
 			utcStartHour -= 24;
@@ -1066,9 +1068,9 @@ public class UIFamilyPVPEntryCanvas : UIPanel
 		}
 
 		day1Str = Util.GetWeekString(((utcStartDay + tzOffset.Days)%7 + 7)%7) + " ";
-		day1Str += utcStartHour.ToString() + ":" + (tzOffset.Minutes != 0 ? tzOffset.Minutes.ToString() : "00");
+		day1Str += utcStartHour.ToString() + ":" + (offsetMinutes != 0 ? offsetMinutes.ToString() : "00");
 
-		utcEndHour += tzOffset.Hours;
+		utcEndHour += offsetHours;
 		if (utcEndHour >= 24)
 		{
 			utcEndHour -= 24;
@@ -1081,7 +1083,7 @@ public class UIFamilyPVPEntryCanvas : UIPanel
 		}
 
 		day2Str = Util.GetWeekString(((utcEndDay + tzOffset.Days)%7 + 7)%7) + " ";
-		day2Str += utcEndHour.ToString() + ":" + (tzOffset.Minutes != 0 ? tzOffset.Minutes.ToString() : "00");
+		day2Str += utcEndHour.ToString() + ":" + (offsetMinutes != 0 ? offsetMinutes.ToString() : "00");
 
 		return string.Format(formatStr, day1Str, day2Str);
 	}
