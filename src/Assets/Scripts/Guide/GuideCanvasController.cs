@@ -2,6 +2,7 @@ using UnityEngine;
 using Common.Base;
 using UnityEngine.UI;
 using Common.Tools;
+using System.Globalization;
 /// <summary>
 /// 引导UI控制器（箭头、文字）
 /// </summary>
@@ -178,41 +179,42 @@ public class GuideCanvasController : MonoSingleton<GuideCanvasController>
 					}
 					else
 					{
+						CharacterImage.gameObject.SetActive(true);
 						CharacterImage.SetNativeSize();
 					}
 				}
 				else if(tempstr[0] == "isx")
 				{
-					isScale.x = float.Parse(tempstr[1]);
+					isScale.x = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 					
 				}
 				else if(tempstr[0] == "isy")
 				{
-					isScale.y = float.Parse(tempstr[1]);
+					isScale.y = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "ipx")
 				{
-					ipPos.x = float.Parse(tempstr[1]);
+					ipPos.x = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "ipy")
 				{
-					ipPos.y = float.Parse(tempstr[1]);
+					ipPos.y = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "wsx")
 				{
-					wsScale.x = float.Parse(tempstr[1]);
+					wsScale.x = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "wsy")
 				{
-					wsScale.y = float.Parse(tempstr[1]);
+					wsScale.y = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "wpx")
 				{
-					wpPos.x = float.Parse(tempstr[1]);
+					wpPos.x = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "wpy")
 				{
-					wpPos.y = float.Parse(tempstr[1]);
+					wpPos.y = float.Parse(tempstr[1], CultureInfo.InvariantCulture);
 				}
 				else if(tempstr[0] == "wimg")
 				{
