@@ -31,7 +31,7 @@ public class HeartBeatManager : Common.Base.MonoSingleton<HeartBeatManager>
     {
         if (mTimerID1 == 0)
         {
-            TimerManager.AddTimer(0, 1000, new Action(HeartBeat));
+            mTimerID1 = TimerManager.AddTimer(0, 1000, new Action(HeartBeat));
             NetMsgQueue.AddHandler(20000, new EventHandler(OnHeartBeat));
         }
 
