@@ -622,7 +622,7 @@ public class FamilyManager : Singleton<FamilyManager>
             if (techIntArr[0] == (int)eEfficaciesType.FML_TECH_EFF_ROB)//如果这个家技能是增加抢夺
             {
                 addRate = TableDataManager.GetInstance().family_technologyTable.GetIntArray(
-                (int)mFamilyTechDatas[i].char_tech_id, "tech_propety")[0];
+                (int)mFamilyTechDatas[i].char_tech_id, "tech_propety")[1];
                 break;
             }
         }
