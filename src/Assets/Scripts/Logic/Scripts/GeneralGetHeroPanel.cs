@@ -211,6 +211,7 @@ public class GeneralGetHeroPanel : UIPanel
     {
         if (ifCanClose)
         {
+            ifCanClose = false;
             transform.DOScale(0f, 0.3f).OnComplete(DoCloseThis);
         }
     }
