@@ -49,10 +49,12 @@ public class PitfallTotemBuildingPanel : MonoBehaviour
         if (this.mMapBuilding.type == MapBuildingType.Flag &&PlayerData.GetInstance().GetAlreadyPlacedPitfallNum() >= totemAndTrapInt[0])
         {
             MonoSceneSingleton<AlertMessage>.GetInstance().ShowAlert(Lang.GetUIString(211310), MessageAlertType.CENTRE);
+            return;
         }
         else if (this.mMapBuilding.type == MapBuildingType.Snare && PlayerData.GetInstance().GetAlreadyPlacedTotemNum() >= totemAndTrapInt[1])
         {           
             MonoSceneSingleton<AlertMessage>.GetInstance().ShowAlert(Lang.GetUIString(211310), MessageAlertType.CENTRE); 
+            return;
         }
         if (SceneConfig.GetInstance().GetSceneType() == SceneType.MapEditor)
         {
