@@ -131,6 +131,7 @@ public class BuildingManager : MonoSceneSingleton<BuildingManager>
 
         if (!mNormalBuildings.ContainsKey((int)MsgInfo.buildId) || mNormalBuildings[(int)MsgInfo.buildId] == null)
         {
+            LockCanvasManager.GetInstance().UnlockScreen();
             return;
         }
 
