@@ -1632,6 +1632,11 @@ public class UIHellper
                 o.type = GetObjType.Treasure;
 
                 var tempInt = treasureList[i].treasureid;
+                if (tdic.ContainsKey(tempInt))
+                {
+                    tdic[tempInt].num++;
+                    continue;
+                }
                 o.name = treasureTable.GetString(tempInt, "name");
                 o.Icon = treasureTable.GetString(tempInt, "icon");
                 o.grade = treasureList[i].qt;
@@ -1750,7 +1755,14 @@ public class UIHellper
                     o.Icon = tTListTable.GetString((int)tt.dataid, "mailhead");
                     o.grade = -1;
                     o.num = 1;
-                    tdic.Add(o.dataID, o);
+                    if (tdic.ContainsKey(tempInt))
+                    {
+                        tdic[tempInt].num++;
+                    }
+                    else
+                    {
+                        tdic.Add(o.dataID, o);
+                    }
 
                 }
             }
@@ -1872,7 +1884,7 @@ public class UIHellper
 
         for (var i = 0; i < shadows.Length; i++)
         {
-            if (shadows[i].GetType() != v_Outline.GetType())
+            if (v_Outline == null || shadows[i].GetType() != v_Outline.GetType())
             {
                 v_Shadow = shadows[i];
                 break;
@@ -1926,7 +1938,7 @@ public class UIHellper
         }
 
 
-        if (v_Outline != null && v_OutlineColor != "&")
+        if (v_Outline != null && v_OutlineColor != "&" && !string.IsNullOrEmpty(v_OutlineColor))
         {
             string huifu = v_OutlineColor;
             var currentColor = v_Outline.effectColor;
@@ -1942,7 +1954,7 @@ public class UIHellper
             v_Outline.effectDistance = currentX;
         }
 
-        if (v_Shadow != null && v_ShadowColor != "&")
+        if (v_Shadow != null && v_ShadowColor != "&" && !string.IsNullOrEmpty(v_ShadowColor))
         {
             string huifu = v_ShadowColor;
 
