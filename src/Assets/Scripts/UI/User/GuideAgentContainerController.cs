@@ -46,6 +46,7 @@ public class GuideAgentContainerController : MonoBehaviour {
 
     void OnNotify(GuideStepInfo id, int index)
     {
+        ifOpen = true;
         // 根据传入的 id 和 本脚本的 ID 列表对比
         // 当id号和本脚本ID列表有相同值时，执行箭头显示提示等操作
         for (int i = 0; i < Ids.Length; i++)
