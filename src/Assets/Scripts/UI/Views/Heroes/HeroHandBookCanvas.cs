@@ -125,12 +125,13 @@ public class HeroHandBookCanvas : UIPanel
         }
 
         int maxQuality = 6;
-        for (int i = 0; i < grades.Count; i++)
+        for (int i = 0; i < RedPonits.Length; i++)
         {
-            if (grades[i] > 0)
+            int count;
+            if (grades.TryGetValue(i, out count) && count > 0)
             {
                 RedPonits[i].gameObject.SetActive(true);
-                RedPointNums[i].text = grades[i].ToString();
+                RedPointNums[i].text = count.ToString();
                 maxQuality = i;
             }
             else
