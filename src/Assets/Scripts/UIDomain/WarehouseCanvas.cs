@@ -224,7 +224,7 @@ public class WarehouseCanvas : UIPanel
 					WarehouseListItem.transform.SetParent(this.ListContainer.transform);
 					WarehouseListItem.transform.localScale = Vector3.one;
 					WarehouseListItem.transform.localPosition = new Vector3(WarehouseListItem.transform.localPosition.x, WarehouseListItem.transform.localPosition.y, 0f);
-					WarehouseListItem.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+					WarehouseListItem.transform.localRotation = Quaternion.identity;
 					if (item.itemID == this.mChooseData.itemID && item.type != ItemType.GET_EMPTY)
 					{
 						WarehouseListItem.GetComponent<WarehouseListItem>().ChoseNode.SetActive(true);
