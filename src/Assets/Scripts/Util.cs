@@ -87,7 +87,7 @@ public class Util
         }
         if (tempheroID % 100 == 1)
             if (Digit == -1)
-                return (var / 10) * 10;
+                return (((int)var) / 10) * 10;
             else
                 return var;
         if (Digit != -1)
@@ -188,7 +188,7 @@ public class Util
             GLogger.LogErrInfo("jdoe","索引长度不能小于1");
             return string.Empty;
         }
-        if (System.Text.Encoding.UTF8.GetByteCount(str) < (startIndex + 1 + len))
+        if (System.Text.Encoding.UTF8.GetByteCount(str) < (startIndex + len))
         {
             return str;
         }
@@ -716,7 +716,7 @@ public class Util
         ScreenPos.x *= MonoUtil.GetInstance().GetExpandFactor();
         ScreenPos.y = ScreenPos.y - Screen.height / 2f;
         ScreenPos.y *= MonoUtil.GetInstance().GetExpandFactor();
-        float addOffsetY = TgtNewScale.y;
+        float addOffsetY = uiOffsetY * TgtNewScale.y;
         ScreenPos.y += addOffsetY;
         ScreenPos.z = 0f;
 
