@@ -68,12 +68,14 @@ public class PubShowGetHeroView : UIPanel
         if (mCanCloseHeroInfo)
         {
             ClosePanel(null, null);
+            this.OnCloseHeroGetHeroInfoPanel(go, eventData);
         }
     }
 
     public void Init(List<PubShowGetHeroViewItemVo> list, Callback callback)
     {
         this.mCanCloseHeroInfo = false;
+        this.mCallBack = callback;
         TextClickPmt.DOFade(0, 0.9f).OnComplete(DoFlicker);
 
         GameObject prefab = Util.LoadResource<GameObject>("Prefab/Control/ShowGetHeroViewItem");
