@@ -441,7 +441,7 @@ public class DebrisComposePanel : UIPanel
     {
         for (int i = 0; i < mItemData.necessarypropsid.Length; i++)
         {
-            if (mItemData.necessarypropnum[i] != -1 && ItemManager.GetInstance().GetSpecialItemNumber(mItemData.itemID) < mItemData.necessarypropnum[i] * composeCount)
+            if (mItemData.necessarypropnum[i] != -1 && ItemManager.GetInstance().GetSpecialItemNumber(mItemData.necessarypropsid[i]) < mItemData.necessarypropnum[i] * composeCount)
                 return false;
         }
         return true;
