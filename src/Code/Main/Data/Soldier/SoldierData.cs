@@ -139,7 +139,9 @@ using Common.Base;
         //升级剩余的时间
         public ulong GetLevelUpLeftTimeMis()
         {
-            return (ulong)upLevelStartTime + (ulong)upgradingtime - ServerTimer.GetInstance().GetServerTime();
+            ulong endTime = (ulong)upLevelStartTime + (ulong)upgradingtime;
+            var now = ServerTimer.GetInstance().GetServerTime();
+            return endTime > now ? endTime - now : 0UL;
         }
 
         //为了能与之前怪物的表结构复用，单位包含怪物的ModelData
