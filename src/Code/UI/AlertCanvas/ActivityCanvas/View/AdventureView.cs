@@ -14,6 +14,7 @@ public class AdventureView : MonoBehaviour
     public AdventureChooseView adventureChooseView;
 
     private List<AdventureViewItem> mCacheList;
+    private bool[] mRightTime = new bool[3];
 
     public void Show(uint hero_times, uint trea_times, uint trap_times, ulong time)
     {
@@ -72,6 +73,24 @@ public class AdventureView : MonoBehaviour
             }
             vo2.CallBack = OnClickItem;
             mCacheList[2].Init(vo2);
+            mRightTime[0] = vo.RightTime;
+            mRightTime[1] = vo1.RightTime;
+            mRightTime[2] = vo2.RightTime;
+        }
+        else
+        {
+            if (mRightTime[0])
+            {
+                times += hero_times;
+            }
+            if (mRightTime[1])
+            {
+                times += trap_times;
+            }
+            if (mRightTime[2])
+            {
+                times += trea_times;
+            }
         }
         mCacheList[0].Init((int)hero_times);
         mCacheList[1].Init((int)trap_times);
