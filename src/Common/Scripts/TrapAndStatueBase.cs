@@ -41,7 +41,7 @@ public class TrapAndStatueBase : MapBuilding
     {
         get
         {
-            int level = dataId % 100;
+            int level = dataId % 10000 / 100;
             return level;
         }
     }
