@@ -286,6 +286,7 @@ public class AStar : MonoBehaviour {
             IterationNeighbourForAirObject(CurGrid);
 
             if (NumberOfItems <= 1) {
+                SetTargetBuildingBlock(targetBuilding, true);
                 return false;
             }
             
@@ -331,6 +332,7 @@ public class AStar : MonoBehaviour {
             IterationNeighbourForNormal(CurGrid);
 
             if (NumberOfItems <= 1) {
+                SetTargetBuildingBlock(targetBuilding, true);
                 return false;
             }
 
