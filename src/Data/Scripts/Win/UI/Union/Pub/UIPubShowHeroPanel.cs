@@ -187,7 +187,7 @@ public class UIPubShowHeroPanel :UIPanel
                 result.RemoveAt(index);
             }
 
-            arr.Insert(random.Next(5, arr.Count), result[0]);
+            arr.Insert(random.Next(Math.Min(5, arr.Count), arr.Count), result[0]);
             result.Clear();
             result = arr;
         }
