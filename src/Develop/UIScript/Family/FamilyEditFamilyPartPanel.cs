@@ -45,7 +45,7 @@ public class FamilyEditFamilyPartPanel : UIPanel
         mDoneCallback = doneCallback;
         FamilyData data = Singleton<FamilyManager>.GetInstance().GetFamilyData();
         InputName.gameObject.SetActive(!data.ifInFamily);
-        mPhotoId = data.ifInFamily ? data.photo_id : 0;
+        mPhotoId = data.ifInFamily ? data.photo_id : 10201;
         if (data.ifInFamily)
         {
             InputDeclaration.text = data.declaration;
