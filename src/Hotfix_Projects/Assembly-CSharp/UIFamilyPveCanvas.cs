@@ -149,8 +149,15 @@ public class UIFamilyPveCanvas : UIPanel
 
 	private void RefreshBox()
 	{
+		FamilyPVEFightData pveFightNowData = Singleton<FamilyPveManager>.GetInstance().GetPveFightNowData();
+		int dataIndex = -1;
 		for (int i = 0; i < mFamilyRewardBox.Count; i++)
 		{
+			dataIndex++;
+			while (pveFightNowData.RewardIntegral[dataIndex] < 0)
+			{
+				dataIndex++;
+			}
 			FamilyRewardBoxState boxState = FamilyRewardBoxState.NONE;
 			if (Singleton<FamilyPveManager>.GetInstance().NowScore < mFamilyRewardBox[i].GetScore())
 			{
@@ -160,7 +167,7 @@ public class UIFamilyPveCanvas : UIPanel
 			{
 				boxState = ((!Singleton<FamilyPveManager>.GetInstance().GetRewardID.Contains((uint)mFamilyRewardBox[i].GetRewardID())) ? FamilyRewardBoxState.CAN_RECEIVE : FamilyRewardBoxState.RECEIVE_END);
 			}
-			mFamilyRewardBox[i].Init(boxState, mFamilyRewardBox[i].GetScore(), mFamilyRewardBox[i].GetRewardID(), i, InitRewardInfo);
+			mFamilyRewardBox[i].Init(boxState, mFamilyRewardBox[i].GetScore(), mFamilyRewardBox[i].GetRewardID(), dataIndex, InitRewardInfo);
 		}
 	}
 
