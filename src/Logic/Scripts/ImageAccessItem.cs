@@ -14,13 +14,13 @@ public class ImageAccessItem : MonoBehaviour
     void Start()
     {
         EventTriggerManager.SetClickHandler(ButtonGo.gameObject, OnButtonGoClick);
-        EventTriggerManager.SetClickHandler(ButtonGo.gameObject, OnButtonLockClick);
+        EventTriggerManager.SetClickHandler(ButtonLock.gameObject, OnButtonLockClick);
     }
 
     void OnDestroy()
     {
         EventTriggerManager.SetClickHandler(ButtonGo.gameObject, null);
-        EventTriggerManager.SetClickHandler(ButtonGo.gameObject, null);
+        EventTriggerManager.SetClickHandler(ButtonLock.gameObject, null);
     }
 
     void OnButtonLockClick(GameObject go, UnityEngine.EventSystems.PointerEventData eventData)
