@@ -71,7 +71,7 @@ public class LockCanvasManager : Singleton<LockCanvasManager>
 
     public bool IsScreenLook()
     {
-        return mLockCanvas != null;
+        return mLockCanvas != null && mLockCanvas.activeSelf;
     }
 
 
