@@ -78,7 +78,7 @@ public class SquadCommandItem : MonoBehaviour {
             float diedTimeSeconds = mCommData.diedTime;
             float timeDuration = mCommData.RecoverTime;
             float RecoverySeconds = diedTimeSeconds + timeDuration;
-            float surRecoverymaxSeconds = RecoverySeconds - ServerTimer.GetInstance().GetServerTime();
+            float surRecoverymaxSeconds = Mathf.Max(0f, RecoverySeconds - ServerTimer.GetInstance().GetServerTime());
             ReliveSlider.value = 1f - surRecoverymaxSeconds / timeDuration;
             TextReliveLeftTime.text = Util.GetNeedTimeStr((ulong)surRecoverymaxSeconds);
         }
@@ -91,7 +91,7 @@ public class SquadCommandItem : MonoBehaviour {
             long diedTimeSeconds = mCommData.diedTime;
             long timeDuration = mCommData.RecoverTime;
             long RecoverySeconds = diedTimeSeconds + timeDuration;
-            long surRecoverymaxSeconds = RecoverySeconds - (long)ServerTimer.GetInstance().GetServerTime();
+            long surRecoverymaxSeconds = Math.Max(0L, RecoverySeconds - (long)ServerTimer.GetInstance().GetServerTime());
             ReliveSlider.value = 1f - ((float)surRecoverymaxSeconds / (float)timeDuration);
             TextReliveLeftTime.text = Util.GetNeedTimeStr((ulong)surRecoverymaxSeconds);
         }
