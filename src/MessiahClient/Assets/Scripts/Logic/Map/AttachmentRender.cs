@@ -104,7 +104,7 @@ public class AttachmentRender : MonoBehaviour
     #region show_can_click_tip/消失需要刷新//有或无的时机
     private void JudgeIfNeedShowCanClickTip(ShowCanClickType pCanClickType = ShowCanClickType.All)
     {
-        if (SceneConfig.GetInstance().GetSceneType() != SceneType.Main)
+        if (SceneConfig.GetInstance().GetSceneType() != SceneType.Main || BuildingComponent.GetBuildingData() == null)
             return;
         ShowCanClickType tmpType = ShowCanClickType.None;
         if (BuildingComponent.GetBuildingData().CreateableType == MapBuildingCreateableType.NeiZhengDaTing)
@@ -269,7 +269,7 @@ public class AttachmentRender : MonoBehaviour
             SetInputTotemOrPitfallQualityPanelPos();
         }
         SetRemainTimeProgressPos();
-        if (BuildingComponent.GetBuildingData().type == MapBuildingType.Barrack)
+        if (BuildingComponent.GetBuildingData() != null && BuildingComponent.GetBuildingData().type == MapBuildingType.Barrack)
             SetBarrackGenerateProgressPos();
         SetShowCanClickTipTransform();
     }
@@ -286,7 +286,7 @@ public class AttachmentRender : MonoBehaviour
             SetInputTotemOrPitfallQualityPanelPos();
         }
         SetRemainTimeProgressPos();
-        if (BuildingComponent.GetBuildingData().type == MapBuildingType.Barrack)
+        if (BuildingComponent.GetBuildingData() != null && BuildingComponent.GetBuildingData().type == MapBuildingType.Barrack)
             SetBarrackGenerateProgressPos();
         SetShowCanClickTipTransform();
     }
@@ -505,7 +505,7 @@ public class AttachmentRender : MonoBehaviour
         }
         mPassTimeFormLastRefresh = 0;
 
-        if (BuildingComponent != null && BuildingComponent.GetBuildingData().type != MapBuildingType.Flag && BuildingComponent.GetBuildingData().type != MapBuildingType.Snare)
+        if (BuildingComponent != null && BuildingComponent.GetBuildingData() != null && BuildingComponent.GetBuildingData().type != MapBuildingType.Flag && BuildingComponent.GetBuildingData().type != MapBuildingType.Snare)
             RefreshBuildingRemainTime();
         if (BuildingComponent != null && BuildingComponent.GetBuildingData() != null && BuildingComponent.GetBuildingData().type == MapBuildingType.Barrack //是兵营
             && mBarrackControllerComponent.IsHeroGenerating() && SceneConfig.GetInstance().GetSceneType() == SceneType.Fight//正在生产英雄
@@ -1700,6 +1700,10 @@ public class AttachmentRender : MonoBehaviour
             return true;
         }
         if (((G2.XIndex + Dimension2X - 1) >= G1.XIndex) && ((G2.XIndex + Dimension2X - 1) <= (G1.XIndex + Dimension1X - 1)) && (G2.ZIndex >= G1.ZIndex) && (G2.ZIndex <= (G1.ZIndex + Dimension1Z - 1)))
+        {
+            return true;
+        }
+        if ((G1.XIndex < (G2.XIndex + Dimension2X)) && (G2.XIndex < (G1.XIndex + Dimension1X)) && (G1.ZIndex < (G2.ZIndex + Dimension2Z)) && (G2.ZIndex < (G1.ZIndex + Dimension1Z)))
         {
             return true;
         }
