@@ -197,17 +197,19 @@ public class FightCommandPlayer:Common.Base.MonoSingleton<FightCommandPlayer>
             }
             else
             {
-                if (nType == 1)
+                if (Util.GetHighestBitOfPitfallOrTotemID((int)info.dataId) == 1)
                 {
                     building = new PitfallBuilding();
                     building.InitById((int)info.buildingId, (int)info.dataId);
                 }
-                else if (nType == 2)
+                else if (Util.GetHighestBitOfPitfallOrTotemID((int)info.dataId) == 2)
                 {
                     building = new TotemBuilding();
                     building.InitById((int)info.buildingId, (int)info.dataId);
                 }
             }
+            if (building == null)
+                continue;
             building.GridPosIndexForPlace.XIndex = info.posX;
             building.GridPosIndexForPlace.ZIndex = info.posY;
             mBuildingInfo.Add(building);
