@@ -172,6 +172,10 @@ public class ChancelChoosePanel : UIPanel {
             TextSelectedChancelDes.text = pData.GetChancelDes();
             TextSelectedChancelQuality.text = UIHellper.GetStrQualityNameOnGrade((QualityEnum)pData.GetGrade());
             TextSelectedChancellName.text = pData.GetChancelName();
+            for (int i = 0; i < TextAtributes.Length; i++)
+            {
+                TextAtributes[i].text = "";
+            }
             if (TextAtributes.Length == pData.GetImpactDes().Count)
             {
                 for (int i = 0; i < TextAtributes.Length; i++)

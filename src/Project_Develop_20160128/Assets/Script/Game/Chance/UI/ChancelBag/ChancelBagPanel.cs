@@ -189,6 +189,10 @@ public class ChancelBagPanel : UIPanel
                 TextSelectedChancellName.text = cD.GetChancelName();
                 TextSelectedChancelQuality.text = UIHellper.GetStrQualityNameOnGrade((QualityEnum)cD.GetGrade());
                 TextSelectedChancelDes.text = cD.GetChancelDes();
+                for(int i = 0;i<TextAtributes.Length;i++)
+                {
+                    TextAtributes[i].text = "";
+                }
                 for(int i = 0;i<cD.property.Count;i++)
                 {
                     TextAtributes[i].text = cD.GetImpactDes()[i];
