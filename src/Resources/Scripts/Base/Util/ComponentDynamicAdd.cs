@@ -13,6 +13,10 @@ public class ComponentDynamicAdd : MonoBehaviour {
             {
                 type = System.Type.GetType(ComponentNames[i]);
             }
+            else
+            {
+                type = System.Type.GetType(ComponentNames[i]);
+            }
             gameObject.AddComponent(type);      
         }
 	}
