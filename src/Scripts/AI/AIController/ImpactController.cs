@@ -381,6 +381,7 @@ public class ImpactController : MonoBehaviour
                     moveContoller = gameObject.GetComponent<MoveController>();
                     if (moveContoller)
                     {
+                        mPropertyTotalChangedValue += mData.GetOpValue();
                         moveContoller.AddMoveSpeed(mData.GetOpValue());
                     }
                     break;
@@ -390,6 +391,7 @@ public class ImpactController : MonoBehaviour
                     moveContoller = gameObject.GetComponent<MoveController>();
                     if (moveContoller)
                     {
+                        mPropertyTotalChangedValue += mData.GetOpValue();
                         moveContoller.AddMoveSpeedFactor(mData.GetOpValue());
                     }
                     break;
@@ -671,7 +673,7 @@ public class ImpactController : MonoBehaviour
                     moveContoller = gameObject.GetComponent<MoveController>();
                     if (moveContoller)
                     {
-                        moveContoller.AddMoveSpeed(-mData.GetOpValue());
+                        moveContoller.AddMoveSpeed(-mPropertyTotalChangedValue);
                     }
                     break;
                 }
@@ -680,7 +682,7 @@ public class ImpactController : MonoBehaviour
                     moveContoller = gameObject.GetComponent<MoveController>();
                     if (moveContoller)
                     {
-                        moveContoller.AddMoveSpeedFactor(-mData.GetOpValue());
+                        moveContoller.AddMoveSpeedFactor(-mPropertyTotalChangedValue);
                     }
                     break;
                 }
