@@ -32,7 +32,7 @@ public class HoldedSmallCastlePointTip : MonoBehaviour
         int buildingID = Singleton<TableDataManager>.GetInstance().resourcepointTable.GetInt(posID, "resourcebuildingid");
         int sourceType = Singleton<TableDataManager>.GetInstance().resourseBuildingTable.GetInt(buildingID, "producetype");
         ResourceIcon.spriteName = UIHellper.GetSpriteNameDependOnSource(sourceType);
-        float ratio = float.Parse(Singleton<TableDataManager>.GetInstance().shareconfigTable.GetString(100095,"value"));
+        float ratio = float.Parse(Singleton<TableDataManager>.GetInstance().shareconfigTable.GetString(100095,"value"), System.Globalization.CultureInfo.InvariantCulture);
         ProdeceSpeed.text = ((int)(Singleton<TableDataManager>.GetInstance().resourseBuildingTable.GetInt(buildingID, "production")  * ratio / 100f)).ToString();
     }
 

@@ -95,10 +95,10 @@ public class GlobalConfig : Singleton<GlobalConfig>
     void InitShareGlobalConfigs()
     {
         Random_heroes_count = int.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100001, "value"));
-        S_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100002, "value"));
-        A_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100003, "value"));
-        B_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100004, "value"));
-        C_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100005, "value"));
+        S_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100002, "value"), System.Globalization.CultureInfo.InvariantCulture);
+        A_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100003, "value"), System.Globalization.CultureInfo.InvariantCulture);
+        B_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100004, "value"), System.Globalization.CultureInfo.InvariantCulture);
+        C_repart_ratio = float.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100005, "value"), System.Globalization.CultureInfo.InvariantCulture);
         RecruitmentcostSourceType = int.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100006, "value"));
         RecruitCHeroCostSourceNumber = int.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100007, "value"));
         RecruitBHeroCostSourceNumber = int.Parse(TableDataManager.GetInstance().shareconfigTable.GetString(100008, "value"));
@@ -196,7 +196,7 @@ public class GlobalConfig : Singleton<GlobalConfig>
                     RoleGridCostMultiple = int.Parse(kv[1]);
                     break;
                 case "RoleGridCostMultipleAdd":
-                    RoleGridCostMultipleAdd = float.Parse(kv[1]);
+                    RoleGridCostMultipleAdd = float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case "RoleAreaCostMultiple":
                     RoleAreaCostMultiple = int.Parse(kv[1]);
@@ -217,7 +217,7 @@ public class GlobalConfig : Singleton<GlobalConfig>
                     HightForPlaceArmyMiddle = int.Parse(kv[1]);
                     break;
                 case "RestoreRate":
-                    RestoreRate = float.Parse(kv[1]);
+                    RestoreRate = float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case "INJURED_POWER":
                     Injured_power = int.Parse(kv[1]);
@@ -289,7 +289,7 @@ public class GlobalConfig : Singleton<GlobalConfig>
                     PreStartGameTime = int.Parse(kv[1]);
                     break;
                 case "DamageCalculateFactor":
-                    DamageCalculateFactor = float.Parse(kv[1]);
+                    DamageCalculateFactor = float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture);
                     break;
             }
         }
