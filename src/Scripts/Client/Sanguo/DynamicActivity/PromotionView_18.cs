@@ -36,9 +36,9 @@ public class PromotionView_18 : PromotionViewBse
 
     protected override void Show(PromontionTabTogVo data)
     {
-        int endTime = (int)data.CloseTime[0];
-        int curTime = (int)Singleton<ServerTimer>.GetInstance().GetServerTime();
-        int detaTime = Math.Max(endTime * 1000 - curTime, 0);
+        long endTime = (long)data.CloseTime[0];
+        long curTime = (long)Singleton<ServerTimer>.GetInstance().GetServerTime();
+        long detaTime = Math.Max(endTime * 1000 - curTime, 0L);
         txtTime.text = Util.GetNeedTimeStr((ulong)detaTime);
 
         List<NetProto.msg_act_hero_relive> list = data.ExpandDatas[0] as List<NetProto.msg_act_hero_relive>;
