@@ -308,9 +308,9 @@ public class PromotionView_2 : PromotionViewBse
     void UpDataTime()
     {
         string s = string.Empty;
-        int endTime = (int)mData.CloseTime[0];
-        int curTime = (int)Singleton<ServerTimer>.GetInstance().GetServerTime();
-        int detaTime = Mathf.Max(endTime * 1000 - curTime, 0);
+        long endTime = (long)mData.CloseTime[0];
+        long curTime = (long)Singleton<ServerTimer>.GetInstance().GetServerTime();
+        long detaTime = System.Math.Max(endTime * 1000 - curTime, 0L);
         if (mData != null)
         {
             switch (mData.ShowID)
