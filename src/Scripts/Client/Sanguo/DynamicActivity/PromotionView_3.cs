@@ -48,9 +48,9 @@ public class PromotionView_3 : PromotionViewBse
         mName.text = mData.Name;
         mProgressText.text = string.Format(Lang.GetUIString(218943), mData.Process);
         int complete = mData.GetCompleteNum();
-        int endTime = (int)mData.CloseTime[0];
-        int curTime = (int)Singleton<ServerTimer>.GetInstance().GetServerTime();
-        int detaTime = Mathf.Max(endTime * 1000 - curTime, 0);
+        long endTime = (long)mData.CloseTime[0];
+        long curTime = (long)Singleton<ServerTimer>.GetInstance().GetServerTime();
+        long detaTime = System.Math.Max(endTime * 1000 - curTime, 0L);
         mTimeText.text = string.Format(Lang.GetUIString(218942), Util.GetNeedTimeStr((ulong)detaTime));
         UpDataDaysItem();
         SetCurDays(1, minbegintime);
