@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Common.Base;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -28,7 +29,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return null;
         int tempColumnIndex = GetColumnIndex(columnName, "STRING");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].StringDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].StringDataList.Count)
             return null;
         return TableDatas[ID].StringDataList[tempColumnIndex].Replace("\\n", "\n");
     }
@@ -42,7 +43,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return -1;
         int tempColumnIndex = GetColumnIndex(columnName, "INT");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].IntDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].IntDataList.Count)
             return -1;
         return TableDatas[ID].IntDataList[tempColumnIndex];
     }
@@ -56,7 +57,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return -1;
         int tempColumnIndex = GetColumnIndex(columnName, "LONG");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].LongDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].LongDataList.Count)
             return -1;
         return TableDatas[ID].LongDataList[tempColumnIndex];
     }
@@ -70,7 +71,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return -1f;
         int tempColumnIndex = GetColumnIndex(columnName, "FLOAT");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].FloatDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].FloatDataList.Count)
             return -1f;
         return TableDatas[ID].FloatDataList[tempColumnIndex];
     }
@@ -84,7 +85,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return new float[0];
         int tempColumnIndex = GetColumnIndex(columnName, "STRING_FLOAT");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].FloatArrayDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].FloatArrayDataList.Count)
             return new float[0];
         return TableDatas[ID].FloatArrayDataList[tempColumnIndex];
     }
@@ -98,7 +99,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return new int[0];
         int tempColumnIndex = GetColumnIndex(columnName, "STRING_INT");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].IntArrayDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].IntArrayDataList.Count)
             return new int[0];
         return TableDatas[ID].IntArrayDataList[tempColumnIndex];
     }
@@ -112,7 +113,7 @@ public class TableInfo
         if (TableDatas.Count == 0)
             return new string[0];
         int tempColumnIndex = GetColumnIndex(columnName, "STRING_ARRAY");
-        if (tempColumnIndex < 0 || tempColumnIndex > TableDatas[ID].StringArrayDataList.Count)
+        if (!TableDatas.ContainsKey(ID) || tempColumnIndex < 0 || tempColumnIndex >= TableDatas[ID].StringArrayDataList.Count)
             return new string[0];
         return TableDatas[ID].StringArrayDataList[tempColumnIndex];
     }
@@ -221,6 +222,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -234,6 +236,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -247,6 +250,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -260,6 +264,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -273,6 +278,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -286,6 +292,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -299,6 +306,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -312,6 +320,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.LongDataList.Add(-1);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -321,10 +330,11 @@ public class TableInfo
                     {
                         try
                         {
-                            tempRowInfo.FloatDataList.Add(float.Parse(strs[j]));
+                            tempRowInfo.FloatDataList.Add(float.Parse(strs[j], CultureInfo.InvariantCulture));
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.FloatDataList.Add(-1f);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -340,6 +350,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntArrayDataList.Add(new int[0]);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -355,6 +366,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntArrayDataList.Add(new int[0]);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -370,6 +382,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntArrayDataList.Add(new int[0]);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -385,6 +398,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.IntArrayDataList.Add(new int[0]);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -395,11 +409,12 @@ public class TableInfo
                         string[] strList = strs[j].Split('|');
                         try
                         {
-                            float[] floatArray = Array.ConvertAll(strList, s => float.Parse(s));
+                            float[] floatArray = Array.ConvertAll(strList, s => float.Parse(s, CultureInfo.InvariantCulture));
                             tempRowInfo.FloatArrayDataList.Add(floatArray);
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.FloatArrayDataList.Add(new float[0]);
                             GLogger.LogErrInfo("table", e.Message);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
@@ -415,6 +430,7 @@ public class TableInfo
                         }
                         catch (Exception e)
                         {
+                            tempRowInfo.LongArrayDataList.Add(new long[0]);
                             GLogger.LogErrInfo(string.Empty, e);
                             GLogger.LogErrInfo("table", TableName + result + strs[j]);
                         }
