@@ -46,6 +46,8 @@ public class TrapAndTotemEvoluItem : MonoBehaviour
                 mLevelText.text = "LV." + (suitBuilding.dataId % 100).ToString();
                 mSelectedObj.SetActive(false);
             }
+            mItemIconImg.gameObject.SetActive(true);
+            mLevelText.gameObject.SetActive(true);
             mNullImg.SetActive(false);
         }
         else
