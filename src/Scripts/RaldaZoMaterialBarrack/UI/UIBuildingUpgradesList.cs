@@ -45,6 +45,7 @@ public class UIBuildingUpgradesList : UIPanel
 
     private int mFirstCanCreateBuildIndex = -1;
     private ScrollRect mScroolRect;
+    private int mBuildListLoadVersion = 0;
 
     /// <summary>
     /// 如果为null则不触发建造引导的show事件
@@ -320,6 +321,7 @@ public class UIBuildingUpgradesList : UIPanel
 
     IEnumerator IEBulidListLoad(List<BuildingData> showList, GameObject buildingItemTemplate)
     {
+        int loadVersion = ++mBuildListLoadVersion;
         //只有建造引导触发的时候创建缓存用
         if (CurDialogData != null && CurDialogData.MyTaskGuideData != null && CurDialogData.MyTaskGuideData.GuideType == TaskGuideType.Building)
         {
@@ -330,6 +332,12 @@ public class UIBuildingUpgradesList : UIPanel
         {
             GameObject buildingItem = (GameObject)Instantiate(buildingItemTemplate);
             yield return new WaitForSeconds(0.01f);
+            if (loadVersion != mBuildListLoadVersion)
+            {
+                Destroy(buildingItem);
+                Destroy(buildingItemTemplate);
+                yield break;
+            }
             buildingItem.transform.SetParent(ListContainer.transform);
             buildingItem.transform.localScale = Vector3.one;
             buildingItem.transform.localPosition = new Vector3(buildingItem.transform.localPosition.x, buildingItem.transform.localPosition.y, 0);
@@ -400,13 +408,16 @@ public class UIBuildingUpgradesList : UIPanel
         {
             Destroy(item.gameObject);
         }
-        RefreshList(BuildingListManager.GetInstance().GetDefenseBuildingList());
         if (MonoSceneSingleton<SceneConfig>.GetInstance().GetSceneType() == SceneType.MapEditor)
         {
             List<BuildingData> list = new List<BuildingData>();
             list.AddRange(BuildingListManager.GetInstance().GetDefenseBuildingList());
             list.AddRange(BuildingListManager.GetInstance().GetEditorBuildingList());
             RefreshList(list);
+        }
+        else
+        {
+            RefreshList(BuildingListManager.GetInstance().GetDefenseBuildingList());
         }
 
         Messenger.Broadcast<BuildwType>("CREATE_BUILDING_SWITCH_PANEL", BuildwType.BtDefenseBuilding);
