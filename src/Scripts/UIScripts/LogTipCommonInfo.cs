@@ -20,7 +20,7 @@ public class LogTipCommonInfo : MonoBehaviour {
 	// Use this for initialization
 	public void Init (msg_LogInfos logInfo) {
         mLogInfo = logInfo;
-        
+        InitUIInfo();
 	}
 
     private void InitUIInfo()
