@@ -223,6 +223,10 @@ public class HeroRebornPanel : UIPanel
     }
     void IfSendmsgWithDiamond2(bool arg1)
     {
+        if (!arg1)
+        {
+            return;
+        }
         if (Singleton<PlayerManager>.GetInstance().GetMoney(SourceType.Diamond) >= needDiamond)
         {
             SendRebornMsg();
