@@ -15,9 +15,11 @@ public class CountDown : MonoBehaviour
 	public void StartCountDown(uint pTimeleave,Callback func = null)
 	{
 		countTime = 1.0f;
+		timeOut = Time.realtimeSinceStartup;
 		switchcraft = true;
 		timeLeave = pTimeleave;
 		mEndCallBack = func;
+		GetComponent<Text>().text = TimerManager.FormatTimeByMS(pTimeleave);
 	}
 
 	void Start () 
@@ -42,7 +44,11 @@ public class CountDown : MonoBehaviour
 			}
 				
 			if(timeLeave < 100 && mEndCallBack != null)
-				mEndCallBack();
+			{
+				Callback endCallBack = mEndCallBack;
+				mEndCallBack = null;
+				endCallBack();
+			}
 
 			if(timeLeave < 0){
 				timeLeave = 0;
