@@ -46,7 +46,7 @@ public class SignInItems : MonoBehaviour
 
     private void OnImageItemKuangDown(GameObject go, PointerEventData eventData)
     {
-        if (mSignInData != null)
+        if (mSignInData != null && mClickFunc != null)
         {
             mClickFunc(gameObject.transform.position, mSignInData, mIndex, true);
         }
@@ -54,7 +54,7 @@ public class SignInItems : MonoBehaviour
 
     private void OnImageItemKuangUp(GameObject go, PointerEventData eventData)
     {
-        if (mSignInData != null)
+        if (mSignInData != null && mClickFunc != null)
         {
             mClickFunc(gameObject.transform.position, mSignInData, mIndex, false);
         }
