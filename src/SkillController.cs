@@ -153,7 +153,10 @@ public class SkillController : MonoBehaviour
                 {
                     var data = new ImpactData();
                     data.InitById(mData.impacts[j], mData.GetLevel());
-                    target.targets[i].GetComponent<ImpactControllerManager>().AddImpact(data, mData.IsInitiativeSkill);
+                    if (target.targets[i].GetComponent<ImpactControllerManager>() != null)
+                    {
+                        target.targets[i].GetComponent<ImpactControllerManager>().AddImpact(data, mData.IsInitiativeSkill);
+                    }
                 }
             }
         }

@@ -70,7 +70,10 @@ public class CommanderSkillController : MonoBehaviour
 					{
 						ImpactData data = new ImpactData();
 						data.InitById(impactId, mData.Level);
-						target.targets[i].GetComponent<ImpactControllerManager>().AddImpact(data, true);
+						if (target.targets[i].GetComponent<ImpactControllerManager>() != null)
+						{
+							target.targets[i].GetComponent<ImpactControllerManager>().AddImpact(data, true);
+						}
 					}
 				}
 				else
