@@ -139,8 +139,7 @@ public class Map_FamilyPVPPoint : MonoBehaviour {
             }
         }
 
-        if (showedChildren == 0)
-            PlayersArea.SetActive(false);
+        PlayersArea.SetActive(showedChildren > 0);
 	}
 
     public static bool IsPVPPointCanAttack(uint buildingID)
