@@ -130,14 +130,17 @@ public class ResourcePointPanel : MonoBehaviour
                     while (enumerator2.MoveNext())
                     {
                         int current = enumerator2.Current;
-                        if (dictionary[current].MaxStore != dictionary[current].CurStore)
+                        if (dictionary[current].MaxStore != dictionary[current].CurStore && num > 0)
                         {
                             flag = false;
-                            num -= dictionary[current].MaxStore - dictionary[current].CurStore;
+                            num--;
                             ResourceBuilding value2 = dictionary[current];
-                            value2.CurStore = value2.MaxStore;
+                            value2.CurStore++;
                             dictionary[current] = value2;
-                            num2--;
+                            if (value2.CurStore == value2.MaxStore)
+                            {
+                                num2--;
+                            }
                         }
                     }
                 }
@@ -150,6 +153,10 @@ public class ResourcePointPanel : MonoBehaviour
                 while (enumerator3.MoveNext())
                 {
                     int current2 = enumerator3.Current;
+                    if (dictionary[current2].MaxStore == dictionary[current2].CurStore)
+                    {
+                        continue;
+                    }
                     if (dictionary[current2].MaxStore - dictionary[current2].CurStore >= num3)
                     {
                         flag = false;
