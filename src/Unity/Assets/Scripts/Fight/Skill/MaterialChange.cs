@@ -50,12 +50,14 @@ public class MaterialChange : MonoBehaviour {
             {
                 //保存原始材质
                 mOrMaterials[i] = new Material[Material[i].materials.Length];
+                Material[] changeMats = new Material[mOrMaterials[i].Length];
                 for(int j = 0; j < Material[i].materials.Length; j++)
                 {
                      mOrMaterials[i][j] = Material[i].materials[j];
                     //修改材质,防止修改sharedmaterial
-                    Material[i].materials[j] = changeMat;
+                    changeMats[j] = changeMat;
                 }
+                Material[i].materials = changeMats;
 
                 //shared也会随之变更,赛季皮肤因为需要使用,所以也要变更
                 Material[i].material = changeMat;
