@@ -25,7 +25,7 @@ public class TaskGuideHandler:Common.Base.Singleton<TaskGuideHandler>
         {
             for (int i = 0; i < buildings.Count; i++)
             {
-                if (buildings[i].dataId % 100 == id % 100)
+                if (buildings[i].dataId / 100 == id / 100)
                 {
                     isHas = true;
                     break;
