@@ -295,6 +295,7 @@ public class ExpeditionView: MonoBehaviour
         mCanDrag = true;
         mDoTweening = false;
         mTweenTime = 0.0f;
+        mCurExpeditionCustomsItemVo = null;
         for (int i = 0, len = mViewItemDataList.Count; i < len; i++)
         {
             ExpeditionCustomsItemVo[] currents = mViewItemDataList[i].Datas;
