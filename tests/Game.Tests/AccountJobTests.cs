@@ -90,8 +90,15 @@ public class AccountJobTests
     [Fact]
     public void GiftCode_GrantsEachCodeOnceAndShowsTheGrantedItems()
     {
-        TestTown.Start("account-tests");
+        TestTown.Start("account-tests", w => w.gift_codes["TWIN"] = new msg_g2c_use_gift_code { treasure = { new msg_treasure { uniqueid = 9001, treasureid = 30010100 }, new msg_treasure { uniqueid = 9002, treasureid = 30010100 } } });
         Click("MainCanvas/SetButton");
+        Click("SetCanvas/BtGiftBagFor");
+        Type("SetCanvas/MGiftBagForPanel/MInputField", "twin");   // two of one treasure: shown once, two of it
+        Click("SetCanvas/MGiftBagForPanel/BtOk");
+        Game.Frames(60);
+        Assert.Equal(("2", 1), (Shown("GeneralGetObjsCanvas/Container/Pos0/test0/TextObjNum"), Game.Find("GeneralGetObjsCanvas/Container").transform.childCount));
+        Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel");   // tapped away, the gift panel closes
+        Settle();
         Click("SetCanvas/BtGiftBagFor");
         int potions = ItemManager.GetInstance().GetSpecialItemNumber(100101), pouches = ItemManager.GetInstance().GetSpecialItemNumber(100301);
         foreach (string code in new[] { "welcome", "GOLD2026", "WELCOME" })
@@ -102,7 +109,7 @@ public class AccountJobTests
         }
         Assert.Equal(potions + 6, ItemManager.GetInstance().GetSpecialItemNumber(100101));
         Assert.Equal(pouches + 2, ItemManager.GetInstance().GetSpecialItemNumber(100301));
-        Assert.Equal(new[] { "WELCOME", "GOLD2026" }, TestTown.World.used_gift_codes);
+        Assert.Equal(new[] { "TWIN", "WELCOME", "GOLD2026" }, TestTown.World.used_gift_codes);
     }
 
     // A new player (no guide group done) goes from the login into the guide's first fight (guanka_guide1) with the guide's

@@ -225,11 +225,15 @@ public class ActivityJobTests
     [Fact]
     public void PromotionsCountDownTheLimitedShopSellItsGoodsForDiamondsAndSendTheMonthlyCardToTheUnpaidRecharge()
     {
-        TestTown.Start("activity-tests", w => w.limit_shop_tm[1] = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7230);
+        uint now = (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        TestTown.Start("activity-tests", w => { w.limit_shop_tm[1] = now + 7230; w.acts[1].end_tm = now + 60 * 86400 + 7230; });
         Click("MainCanvas/PromotionButton");
         Wait(40);
         Assert.Equal(new[] { "Events", "Recharge Rebate", "Online Chest", "Limited Shop" }, Game.Find("PromotionCanvas/tabsTogGrid").GetComponentsInChildren<PromontionTabTog>()
             .Select(t => t.transform.Find("txtName").GetComponent<Text>().text));
+        Click("PromotionCanvas/tabsTogGrid/panel_3/tog");
+        Wait(40);
+        Assert.Equal("Ends in 60d 2h", Shown("PromotionCanvas/viewTrans/PromotionView_2(Clone)/mResidualTime"));   // its close time in s, the server's clock in ms
         Click("PromotionCanvas/tabsTogGrid/panel_300/tog");
         Wait(40);
         const string shop = "PromotionCanvas/viewTrans/PromotionView_6(Clone)/";
