@@ -34,7 +34,7 @@ public class PromotionView15HeroCard : MonoBehaviour
         txtName.text = heroData.name;
         txtLevel.text = "Lv." + heroData.level;
         imgSkillIcon.spriteName = TableDataManager.GetInstance().talentTable.GetString(heroData.talentID, "icon");
-        imgSkillKuang.spriteName = UIHellper.GetSpriteKuangOnePixNameDependOnGrade((QualityEnum)QualityEnum.NONE);
+        imgSkillKuang.spriteName = UIHellper.GetSpriteKuangOnePixNameDependOnGrade(QualityEnum.NONE);
         OnDispose();
         goStar.SetActive(true);
         mCacheList = new List<GameObject>();
