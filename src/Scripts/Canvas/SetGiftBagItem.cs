@@ -10,9 +10,11 @@ public class SetGiftBagItem : MonoBehaviour
     public AtlasImage imgIcon;
     public Text txtName;
 
-    public void Init()
+    public void Init(SetGiftBagItemVo vo)
     {
-
+        imgQuality.spriteName = UIHellper.GetSpriteKuangOnePixNameDependOnGrade((QualityEnum)vo.Quality);
+        imgIcon.sprite = Util.LoadResource<Sprite>(vo.IconUrl);
+        txtName.text = vo.Name;
     }
 }
 

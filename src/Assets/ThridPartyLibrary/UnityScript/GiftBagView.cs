@@ -48,6 +48,7 @@ public class GiftBagView : MonoBehaviour
             item.transform.SetParent(tfGrid);
             item.transform.localPosition = Vector3.zero;
             item.transform.localScale = Vector3.one;
+            item.Init(list[i]);
 
             mCacheList.Add(item);
         }
