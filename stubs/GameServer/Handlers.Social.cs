@@ -77,6 +77,12 @@ public partial class Handlers
         foreach (ulong a in mail.attachments)
         {
             uint type = (uint)(a >> 48 & 0xFFFF), amount = (uint)(a >> 16 & 0xFFFFFFFF);
+            if (type == 104)   // a captain: its data id in the id part
+            {
+                msg_Captain captain = new msg_Captain { dataid = amount, skill_step = 1 };
+                world.captains.captain_array.Add(captain);
+                rsp.captain.Add(captain);
+            }
             if (type >= 100)
                 continue;
             world.player.money[(int)type] += amount;

@@ -31,8 +31,12 @@ public class SocialJobTests
     [Fact]
     public void MailReadDeletedTakenAndClearedChangesTheServersMailboxAndGoldPastTheStoreAsksFirst()
     {
-        TestTown.Start("social-tests", w => w.mails.Add(new msg_mail { mailid = 4, send_tm = 1765360800000, context = "102#", sender = "Treasury",
-            title = "Hoard", type = 1, attachments = { 1ul << 48 | 9000000ul << 16 } }));
+        TestTown.Start("social-tests", w =>
+        {
+            w.mails.Add(new msg_mail { mailid = 4, send_tm = 1765360800000, context = "102#", sender = "Treasury",
+                title = "Hoard", type = 1, attachments = { 1ul << 48 | 9000000ul << 16 } });
+            w.mails.First(m => m.mailid == 3).attachments.Add(104ul << 48 | 201ul << 16 | 1);   // and the captain 201
+        });
         Click("MainCanvas/MailButton");
         MailCanvas canvas = Object.FindObjectOfType<MailCanvas>();
         Assert.True(Game.Until(() => Texts(canvas.tfGrid, "txtDesc").Length == 4, 100));
@@ -48,6 +52,7 @@ public class SocialJobTests
         Assert.Equal("Take All", canvas.mailOpenView.txtBtnName.text);
         Click(canvas.mailOpenView.goGet);
         Assert.Null(Mail(3));
+        Assert.True(CommanderHeroManager.GetInstance().GetSpecialCaptainByDataId(201).ifHave);
         Assert.Equal(gold + 5000, W.player.money[(int)SourceType.Gold]);
         Assert.Equal((int)gold + 5000, PlayerManager.GetInstance().GetMoney(SourceType.Gold));
         Click("GeneralGetObjsCanvas/MGeneralGetObjsPanel", 5);

@@ -297,6 +297,10 @@ public class MailCanvas : UIPanel
         {
             Singleton<TreasureManager>.GetInstance().SetTreasuresFormServer(treasure, "邮件");
         }
+        if (captain != null && captain.Count > 0)
+        {
+            Singleton<CommanderHeroManager>.GetInstance().AddCaptainDatasFromServer(captain, FirebaseAnalytics.Param.email_access);
+        }
     }
 
     private void CloseMailOpenView(GameObject go, PointerEventData data)
