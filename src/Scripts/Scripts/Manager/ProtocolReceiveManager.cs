@@ -252,8 +252,8 @@ public class ProtocolReceiveManager : MonoSingleton<ProtocolReceiveManager>
                         {
                             toReselect = true;
                         }
+                        MonoBehaviour.Destroy(normalBuildings[TempID].gameObject);
                     }
-                    MonoBehaviour.Destroy(normalBuildings[TempID].gameObject);
                     BuildingManager.GetInstance().BuildingRemove(TempID, false);
                 }
             }
