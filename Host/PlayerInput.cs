@@ -4,6 +4,7 @@
 // begin drag / drag, up, click, end drag, exit); an object of the world (a collider or OnMouse* handlers, not under a
 // Canvas) gets OnMouseDown / OnMouseDrag / OnMouseUp(AsButton) as Unity sends them, the UI not being under
 // the finger.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -143,10 +144,12 @@ public static class PlayerInput
     static void Release(GameObject go, PointerEventData e)
     {
         e.delta = Vector2.zero;
+        var under = new List<RaycastResult>();   // what lies under the finger: a drop's target
+        System.RaycastAll(e, under);
         ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerUpHandler);
         var clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
         if (e.pointerPress == clickHandler && e.eligibleForClick) ExecuteEvents.Execute(e.pointerPress, e, ExecuteEvents.pointerClickHandler);
-        else if (e.pointerDrag != null && e.dragging) ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dropHandler);
+        else if (e.pointerDrag != null && e.dragging) ExecuteEvents.ExecuteHierarchy(under.Select(r => r.gameObject).FirstOrDefault(), e, ExecuteEvents.dropHandler);
         e.eligibleForClick = false;
         e.pointerPress = null;
         e.rawPointerPress = null;
